@@ -1,0 +1,29 @@
+using Jalmenex.DeviceModules.Models;
+using Jalmenex.DeviceModules.Presenters;
+using Jalmenex.ExternalInterfaces;
+using Jalmenex.ExternalInterfaces.Interfaces;
+using System;
+
+namespace Jalmenex.DeviceModules.Factories
+{
+	[Serializable]
+	internal sealed class M220D16PresenterFactory : INodeContainerFactory
+	{
+		private readonly M220D16Model _model;
+
+		public M220D16PresenterFactory(M220D16Model model)
+		{
+			_model = model;
+		}
+
+		public INodeContainer CreateNodeContainer(IModuleHost deviceModuleHost)
+		{
+			// A null host also fails the type test, so it gets the same NotSupportedException
+			// rather than a null reference error.
+			if (!(deviceModuleHost is IDeviceModuleHost)) {
+				throw new NotSupportedException("Хост должен реализовывать интерфейс IDeviceModuleHost.");
+			}
+			return new M220D16Presenter(_model, (IDeviceModuleHost)deviceModuleHost);
+		}
+	}
+}

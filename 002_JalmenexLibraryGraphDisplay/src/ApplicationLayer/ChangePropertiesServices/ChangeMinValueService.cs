@@ -1,0 +1,56 @@
+using Jalmenex.GraphicInterfaces;
+using Jalmenex.LibraryGraphDisplay.ControlsProperties;
+using System.Collections.Generic;
+
+namespace Jalmenex.LibraryGraphDisplay.ApplicationLayer.ChangePropertiesServices
+{
+	/// <summary>
+	/// Adapts a minimum-value property to the chosen variable type by updating its type, default
+	/// and validator.
+	/// </summary>
+	public class ChangeMinValueService
+	{
+		private readonly Dictionary<VariableType, object> _defaultValues;
+		private readonly Dictionary<VariableType, BasePropertyValidator> _validators;
+		private readonly HashSet<VariableType> _supportedVariableTypes;
+
+		public ChangeMinValueService(Dictionary<VariableType, BasePropertyValidator> validators)
+		{
+			this._defaultValues = new Dictionary<VariableType, object>
+			{
+				{ VariableType.TypeInt32, 0 },
+				{ VariableType.TypeDouble, -99_999.0 }
+			};
+
+			this._validators = validators;
+
+			this._supportedVariableTypes = new HashSet<VariableType>
+			{
+				VariableType.TypeInt32,
+				VariableType.TypeDouble,
+			};
+		}
+
+		public void ChangeProperty(BasePropertyElement? property, VariableType variableType)
+		{
+			if (property == null)
+				return;
+
+			if (this._supportedVariableTypes.Contains(variableType))
+				property.TypeProperty = variableType;
+
+			if (this._defaultValues.TryGetValue(variableType, out var defaultValue))
+			{
+				// The current value is reapplied after the default changes so it is handled again
+				// under the new type.
+				var oldValue = property.Value;
+				property.DefaultValue = defaultValue;
+				property.SetValue(oldValue, true, true);
+			}
+
+			if (this._validators.TryGetValue(variableType, out var validator))
+				property.SetValidator(validator);
+
+		}
+	}
+}

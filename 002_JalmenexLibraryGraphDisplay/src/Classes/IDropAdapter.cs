@@ -1,0 +1,12 @@
+namespace Jalmenex.LibraryGraphDisplay.Classes
+{
+    /// <summary>
+    /// FormatData names the drag-and-drop data format this adapter handles.
+    /// </summary>
+    public interface IDropAdapter
+    {
+        string FormatData { get; }
+
+        object GetRealObject(object data);
+    }
+}

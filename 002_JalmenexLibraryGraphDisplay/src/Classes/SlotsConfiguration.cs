@@ -1,0 +1,12 @@
+using System;
+using System.Collections.Generic;
+using Jalmenex.LibraryGraphDisplay.Editors.Slot;
+
+namespace Jalmenex.LibraryGraphDisplay.Classes
+{
+    [Serializable]
+    public class SlotsConfiguration
+    {
+        public List<Slot> Slots { get; set; }
+    }
+}

@@ -1,0 +1,20 @@
+using System.ComponentModel;
+
+namespace Jalmenex.LibraryGraphDisplay.DomainLayer.Enums;
+
+/// <summary>
+/// Needle widths from 1 to 5; the underlying value matches the displayed description.
+/// </summary>
+public enum NeedleThickness
+{
+    [Description("1")]
+    Thickness1 = 1,
+    [Description("2")]
+    Thickness2 = 2,
+    [Description("3")]
+    Thickness3 = 3,
+    [Description("4")]
+    Thickness4 = 4,
+    [Description("5")]
+    Thickness5 = 5,
+}

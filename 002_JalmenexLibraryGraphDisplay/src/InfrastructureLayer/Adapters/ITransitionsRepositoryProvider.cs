@@ -1,0 +1,11 @@
+using Jalmenex.LibraryGraphDisplay.ScreensTransitions;
+
+namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters;
+
+/// <summary>
+/// Supplies the screen transitions repository.
+/// </summary>
+public interface ITransitionsRepositoryProvider
+{
+    ITransitionsRepository GetTransitionsRepository();
+}

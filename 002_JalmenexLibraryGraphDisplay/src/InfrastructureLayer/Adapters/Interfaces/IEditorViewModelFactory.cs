@@ -1,0 +1,49 @@
+using Jalmenex.GraphicInterfaces;
+using Jalmenex.LibraryGraphDisplay.ApplicationLayer.Interfaces;
+using Jalmenex.LibraryGraphDisplay.Editors;
+using Jalmenex.LibraryGraphDisplay.ExternalVariables;
+using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.Clipboard;
+using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.Editor;
+using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.Editor.Buttons;
+using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.Editor.Common;
+using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.Editor.EditorControls;
+using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.Editor.Ellipse;
+using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.Editor.Fading;
+using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.Editor.Indicator;
+using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.Editor.ListBox;
+using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.Editor.Shapes;
+using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.Editor.Sliders;
+using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.Editor.Speedometer;
+using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.Editor.Switches;
+using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.Editor.Text;
+using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.Services.Editors.Annotations;
+using Jalmenex.LibraryGraphDisplay.Persistency;
+using Jalmenex.LibraryGraphDisplay.ScreensTransitions;
+
+namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.Interfaces
+{
+    /// <summary>
+    /// Builds the editor view model for one screen, receiving every collaborator explicitly so the
+    /// view model creates none of its own.
+    /// </summary>
+    internal interface IEditorViewModelFactory
+    {
+        /// <summary>
+        /// The same visualization root must be passed as the one that owns the model, since pasted
+        /// or dropped controls are resolved against it.
+        /// </summary>
+        IVisualEditorViewModel CreateViewModel(
+            IGraphicScreen model,
+            IDropAdapter dropAdapter,
+            IHost host,
+            IHostProject hostProject,
+            IPersistencyModelSerializer serializer,
+            IClipboardTool clipboardTool,
+            IReadOnlyThemeManager themeManager,
+            IVariableSelector variableSelector,
+            ITransitionsRepository transitionsRepository,
+            IHostVariableManager hostVariableManager,
+            IDialogMessageService dialogMessageService,
+            IVisualizationRoot visualizationRoot);
+    }
+}

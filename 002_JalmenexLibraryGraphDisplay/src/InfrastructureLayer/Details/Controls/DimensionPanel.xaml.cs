@@ -1,0 +1,14 @@
+using System.Windows.Controls;
+
+namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Details.Controls;
+
+public partial class DimensionPanel
+{
+    /// <summary>
+    /// The layout comes entirely from the XAML, which holds one named grid.
+    /// </summary>
+    public DimensionPanel()
+    {
+        InitializeComponent();
+    }
+}

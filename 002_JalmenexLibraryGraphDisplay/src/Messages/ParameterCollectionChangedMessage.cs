@@ -1,0 +1,10 @@
+namespace Jalmenex.LibraryGraphDisplay.Messages
+{
+    /// <summary>
+    /// Signal with no data; parameters changed.
+    /// </summary>
+    internal class ParameterCollectionChangedMessage
+    {
+        public ParameterCollectionChangedMessage() { }
+    }
+}

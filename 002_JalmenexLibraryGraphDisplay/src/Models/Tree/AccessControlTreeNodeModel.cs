@@ -1,0 +1,63 @@
+using Jalmenex.General.Interfaces;
+using Jalmenex.LibraryGraphDisplay.Classes;
+using Jalmenex.LibraryGraphDisplay.Interfaces;
+using Jalmenex.LibraryGraphDisplay.Models.Tree;
+using Jalmenex.LibraryGraphDisplay.ViewModels;
+using Jalmenex.ProgrammableRelayGeneral.Interfaces;
+
+namespace Jalmenex.LibraryGraphDisplay.Models.Tree
+{
+    /// <summary>
+    /// Tree node holding the access levels and a screen model titled with the access-levels
+    /// resource text.
+    /// </summary>
+    public class AccessControlTreeNodeModel : BaseTreeNodeModel
+    {
+        private readonly VisualEditorModel _screenModel;
+        private readonly AccessLevelsModel _accessLevelsModel;
+        public AccessControlTreeNodeModel(IDisplayDescriptor displayDescriptor, CommonResources resources, ILibraryComponentProvider libraryComponentsProvider, ProgrammableRelay.ISelectVariableDescriptor selectVariableDescriptor)
+        {
+
+            _text = LibraryGraphDisplay.Properties.Resources.AccessLevelsName;
+            // Creating this screen model sets the static start screen when none is set yet.
+            _screenModel = new VisualEditorModel(_text, displayDescriptor, resources, libraryComponentsProvider, selectVariableDescriptor);
+            _accessLevelsModel = new AccessLevelsModel(LibraryGraphDisplay.Properties.Resources.AccessLevelsName);
+            _screenModel.Title = LibraryGraphDisplay.Properties.Resources.AccessLevelsName;
+        }
+
+        /// <summary>
+        /// Used by Clone: the access-levels model is left null in the copy.
+        /// </summary>
+        private AccessControlTreeNodeModel(VisualEditorModel editorModel)
+        {
+            _screenModel = editorModel;
+        }
+
+
+
+        public VisualEditorModel ScreenModel => _screenModel;
+
+        public AccessLevelsModel AccessLevels => _accessLevelsModel;
+
+        /// <summary>
+        /// Restores the references that are not serialized, after loading.
+        /// </summary>
+        public override void SetNonSerializedFields(IDisplayDescriptor displayDescriptor, ILibraryComponentProvider libraryComponentProvider, ProgrammableRelay.ISelectVariableDescriptor selectVariableDescriptor)
+        {
+            _screenModel.LibraryComponentsProvider = libraryComponentProvider;
+            _screenModel.InitDisplayDescriptor(displayDescriptor);
+            _screenModel.SelectVariableDescriptor = selectVariableDescriptor;
+        }
+
+        /// <summary>
+        /// Deep copy: the screen model and every child are cloned and re-parented under the copy.
+        /// </summary>
+        public override object Clone()
+        {
+            var treeNode = new AccessControlTreeNodeModel((VisualEditorModel)_screenModel.Clone());
+            foreach(var child in _children)
+                treeNode.AddChildSetParent((BaseTreeNodeModel)child.Clone());
+            return treeNode;
+        }
+    }
+}

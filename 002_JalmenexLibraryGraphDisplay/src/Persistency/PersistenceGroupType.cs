@@ -1,0 +1,15 @@
+using System;
+
+namespace Jalmenex.LibraryGraphDisplay.Persistency
+{
+    [Serializable]
+    public enum PersistenceGroupType
+    {
+        /// <summary>
+        /// Marked [Serializable]; changing member order changes the stored values.
+        /// </summary>
+        User,
+
+        System,
+    }
+}

@@ -1,0 +1,20 @@
+using Jalmenex.GraphicInterfaces;
+using Jalmenex.LibraryGraphDisplay.Tree.Commands;
+
+namespace Jalmenex.LibraryGraphDisplay.Tree
+{
+    /// <summary>
+    /// Changes the host tree; parents are given by their Guid.
+    /// </summary>
+    public interface IHostTreeManager
+    {
+        void AddChildToNode(ITreeNode nodeToAdd, Guid parentNode, ITreeCommandsRepository repo);
+
+        void RemoveChildFromNode(ITreeNode childNode, Guid parentNode);
+
+        /// <summary>
+        /// Position is the index of the node under its new parent.
+        /// </summary>
+        void MoveNode(ITreeNode nodeToMove, Guid targetParent, int position);
+    }
+}

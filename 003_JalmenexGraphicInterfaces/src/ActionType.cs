@@ -1,0 +1,42 @@
+using System;
+
+namespace Jalmenex.GraphicInterfaces
+{
+    /// <summary>
+    /// Тип совершаемого действия.
+    /// </summary>
+    [Flags]
+    public enum ActionType
+    {
+
+        /// <summary>
+        /// Переход на один из экранов.
+        /// </summary>
+        ScreenTransition = 0x01,
+
+        /// <summary>
+        /// Установка переменной в значение true.
+        /// </summary>
+        SetToTrue = 0x02,
+
+        /// <summary>
+        /// Установка переменной в значение false.
+        /// </summary>
+        SetToFalse = 0x04,
+
+        /// <summary>
+        /// Инвертация переменной.
+        /// </summary>
+        InvertValue = 0x08,
+
+        /// <summary>
+        /// Удержание переменной в значении true, пока активен элемент.
+        /// </summary>
+        KeepTrueWhenActive = 0x10,
+
+        /// <summary>
+        /// Действия над переменной.
+        /// </summary>
+        VariableManipulation = SetToTrue | SetToFalse | InvertValue | KeepTrueWhenActive,
+    }
+}

@@ -1,0 +1,13 @@
+namespace Jalmenex.GraphicInterfaces
+{
+    /// <summary>
+    /// Модель узла дерева в редакторе.
+    /// </summary>
+    public interface IEditableTreeNodeModel : ITreeNode
+    {
+        /// <summary>
+        /// Редактор графический.
+        /// </summary>
+        IGraphicEditor Editor { get; }
+    }
+}

@@ -1,0 +1,24 @@
+namespace Jalmenex.DeviceContainersVer2.ValueObjects
+{
+    public enum MappingTypeEnum
+    {
+        /// <summary>
+        /// None is minus one, which keeps it apart from Default at zero; value 3 is not used.
+        /// </summary>
+        None = -1,
+
+        Default = 0,
+
+        HexFormat = 1,
+
+        BitMask = 2,
+
+        IpAddress = 4,
+
+        WithQuotes = 5,
+
+        Exponent = 6,
+
+        Enum = 7,
+    }
+}

@@ -1,0 +1,13 @@
+namespace Jalmenex.General.Annotations
+{
+    /// <summary>
+    /// Plain, not Flags; each value is a separate condition.
+    /// </summary>
+    public enum AssertionConditionType
+    {
+        IS_TRUE = 0,
+        IS_FALSE = 1,
+        IS_NULL = 2,
+        IS_NOT_NULL = 3,
+    }
+}

@@ -1,0 +1,18 @@
+namespace Jalmenex.General.Interfaces
+{
+    /// <summary>
+    /// Sets the visual root and reserves RAM blocks of a given size in bytes or units, in separate
+    /// pools.
+    /// </summary>
+    public interface IBuilderFacade
+    { 
+        void SetVisualRoot(IVisualObject visualObject);
+
+        void ReserveRamMemoryBlock(int size);
+
+        void ReserveSystemRamMemoryBlock(int size);
+
+        void ReserveVisualizationRamMemoryBlock(int size);
+
+    }
+}

@@ -1,0 +1,29 @@
+using System;
+using System.Collections.Generic;
+
+namespace Jalmenex.General.Interfaces
+{
+    /// <summary>
+    /// Document view with zoom and selection; ScaleChanged and SelectionChanged report changes.
+    /// </summary>
+    public interface IVisualizationItemView : IDocumentContainer
+    {
+        event EventHandler ScaleChanged;
+
+        float Scale { get; }
+
+        /// <summary>
+        /// Zoom methods return whether the scale was applied.
+        /// </summary>
+        bool Zoom(float value);
+
+        bool ZoomOut();
+
+        bool ZoomIn();
+
+        event EventHandler SelectionChanged;
+        event EventHandler DocumentModified;
+        IEnumerable<ISelectableElement> GetSelectedElements();
+
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+using DomainTemplates;
+
+namespace Jalmenex.ProgrammableRelay.Events
+{
+/// <summary>
+/// Raised when a variable is renamed.
+/// </summary>
+public sealed class VariableNameChangedEvent : DomainEvent
+{
+public VariableNameChangedEvent(Guid variableInfoGuid)
+{
+VariableInfoGuid = variableInfoGuid;
+}
+
+public Guid VariableInfoGuid { get; }
+}
+}

@@ -1,0 +1,152 @@
+namespace Jalmenex.ProgrammableRelay
+{
+    /// <summary>
+    /// Instruction codes. Values are not in declaration order and have gaps, so members must not be
+    /// renumbered or reordered by value.
+    /// </summary>
+    public enum FB
+    {
+        /// <summary>
+        /// Marks "no instruction"; it is not a valid code.
+        /// </summary>
+        None = -1,
+
+        DROP = 0,
+
+        SWAP = 1,
+
+        LSHIFT = 2,
+
+        RSHIFT = 3,
+
+        DUP = 35,
+
+        OVER = 36,
+
+        EXTRACT = 21,
+
+        PUTBIT = 22,
+
+        DECODE32 = 37,
+
+        CODE32 = 38,
+
+        TO_BIT = 9,
+
+        FIRST_BIT = 43,
+
+        FLOAT_TO_LONG = 52,
+
+        LONG_TO_FLOAT = 53,
+
+        ADD = 7,
+
+        FADD = 46,
+
+        DIV = 33,
+
+        FDIV = 49,
+
+        MOD = 34,
+
+        MUL = 32,
+
+        FMUL = 48,
+
+        SUB = 8,
+
+        FSUB = 47,
+
+        FPOW = 50,
+
+        FABS = 51,
+
+        EQ = 25,
+
+        FEQ = 45,
+
+        GT = 24,
+
+        FGT = 44,
+
+        SEL = 20,
+
+        LOAD = 12,
+
+        STORE = 13,
+
+        LOAD_FB = 40,
+
+        STORE_FB = 41,
+
+        STACK_LOAD = 30,
+
+        SGET = 78,
+
+        SPUT = 79,
+
+        MULTIDROP = 80,
+
+        MULTIPUSH = 103,
+
+        STACK_LOAD_LONG = 55,
+
+        STACK_LOAD_LONG_I = 56,
+
+        OR = 4,
+
+        AND = 5,
+
+        XOR = 6,
+
+        NOT = 14,
+
+        RTRIG = 15,
+
+        FTRIG = 16,
+
+        DTRIG = 29,
+
+        RS = 27,
+
+        SR = 28,
+
+        CTU = 19,
+
+        CTN = 42,
+
+        TON = 17,
+
+        TOF = 18,
+
+        TP = 31,
+
+        BLINK = 23,
+
+        PERIOD_MASK_TIMER = 39,
+
+        SEL_I = 54,
+
+        PID = 65,
+
+        SAVE_CS = 66,
+
+        LOAD_I_EX = 69,
+
+        SAVE_I_EX = 70,
+
+        RLOAD = 71,
+
+        RSAVE = 72,
+
+        CALL = 73,
+
+        PID_REG = 64,
+
+        STACK_TO_STACK = 83,
+
+        RETURN_FROM_FUNC = 84,
+
+        RETURN_FROM_FB = 85
+    }
+}

@@ -1,0 +1,13 @@
+namespace Jalmenex.ProgrammableRelay
+{
+    public interface IAddressOutside
+    {
+        void SetName(string name);
+
+        string GetName();
+
+        void SetDescription(string description);
+
+        string GetDescription();
+    }
+}

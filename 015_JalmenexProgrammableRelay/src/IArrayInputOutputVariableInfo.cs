@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+
+namespace Jalmenex.ProgrammableRelay
+{
+    public interface IArrayInputOutputVariableInfo : IArrayVariableInfo
+    {
+        /// <summary>
+        /// Returns elements of array in order given by ElementIndexes
+        /// </summary>
+        IEnumerable<IVariableDescriptor> GetElements();
+    }
+}

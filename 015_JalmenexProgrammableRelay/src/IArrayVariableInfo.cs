@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+namespace Jalmenex.ProgrammableRelay;
+
+public interface IArrayVariableInfo
+{
+    ArrayType ArrayType { get; }
+
+    IEnumerable<BaseReferenceToVariableDescriptor> GetElementsReferences();
+}

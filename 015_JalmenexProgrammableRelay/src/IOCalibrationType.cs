@@ -1,0 +1,13 @@
+namespace Jalmenex.ProgrammableRelay
+{
+    public enum IOCalibrationType
+    {
+        None,
+
+        DefaultInput,
+
+        DatInput,
+
+        CdmInput
+    }
+}

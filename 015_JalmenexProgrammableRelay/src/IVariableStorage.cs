@@ -1,0 +1,8 @@
+using Jalmenex.General.Interfaces;
+
+namespace Jalmenex.ProgrammableRelay;
+
+public interface IVariableStorage
+{
+    IRealVariable GetVariable(ProgramCode program);
+}

@@ -1,0 +1,7 @@
+namespace Jalmenex.ProgrammableRelay
+{
+    public interface IVariableValueRange
+    {
+        TResult GetMaximumValue<TResult>();
+    }
+}

@@ -1,0 +1,11 @@
+namespace Jalmenex.ProgrammableRelay
+{
+    public enum InterfaceType
+    {
+        RS485,
+
+        Ethernet,
+
+        Lora
+    }
+}

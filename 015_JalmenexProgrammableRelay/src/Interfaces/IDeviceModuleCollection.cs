@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using Jalmenex.ProgrammableRelay.Helper;
+
+namespace Jalmenex.ProgrammableRelay.Interfaces
+{
+    public interface IDeviceModuleCollection
+    {
+        IEnumerable<ExtensionModuleInfo> GetDeviceModules();
+    }
+}

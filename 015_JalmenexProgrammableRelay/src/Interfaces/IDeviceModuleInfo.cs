@@ -1,0 +1,6 @@
+namespace Jalmenex.ProgrammableRelay.Interfaces;
+
+public interface IDeviceModuleInfo
+{
+    uint Address { get; }
+}

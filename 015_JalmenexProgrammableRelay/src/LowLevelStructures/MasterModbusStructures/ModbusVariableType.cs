@@ -1,0 +1,11 @@
+namespace Jalmenex.ProgrammableRelay.LowLevelStructures.MasterModbusStructures
+{
+    internal enum ModbusVariableType
+    {
+        Bit,
+
+        Word,
+
+        Dword
+    }
+}

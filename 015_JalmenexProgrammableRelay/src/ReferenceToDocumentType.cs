@@ -1,0 +1,9 @@
+namespace Jalmenex.ProgrammableRelay
+{
+    public enum ReferenceToDocumentType
+    {
+        OwnerDocument = 0,
+
+        OtherDocument = 1
+    }
+}

@@ -1,0 +1,23 @@
+namespace Jalmenex.ProgrammableRelay
+{
+    /// <summary>
+    /// Each value is the Modbus read function code (1 to 4); 0 means no read.
+    /// </summary>
+    public enum Rs485ReadFunction
+    {
+        [MyDescription("No")]
+        No = 0,
+
+        [MyDescription("ReadFunc_OxO1")]
+        OxO1 = 1,
+
+        [MyDescription("ReadFunc_OxO2")]
+        OxO2 = 2,
+
+        [MyDescription("ReadFunc_OxO3")]
+        OxO3 = 3,
+
+        [MyDescription("ReadFunc_OxO4")]
+        OxO4 = 4
+    }
+}

@@ -1,0 +1,65 @@
+namespace Jalmenex.ProgrammableRelay
+{
+    /// <summary>
+    /// Memory kinds. The explicit values must stay unchanged because other code refers to them by
+    /// value.
+    /// </summary>
+    public enum StorageType
+    {
+        /// <summary>
+        /// Marks an unset storage kind.
+        /// </summary>
+        None = -1,
+
+        [MyDescription("String6")]
+        Output = 0,
+
+        [MyDescription("String7")]
+        Input = 1,
+
+        Temporal = 2,
+
+        Retain = 3,
+
+        Constant = 4,
+
+        [MyDescription("String8")]
+        Clock = 5,
+
+        [MyDescription("String9")]
+        NetInput = 6,
+
+        [MyDescription("String10")]
+        NetOutput = 7,
+
+        Public = 8,
+
+        SystemRetain = 9,
+
+        /// <summary>
+        /// Системная самая быстрая память
+        /// </summary>
+        SystemRam = 10,
+
+        /// <summary>
+        /// Separated pool of memory used for visualization
+        /// </summary>
+        VisualizationRam = 11,
+
+        /// <summary>
+        /// If this type will be set, then compiler will copy variables to CONST pool and 
+        /// refer to them in visualization process
+        /// </summary>
+        VisualizationRom = 12,
+
+        /// <summary>
+        /// Resources that are used for visualization. Images, for example
+        /// </summary>
+        VisualizationResourcesRom = 13,
+
+        /// <summary>
+        /// Область памяти с назначенными имя и адресом для предачи/приёма значений регистров на прошивку
+        /// </summary>
+        Lora = 14
+    }
+}

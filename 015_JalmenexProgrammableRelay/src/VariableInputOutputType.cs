@@ -1,0 +1,9 @@
+namespace Jalmenex.ProgrammableRelay
+{
+    public enum VariableInputOutputType
+    {
+        Input = 0,
+
+        Output = 1
+    }
+}

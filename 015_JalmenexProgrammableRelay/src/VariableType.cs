@@ -1,0 +1,45 @@
+using System.ComponentModel;
+
+namespace Jalmenex.ProgrammableRelay
+{
+    /// <summary>
+    /// Value types. None, Byte, UInt, PointToObject and Boolean32 are hidden from browsing.
+    /// </summary>
+    public enum VariableType
+    {
+        [Browsable(false)]
+        [Description("")]
+        None = -1,
+
+        [MyDescription("String3")]
+        Boolean = 0,
+
+        [Browsable(false)]
+        Byte = 1,
+
+        [Browsable(false)]
+        UInt = 2,
+
+        [MyDescription("String4")]
+        Long = 3,
+
+        [MyDescription("String5")]
+        [BrowsableFloat]
+        Float = 4,
+
+        [MyDescription("String22")]
+        [BrowsableString]
+        [Browsable(false)]
+        PointToObject = 5,
+        
+        /// <summary>
+        /// Shares its description string with Boolean.
+        /// </summary>
+        [Browsable(false)]
+        [MyDescription("String3")]
+        Boolean32 = 6,
+
+        [MyDescription("Array")]
+        Array = 7
+    }
+}

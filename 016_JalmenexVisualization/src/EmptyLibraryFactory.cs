@@ -1,0 +1,26 @@
+namespace Jalmenex.Visualization;
+
+using System;
+
+using ExternalInterfaces.Interfaces;
+
+/// <summary>
+/// Library factory that does nothing, for documents without library components.
+/// </summary>
+public class EmptyLibraryFactory : ILibraryFactory
+{
+    #region Singleton
+
+    public static ILibraryFactory Instance { get; } = new EmptyLibraryFactory();
+
+    private EmptyLibraryFactory()
+    {
+    }
+
+    #endregion
+
+    public void InitializeLibrary(IDocumentContainerWithLibraryComponents documentContainer,
+        Type typeLibraryDocument)
+    {
+    }
+}

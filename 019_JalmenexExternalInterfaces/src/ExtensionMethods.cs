@@ -1,0 +1,119 @@
+using System;
+using System.ComponentModel;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using Jalmenex.ExternalInterfaces.Interfaces;
+
+namespace Jalmenex.ExternalInterfaces
+{
+	public static class ExtensionMethods
+	{
+		/// <summary>
+		/// Escapes markup characters, turns newlines into line breaks and drops other control or
+		/// unassigned characters. Empty input yields null.
+		/// </summary>
+		public static string ToHtml(this string text)
+		{
+			if (String.IsNullOrEmpty(text))
+			{
+				return null;
+			}
+
+			return Regex.Replace(text, @"[<>&]|[^\p{L}\p{N}\p{P}\p{S}\p{Z}]", match =>
+				{
+					switch (match.Value)
+					{
+						case "<":
+							return "&lt;";
+						case ">":
+							return "&gt;";
+						case "&":
+							return "&amp;";
+						case "\n":
+							return "<br/>";
+						default:
+							return string.Empty;
+					}
+				}, RegexOptions.Compiled);
+		}
+
+		/// <summary>
+		/// Strips all tags, turning only the exact break tag into a newline; it does not decode
+		/// entities, so it is not the inverse of ToHtml.
+		/// </summary>
+		public static string FromHtml(this string html)
+		{
+			if (String.IsNullOrEmpty(html))
+			{
+				return string.Empty;
+			}
+
+			return Regex.Replace(html, "<[^>]*>", match =>
+			{
+				return match.Value == "<br/>" ? Environment.NewLine : string.Empty;
+			}, RegexOptions.Compiled);
+		}
+
+		/// <summary>
+		/// DoubleBuffered is protected on Control, so it is set through reflection; controls
+		/// without it are left unchanged.
+		/// </summary>
+		public static void SetDoubleBuffered(this Control control, bool value)
+		{
+			PropertyInfo propertyInfo = control.GetType().GetProperty("DoubleBuffered", BindingFlags.Instance | BindingFlags.NonPublic);
+			propertyInfo?.SetValue(control, value, null);
+		}
+
+		/// <summary>
+		/// A converter that intercepts exceptions takes priority and its stored exception message
+		/// is released; otherwise the data error is returned on a new line, or an empty string.
+		/// </summary>
+		public static string GetDataError(this PropertyGrid propertyGrid, PropertyDescriptor propertyDescriptor)
+		{
+			if (propertyDescriptor == null)
+			{
+				throw new ArgumentNullException(nameof(propertyDescriptor));
+			}
+
+			var dataErrorMessage = GetDataErrorMessage(propertyGrid.SelectedObject, propertyDescriptor.Name);
+
+			if (propertyDescriptor.Converter is not IExceptionInterceptor exceptionInterceptor)
+			{
+				return dataErrorMessage != null
+					? Environment.NewLine + dataErrorMessage
+					: "";
+			}
+
+			return GetExceptionMessage(exceptionInterceptor);
+		}
+
+		private static string GetDataErrorMessage(object obj, string propertyName)
+		{
+			if (obj is not IDataErrorInfo dataErrorInfo)
+			{
+				return null;
+			}
+
+			return dataErrorInfo[propertyName];
+		}
+
+		private static string GetExceptionMessage(IExceptionInterceptor interceptor)
+		{
+			var exception = interceptor?.Release();
+			return exception?.GetBaseException().Message;
+		}
+
+		/// <summary>
+		/// Yields the parent chain starting with the direct parent; the last item yielded is always
+		/// null.
+		/// </summary>
+		public static System.Collections.Generic.IEnumerable<Control> GetParents(this Control control)
+		{
+			while (control != null)
+			{
+				yield return control = control.Parent;
+			}
+		}
+	}
+}

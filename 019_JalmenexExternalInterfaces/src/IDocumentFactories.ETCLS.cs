@@ -1,0 +1,28 @@
+using Nevron.Diagram;
+
+namespace Jalmenex.ExternalInterfaces
+{
+    public interface IDocumentFactories
+    {
+        void SetInitializatorLibraryFactory(LibraryBaseFactory factory);
+        void SetInputsOutputsFactory(InputsOutputsBaseFactory factory);
+        void SetSerializator(ISerializator serializator);
+    }
+
+    
+    public interface IElementState
+    {
+        /// <summary>
+        /// Takes the values pushed by CreateStateMemento, so they must be popped in the reverse of
+        /// that push order.
+        /// </summary>
+        void SetStateMemento(ElementStateMemento memento);
+        ElementStateMemento CreateStateMemento();
+    }
+
+
+    public interface ISerializator
+    {
+        bool Serialize(NDrawingDocument document);
+    }
+}

@@ -1,0 +1,10 @@
+namespace Jalmenex.ExternalInterfaces.Interfaces
+{
+    /// <summary>
+    /// Supplies a command for the given add-on host.
+    /// </summary>
+    public interface IAddOnModule
+    {
+        ICommandDescription GetCommand(IAddOnHost host);
+    }
+}

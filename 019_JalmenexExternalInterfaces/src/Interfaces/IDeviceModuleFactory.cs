@@ -1,0 +1,10 @@
+namespace Jalmenex.ExternalInterfaces.Interfaces
+{
+    /// <summary>
+    /// Creates a device module from its hardware name.
+    /// </summary>
+    public interface IDeviceModuleFactory
+    {
+        IModule CreateDeviceModule (string hardwareDev, IModuleHost host);
+    }
+}

@@ -1,0 +1,10 @@
+namespace Jalmenex.ExternalInterfaces.Interfaces
+{
+    /// <summary>
+    /// Creates a model for the given slot.
+    /// </summary>
+    public interface IModelFactory
+    {
+        IModelInfo CreateModel(int slotNumber);
+    }
+}
