@@ -8,5 +8,8 @@ namespace Jalmenex.General
         Any,
         Macro,
         Device,
+        StFunction,
+        StFunctionBlock,
+        VisualizationStyleType,
     }
 }

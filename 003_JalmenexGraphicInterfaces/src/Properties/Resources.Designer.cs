@@ -1,0 +1,62 @@
+namespace Jalmenex.GraphicInterfaces.Properties {
+    using System;
+    
+    /// <summary>
+    ///   A strongly-typed resource class, for looking up localized strings, etc.
+    /// </summary>
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "17.0.0.0")]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    internal class Resources {
+        
+        private static global::System.Resources.ResourceManager resourceMan;
+        
+        private static global::System.Globalization.CultureInfo resourceCulture;
+        
+        internal Resources() {
+        }
+        
+        /// <summary>
+        ///   Returns the cached ResourceManager instance used by this class.
+        /// </summary>
+        internal static global::System.Resources.ResourceManager ResourceManager {
+            get {
+                if (object.ReferenceEquals(resourceMan, null)) {
+                    resourceMan = new global::System.Resources.ResourceManager("Jalmenex.GraphicInterfaces.Properties.Resources", typeof(Resources).Assembly);
+                }
+                return resourceMan;
+            }
+        }
+        
+        /// <summary>
+        ///   Overrides the current thread's CurrentUICulture property for all
+        ///   resource lookups using this strongly typed resource class.
+        /// </summary>
+        internal static global::System.Globalization.CultureInfo Culture {
+            get {
+                return resourceCulture;
+            }
+            set {
+                resourceCulture = value;
+            }
+        }
+        
+        internal static string BooleanVariableTypeName {
+            get {
+                return ResourceManager.GetString("BooleanVariableTypeName", resourceCulture);
+            }
+        }
+        
+        internal static string FloatVariableTypeName {
+            get {
+                return ResourceManager.GetString("FloatVariableTypeName", resourceCulture);
+            }
+        }
+        
+        internal static string LongVariableTypeName {
+            get {
+                return ResourceManager.GetString("LongVariableTypeName", resourceCulture);
+            }
+        }
+    }
+}
