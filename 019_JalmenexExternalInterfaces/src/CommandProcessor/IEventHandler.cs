@@ -1,0 +1,7 @@
+namespace CommandProcessor
+{
+    public interface IEventHandler
+    {
+        void Handle(Event @event);
+    }
+}
