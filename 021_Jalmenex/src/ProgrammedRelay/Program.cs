@@ -621,9 +621,11 @@ namespace Jalmenex.ProgrammedRelay
         private void RestoreSplitterGrid()
         {
             // Reaches the private gridView field and the non-public MoveSplitterTo of PropertyGrid
-            // by reflection. If the field is not found, fi is null and the next line throws.
+            // by reflection. Mono's PropertyGrid has no such field; the splitter then stays put.
             Type t = propertyPort.GetType();
             FieldInfo fi = t.GetField("gridView", BindingFlags.Instance | BindingFlags.NonPublic);
+            if (fi == null)
+                return;
             Object gridView = fi.GetValue(propertyPort);
             Type t2 = gridView.GetType();
             // 180 is the label column width in pixels, out of a grid 282 pixels wide.

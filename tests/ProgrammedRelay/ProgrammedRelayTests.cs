@@ -1,0 +1,92 @@
+using System.ComponentModel;
+using System.IO;
+using System.IO.Ports;
+using System.Windows.Forms;
+using Jalmenex.ProgrammableRelay;
+using Jalmenex.ProgrammedRelay;
+
+namespace Jalmenex.Tests.ProgrammedRelay
+{
+    // Program.MainForm is Application.OpenForms[0]: forms of these tests must not open side by side.
+    [Collection("Forms")]
+    public class ProgrammedRelayTests
+    {
+        private static string Text(Network network)
+        {
+            return network.Name + ": " + string.Join("; ", network.Conditions.Select(c => $"{c.Inverse} {c.Source.StorageType} {c.Source.Index} {c.ConnectionType}"))
+                + " => " + string.Join("; ", network.Actions.Select(a => $"{a.ActionType} {a.Destination.StorageType} {a.Destination.Index} {string.Join(",", a.Parameters)}"));
+        }
+
+        [Fact]
+        public void RowsEditedInTheChainBuildTheNetworkAndTheListOfInputs()
+        {
+            using (var form = new Form1())
+            {
+                form.Show();
+                LogicForm chain = form.AddLogic("A");
+                var panel = (LogicPanelIF)chain.flowCommonPanel.Controls[1];
+                panel.AddRow();
+                ((ComboBox)panel.flowPanel.Controls.Find("Type", true)[1]).SelectedIndex = 1;
+                ((ComboBox)panel.flowPanel.Controls.Find("Contact", true)[1]).SelectedIndex = 2;
+
+                Network network = chain.BuildNetwork(true);
+                Assert.Equal(new[] { StorageType.Input, StorageType.Output }, network.Conditions.Select(c => c.Source.StorageType).ToArray());
+                Assert.Equal(new[] { 0, 2 }, network.Conditions.Select(c => c.Source.Index).ToArray());
+                Assert.Equal(new[] { ConnectionType.And, ConnectionType.None }, network.Conditions.Select(c => c.ConnectionType).ToArray());
+                Assert.Equal("F1, r3", chain.PtrLogic.Input);
+
+                // The minus button of the first row deletes it.
+                panel.OnDeleteRow(panel.flowPanel.Controls.Find("-", true)[0], EventArgs.Empty);
+                Assert.Equal("r3", chain.PtrLogic.Input);
+                Assert.Equal(ConnectionType.None, chain.BuildNetwork(true).Conditions.Single().ConnectionType);
+            }
+        }
+
+        [Fact]
+        public void SavedChainsOpenBackUnchanged()
+        {
+            var network = new Network { Name = "B", IsVisible = true };
+            network.AddCondition(StorageType.Temporal, 3, true, ConnectionType.Or);
+            network.AddCondition(StorageType.Output, 1, false, ConnectionType.None);
+            network.AddAction(StorageType.Output, 4, ActionType.Pulse, new[] { 500, 1500 });
+            network.AddAction(StorageType.Temporal, 2, ActionType.Reset, new[] { 0, 0 });
+            string file = Path.GetTempFileName();
+            using (var form = new Form1())
+            {
+                form.Show();
+                form.AddLogic("B").LoadNetwork(network);
+                form.bindingInput[0].Name = "Pump";
+                form.Save(file);
+                form.bindingInput[0].Name = null;
+                form.Open(file);
+
+                Assert.Equal(Text(network), Text(form.BuildNetworks().Single()));
+                Assert.Equal("Pump", form.bindingInput[0].Name);
+            }
+            File.Delete(file);
+        }
+
+        [Fact]
+        public void PortDialogPutsItsSettingsOntoTheDevice()
+        {
+            var device = new Device { PortName = "COM3", BaudRate = 19200, DataBits = 7, Parity = Parity.Even, StopBits = StopBits.Two, AddressDevice = 5 };
+            using (var dialog = new SettingSerialPort(device))
+            {
+                dialog.Show();
+                object settings = dialog.Controls.OfType<PropertyGrid>().Single().SelectedObject;
+                TypeDescriptor.GetProperties(settings)["Port"].SetValue(settings, "COM7");
+                dialog.AcceptButton.PerformClick();
+            }
+            Assert.Equal(new object[] { "COM7", 19200, 7, Parity.Even, StopBits.Two, 5 },
+                new object[] { device.PortName, device.BaudRate, device.DataBits, device.Parity, device.StopBits, device.AddressDevice });
+        }
+
+        [Fact]
+        public void PacketsAreSentAsHexDigits()
+        {
+            var output = new List<byte>();
+            Device.EncodeToJalmenex(new List<byte> { 0x0A, 0xFF, 0x55 }, output);
+            Assert.Equal("0AFF55", new string(output.Select(b => (char)b).ToArray()));
+        }
+    }
+}
