@@ -138,7 +138,7 @@ namespace Jalmenex.ProgrammedRelay
     {
       grid.AllowUserToAddRows = false;
       grid.AllowUserToDeleteRows = false;
-      grid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.AllCells;
+      grid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
       grid.DataSource = dataSource;
       grid.Dock = DockStyle.Fill;
       grid.RowHeadersVisible = false;
