@@ -1,5 +1,5 @@
 using System.Text.RegularExpressions;
-using DomainTemplates;
+using Jalmenex.General;
 
 namespace Jalmenex.ProgrammableRelay
 {

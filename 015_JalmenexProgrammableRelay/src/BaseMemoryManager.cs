@@ -4,7 +4,7 @@ using Jalmenex.ProgrammableRelay.Events;
 using Jalmenex.ProgrammableRelay.Helper;
 using Jalmenex.ProgrammableRelay.Interfaces;
 using Jalmenex.ProgrammableRelay.Properties;
-using DomainTemplates;
+using Jalmenex.General;
 
 namespace Jalmenex.ProgrammableRelay
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DomainTemplates;
 using Jalmenex.General;
 using Jalmenex.General.Interfaces;
 using Jalmenex.ProgrammableRelay.Interfaces;

@@ -71,7 +71,7 @@ namespace Jalmenex.ProgrammableRelay
             this._managerRam = memoryManager;
             // All program logic, variables and memory pools are delegated to this single main
             // logic generator. Parent links it back so that it can reach this composite.
-            this._generatorLogic = new GeneratorDefault(parametersFactory, generatorFacade, determineStorageByVariableReference, new InstanceMapBuilder(), isMain: true) { Parent = this };
+            this._generatorLogic = new GeneratorDefault(parametersFactory, generatorFacade, determineStorageByVariableReference, new InstanceMapBuilder()) { Parent = this };
             this._globalVariableDictionary = new GlobalVariableDictionary();
             // Containers are built once, on first access, and then cached. This lets Initialize
             // and GetContainers share the same numbered list.

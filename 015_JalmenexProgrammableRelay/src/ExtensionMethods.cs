@@ -11,6 +11,18 @@ namespace Jalmenex.ProgrammableRelay
     public static class ExtensionMethods
     {
         /// <summary>
+        /// Дополнить последовательность нулями до заданной длины
+        /// </summary>
+        /// <param name="bytes">байты</param>
+        /// <param name="count">длина</param>
+        /// <returns>байты, дополненные нулями; длинная последовательность не укорачивается</returns>
+        public static IEnumerable<byte> ComplementBytes(this IEnumerable<byte> bytes, int count)
+        {
+            var list = bytes.ToList();
+            return list.Concat(Enumerable.Repeat((byte)0, Math.Max(0, count - list.Count)));
+        }
+
+        /// <summary>
         /// Получить таблицу Modbus регистров
         /// </summary>
         /// <param name="networkStorages">области памяти</param>

@@ -761,7 +761,7 @@ namespace Jalmenex.ProgrammableRelay
                 memoryStream.WriteTo(stream);
                 if (_flashManager.Size > pool.Size)
                 {
-                    DomainTemplates.DomainEvents.RaiseWithDeferredCreation(() => new OutOfMemoryEvent(Properties.Resources.String25));
+                    General.DomainEvents.RaiseWithDeferredCreation(() => new OutOfMemoryEvent(Properties.Resources.String25));
                 }
                 reservedFlash = memoryStream.Length;
             }
@@ -1180,7 +1180,7 @@ namespace Jalmenex.ProgrammableRelay
             // While this scope is active, out-of-memory events raised during reservation are
             // replaced with an instance-specific message. The replacement ends when the scope is
             // disposed.
-            using(DomainTemplates.DomainEvents.ReplaceEvent<OutOfMemoryEvent>(_ => new OutOfMemoryEvent(Properties.Resources.InstanceOutOfMemory)))
+            using(General.DomainEvents.ReplaceEvent<OutOfMemoryEvent>(_ => new OutOfMemoryEvent(Properties.Resources.InstanceOutOfMemory)))
             {
                 foreach (var variable in variableTemplates
                 .SelectMany(item => item is VariableArrayTemplate arrayItem ? arrayItem.Elements : Enumerable.Repeat<VariableTemplate>(item, 1)))

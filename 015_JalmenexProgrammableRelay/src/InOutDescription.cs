@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
-using DomainTemplates;
 using Jalmenex.General;
 using Jalmenex.ProgrammableRelay.ContainersVer2;
 using Jalmenex.ProgrammableRelay.ContainersVer2.InputOutputDescriptions;

@@ -4,7 +4,7 @@ namespace Jalmenex.ProgrammableRelay {
     /// <summary>
     /// Блок памяти, выделенный в пуле памяти устройства.
     /// </summary>
-    public sealed class MemoryBlock : DomainTemplates.ValueObject<MemoryBlock>
+    public sealed class MemoryBlock : General.ValueObject<MemoryBlock>
     {
         /// <summary>
         /// Адрес начала блока данных.

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Jalmenex.ProgrammableRelay.Events;
+using Jalmenex.ProgrammableRelay.Exceptions;
 using Jalmenex.ProgrammableRelay.Properties;
 
 namespace Jalmenex.ProgrammableRelay
@@ -123,7 +124,7 @@ namespace Jalmenex.ProgrammableRelay
             // ahead, so counters can exceed the pool size.
             if ( ( size * elementCount ) > this.GetAvailableMemorySize() )
             {
-                DomainTemplates.DomainEvents.RaiseWithDeferredCreation( 
+                General.DomainEvents.RaiseWithDeferredCreation( 
                     () => new OutOfMemoryEvent( Resources.VariableOutOfMemory ) );
             }
 
@@ -213,7 +214,7 @@ namespace Jalmenex.ProgrammableRelay
                     // address is still assigned.
                     if ( this.longAllocated == this.longReserved )
                     {
-                        DomainTemplates.DomainEvents.RaiseWithDeferredCreation( 
+                        General.DomainEvents.RaiseWithDeferredCreation( 
                             () => new OutOfMemoryEvent( Resources.MemoryMustBeReservedBeforeAllocation ) );
                     }
 
@@ -235,7 +236,7 @@ namespace Jalmenex.ProgrammableRelay
                 {
                     if ( this.uintAllocated == this.uintReserved )
                     {
-                        DomainTemplates.DomainEvents.RaiseWithDeferredCreation( 
+                        General.DomainEvents.RaiseWithDeferredCreation( 
                             () => new OutOfMemoryEvent( Resources.MemoryMustBeReservedBeforeAllocation ) );
                     }
 
@@ -253,7 +254,7 @@ namespace Jalmenex.ProgrammableRelay
                 {
                     if ( this.byteAllocated == this.byteReserved )
                     {
-                        DomainTemplates.DomainEvents.RaiseWithDeferredCreation( 
+                        General.DomainEvents.RaiseWithDeferredCreation( 
                             () => new OutOfMemoryEvent( Resources.MemoryMustBeReservedBeforeAllocation ) );
                     }
 
@@ -420,7 +421,7 @@ namespace Jalmenex.ProgrammableRelay
 
             if ( size > this.GetAvailableMemorySize() )
             {
-                DomainTemplates.DomainEvents.RaiseWithDeferredCreation(
+                General.DomainEvents.RaiseWithDeferredCreation(
                     () => OutOfMemoryEvent.FromStorageType( this.StorageType ) );
             }
         }

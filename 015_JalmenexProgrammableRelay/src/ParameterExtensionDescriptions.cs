@@ -18,6 +18,13 @@ namespace Jalmenex.ProgrammableRelay {
     }
 
     /// <summary>
+    /// Расширение параметра, читаемое из xml-файла расширения.
+    /// </summary>
+    [Serializable]
+    public sealed class ParameterExtension : ParameterExtensionDescriptions {
+    }
+
+    /// <summary>
     /// Значение для перечисления в конкретном параметре.
     /// </summary>
     [Serializable]

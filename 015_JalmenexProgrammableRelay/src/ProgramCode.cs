@@ -350,7 +350,7 @@ namespace Jalmenex.ProgrammableRelay
                 // Если нет                - Flash
                 DeviceDescription.ExistTypeStorage(Generator.DeviceDescription, StorageType.Retain)
                     ? _generator.DetermineRetainVariableStorage(references)
-                    : StorageType.Flash);
+                    : StorageType.Constant);
 
             variable.Value = defaultValue;
 

@@ -213,7 +213,7 @@ namespace Jalmenex.ProgrammableRelay
     /// <summary>
     /// Содержит информацию о ячейке стека
     /// </summary>
-    public sealed class StackCell : DomainTemplates.Entity<Guid>
+    public sealed class StackCell : General.Entity<Guid>
     {
         private readonly Guid _uniqueId;
 
@@ -256,7 +256,7 @@ namespace Jalmenex.ProgrammableRelay
         {
             // A null simulator value is treated as 0; any type other than Float is converted as
             // Dword, four bytes.
-            var value = VariableValueConverter.Instance.ConvertFrom(variable.ValueSimulator ?? 0, variable.Template.ValueType == VariableType.Float ? VariableType.Float : VariableType.Dword); //Unit_32 == 4 байт
+            var value = VariableValueConverter.Instance.ConvertFrom(variable.ValueSimulator ?? 0, variable.Template.ValueType == VariableType.Float ? VariableType.Float : VariableType.Long); //Unit_32 == 4 байт
 
             return new StackCell(value, name);
         }

@@ -98,6 +98,18 @@ namespace Jalmenex.ProgrammableRelay {
             }
         }
 
+        public void SetSimulationValue(byte[] newValue) {
+            this.ValueSimulator = VariableValueConverter.Instance.ConvertTo(newValue, this.template.ValueType);
+        }
+
+        public void SetSimulationValue<TPrimitive>(TPrimitive newValue) {
+            this.ValueSimulator = newValue;
+        }
+
+        public void SetSimulationValue(string newValue) {
+            this.SetSimulationValue(VariableValueConverter.Instance.ConvertFrom(newValue, this.template.ValueType));
+        }
+
         private VariableTemplate template;
         public VariableTemplate Template {
             get {

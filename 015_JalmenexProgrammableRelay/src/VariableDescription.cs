@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using Jalmenex.General;
+using Jalmenex.General.Extensions;
 
 namespace Jalmenex.ProgrammableRelay
 {

@@ -8,7 +8,7 @@ namespace Jalmenex.General.Extensions
     /// <summary>
     /// This class has some usefull Extension methods
     /// </summary>
-    public sealed class ExtensionMethods
+    public static class ExtensionMethods
     {
 
         /// <summary>
@@ -17,7 +17,7 @@ namespace Jalmenex.General.Extensions
         /// <param name="text">text to cut</param>
         /// <param name="culture">culture to cut text</param>
         /// <returns></returns>
-        public static string SubString(string text, CultureInfo culture)
+        public static string SubString(this string text, CultureInfo culture)
         {
             if (!string.IsNullOrEmpty(text))
             {
@@ -41,10 +41,6 @@ namespace Jalmenex.General.Extensions
             }
             // Null, empty or untagged text comes back unchanged.
             return text;
-        }
-
-        private ExtensionMethods()
-        {
         }
     }
 }

@@ -16,8 +16,7 @@ namespace Jalmenex.General.Interfaces
 
         void SetSimulationValue(byte[] newValue);
 
-        void SetSimulationValue<TPrimitive>(TPrimitive newValue)
-            where TPrimitive : struct;
+        void SetSimulationValue<TPrimitive>(TPrimitive newValue);
 
         void SetSimulationValue(string newValue);
     }

@@ -1,4 +1,3 @@
-using System.Ext;
 using System.Collections.Generic;
 
 namespace Jalmenex.ProgrammableRelay.Containers

@@ -3,17 +3,15 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 
-using DomainTemplates;
+using Jalmenex.General;
 
 using Jalmenex.ProgrammableRelay.ContainersVer2.Events;
-using Jalmenex.ProgrammableRelay.Data;
 using Jalmenex.ProgrammableRelay.Exceptions;
 using Jalmenex.ProgrammableRelay.Factories;
 using Jalmenex.ProgrammableRelay.Generators;
 using Jalmenex.ProgrammableRelay.Helper;
 using Jalmenex.ProgrammableRelay.Interfaces;
 using Jalmenex.ProgrammableRelay.Properties;
-using Jalmenex.ProgrammableRelay.Series100;
 
 namespace Jalmenex.ProgrammableRelay.ContainersVer2
 {
@@ -119,6 +117,11 @@ namespace Jalmenex.ProgrammableRelay.ContainersVer2
 		protected override IVariableAddressPacker CreateVariableDescriptorPacker()
 		{
 			return new VariableAddressPackerVer2();
+		}
+
+		public override IEnumerable<ProgramCode> GetPrograms()
+		{
+			return _generatorLogic.GetPrograms();
 		}
 
 		protected internal override IEnumerable<BaseVariable> CreateVariablesByInputDescriptions()

@@ -3,14 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
 
-using DomainTemplates;
+using Jalmenex.General;
 
 using Jalmenex.ProgrammableRelay.Containers;
-using Jalmenex.ProgrammableRelay.Data;
 using Jalmenex.ProgrammableRelay.Generators;
 using Jalmenex.ProgrammableRelay.Helper;
 using Jalmenex.ProgrammableRelay.Properties;
-using Jalmenex.ProgrammableRelay.Series100;
 
 namespace Jalmenex.ProgrammableRelay.ContainersVer2
 {

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using DomainTemplates;
+using Jalmenex.General;
 
 namespace Jalmenex.ProgrammableRelay.ContainersVer2
 {

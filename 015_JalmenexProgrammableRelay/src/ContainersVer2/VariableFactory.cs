@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using DomainTemplates;
+using Jalmenex.General;
 using Jalmenex.ProgrammableRelay.Events;
 using Jalmenex.ProgrammableRelay.Factories;
 using Jalmenex.ProgrammableRelay.Properties;

@@ -1,5 +1,5 @@
 using System;
-using DomainTemplates;
+using Jalmenex.General;
 
 namespace Jalmenex.ProgrammableRelay.Events
 {

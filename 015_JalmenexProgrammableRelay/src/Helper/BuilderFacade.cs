@@ -2,8 +2,7 @@ using Jalmenex.ProgrammableRelay.Interfaces;
 using System;
 using System.Collections.Generic;
 using Jalmenex.General.Interfaces;
-using Jalmenex.ProgrammableRelay.MasterModbusStructures;
-using Jalmenex.ProgrammableRelay.Helper.VisualObjects;
+using Jalmenex.ProgrammableRelay.LowLevelStructures.MasterModbusStructures;
 
 namespace Jalmenex.ProgrammableRelay.Helper
 {
@@ -56,6 +55,16 @@ namespace Jalmenex.ProgrammableRelay.Helper
             _generatorSeries200.ReserveMemoryBlock(StorageType.Temporal, size);
         }
 
+        public void ReserveSystemRamMemoryBlock(int size)
+        {
+            _generatorSeries200.ReserveMemoryBlock(StorageType.SystemRam, size);
+        }
+
+        public void ReserveVisualizationRamMemoryBlock(int size)
+        {
+            _generatorSeries200.ReserveMemoryBlock(StorageType.VisualizationRam, size);
+        }
+
         public void Write(IList<byte> data)
         {
             _generatorSeries200.ManagerConstantMemory.Write(data);
@@ -66,7 +75,7 @@ namespace Jalmenex.ProgrammableRelay.Helper
             return _generatorSeries200.ManagerConstantMemory.GetLastId();
         }
 
-        public IEnumerable<DeviceModuleInfoAggregate> GetDeviceModules()
+        public IEnumerable<ExtensionModuleInfo> GetDeviceModules()
         {
             return _generatorSeries200.GetDeviceModules();
         }

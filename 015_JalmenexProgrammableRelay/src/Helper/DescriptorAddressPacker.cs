@@ -1,5 +1,6 @@
 using System;
 
+using Jalmenex.ProgrammableRelay.Exceptions;
 using Jalmenex.ProgrammableRelay.Interfaces;
 
 namespace Jalmenex.ProgrammableRelay.Helper

@@ -1,4 +1,5 @@
 using System;
+using Jalmenex.ProgrammableRelay.Exceptions;
 using Jalmenex.ProgrammableRelay.Interfaces;
 
 namespace Jalmenex.ProgrammableRelay.Helper

@@ -1,6 +1,4 @@
 using System.ComponentModel;
-using Jalmenex.ExternalInterfaces.Devices.Abstract;
-using Jalmenex.ExternalInterfaces.Enums;
 
 namespace Jalmenex.ProgrammableRelay.Modus
 {

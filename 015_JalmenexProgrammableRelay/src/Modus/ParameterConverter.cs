@@ -20,21 +20,21 @@ namespace Jalmenex.ProgrammableRelay.Modus
 
         public override bool GetStandardValuesSupported(ITypeDescriptorContext context)
         {
-            IParameterInfoEx info = ((IParameterPropertyDescriptor)context.PropertyDescriptor).Parameter;
+            IParameterInfoEx info = (IParameterInfoEx)((IParameterPropertyDescriptor)context.PropertyDescriptor).Parameter;
 
             return TypeIsEnum(info.TypeParameter);
         }
 
         public override bool GetStandardValuesExclusive(ITypeDescriptorContext context)
         {
-            IParameterInfoEx info = ((IParameterPropertyDescriptor)context.PropertyDescriptor).Parameter;
+            IParameterInfoEx info = (IParameterInfoEx)((IParameterPropertyDescriptor)context.PropertyDescriptor).Parameter;
 
             return TypeIsEnum(info.TypeParameter);
         }
 
         public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
         {
-            IParameterInfoEx info = ((IParameterPropertyDescriptor)context.PropertyDescriptor).Parameter;
+            IParameterInfoEx info = (IParameterInfoEx)((IParameterPropertyDescriptor)context.PropertyDescriptor).Parameter;
 
             System.Reflection.FieldInfo[] fields = info.TypeParameter.GetFields();
             SortedDictionary<int, object> values = new SortedDictionary<int, object>();
@@ -76,7 +76,7 @@ namespace Jalmenex.ProgrammableRelay.Modus
 
             if (propertyDescriptor != null)
             {
-                IParameterInfoEx parameter = propertyDescriptor.Parameter;
+                IParameterInfoEx parameter = (IParameterInfoEx)propertyDescriptor.Parameter;
 
                 try
                 {
@@ -160,7 +160,7 @@ namespace Jalmenex.ProgrammableRelay.Modus
         {
             if (context != null)
             {
-                IParameterInfoEx parameter = ((IParameterPropertyDescriptor)context.PropertyDescriptor).Parameter;
+                IParameterInfoEx parameter = (IParameterInfoEx)((IParameterPropertyDescriptor)context.PropertyDescriptor).Parameter;
 
                 //Если тип перечисления то вернем описание
                 if (value != null && TypeIsEnum(parameter.TypeParameter))

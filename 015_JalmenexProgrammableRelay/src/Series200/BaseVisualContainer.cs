@@ -3,6 +3,7 @@ namespace Jalmenex.ProgrammableRelay.Series200
     using System;
     using System.Collections.Generic;
 
+    using Jalmenex.ProgrammableRelay.Exceptions;
     using Jalmenex.ProgrammableRelay.Interfaces;
 
 

@@ -351,7 +351,7 @@ namespace Jalmenex.ProgrammableRelay.Series200
             MemoryPool pool = generator.GetMemoryPool(StorageType.Input);
             // Each module input variable becomes an area from its offset in the module structure
             // to its offset in the input pool; adjacent areas are then merged.
-            return generator.GetContainers().OfType<DeviceModuleContainer>().Select(container => new { container, structure = container.ModuleInfoFacade.Structure }).SelectMany(a => generator.GetVariables().OfType<DeviceModuleVariable>(), (a, variable) => new { a.container, a.structure, variable }).Where(a => a.variable.ModuleInfo == a.structure.moduleInfo).Where(a => a.variable.Template.StorageType == StorageType.Input).Select(a => new SyncTableArea(a.container.Number, a.variable.OffsetInStructure, a.variable.Address - pool.StartingAddress, Architecture.SizeOf(a.variable.Template.ValueType))).Optimize();
+            return generator.GetContainers().OfType<DeviceModuleContainer>().Select(container => new { container, structure = container.ModuleInfoFacade.Structure }).SelectMany(a => generator.GetVariables().OfType<DeviceModuleVariable>(), (a, variable) => new { a.container, a.structure, variable }).Where(a => a.variable.ModuleInfo == a.structure).Where(a => a.variable.Template.StorageType == StorageType.Input).Select(a => new SyncTableArea(a.container.Number, a.variable.OffsetInStructure, a.variable.Address - pool.StartingAddress, Architecture.SizeOf(a.variable.Template.ValueType))).Optimize();
         }
 
         /// <summary>

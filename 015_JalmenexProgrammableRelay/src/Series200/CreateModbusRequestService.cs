@@ -94,7 +94,7 @@ namespace Jalmenex.ProgrammableRelay.Series200
             {
                 // Sorting by function, register and bit makes neighbours in the list candidates
                 // for one contiguous request; each gets the next sequence number, e.g. 1, 2, 3.
-                return filteredSortedVariables.Where(v => v.GetReadFunction() != (byte)ModbusFunctions.None)
+                return filteredSortedVariables.Where(v => v.GetReadFunction() != (byte)Rs485ReadFunction.No)
                                               .OrderBy(v => v.GetReadFunction())
                                               .ThenBy(v => v.GetRegisterNumber())
                                               .ThenBy(v => v.Bit)
@@ -106,7 +106,7 @@ namespace Jalmenex.ProgrammableRelay.Series200
             {
                 // A variable is written only if it is written on change or has a start-writing
                 // descriptor; otherwise it is read-only here.
-                return filteredSortedVariables.Where(v => v.GetWriteFunction() != (byte)ModbusFunctions.None && 
+                return filteredSortedVariables.Where(v => v.GetWriteFunction() != (byte)Rs485WriteFunction.No && 
                                                           (v.WritedVariableToChanged || v.StartWritingVariableDescriptor != null))
                                               .OrderBy(v => v.GetWriteFunction())
                                               .ThenBy(v => v.GetRegisterNumber())
@@ -224,8 +224,8 @@ namespace Jalmenex.ProgrammableRelay.Series200
 
             return new[] 
             {
-                CreateMergedGroup(items.First(g => g.ReadFunction != (byte)ModbusFunctions.None), 
-                                  items.First(g => g.WriteFunction != (byte)ModbusFunctions.None))
+                CreateMergedGroup(items.First(g => g.ReadFunction != (byte)Rs485ReadFunction.No), 
+                                  items.First(g => g.WriteFunction != (byte)Rs485WriteFunction.No))
             };
         }
 

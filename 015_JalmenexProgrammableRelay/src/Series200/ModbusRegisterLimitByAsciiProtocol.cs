@@ -14,12 +14,12 @@ namespace Jalmenex.ProgrammableRelay.Series200
             // multi-register write gets 59, all other functions 125.
             switch (functionCode)
             {
-                case (byte)ModbusFunctions.ReadHoldingRegisters:
-                case (byte)ModbusFunctions.ReadInputRegisters:
+                case (byte)Rs485ReadFunction.OxO3:
+                case (byte)Rs485ReadFunction.OxO4:
                     // ASCII frames carry data as hex characters, so fewer registers fit than over
                     // RTU.
                     return 61;
-                case (byte)ModbusFunctions.PresetMultipleRegisters:
+                case (byte)Rs485WriteFunction.Ox1O:
                     return 59;
                 default:
                     return 125;

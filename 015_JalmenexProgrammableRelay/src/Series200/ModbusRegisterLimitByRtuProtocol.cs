@@ -15,7 +15,7 @@ namespace Jalmenex.ProgrammableRelay.Series200
             ushort result;
             switch (functionCode)
             {
-                case (byte)ModbusFunctions.PresetMultipleRegisters:
+                case (byte)Rs485WriteFunction.Ox1O:
                     result = 123;
                     break;
                 default:

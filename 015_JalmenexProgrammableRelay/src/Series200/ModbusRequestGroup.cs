@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-using DomainTemplates;
+using Jalmenex.General;
 
 namespace Jalmenex.ProgrammableRelay.Series200
 {

@@ -236,8 +236,8 @@ namespace Jalmenex.ProgrammableRelay.Series200
         internal static bool IsMultipleWriteFunctionCode(IModbusVariableInfo v)
         {
             var writeFunction = v.GetWriteFunction();
-            return writeFunction == (byte)ModbusFunctions.ForceSingleCoil ||
-                   writeFunction == (byte)ModbusFunctions.PresetSingleRegister;
+            return writeFunction == (byte)Rs485WriteFunction.OxO5 ||
+                   writeFunction == (byte)Rs485WriteFunction.OxO6;
         }
 
         private bool IsSameWritingTypeCode(IModbusVariableInfo v)

@@ -22,6 +22,7 @@ namespace Jalmenex.ProgrammableRelay.Series200
             // The address is the next free byte: the start address plus what has been written so
             // far.
             get { return _buffer.Count + _startingAddress; }
+            set { throw new NotSupportedException(); }
         }
 
         /// <summary>

@@ -1,5 +1,5 @@
 using System.IO;
-using DomainTemplates;
+using Jalmenex.General;
 
 namespace Jalmenex.ProgrammableRelay.Series200
 {

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using DomainTemplates;
+using Jalmenex.General;
 
 namespace Jalmenex.ProgrammableRelay.ContainersVer2.InputOutputDescriptions;
 

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using Jalmenex.General.Interfaces;
 using Jalmenex.ProgrammableRelay.Helper;
+using Jalmenex.ProgrammableRelay.Interfaces;
 using Jalmenex.ProgrammableRelay.Series200;
 
 namespace Jalmenex.ProgrammableRelay.LowLevelStructures.MasterModbusStructures

@@ -43,7 +43,7 @@ if (type == VariableType.Long && registerCount == 1)
 _varTypeAndBit = 0x01;
 else if (type == VariableType.Float || type == VariableType.Long && registerCount == 2)
 _varTypeAndBit = 0x02;
-else if (type == VariableType.Bit)
+else if (type == VariableType.Boolean)
 _varTypeAndBit = (byte)(0x00 | (bit << 4));
 else
 throw new NotSupportedException(string.Format(Properties.Resources.TypeNotDefined, type));
