@@ -1,4 +1,4 @@
-using DomainTemplates;
+using Jalmenex.General;
 using Jalmenex.LibraryGraphDisplay.ApplicationLayer.BoundaryObjects;
 using Jalmenex.LibraryGraphDisplay.ApplicationLayer.BoundaryObjects.Clipboard;
 using Jalmenex.LibraryGraphDisplay.ApplicationLayer.Interfaces;

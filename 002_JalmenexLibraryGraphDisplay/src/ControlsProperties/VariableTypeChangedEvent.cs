@@ -4,7 +4,7 @@ namespace Jalmenex.LibraryGraphDisplay.ControlsProperties
     /// Raised after a control's variable type changes, carrying both values so a handler can
     /// restore the old one.
     /// </summary>
-    internal class VariableTypeChangedEvent : DomainTemplates.DomainEvent
+    internal class VariableTypeChangedEvent : Jalmenex.General.DomainEvent
     {
         public global::Jalmenex.GraphicInterfaces.VariableType NewValue { get; }
         public global::Jalmenex.GraphicInterfaces.VariableType OldValue { get; }

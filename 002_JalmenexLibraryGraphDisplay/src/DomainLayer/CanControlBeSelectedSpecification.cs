@@ -1,5 +1,5 @@
 using System.Linq;
-using DomainTemplates;
+using Jalmenex.General;
 using Jalmenex.LibraryGraphDisplay.ControlsProperties.Models;
 using Jalmenex.LibraryGraphDisplay.Editors.Graphic;
 

@@ -1,4 +1,4 @@
-using Jalmenex.LibraryGraphDisplay.Controls.PropertyGridEditors;
+using Jalmenex.LibraryGraphDisplay.Classes;
 
 namespace Jalmenex.LibraryGraphDisplay.Enums
 {

@@ -12,7 +12,7 @@ using Jalmenex.LibraryGraphDisplay.ScreensTransitions;
 using Jalmenex.LibraryGraphDisplay.Tree.Commands;
 using Jalmenex.LibraryGraphDisplay.Tree.Models;
 using System.Collections;
-using DomainTemplates;
+using Jalmenex.General;
 using Jalmenex.LibraryGraphDisplay.ApplicationLayer.Interfaces;
 using Jalmenex.LibraryGraphDisplay.Properties;
 

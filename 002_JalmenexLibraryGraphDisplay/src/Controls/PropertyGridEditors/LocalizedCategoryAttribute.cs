@@ -2,7 +2,7 @@ using System.ComponentModel;
 using System.Resources;
 using Jalmenex.LibraryGraphDisplay.Properties;
 
-namespace Jalmenex.LibraryGraphDisplay.Controls.PropertyGridEditors
+namespace Jalmenex.LibraryGraphDisplay.Classes
 {
   internal sealed class LocalizableDisplayNameAttribute : DisplayNameAttribute
   {
@@ -27,6 +27,17 @@ namespace Jalmenex.LibraryGraphDisplay.Controls.PropertyGridEditors
     private static readonly ResourceManager rm = new ResourceManager(typeof(Resources));
 
     public LocalizableDescriptionAttribute(string key)
+      : base(rm.GetString(key))
+    {
+
+    }
+  }
+
+  internal sealed class LocalizableCategoryAttribute : CategoryAttribute
+  {
+    private static readonly ResourceManager rm = new ResourceManager(typeof(Resources));
+
+    public LocalizableCategoryAttribute(string key)
       : base(rm.GetString(key))
     {
 

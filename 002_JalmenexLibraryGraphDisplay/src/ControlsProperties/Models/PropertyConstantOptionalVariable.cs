@@ -2,7 +2,7 @@ using Jalmenex.GraphicInterfaces;
 using Jalmenex.LibraryGraphDisplay.Classes;
 using Jalmenex.LibraryGraphDisplay.ControlsProperties.Converters;
 using Jalmenex.LibraryGraphDisplay.ControlsProperties.Editors;
-using DomainTemplates;
+using Jalmenex.General;
 using Jalmenex.LibraryGraphDisplay.DomainLayer.Events;
 using Jalmenex.LibraryGraphDisplay.DomainLayer.Events.EventArgs;
 using Jalmenex.LibraryGraphDisplay.ExternalVariables;

@@ -1,7 +1,7 @@
 using System.Drawing;
 using System.IO;
 using System.Security.Cryptography;
-using DomainTemplates;
+using Jalmenex.General;
 
 namespace Jalmenex.LibraryGraphDisplay.DomainLayer.Images;
 

@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using DomainTemplates;
+using Jalmenex.General;
 
 namespace Jalmenex.LibraryGraphDisplay.DomainLayer.Styles;
 

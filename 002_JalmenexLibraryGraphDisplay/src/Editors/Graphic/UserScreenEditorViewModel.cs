@@ -44,7 +44,7 @@ using Jalmenex.LibraryGraphDisplay.Editors.Graphic.DeviceButtons.UserDialogsMana
 using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.Exceptions;
 using Jalmenex.LibraryGraphDisplay.Properties;
 
-using static DomainTemplates.DomainEvents;
+using static Jalmenex.General.DomainEvents;
 
 namespace Jalmenex.LibraryGraphDisplay.Editors.Graphic
 {

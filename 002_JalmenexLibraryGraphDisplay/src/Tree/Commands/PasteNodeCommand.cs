@@ -4,7 +4,7 @@ using System.Linq;
 using Jalmenex.LibraryGraphDisplay.Persistency;
 using Jalmenex.LibraryGraphDisplay.Tree.Models;
 using CommunityToolkit.Mvvm.Messaging;
-using DomainTemplates;
+using Jalmenex.General;
 using Jalmenex.GraphicInterfaces;
 using Jalmenex.LibraryGraphDisplay.Editors;
 using Jalmenex.LibraryGraphDisplay.Editors.Graphic;

@@ -2,7 +2,7 @@ using Jalmenex.LibraryGraphDisplay.Persistency;
 using System;
 using System.Linq;
 using CommunityToolkit.Mvvm.Messaging;
-using DomainTemplates;
+using Jalmenex.General;
 using Jalmenex.GraphicInterfaces;
 using Jalmenex.LibraryGraphDisplay.Editors;
 using Jalmenex.LibraryGraphDisplay.Editors.Graphic;

@@ -5,7 +5,7 @@ using System.ComponentModel.Design;
 using System.Linq;
 using System.Windows.Forms.Design;
 using System.Windows.Forms.Integration;
-using DomainTemplates;
+using Jalmenex.General;
 using Jalmenex.GraphicInterfaces;
 using Jalmenex.LibraryGraphDisplay.ApplicationLayer.EventHandlers;
 using Jalmenex.LibraryGraphDisplay.DomainLayer;

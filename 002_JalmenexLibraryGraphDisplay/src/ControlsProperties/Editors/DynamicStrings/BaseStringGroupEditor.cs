@@ -14,7 +14,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Forms.Design;
 using System.Windows.Forms.Integration;
-using DomainEvents = DomainTemplates.DomainEvents;
+using DomainEvents = Jalmenex.General.DomainEvents;
 
 namespace Jalmenex.LibraryGraphDisplay.ControlsProperties.Editors.DynamicStrings;
 
