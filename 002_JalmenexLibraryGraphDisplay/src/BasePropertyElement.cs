@@ -56,7 +56,7 @@ namespace Jalmenex.LibraryGraphDisplay
         public string Name { get; }
 
         [Browsable(false)]
-        public VariableType TypeProperty { get; }
+        public VariableType TypeProperty { get; set; }
 
         [Browsable(false)]
         public string DisplayName { get; set; }

@@ -1,6 +1,5 @@
 using Jalmenex.LibraryGraphDisplay.Editors;
 using Jalmenex.LibraryGraphDisplay.ExternalVariables;
-using Jalmenex.LibraryGraphDisplay.Scheme;
 using Jalmenex.LibraryGraphDisplay.Simulation;
 using Jalmenex.LibraryGraphDisplay.Tree;
 

@@ -8,7 +8,8 @@ namespace Jalmenex.LibraryGraphDisplay.Tree
     /// </summary>
     public interface IHostTreeManager
     {
-        void AddChildToNode(ITreeNode nodeToAdd, Guid parentNode, ITreeCommandsRepository repo);
+        void AddChildToNode(ITreeNode nodeToAdd, Guid parentNode, ITreeCommandsRepository repo, IVisualizationRoot visualizationRoot,
+            DomainLayer.Styles.IStyleRepository styleRepository, ApplicationLayer.Interfaces.IGroupStyleApplicationService groupStyleApplicationService);
 
         void RemoveChildFromNode(ITreeNode childNode, Guid parentNode);
 
