@@ -1,0 +1,26 @@
+// Stand-in for Nevron: namespaces the project imports but takes no type from.
+namespace Nevron { internal static class NamespaceMarker { } }
+namespace Nevron.Collections { internal static class NamespaceMarker { } }
+namespace Nevron.Collections.ListViewData { internal static class NamespaceMarker { } }
+namespace Nevron.Diagram { internal static class NamespaceMarker { } }
+namespace Nevron.Diagram.Batches { internal static class NamespaceMarker { } }
+namespace Nevron.Diagram.Extensions { internal static class NamespaceMarker { } }
+namespace Nevron.Diagram.NMeta { internal static class NamespaceMarker { } }
+namespace Nevron.Diagram.Shapes { internal static class NamespaceMarker { } }
+namespace Nevron.Diagram.WinForm { internal static class NamespaceMarker { } }
+namespace Nevron.Dom { internal static class NamespaceMarker { } }
+namespace Nevron.Filters { internal static class NamespaceMarker { } }
+namespace Nevron.GraphicsCore { internal static class NamespaceMarker { } }
+namespace Nevron.Licensing { internal static class NamespaceMarker { } }
+namespace Nevron.Presentation { internal static class NamespaceMarker { } }
+namespace Nevron.Presentation.Editor.Commands { internal static class NamespaceMarker { } }
+namespace Nevron.Presentation.View { internal static class NamespaceMarker { } }
+namespace Nevron.Serialization { internal static class NamespaceMarker { } }
+namespace Nevron.System { internal static class NamespaceMarker { } }
+namespace Nevron.UI { internal static class NamespaceMarker { } }
+namespace Nevron.UI.Drawing { internal static class NamespaceMarker { } }
+namespace Nevron.UI.Property { internal static class NamespaceMarker { } }
+namespace Nevron.UI.WinForm { internal static class NamespaceMarker { } }
+namespace Nevron.UI.WinForm.Controls { internal static class NamespaceMarker { } }
+namespace Nevron.UI.WinForm.Docking { internal static class NamespaceMarker { } }
+namespace Nevron.UI.WinForm.Editors { internal static class NamespaceMarker { } }
