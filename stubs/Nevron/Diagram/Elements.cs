@@ -230,6 +230,28 @@ namespace Nevron.Diagram
         public virtual void Translate(float dx, float dy) => Bounds = new NRectangleF(Bounds.X + dx, Bounds.Y + dy, Bounds.Width, Bounds.Height);
 
         public virtual bool HitTest(NPointF point) => Bounds.Contains(point);
+
+        /// <summary>Draws the outline with the stroke style (black, 1 px by default).</summary>
+        internal void DrawOutline(Graphics graphics, global::System.Drawing.Drawing2D.GraphicsPath path = null)
+        {
+            var stroke = Style?.StrokeStyle;
+            if (stroke != null && stroke.Width.Value <= 0) return;
+            using (var pen = new Pen(stroke?.Color ?? Color.Black, stroke?.Width.Value ?? 1))
+                if (path != null) graphics.DrawPath(pen, path); else graphics.DrawRectangle(pen, Bounds.X, Bounds.Y, Bounds.Width, Bounds.Height);
+        }
+
+        internal void Fill(Graphics graphics)
+        {
+            switch (Style?.FillStyle)
+            {
+                case NImageFillStyle image when image.Image != null:
+                    graphics.DrawImage(image.Image, Bounds.ToRectangleF());
+                    break;
+                case NColorFillStyle color:
+                    using (var brush = new SolidBrush(color.Color)) graphics.FillRectangle(brush, Bounds.ToRectangleF());
+                    break;
+            }
+        }
     }
 
     [Serializable]
@@ -250,6 +272,12 @@ namespace Nevron.Diagram
     {
         public NRectanglePath() { }
         public NRectanglePath(float x, float y, float width, float height) { Bounds = new NRectangleF(x, y, width, height); }
+
+        public override void Paint(NPaintContext context)
+        {
+            Fill(context.Graphics);
+            DrawOutline(context.Graphics);
+        }
     }
 
     public enum PathType { OpenFigure, ClosedFigure }
@@ -265,6 +293,8 @@ namespace Nevron.Diagram
         }
         [field: NonSerialized] public global::System.Drawing.Drawing2D.GraphicsPath Path { get; }
         public PathType Type { get; }
+
+        public override void Paint(NPaintContext context) => DrawOutline(context.Graphics, Path);
         public override void Translate(float dx, float dy)
         {
             using (var matrix = new global::System.Drawing.Drawing2D.Matrix()) { matrix.Translate(dx, dy); Path.Transform(matrix); }
@@ -279,6 +309,14 @@ namespace Nevron.Diagram
         public NTextPrimitive(string text, NRectangleF bounds) { Text = text; Bounds = bounds; }
         public NTextPrimitive(string text, float x, float y, float width, float height) : this(text, new NRectangleF(x, y, width, height)) { }
         public string Text { get; set; }
+
+        public override void Paint(NPaintContext context)
+        {
+            var color = (Style?.TextStyle?.FillStyle as NColorFillStyle)?.Color ?? Color.Black;
+            using (var brush = new SolidBrush(color))
+            using (var format = new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center })
+                context.Graphics.DrawString(Text ?? string.Empty, SystemFonts.DefaultFont, brush, Bounds.ToRectangleF(), format);
+        }
     }
 
     public enum ShapeElementsMask { None = 0, Ports = 1, Labels = 2, All = 3 }
@@ -350,6 +388,16 @@ namespace Nevron.Diagram
             target.UpdateModelBounds();
         }
 
+        /// <summary>Paints the primitives, or the bounds when there are none, then the labels.</summary>
+        public override void Paint(NPaintContext context)
+        {
+            var primitives = Primitives.Nodes.OfType<NDiagramElement>().ToList();
+            if (primitives.Count == 0) DrawOutline(context.Graphics);
+            foreach (var primitive in primitives) primitive.Paint(context);
+            if (labels != null)
+                foreach (var label in labels.Nodes.OfType<NDiagramElement>()) label.Paint(context);
+        }
+
         public bool CanBringForward() => ParentNode is NElementCollection owner && owner.IndexOfChild(this) < owner.ChildrenCount - 1;
 
         public void BringToFront()
@@ -377,6 +425,11 @@ namespace Nevron.Diagram
     {
         public NGroup() { Shapes.ParentNode = this; }
         public NShapeCollection Shapes { get; } = new NShapeCollection();
+
+        public override void Paint(NPaintContext context)
+        {
+            foreach (var shape in Shapes.Nodes.OfType<NDiagramElement>()) shape.Paint(context);
+        }
         public void UpdateModelBoundsFromShapes()
         {
             var models = Shapes.Nodes.OfType<NModel>().ToList();
@@ -420,6 +473,13 @@ namespace Nevron.Diagram
         {
             points = points.Select(p => new NPointF(p.X + dx, p.Y + dy)).ToArray();
             UpdateBoundsFromPoints();
+        }
+
+        public override void Paint(NPaintContext context)
+        {
+            if (points.Length < 2) return;
+            using (var pen = new Pen(Style?.StrokeStyle?.Color ?? Color.Black, Style?.StrokeStyle?.Width.Value ?? 1))
+                context.Graphics.DrawLines(pen, points.Select(p => p.ToPointF()).ToArray());
         }
 
         public override bool HitTest(NPointF point)
@@ -539,6 +599,15 @@ namespace Nevron.Diagram
         [field: NonSerialized] public event NNodePropertyEventHandler PropertyChanged;
 
         public NShape Shape => ParentNode?.ParentNode as NShape;
+
+        /// <summary>Writes the text in the middle of the shape.</summary>
+        public override void Paint(NPaintContext context)
+        {
+            var shape = Shape;
+            if (shape == null || string.IsNullOrEmpty(text)) return;
+            using (var format = new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center })
+                context.Graphics.DrawString(text, SystemFonts.DefaultFont, Brushes.Black, shape.Bounds.ToRectangleF(), format);
+        }
     }
 
     [Serializable]
