@@ -88,9 +88,7 @@ namespace Nevron.Diagram
     {
         private readonly List<INService> services = new List<INService>();
         public void AddService(INService service) { services.Add(service); service.Start(); }
-        public void RemoveService(INService service) { services.Remove(service); service.Stop(); }
         public INService GetServiceOfType(Type type) => services.FirstOrDefault(type.IsInstanceOfType);
-        public IEnumerable<INService> Services => services;
     }
 
     [Serializable]
@@ -172,9 +170,6 @@ namespace Nevron.Diagram
     public class NDrawingDocument : NDocument
     {
         public AutoBoundsMode AutoBoundsMode { get; set; }
-        public float Width { get; set; } = 800;
-        public float Height { get; set; } = 600;
-        public NGraphicsUnit MeasurementUnit { get; set; } = NGraphicsUnit.Pixel;
     }
 
     [Serializable]

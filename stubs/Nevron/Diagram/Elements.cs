@@ -63,13 +63,6 @@ namespace Nevron.Diagram
             Document?.OnNodeInserted(child);
         }
 
-        public virtual void InsertChild(int index, INNode child)
-        {
-            if (child is NDiagramElement element) element.ParentNode = this;
-            children.Insert(index, child);
-            Document?.OnNodeInserted(child);
-        }
-
         public virtual void RemoveChild(INNode child)
         {
             var document = Document;
@@ -83,8 +76,6 @@ namespace Nevron.Diagram
         {
             foreach (var child in children.ToArray()) RemoveChild(child);
         }
-
-        public INNode GetChildAt(int index) => children[index];
 
         public int IndexOfChild(INNode child) => children.IndexOf(child);
 
@@ -113,7 +104,6 @@ namespace Nevron.Diagram
     [Serializable]
     public class NPortCollection : NElementCollection
     {
-        public NPort DefaultInwardPort => Nodes.OfType<NPort>().FirstOrDefault();
     }
 
     [Serializable]
@@ -157,8 +147,6 @@ namespace Nevron.Diagram
     {
         public NAbilities(AbilitiesMask mask) { Mask = mask; }
         public AbilitiesMask Mask { get; set; }
-        public bool MoveX => (Mask & AbilitiesMask.ProtectMove) != 0;
-        public bool Delete => (Mask & AbilitiesMask.ProtectDelete) != 0;
     }
 
     [Flags]
@@ -350,6 +338,12 @@ namespace Nevron.Diagram
             if ((mask & ShapeElementsMask.Labels) != 0 && labels == null) labels = new NLabelCollection { ParentNode = this };
         }
 
+        public void DestroyShapeElements(ShapeElementsMask mask)
+        {
+            if ((mask & ShapeElementsMask.Ports) != 0) ports = null;
+            if ((mask & ShapeElementsMask.Labels) != 0) labels = null;
+        }
+
         /// <summary>Sets the bounds to the union of the primitives' bounds.</summary>
         public void UpdateModelBounds()
         {
@@ -429,13 +423,6 @@ namespace Nevron.Diagram
         public override void Paint(NPaintContext context)
         {
             foreach (var shape in Shapes.Nodes.OfType<NDiagramElement>()) shape.Paint(context);
-        }
-        public void UpdateModelBoundsFromShapes()
-        {
-            var models = Shapes.Nodes.OfType<NModel>().ToList();
-            if (models.Count == 0) return;
-            float left = models.Min(m => m.Bounds.Left), top = models.Min(m => m.Bounds.Top);
-            base.Bounds = new NRectangleF(left, top, models.Max(m => m.Bounds.Right) - left, models.Max(m => m.Bounds.Bottom) - top);
         }
     }
 

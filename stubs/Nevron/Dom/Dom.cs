@@ -1,6 +1,7 @@
 // Stand-in for Nevron Dom: node, element and service contracts and the node list.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Nevron.Filters;
 
 namespace Nevron.Dom
@@ -38,6 +39,17 @@ namespace Nevron.Dom
     {
         public NNodeList() { }
         public NNodeList(IEnumerable<INNode> nodes) : base(nodes) { }
+
+        public bool Exist(Func<INNode, bool> predicate) => this.Any(predicate);
+
+        /// <summary>The nodes of the given type, as an array of that type.</summary>
+        public Array ToArray(Type type)
+        {
+            var nodes = this.Where(type.IsInstanceOfType).ToArray();
+            var result = Array.CreateInstance(type, nodes.Length);
+            Array.Copy(nodes, result, nodes.Length);
+            return result;
+        }
 
         /// <summary>The nodes that pass the filter, in order.</summary>
         public NNodeList Filter(INFilter filter)

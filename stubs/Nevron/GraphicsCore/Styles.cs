@@ -74,13 +74,10 @@ namespace Nevron.GraphicsCore
 
     public enum VertAlign { Top, Center, Bottom }
 
-    public enum HorzAlign { Left, Center, Right }
-
     [Serializable]
     public class NStringFormatStyle
     {
         public VertAlign VertAlign { get; set; } = VertAlign.Center;
-        public HorzAlign HorzAlign { get; set; } = HorzAlign.Center;
     }
 
     [Serializable]
