@@ -83,12 +83,14 @@ namespace Nevron.Diagram
         internal void OnNodePropertyChanged(INNode node, string property) { if (Raising) NodePropertyChanged?.Invoke(new NNodePropertyEventArgs(node, property)); }
     }
 
+    /// <summary>The document's services; they are not saved with it.</summary>
     [Serializable]
     public class NServiceManager
     {
-        private readonly List<INService> services = new List<INService>();
-        public void AddService(INService service) { services.Add(service); service.Start(); }
-        public INService GetServiceOfType(Type type) => services.FirstOrDefault(type.IsInstanceOfType);
+        [NonSerialized] private List<INService> services;
+        private List<INService> Services => services ?? (services = new List<INService>());
+        public void AddService(INService service) { Services.Add(service); service.Start(); }
+        public INService GetServiceOfType(Type type) => Services.FirstOrDefault(type.IsInstanceOfType);
     }
 
     [Serializable]

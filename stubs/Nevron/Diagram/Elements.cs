@@ -327,9 +327,11 @@ namespace Nevron.Diagram
 
         public string Text { get => labels?.DefaultLabel.Text; set { if (labels == null) CreateShapeElements(ShapeElementsMask.Labels); labels.DefaultLabel.Text = value; } }
 
+        /// <summary>A shape starts with empty port and label collections.</summary>
         public NShape()
         {
             Primitives.ParentNode = this;
+            CreateShapeElements(ShapeElementsMask.All);
         }
 
         public void CreateShapeElements(ShapeElementsMask mask)
