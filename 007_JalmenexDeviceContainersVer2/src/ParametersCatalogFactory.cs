@@ -21,8 +21,9 @@ namespace Jalmenex.DeviceContainersVer2
         private readonly List<DescriptionItem> _descriptorNodes;
         private readonly List<DescriptionItem> _nodesWithValue;
         private readonly List<int> _linkedParameterIndexes;
-        private readonly FindDescriptorSectionService _findDescriptorNodeService;
+        private readonly IFindParameterDescriptorService _findDescriptorNodeService;
         private readonly FindPropertySectionService _findParameterPropertyService;
+        private readonly IDescriptionNodeSpecification _nodeSpecification;
         public ParametersCatalogFactory(IEnumerable<DescriptionItem> propertyNodes, IEnumerable<DescriptionItem> descriptorNodes, IEnumerable<DescriptionItem> nodesWithValue, int startModbusRegister = 0, IEnumerable<int> linkedParameterIndexes = null)
         {
             _startModbusRegister = startModbusRegister;
@@ -40,12 +41,22 @@ namespace Jalmenex.DeviceContainersVer2
         }
 
         /// <summary>
+        /// Only parameter nodes that satisfy <paramref name="nodeSpecification"/> become parameters.
+        /// </summary>
+        public ParametersCatalogFactory(IEnumerable<DescriptionItem> propertyNodes, IEnumerable<DescriptionItem> descriptorNodes, IFindParameterDescriptorService findDescriptorNodeService, int startModbusRegister, IDescriptionNodeSpecification nodeSpecification)
+            : this(propertyNodes, descriptorNodes, Enumerable.Empty<DescriptionItem>(), startModbusRegister)
+        {
+            _findDescriptorNodeService = findDescriptorNodeService;
+            _nodeSpecification = nodeSpecification;
+        }
+
+        /// <summary>
         /// Создает иерархию каталогов с параметрами.
         /// </summary>
         /// <param name="nodeCatalogs">Элементы описания, представляющих каталоги с параметрами.</param>
         /// <param name="stringValueConverter">Служит для преобразования значения заголовка каталога.</param>
         /// <returns>Перечисление каталогов.</returns>
-        public IEnumerable<ParametersCatalog> CreateCatalogWithParameters(IEnumerable<DescriptionItem> nodeCatalogs, TypeConverter stringValueConverter, AutoParamSettings autoParamSettings)
+        public IEnumerable<ParametersCatalog> CreateCatalogWithParameters(IEnumerable<DescriptionItem> nodeCatalogs, TypeConverter stringValueConverter, AutoParamSettings autoParamSettings, IComparer<Parameter> parameterComparer = null)
         {
             // Reads the whole input once before yielding, so the source is not enumerated again
             // while nested catalogs are built.
@@ -67,9 +78,11 @@ namespace Jalmenex.DeviceContainersVer2
                 var parameterNodes = paramTags.TryGetValue("NODE", out var node) ? node.WhereNodeContainsValue() : Enumerable.Empty<DescriptionItem>();
                 var catalogNodes = paramTags.TryGetValue("NODE_KAT", out var nodeKat) ? nodeKat : Enumerable.Empty<DescriptionItem>();
                 var parameters = CreateParameters(parameterNodes, _startModbusRegister).ToList();
+                if (parameterComparer != null)
+                    parameters = parameters.OrderBy(parameter => parameter, parameterComparer).ToList();
                 // Recursion builds nested catalogs with the same converter and settings; depth
                 // follows the description tree.
-                var catalogs = CreateCatalogWithParameters(catalogNodes, stringValueConverter, autoParamSettings).ToList();
+                var catalogs = CreateCatalogWithParameters(catalogNodes, stringValueConverter, autoParamSettings, parameterComparer).ToList();
                 // A catalog left with no visible parameters and no nonempty subcatalogs is not
                 // returned, so empty branches vanish from the tree.
                 if (!parameters.Any() && !catalogs.Any())
@@ -94,7 +107,7 @@ namespace Jalmenex.DeviceContainersVer2
                 var index = _nodesWithValue.IndexOf(node);
                 // Linked parameters are skipped by their position among nodes with values, not by
                 // identity.
-                if (_linkedParameterIndexes.Contains(index))
+                if (_linkedParameterIndexes.Contains(index) || _nodeSpecification?.IsSatisfied(node) == false)
                     continue;
 
                 var descriptorNode = _findDescriptorNodeService.FindByOpeningAttribute(node.GetPropertyValue("DESCRIPTOR"), _descriptorNodes);

@@ -34,6 +34,7 @@ namespace Jalmenex.DeviceContainersVer2.Entities
     }
   }
 
+#if AUTOPARAMSETTINGS_ENTITIES_COPY // a second copy of ValueObjects.AutoParamSettings, which is built (README)
   /// <summary>
   /// Start register and exponent offset from an AUTOPARAM section; missing values mean 0.
   /// </summary>
@@ -95,4 +96,5 @@ namespace Jalmenex.DeviceContainersVer2.Entities
       return $"{nameof(AutoParamSettings)} [{nameof(StartModbusRegister)}={StartModbusRegister}, {nameof(ExpOffset)}={ExpOffset}]";
     }
   }
+#endif
 }

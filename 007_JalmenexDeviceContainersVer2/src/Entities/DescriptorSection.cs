@@ -9,7 +9,7 @@ namespace Jalmenex.DeviceContainersVer2.Entities
   /// Typed access to a DESCRIPTOR node's "M0x.." properties; the setters return this so calls can
   /// chain.
   /// </summary>
-  public sealed class DescriptorSection
+  public sealed class DescriptorSection : DescriptorNode
   {
     public const string ValuePropertyName = "M0x06";
     readonly IGetCurrentLanguage _getCurrentLanguage;
@@ -46,7 +46,7 @@ namespace Jalmenex.DeviceContainersVer2.Entities
       return this;
     }
 
-    public int GetUniqueId()
+    public override int GetUniqueId()
     {
       // A missing unique id throws with the node in the message instead of returning a default.
       return Convert.ToInt32((DescriptorNode.GetPropertyValue("M0x0d") ?? throw new InvalidOperationException(string.Format(Resources.UniqueIdNotDefined, DescriptorNode))).ParseWithHexRecognitionAsInt());
@@ -143,7 +143,7 @@ namespace Jalmenex.DeviceContainersVer2.Entities
       return DescriptorNode.GetPropertyValue("M0x03");
     }
 
-    public CustomAttributes GetCustomAttributes()
+    public override CustomAttributes GetCustomAttributes()
     {
       return CustomAttributes.FromString(DescriptorNode.GetPropertyValue("M0x00"));
     }

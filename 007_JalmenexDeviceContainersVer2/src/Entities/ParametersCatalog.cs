@@ -49,6 +49,14 @@ namespace Jalmenex.DeviceContainersVer2.Entities
       return _parameters;
     }
 
+    /// <summary>
+    /// Parameters of this catalog, then those of all nested catalogs in tree order.
+    /// </summary>
+    public IEnumerable<Parameter> GetAllParameters()
+    {
+      return _parameters.Concat(GetAllNestedCatalogs().SelectMany(catalog => catalog.GetParameters()));
+    }
+
     public IEnumerable<ParametersCatalog> GetNestedCatalogs()
     {
       return _nestedCatalogs;

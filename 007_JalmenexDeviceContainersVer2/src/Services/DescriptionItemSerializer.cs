@@ -1,14 +1,17 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
+using System.Threading.Tasks;
 
 namespace Jalmenex.DeviceContainersVer2.Services
 {
   /// <summary>
-  /// Reads and writes description files as code page 1251 text.
+  /// Reads and writes description files as code page 1251 text; an instance uses its CodePage.
   /// </summary>
-  public sealed class DescriptionItemSerializer
+  public sealed class DescriptionItemSerializer : IDescriptionItemSerializer
   {
+    public int CodePage { get; set; } = 1251;
+
     public static IEnumerable<DescriptionItem> Deserialze(Stream stream)
     {
       var parser = new DescriptionParser();
@@ -22,6 +25,21 @@ namespace Jalmenex.DeviceContainersVer2.Services
     {
       var parser = new DescriptionParser();
       return Encoding.GetEncoding(1251).GetBytes(parser.Format(tags));
+    }
+
+    public IEnumerable<DescriptionItem> Deserialize(Stream stream)
+    {
+      return new DescriptionParser().Parse(new StreamReader(stream, Encoding.GetEncoding(CodePage), true).ReadToEnd());
+    }
+
+    public async Task<IEnumerable<DescriptionItem>> DeserializeAsync(Stream stream)
+    {
+      return new DescriptionParser().Parse(await new StreamReader(stream, Encoding.GetEncoding(CodePage), true).ReadToEndAsync());
+    }
+
+    IEnumerable<byte> IDescriptionItemSerializer.Serialize(IEnumerable<DescriptionItem> tags)
+    {
+      return Encoding.GetEncoding(CodePage).GetBytes(new DescriptionParser().Format(tags));
     }
   }
 }

@@ -20,5 +20,24 @@ namespace Jalmenex.DeviceContainersVer2.ValueObjects
         Exponent = 6,
 
         Enum = 7,
+
+        /// <summary>
+        /// Names the type converters use for the values above.
+        /// </summary>
+        NumHex = HexFormat,
+
+        NumBin = BitMask,
+
+        Ip4 = IpAddress,
+
+        StringFloat = Exponent,
+
+        NormalString = Default,
+
+        Display = NormalString,
+
+        ArbString = WithQuotes,
+
+        Raw = ArbString,
     }
 }
