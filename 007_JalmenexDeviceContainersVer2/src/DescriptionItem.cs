@@ -12,7 +12,7 @@ namespace Jalmenex.DeviceContainersVer2
     {
         public DescriptionItem(string tag, string value, IEnumerable<DescriptionItem> children = null)
         {
-            Tag = tag ?? throw new ArgumentNullException(nameof(tag));
+            Tag = tag;
             Value = value;
             Children = children?.ToList() ?? new List<DescriptionItem>();
         }
