@@ -66,13 +66,10 @@ namespace Nevron.Diagram
         public void Resume() => Status = ServiceStatus.Started;
         public void Restart() => Status = ServiceStatus.Started;
 
-        [field: NonSerialized] public event NNodeEventHandler NodeInserted;
         [field: NonSerialized] public event NNodeCancelEventHandler NodeRemoving;
         [field: NonSerialized] public event NNodeViewEventHandler NodeDoubleClick;
-        [field: NonSerialized] public event NNodePropertyEventHandler NodePropertyChanged;
 
         private bool Raising => Status == ServiceStatus.Started;
-        internal void OnNodeInserted(INNode node) { if (Raising) NodeInserted?.Invoke(new NNodeEventArgs(node)); }
         internal bool OnNodeRemoving(INNode node)
         {
             var args = new NNodeCancelEventArgs(node);
@@ -80,7 +77,6 @@ namespace Nevron.Diagram
             return !args.Cancel;
         }
         internal void OnNodeDoubleClick(INNode node, object view) { if (Raising) NodeDoubleClick?.Invoke(new NNodeViewEventArgs(node, view)); }
-        internal void OnNodePropertyChanged(INNode node, string property) { if (Raising) NodePropertyChanged?.Invoke(new NNodePropertyEventArgs(node, property)); }
     }
 
     /// <summary>The document's services; they are not saved with it.</summary>
@@ -157,15 +153,9 @@ namespace Nevron.Diagram
             SmartRefreshAllViews();
         }
 
-        internal void OnNodeInserted(INNode node)
-        {
-            EventSinkService.OnNodeInserted(node);
-            OnModified(node);
-        }
+        internal void OnNodeInserted(INNode node) => OnModified(node);
 
         internal bool OnNodeRemoving(INNode node) => EventSinkService.OnNodeRemoving(node);
-
-        internal void OnNodePropertyChanged(INNode node, string property) => EventSinkService.OnNodePropertyChanged(node, property);
     }
 
     [Serializable]
