@@ -48,20 +48,11 @@ namespace Nevron.UI.WinForm.Docking
         {
             Form = form;
             form.Controls.Add(documents);
-            documents.SelectedIndexChanged += (s, e) => ActiveDocumentChanged?.Invoke(this, EventArgs.Empty);
         }
 
         public Control Form { get; }
 
         public NUIDocument[] Documents => documents.TabPages.OfType<NUIDocument>().ToArray();
-
-        public NUIDocument ActiveDocument
-        {
-            get => documents.SelectedTab as NUIDocument;
-            set => documents.SelectedTab = value;
-        }
-
-        public event EventHandler ActiveDocumentChanged;
 
         /// <summary>Shows the panel at the given side, with a splitter between it and the documents.</summary>
         public void AddDockingPanel(NDockingPanel panel, DockStyle dock)
