@@ -38,5 +38,22 @@ namespace Jalmenex.GraphicInterfaces
         /// Действия над переменной.
         /// </summary>
         VariableManipulation = SetToTrue | SetToFalse | InvertValue | KeepTrueWhenActive,
+
+        /// <summary>
+        /// Имена действий в формате визуализации (011).
+        /// </summary>
+        Screen = ScreenTransition,
+        BitSet = SetToTrue,
+        BitReset = SetToFalse,
+
+        /// <summary>
+        /// Увеличение переменной.
+        /// </summary>
+        Plus = 0x20,
+
+        /// <summary>
+        /// Уменьшение переменной.
+        /// </summary>
+        Minus = 0x40,
     }
 }

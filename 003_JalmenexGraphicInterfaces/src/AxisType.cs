@@ -15,5 +15,15 @@ namespace Jalmenex.GraphicInterfaces
         /// Ось Y.
         /// </summary>
         Y = 2,
+
+        /// <summary>
+        /// Ось без диапазона значений (ось X).
+        /// </summary>
+        Normal = X,
+
+        /// <summary>
+        /// Ось с диапазоном значений (ось Y).
+        /// </summary>
+        Stepped = Y,
     }
 }

@@ -32,6 +32,16 @@ namespace Jalmenex.GraphicInterfaces {
         /// <summary>
         /// Перечисление уровней доступа.
         /// </summary>
-        AccessLevelsEnum = 5
+        AccessLevelsEnum = 5,
+
+        /// <summary>
+        /// Формат Pakbus.
+        /// </summary>
+        Pakbus = 6,
+
+        /// <summary>
+        /// Формат Pkhmi.
+        /// </summary>
+        Pkhmi = 7
     }
 }

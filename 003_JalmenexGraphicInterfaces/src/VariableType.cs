@@ -32,5 +32,38 @@ namespace Jalmenex.GraphicInterfaces
         /// </summary>
         [System.ComponentModel.Browsable(false)]
         Numerical = Integer | Float | Short,
+
+        /// <summary>
+        /// Names of the same types used by the visualization format (011), and the property value
+        /// types it writes.
+        /// </summary>
+        [System.ComponentModel.Browsable(false)]
+        Bit = Boolean,
+        [System.ComponentModel.Browsable(false)]
+        Int16 = Short,
+        [System.ComponentModel.Browsable(false)]
+        I16 = Short,
+        [System.ComponentModel.Browsable(false)]
+        Int32 = Integer,
+        [System.ComponentModel.Browsable(false)]
+        I32 = Integer,
+        [System.ComponentModel.Browsable(false)]
+        Real = Float,
+        [System.ComponentModel.Browsable(false)]
+        Uint8 = Byte,
+        [System.ComponentModel.Browsable(false)]
+        UInt16 = 0x40,
+        [System.ComponentModel.Browsable(false)]
+        U16 = UInt16,
+        [System.ComponentModel.Browsable(false)]
+        UInt32 = 0x80,
+        [System.ComponentModel.Browsable(false)]
+        Bool = 0x100,
+        [System.ComponentModel.Browsable(false)]
+        String = 0x200,
+        [System.ComponentModel.Browsable(false)]
+        Text = String,
+        [System.ComponentModel.Browsable(false)]
+        Composite = 0x400,
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Jalmenex.BinaryVisualizationFormat.Domain;
 using Jalmenex.GraphicInterfaces;
 
@@ -52,6 +53,20 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters
         /// Keyed by the screen's Id, so GetTransitionForScreen takes that same screen guid.
         /// </summary>
         public void AddIdForScreensTransitions(IUserGraphicScreen transition, ushort id) => _transitionToVid[transition.Id] = id;
+
+        /// <summary>
+        /// Gives ids to the screens in the given order, then to the current theme, then to each
+        /// variable the user screens bind, with whether the display may write it.
+        /// </summary>
+        public void AssignIdsToVisualizationEntities(IEnumerable<IGraphicScreen> screens, IReadOnlyThemeManager themeManager, IIdGenerator idGenerator)
+        {
+            var screensList = screens.ToList();
+            _screensToVid = screensList.ToDictionary(screen => screen.Id, _ => idGenerator.GetNextId());
+            _themesToVid[themeManager.CurrentTheme.Id] = idGenerator.GetNextId();
+            var boundVariables = screensList.OfType<IUserGraphicScreen>().ToList().SelectAllBindedVariables().ToList();
+            VariablesInUse = boundVariables.Select(variable => _selector.GetVariableById(variable.Id)).ToList();
+            _varIdTable = boundVariables.ToDictionary(variable => variable.Id, variable => (idGenerator.GetNextId(), variable.IsReadWrite));
+        }
 
         /// <summary>
         /// Returns U16 and I16 variables first, then I32, then Float; Bool variables and any other

@@ -1,4 +1,5 @@
 using Jalmenex.BinaryVisualizationFormat.Domain;
+using Jalmenex.BinaryVisualizationFormat.Domain.Constants;
 using Jalmenex.GraphicInterfaces;
 using System;
 using System.Collections.Generic;
@@ -35,7 +36,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
                 CreateScreenAttributes(target.TargetId) : 
                 CreateVariableAttributes(target.TargetId, target.Type);
 
-            return new FormatObject(new List<FormatObject>(), attributes, (byte) VisualizationObjectType.Action, _idGenerator.GetNextId());
+            return new FormatObject(new List<FormatObject>(), attributes, VisualObjectTypeId.Action, _idGenerator.GetNextId());
         }
 
         #endregion

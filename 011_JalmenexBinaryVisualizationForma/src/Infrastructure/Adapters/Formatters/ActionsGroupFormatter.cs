@@ -1,4 +1,5 @@
 using Jalmenex.BinaryVisualizationFormat.Domain;
+using Jalmenex.BinaryVisualizationFormat.Domain.Constants;
 using Jalmenex.GraphicInterfaces;
 using System;
 using System.Linq;
@@ -37,7 +38,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
             // the same one ActionFormatter uses.
             var attrFormat = new FormatAttribute((byte)ActionFormatter.ActionTypeAttribute, valueTypeByte, new byte[] { 0 });
             // Any version other than 1 selects the version 2 list type.
-            byte objectType = _formatVersion == 1 ? (byte)VisualizationObjectType.ActionList : (byte)VisualizationObjectType.ActionListVer2;
+            byte objectType = _formatVersion == 1 ? VisualObjectTypeId.Action : VisualObjectTypeId.GroupActions;
             return new FormatObject(childs, new[] { attrFormat }.ToList(), objectType, _idGenerator.GetNextId());
         }
 

@@ -1,4 +1,5 @@
 using Jalmenex.BinaryVisualizationFormat.Domain;
+using Jalmenex.BinaryVisualizationFormat.Domain.Constants;
 using Jalmenex.GraphicInterfaces;
 using System;
 using System.Collections.Generic;
@@ -29,7 +30,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
         public FormatObject MakeFormattedObject(IEnumerable<IActionGroup> valueToFormat)
         {
             var actionToFormat = valueToFormat ?? throw new ArgumentNullException(nameof(valueToFormat));
-            return new FormatObject(ConvertAndRegisterGroups(actionToFormat).ToList(), new List<FormatAttribute>(), (byte) VisualizationObjectType.ActionListCollection, _idGenerator.GetNextId());
+            return new FormatObject(ConvertAndRegisterGroups(actionToFormat).ToList(), new List<FormatAttribute>(), VisualObjectTypeId.ActionsCollection, _idGenerator.GetNextId());
         }
 
         #endregion

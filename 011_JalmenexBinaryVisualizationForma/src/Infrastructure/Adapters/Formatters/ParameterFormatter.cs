@@ -2,6 +2,7 @@ using JalmenexFormatTreePacker;
 using System;
 using System.Collections.Generic;
 using Jalmenex.BinaryVisualizationFormat.Domain;
+using Jalmenex.BinaryVisualizationFormat.Domain.Constants;
 using Jalmenex.GraphicInterfaces;
 using Jalmenex.GraphicInterfaces.Enums;
 
@@ -125,7 +126,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
         private void AddFormat(IParameter parameter, List<FormatAttribute> attributes)
         {
             FormatAttribute parameterFormat =
-                new FormatAttribute((byte)ParameterPropertyId.ValueType,
+                new FormatAttribute(ParameterAttributeId.DisplayFormat,
                     AttributeFormatter.ValueTypeAndAttributeToSingleByte(1,
                         AttributeFormatter.GetValueTypeBinary(typeof(byte))),
                     _typeConverters[typeof(byte)]((byte)parameter.Format, null));
@@ -136,7 +137,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
         {
             // Only the StringListItem format carries a reference to its string group, written as
             // the group's id bytes.
-            if (parameter.Format == ParameterDisplayFormat.StringListItem)
+            if (parameter.Format == ParameterDisplayFormat.List)
             {
                 FormatAttribute dynamicStringListVariable =
                     new FormatAttribute(7,
