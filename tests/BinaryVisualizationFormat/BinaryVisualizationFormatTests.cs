@@ -1,9 +1,12 @@
+using System.IO;
 using Jalmenex.BinaryVisualizationFormat;
 using Jalmenex.BinaryVisualizationFormat.Application;
 using Jalmenex.BinaryVisualizationFormat.Application.ResourceCalculators;
 using Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters;
 using Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters;
 using Jalmenex.BinaryVisualizationFormat.Infrastructure.Details;
+using Jalmenex.DeviceContainersVer2;
+using Jalmenex.DeviceContainersVer2.Services;
 using Jalmenex.GraphicInterfaces;
 using JalmenexFormatTreePacker;
 
@@ -32,9 +35,12 @@ namespace Jalmenex.Tests.BinaryVisualizationFormat
         }
 
         // Joined as 002's FormatterFactory and ScreenDisplayFacade join them.
+        static VisualizationFormatter CreateFormatter(Root root) =>
+            new VisualizationFormatter(root, Types, root, new ConvertersManager(root.Encoding).TypeConverters, new DeviceImageManager(), root);
+
         static CalculateDisplayResourcesService CreateCalculator(Root root, IVisualizationGraphSerializer serializer)
         {
-            var formatter = new VisualizationFormatter(root, Types, root, new ConvertersManager(root.Encoding).TypeConverters, new DeviceImageManager(), root);
+            var formatter = CreateFormatter(root);
             var library = new VisualizationLibraryHandleWrapper(Native.LoadVisualizationLib(LibraryPath));
             return new CalculateDisplayResourcesService(formatter, serializer, new CalculateVisualizationSizeService(library));
         }
@@ -61,17 +67,38 @@ namespace Jalmenex.Tests.BinaryVisualizationFormat
 
         static IEnumerable<FormatObject> All(FormatObject o) => new[] { o }.Concat(o.ChildFormatObjects.SelectMany(All));
 
+        // The device container as the package holds it, before the build adds the visualization's variables.
+        const string Container = "[GENERAL]\r\nNAME = VISU\r\n[/GENERAL]\r\n[PROPERTIES]\r\n[/PROPERTIES]\r\n[DESCRIPTORS]\r\n[/DESCRIPTORS]\r\n[NODE_KAT]\r\nVALUE = NULL\r\n[/NODE_KAT]\r\n";
+
+        class CompilationResources : ICompilationResourcesManager
+        {
+            public readonly List<(byte[] Resource, ushort Address, string Name)> Resources = new List<(byte[], ushort, string)>();
+            public readonly List<(Guid Variable, string Container, int Node, bool IsInput)> Links = new List<(Guid, string, int, bool)>();
+            public void AddCompiledResource(IEnumerable<byte> resource, ushort address, string name) => Resources.Add((resource.ToArray(), address, name));
+            public void AddVariableLinkToNodeInExpFile(Guid variable, string containerName, int nodeIndex, bool isInput) => Links.Add((variable, containerName, nodeIndex, isInput));
+        }
+
         [Fact]
-        public void VisualizationImageHoldsTheTreeByTheFormatRules()
+        public void BuildWritesTheImageTreeAndTheContainerNodes()
         {
             var root = CreateRoot();
-            var serializer = new RecordingSerializer();
-            CreateCalculator(root, serializer).CalculateMemoryUsage(root);
+            var package = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Directory.CreateDirectory(package);
+            File.WriteAllText(Path.Combine(package, root.VisualizationContainerPath), Container);
+            var resources = new CompilationResources();
 
+            // Joined as 002's SlotDisplayFacade joins it.
+            new BuildVisualizationService(new DeviceVisualizationFileSettings(0x4000), CreateFormatter(root), new VisualizationGraphSerializer(), package,
+                new SaveVisualizationDataService(), new VisualizationContainerFileService(root, package), new DescriptionItemSerializer()).Build(resources, root);
+
+            var image = File.ReadAllBytes(Path.Combine(package, "VisuConfig.bin"));
+            var registered = resources.Resources.Single();
+            Assert.Equal(image, registered.Resource);
+            Assert.Equal(((ushort)0x4000, "VisuConfig.bin"), (registered.Address, registered.Name));
             var at = 0;
-            var tree = Unpack(serializer.Bytes, ref at);
-            Assert.Equal(serializer.Bytes.Length, at);
-            Assert.Equal(serializer.Graph.ToString(), tree.ToString());
+            var tree = Unpack(image, ref at);
+            Assert.Equal(image.Length, at);
+            Assert.Equal(File.ReadAllText(Path.Combine(package, "ConfigBin.txt")), tree.ToString());
 
             Assert.Equal(Types.GetObjectTypeId("Visualization"), tree.TypeId);
             Assert.Equal(All(tree).Count(), All(tree).Select(o => o.InstanceId).Distinct().Count());
@@ -95,6 +122,13 @@ namespace Jalmenex.Tests.BinaryVisualizationFormat
             Assert.Equal(4 << 3 | 2, reference.ValueType); // a UInt16 value (4) that refers to a variable (2)
             Assert.Equal(BitConverter.GetBytes(variable.InstanceId), reference.Value);
             Assert.Empty(screens.ChildFormatObjects[1].ChildFormatObjects.Single().ChildFormatObjects);
+
+            Assert.Equal((root.Variables[0].Id, "VISU", 0, true), resources.Links.Single());
+            Assert.Equal(Container, File.ReadAllText(Path.Combine(package, root.VisualizationContainerTemplatePath)));
+            var container = new DescriptionItemSerializer().Deserialize(File.OpenRead(Path.Combine(package, root.VisualizationContainerPath))).ToList();
+            var node = container.GetNodes("NODE_KAT").Single().Children.Single();
+            Assert.Equal(("VISU_P0", "P0", "DES_P0"), (node.GetPropertyValue("PROPERTY"), node.GetPropertyValue("VALUE"), node.GetPropertyValue("DESCRIPTOR")));
+            Assert.Equal("UNSIGNED", container.GetItemWithChildren().GetNodes("PROPERTY").Single().GetPropertyValue("TYPE"));
         }
 
         [Fact]
