@@ -135,7 +135,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
 
         private void AddStringGroolIfExists(IParameter parameter, List<FormatAttribute> attributes)
         {
-            // Only the StringListItem format carries a reference to its string group, written as
+            // Only the List format carries a reference to its string group, written as
             // the group's id bytes.
             if (parameter.Format == ParameterDisplayFormat.List)
             {
