@@ -18,6 +18,13 @@ namespace Jalmenex.ProgrammableRelay
         OxO3 = 3,
 
         [MyDescription("ReadFunc_OxO4")]
-        OxO4 = 4
+        OxO4 = 4,
+
+        ReadNone = No,
+        ReadAllNetworkFunctions = No,
+        ReadCoils = OxO1,
+        ReadDiscreteInputs = OxO2,
+        ReadHoldingRegisters = OxO3,
+        ReadInputRegisters = OxO4
     }
 }

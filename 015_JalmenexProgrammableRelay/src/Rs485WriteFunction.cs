@@ -18,6 +18,13 @@ namespace Jalmenex.ProgrammableRelay
         OxOf = 15,
 
         [MyDescription("Write_Func_Ox1O")]
-        Ox1O = 16
+        Ox1O = 16,
+
+        WriteNone = No,
+        WriteAllNetworkFunctions = No,
+        WriteSingleCoil = OxO5,
+        WriteSingleRegister = OxO6,
+        WriteMultipleCoils = OxOf,
+        WriteMultipleRegisters = Ox1O
     }
 }

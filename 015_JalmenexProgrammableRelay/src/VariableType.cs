@@ -40,6 +40,11 @@ namespace Jalmenex.ProgrammableRelay
         Boolean32 = 6,
 
         [MyDescription("Array")]
-        Array = 7
+        Array = 7,
+
+        Coil = 8,
+        DiscreteInput = 9,
+        InputRegister = 10,
+        HoldingRegister = 11
     }
 }

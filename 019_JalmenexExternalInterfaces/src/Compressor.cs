@@ -263,7 +263,7 @@ namespace Jalmenex.ExternalInterfaces
             // An empty directory means the current directory. The trailing separator stops a base
             // such as "C:\out" from also matching "C:\outside".
             var basePath = Path.GetFullPath(string.IsNullOrEmpty(directory) ? "." : directory);
-            if (!Path.EndsInDirectorySeparator(basePath))
+            if (basePath[basePath.Length - 1] != Path.DirectorySeparatorChar && basePath[basePath.Length - 1] != Path.AltDirectorySeparatorChar)
             {
                 basePath += Path.DirectorySeparatorChar;
             }
@@ -282,7 +282,18 @@ namespace Jalmenex.ExternalInterfaces
         public static void ExtractToDirectory(string directory, string zipFileName)
         {
             // Existing files in the directory are overwritten.
-            ZipFile.ExtractToDirectory(zipFileName, directory, true);
+            using (var archive = ZipFile.OpenRead(zipFileName))
+            {
+                foreach (var entry in archive.Entries)
+                {
+                    var entryPath = GetEntryPath(directory, entry.FullName);
+                    Directory.CreateDirectory(Path.GetDirectoryName(entryPath));
+                    if (entry.Name.Length > 0)
+                    {
+                        entry.ExtractToFile(entryPath, true);
+                    }
+                }
+            }
         }
 
         private static void SeekStream(this Stream stream, SeekOrigin origin = SeekOrigin.Begin)

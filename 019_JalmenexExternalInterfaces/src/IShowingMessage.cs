@@ -9,5 +9,7 @@ namespace Jalmenex.ExternalInterfaces
     public interface IShowingMessage
     {
         DialogResult ShowMessage(string text, MessageBoxButtons buttons, Image image);
+
+        DialogResult ShowErrorMessageWithDetails(System.Exception exception, string title = null);
     }
 }

@@ -66,7 +66,7 @@ namespace Jalmenex.ExternalInterfaces
         /// <summary>
         /// Создать выполненную задачу.
         /// </summary>
-        public static Task<T> GetCompletedTask<T>(T value)
+        public static Task<T> GetCompletedTask<T>(this T value)
         {
             var tcs = new TaskCompletionSource<T>();
             tcs.SetResult(value);

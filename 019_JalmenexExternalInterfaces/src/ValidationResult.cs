@@ -3,7 +3,7 @@ namespace Jalmenex.ExternalInterfaces
     /// <summary>
     /// Результат проверки значения.
     /// </summary>
-    public sealed class ValidationResult
+    public class ValidationResult
     {
         #region field
         /// <summary>

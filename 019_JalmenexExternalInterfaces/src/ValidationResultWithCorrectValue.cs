@@ -4,8 +4,6 @@ namespace Jalmenex.ExternalInterfaces;
 /// </summary>
 public sealed class ValidationResultWithCorrectValue : ValidationResult
 {
-    public object CorrectValue { get; }
-
     public ValidationResultWithCorrectValue(bool result, object correctValue, string message = null) : base(result, message)
     {
         CorrectValue = correctValue;

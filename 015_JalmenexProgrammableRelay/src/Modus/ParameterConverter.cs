@@ -1,3 +1,4 @@
+using Jalmenex.ExternalInterfaces;
 using Jalmenex.General;
 using Jalmenex.ProgrammableRelay.Properties;
 using System;

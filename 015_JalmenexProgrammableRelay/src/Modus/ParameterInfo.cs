@@ -4,6 +4,7 @@ namespace Jalmenex.ProgrammableRelay.Modus
     using System.Collections.Generic;
     using System.ComponentModel;
     using System.Xml.Serialization;
+    using Jalmenex.ExternalInterfaces;
     using Jalmenex.General;
     using Jalmenex.ProgrammableRelay.Properties;
     /// <summary>

@@ -70,4 +70,13 @@ namespace Jalmenex.ExternalInterfaces.Annotations
     /// </summary>
     [AttributeUsage(AttributeTargets.Method, Inherited = true)]
     public sealed class PureAttribute : Attribute { }
+
+    [AttributeUsage(AttributeTargets.All)]
+    public sealed class NotNullAttribute : Attribute { }
+
+    [AttributeUsage(AttributeTargets.Parameter | AttributeTargets.Method)]
+    public class PathReferenceAttribute : Attribute { }
+
+    [AttributeUsage(AttributeTargets.Method)]
+    public sealed class NotifyPropertyChangedInvocatorAttribute : Attribute { }
 }

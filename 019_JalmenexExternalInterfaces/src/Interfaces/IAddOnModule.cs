@@ -1,3 +1,5 @@
+using Jalmenex.General.Interfaces;
+
 namespace Jalmenex.ExternalInterfaces.Interfaces
 {
     /// <summary>

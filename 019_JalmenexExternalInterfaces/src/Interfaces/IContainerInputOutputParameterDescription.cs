@@ -1,5 +1,3 @@
-using Jalmenex.ProgrammableRelay.ContainersVer2.ModuleBases;
-
 namespace Jalmenex.ExternalInterfaces.Interfaces;
 /// <summary>
 /// Describes a container input or output parameter; limits and defaults are kept as strings.

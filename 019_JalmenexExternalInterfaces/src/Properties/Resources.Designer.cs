@@ -632,5 +632,107 @@ namespace Jalmenex.ExternalInterfaces.Properties {
                 return ResourceManager.GetString("Yes", resourceCulture);
             }
         }
+        
+        public static string ArchiveContentNotDefine {
+            get {
+                return ResourceManager.GetString("ArchiveContentNotDefine", resourceCulture);
+            }
+        }
+        
+        public static string Device {
+            get {
+                return ResourceManager.GetString("Device", resourceCulture);
+            }
+        }
+        
+        public static string DiscoverSomeSeparators {
+            get {
+                return ResourceManager.GetString("DiscoverSomeSeparators", resourceCulture);
+            }
+        }
+        
+        public static string ImageResourceNotFound {
+            get {
+                return ResourceManager.GetString("ImageResourceNotFound", resourceCulture);
+            }
+        }
+        
+        public static string MinusMustBeAtFirst {
+            get {
+                return ResourceManager.GetString("MinusMustBeAtFirst", resourceCulture);
+            }
+        }
+        
+        public static string NoName {
+            get {
+                return ResourceManager.GetString("NoName", resourceCulture);
+            }
+        }
+        
+        public static string NotImplementInterface {
+            get {
+                return ResourceManager.GetString("NotImplementInterface", resourceCulture);
+            }
+        }
+        
+        public static string ShouldHaltMarquee {
+            get {
+                return ResourceManager.GetString("ShouldHaltMarquee", resourceCulture);
+            }
+        }
+        
+        public static string StringLengthExceeded {
+            get {
+                return ResourceManager.GetString("StringLengthExceeded", resourceCulture);
+            }
+        }
+        
+        public static string TwoEntriesMatchPattern {
+            get {
+                return ResourceManager.GetString("TwoEntriesMatchPattern", resourceCulture);
+            }
+        }
+        
+        public static string WrongFloatFormat {
+            get {
+                return ResourceManager.GetString("WrongFloatFormat", resourceCulture);
+            }
+        }
+        
+        public static string WrongSymbols {
+            get {
+                return ResourceManager.GetString("WrongSymbols", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Ищет локализованный ресурс типа System.Drawing.Bitmap.
+        /// </summary>
+        public static System.Drawing.Bitmap Copy_16 {
+            get {
+                object obj = ResourceManager.GetObject("Copy_16", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Ищет локализованный ресурс типа System.Drawing.Bitmap.
+        /// </summary>
+        public static System.Drawing.Bitmap Delete_16 {
+            get {
+                object obj = ResourceManager.GetObject("Delete_16", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Ищет локализованный ресурс типа System.Drawing.Bitmap.
+        /// </summary>
+        public static System.Drawing.Bitmap Paste_16 {
+            get {
+                object obj = ResourceManager.GetObject("Paste_16", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
     }
 }
