@@ -13,7 +13,7 @@ namespace Jalmenex.LibraryGraphDisplay
     /// и события его изменения. Наследники задают отображение значения в окне свойств.
     /// </summary>
     [Serializable]
-    public abstract class BasePropertyElement : IElementProperty, IFormatterType
+    public abstract class BasePropertyElement : IElementProperty, IFormatterType, ICloneable
     {
         protected object _value;
         protected object _defaultValue;
@@ -27,13 +27,13 @@ namespace Jalmenex.LibraryGraphDisplay
         }
 
         /// <summary>
-        /// Копия другого свойства (тот же идентификатор, значение и описание).
+        /// Копия другого свойства (значение и описание) со своим идентификатором.
         /// </summary>
         protected BasePropertyElement(BasePropertyElement other)
         {
             Name = other.Name;
             TypeProperty = other.TypeProperty;
-            Id = other.Id;
+            Id = Guid.NewGuid();
             DisplayName = other.DisplayName;
             Description = other.Description;
             Category = other.Category;
@@ -95,6 +95,11 @@ namespace Jalmenex.LibraryGraphDisplay
         public virtual bool IsValueDefault() => Equals(Value, DefaultValue);
 
         public virtual bool ShouldSerializeValue() => !IsValueDefault();
+
+        /// <summary>
+        /// A copy through the copy constructor that every property type declares.
+        /// </summary>
+        public object Clone() => Activator.CreateInstance(GetType(), this);
 
         public void SetValidator(BasePropertyValidator validator)
         {

@@ -3604,5 +3604,111 @@ namespace Jalmenex.LibraryGraphDisplay.Properties {
                 return ResourceManager.GetString("ZoomResetTooltip", resourceCulture);
             }
         }
+        
+        public static string ImageBoxImageSelectionTitle {
+            get {
+                return ResourceManager.GetString("ImageBoxImageSelectionTitle", resourceCulture);
+            }
+        }
+        
+        public static string ImgPreviewLogic {
+            get {
+                return ResourceManager.GetString("ImgPreviewLogic", resourceCulture);
+            }
+        }
+        
+        public static string TooltipDocument {
+            get {
+                return ResourceManager.GetString("TooltipDocument", resourceCulture);
+            }
+        }
+        
+        public static string TypeNotSupportedWith1Argument {
+            get {
+                return ResourceManager.GetString("TypeNotSupportedWith1Argument", resourceCulture);
+            }
+        }
+        
+        public static string VariableReferenceMessage {
+            get {
+                return ResourceManager.GetString("VariableReferenceMessage", resourceCulture);
+            }
+        }
+        
+        public static string WrongTypeMessage {
+            get {
+                return ResourceManager.GetString("WrongTypeMessage", resourceCulture);
+            }
+        }
+        
+        public static System.Drawing.Bitmap AlignOnBottom_16 {
+            get {
+                object obj = ResourceManager.GetObject("AlignOnBottom_16", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap AlignOnCenter_16 {
+            get {
+                object obj = ResourceManager.GetObject("AlignOnCenter_16", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap AlignOnLeft_16 {
+            get {
+                object obj = ResourceManager.GetObject("AlignOnLeft_16", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap AlignOnMiddle_16 {
+            get {
+                object obj = ResourceManager.GetObject("AlignOnMiddle_16", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap AlignOnRight_16 {
+            get {
+                object obj = ResourceManager.GetObject("AlignOnRight_16", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap AlignOnTop_16 {
+            get {
+                object obj = ResourceManager.GetObject("AlignOnTop_16", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap MoveControlDown_16 {
+            get {
+                object obj = ResourceManager.GetObject("MoveControlDown_16", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap MoveControlToBack_16 {
+            get {
+                object obj = ResourceManager.GetObject("MoveControlToBack_16", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap MoveControlToFront_16 {
+            get {
+                object obj = ResourceManager.GetObject("MoveControlToFront_16", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap MoveControlUp_16 {
+            get {
+                object obj = ResourceManager.GetObject("MoveControlUp_16", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
     }
 }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Jalmenex.LibraryGraphDisplay.Classes;
 
 
-namespace Jalmenex.LibraryGraphDisplay.Models.Properties
+namespace Jalmenex.LibraryGraphDisplay.ControlsProperties
 {
     /// <summary>
     /// Property collection for displaying in PropertyGrid.

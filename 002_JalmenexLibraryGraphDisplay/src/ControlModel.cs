@@ -1,0 +1,78 @@
+using System;
+using System.ComponentModel;
+using Jalmenex.GraphicInterfaces;
+using Jalmenex.LibraryGraphDisplay.ControlsProperties;
+using Jalmenex.LibraryGraphDisplay.DomainLayer.Interfaces;
+using Jalmenex.LibraryGraphDisplay.Factories;
+
+namespace Jalmenex.LibraryGraphDisplay
+{
+    /// <summary>
+    /// Элемент управления экрана: тип из библиотеки элементов и набор его свойств.
+    /// </summary>
+    [Serializable]
+    public abstract class ControlModel : IControl, IPropertyProvider, INotifyPropertyChanged, ICloneable
+    {
+        /// <summary>
+        /// Свойство с именем, которое пользователь дал элементу.
+        /// </summary>
+        public const string UserNameProperty = "Name";
+
+        protected readonly string _type;
+        protected readonly string _title;
+        protected readonly PropertyCollection _propList;
+
+        protected ControlModel(string type, string title, IEnumerable<PropertyElementFactory> properties)
+            : this(type, title, new PropertyCollection(properties.Select(item => item.Create())))
+        {
+        }
+
+        protected ControlModel(string type, string title, PropertyCollection propList)
+        {
+            _type = type;
+            _title = title;
+            _propList = propList;
+            foreach (var property in _propList)
+            {
+                property.ValueChanged += (sender, args) => OnPropertyChanged(property.Name);
+            }
+        }
+
+        [field: NonSerialized]
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public Guid Id { get; } = Guid.NewGuid();
+
+        public string Type => _type;
+
+        public string Name => _type;
+
+        /// <summary>
+        /// Имя, данное пользователем, или название элемента в библиотеке.
+        /// </summary>
+        public string Title => GetProperty(UserNameProperty)?.Value?.ToString() ?? _title;
+
+        public IEnumerable<IElementProperty> Properties => _propList;
+
+        public virtual bool IsSetsVariableBindingToReadonly => false;
+
+        /// <summary>
+        /// null, если у элемента нет свойства с таким именем.
+        /// </summary>
+        public BasePropertyElement GetProperty(string name) => _propList.FirstOrDefault(property => property.Name == name);
+
+        public BasePropertyElement TryGetProperty(string name) => GetProperty(name);
+
+        public void VerifyValue(ref object value, IPropertyValidator validator)
+        {
+            validator?.Validate(ref value, this);
+        }
+
+        public abstract object Clone();
+
+        protected void OnPropertyChanged(string name)
+        {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
+        }
+    }
+}
