@@ -101,6 +101,19 @@ namespace Jalmenex.LibraryGraphDisplay
         /// </summary>
         public object Clone() => Activator.CreateInstance(GetType(), this);
 
+        /// <summary>
+        /// The property grid reads a member of this property (Value, or another one a descendant shows).
+        /// </summary>
+        internal void OnPropertyGetValue(Classes.PropertySpecEventArgs args)
+        {
+            args.Value = args.Property.GetValue(this);
+        }
+
+        internal void OnPropertySetValue(Classes.PropertySpecEventArgs args)
+        {
+            args.Property.SetValue(this, args.Value);
+        }
+
         public void SetValidator(BasePropertyValidator validator)
         {
             Validator = validator;

@@ -1,4 +1,5 @@
 using Jalmenex.LibraryGraphDisplay.Classes;
+using LocalizationStrings = Jalmenex.LibraryGraphDisplay.Properties.Resources;
 
 namespace Jalmenex.LibraryGraphDisplay.Enums;
 
