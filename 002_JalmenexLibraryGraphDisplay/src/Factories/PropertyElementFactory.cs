@@ -6,7 +6,7 @@ namespace Jalmenex.LibraryGraphDisplay.Factories
     using Jalmenex.LibraryGraphDisplay.Classes;
     using Jalmenex.LibraryGraphDisplay.Enums;
     using Jalmenex.LibraryGraphDisplay.Properties;
-    using Jalmenex.ProgrammableRelay;
+    using Jalmenex.GraphicInterfaces;
 
     [Serializable]
     public sealed class PropertyElementFactory

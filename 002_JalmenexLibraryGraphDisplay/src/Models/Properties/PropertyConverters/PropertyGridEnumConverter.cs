@@ -4,7 +4,7 @@ using System.Globalization;
 using System.Reflection;
 
 
-namespace Jalmenex.LibraryGraphDisplay.Models.Properties.PropertyConverters
+namespace Jalmenex.LibraryGraphDisplay.ControlsProperties.Converters
 {
     /// <summary>
     /// Converter between enum values and their descriptions.

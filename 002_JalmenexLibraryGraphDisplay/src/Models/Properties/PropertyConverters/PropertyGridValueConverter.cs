@@ -2,11 +2,10 @@ using System;
 using System.ComponentModel;
 using System.Globalization;
 using System.Threading;
-using Jalmenex.General;
 using Jalmenex.LibraryGraphDisplay.Classes;
-using Jalmenex.ProgrammableRelay;
+using Jalmenex.GraphicInterfaces;
 
-namespace Jalmenex.LibraryGraphDisplay.Models.Properties.PropertyConverters
+namespace Jalmenex.LibraryGraphDisplay.ControlsProperties.Converters
 {
     /// <summary>
     /// Конвертер свойства (переменной)
@@ -36,15 +35,15 @@ namespace Jalmenex.LibraryGraphDisplay.Models.Properties.PropertyConverters
             // to the caller and is not stored.
             var property = ((ElementPropertyDescriptor)context.PropertyDescriptor).PropertyElement;
 
-            var controlElement = context.Instance as IControlElement;
-            // Any instance that is not an IControlElement is rejected, including null.
+            var controlElement = context.Instance as IControl;
+            // Any instance that is not an IControl is rejected, including null.
             if (controlElement == null) throw new ArgumentNullException("ControlElementPropertyEditors is null");
 
             try
             {
                 // value is passed by ref, so deserialization sees whatever VerifyValue leaves in
                 // it; validation must stay first.
-                controlElement.VerifyValue(ref value, property.PropertyValidator);
+                controlElement.VerifyValue(ref value, property.Validator);
                 // The text is parsed into the property's declared TypeProperty.
                 return ValuesDeserializer.GetConcreteValueFromString(value, property.TypeProperty);
             }                

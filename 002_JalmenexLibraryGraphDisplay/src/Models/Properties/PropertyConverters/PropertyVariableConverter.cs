@@ -1,11 +1,11 @@
 using System;
 using System.ComponentModel;
 using System.Globalization;
-using Jalmenex.ProgrammableRelay;
+using Jalmenex.GraphicInterfaces;
 using Jalmenex.LibraryGraphDisplay.Properties;
 
 
-namespace Jalmenex.LibraryGraphDisplay.Models.Properties.PropertyConverters
+namespace Jalmenex.LibraryGraphDisplay.ControlsProperties.Converters
 {
     /// <summary>
     /// Variable converter.
@@ -27,7 +27,7 @@ namespace Jalmenex.LibraryGraphDisplay.Models.Properties.PropertyConverters
             {
                 // Anything that is not a variable descriptor, null included, is shown as the
                 // EmptyVariable resource text; a descriptor is shown by its own ToString.
-                if (!(value is IVariableDescriptor))
+                if (!(value is IVariable))
                 {
                     return Resources.EmptyVariable;
                 }
