@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Controls;
 using System.Windows.Media;
+using Jalmenex.GraphicInterfaces;
 using Jalmenex.LibraryGraphDisplay.Classes;
 using Jalmenex.LibraryGraphDisplay.ControlsProperties;
 using Jalmenex.LibraryGraphDisplay.Editors.Graphic;

@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using Jalmenex.GraphicInterfaces;
 using Jalmenex.LibraryGraphDisplay.GraphicStyles;
 using Jalmenex.LibraryGraphDisplay.Editors.Graphic;
 using Jalmenex.LibraryGraphDisplay.Properties;

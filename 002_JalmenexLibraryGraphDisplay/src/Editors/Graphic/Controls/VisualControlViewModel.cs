@@ -7,6 +7,7 @@ using System.Windows.Media;
 using System.Windows.Controls;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Ioc;
+using Jalmenex.GraphicInterfaces;
 using Jalmenex.LibraryGraphDisplay.ControlsProperties;
 using Jalmenex.LibraryGraphDisplay.Controls.Adorners;
 using Jalmenex.LibraryGraphDisplay.Factories;
