@@ -1,11 +1,11 @@
 using Jalmenex.GraphicInterfaces;
-using Jalmenex.LibraryGraphDisplay.Interfaces;
+using Jalmenex.LibraryGraphDisplay.ExternalVariables;
 using Jalmenex.LibraryGraphDisplay.Properties;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace Jalmenex.LibraryGraphDisplay.Models
+namespace Jalmenex.LibraryGraphDisplay.DeviceActions
 {
 	/// <summary>
 	/// Ordered list of actions; Actions is the public read view and ActionsList is the editable one
@@ -13,7 +13,19 @@ namespace Jalmenex.LibraryGraphDisplay.Models
 	/// </summary>
 	class ActionGroup : IActionGroup, IVariableContainer
 	{
-		private readonly List<IAction> _actionsList = new List<IAction>();
+		private readonly List<IAction> _actionsList;
+
+		public ActionGroup()
+			: this(Enumerable.Empty<IAction>())
+		{
+		}
+
+		public ActionGroup(IEnumerable<IAction> actions)
+		{
+			_actionsList = actions.ToList();
+		}
+
+		public event EventHandler ValueChanged;
 
 		public IEnumerable<IAction> Actions 
 		{
@@ -31,15 +43,40 @@ namespace Jalmenex.LibraryGraphDisplay.Models
 			}
 		}
 
-		public IEnumerable<Guid> Variables
+		public IEnumerable<IVariable> Variables
 		{
 			get
 			{
-				// Lists the ids of read and write variable targets so the group can report which
-				// variables it uses.
-				return Actions
-					.Where(a => (ActionType.ReadVariable | ActionType.WriteVariable).HasFlag(a.Type))
-					.Select(a => a.TargetId);
+				// The variables of the actions that carry one.
+				return Actions.OfType<IActionWithVariable>().Select(a => a.Variable);
+			}
+		}
+
+		public bool IsNotEmpty()
+		{
+			return _actionsList.Any();
+		}
+
+		public void AddAction(IAction action)
+		{
+			_actionsList.Add(action);
+			ValueChanged?.Invoke(this, EventArgs.Empty);
+		}
+
+		public void RemoveAction(IAction action)
+		{
+			if (_actionsList.Remove(action))
+			{
+				ValueChanged?.Invoke(this, EventArgs.Empty);
+			}
+		}
+
+		public void RemoveVariables(IEnumerable<Guid> variablesToRemove)
+		{
+			var ids = variablesToRemove.ToList();
+			if (_actionsList.RemoveAll(a => a is IActionWithVariable withVariable && ids.Contains(withVariable.Variable.Id)) > 0)
+			{
+				ValueChanged?.Invoke(this, EventArgs.Empty);
 			}
 		}
 
