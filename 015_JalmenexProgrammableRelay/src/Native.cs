@@ -33,6 +33,12 @@ namespace Jalmenex.ProgrammableRelay{
         [DllImport ("DeviceInternalFunctions_x64.dll" , EntryPoint = "GetPidInstanceSize" , CallingConvention = CallingConvention.Cdecl)]
         private static extern int GetPidInstanceSize64();
 
+        [DllImport ("DeviceInternalFunctions_x86.dll" , EntryPoint = "GetPidValveInstanceSize" , CallingConvention = CallingConvention.Cdecl)]
+        private static extern int GetPidValveInstanceSize32();
+
+        [DllImport ("DeviceInternalFunctions_x64.dll" , EntryPoint = "GetPidValveInstanceSize" , CallingConvention = CallingConvention.Cdecl)]
+        private static extern int GetPidValveInstanceSize64();
+
         /// <summary>
         /// Both libraries export the same entry points; the C# names differ only so the two imports
         /// can exist side by side.
@@ -82,6 +88,12 @@ namespace Jalmenex.ProgrammableRelay{
             if ( Environment.Is64BitProcess )
                 return GetPidRegInstanceSize64();
             return GetPidRegInstanceSize32();
+        }
+
+        public static int GetPidValveInstanceSize(){
+            if ( Environment.Is64BitProcess )
+                return GetPidValveInstanceSize64();
+            return GetPidValveInstanceSize32();
         }
 
         public static int GetSimulatePidInstanceSize(){
