@@ -147,6 +147,22 @@ namespace Jalmenex.ProgrammableRelay
 
         RETURN_FROM_FUNC = 84,
 
-        RETURN_FROM_FB = 85
+        RETURN_FROM_FB = 85,
+
+        /// <summary>
+        /// Names of the older relay generation (021's compiler): IF keeps the network result for the
+        /// next action, LD turns it into a bit, END drops it; TPS, PULSE and CTD are TP, BLINK and CTU.
+        /// </summary>
+        IF = DUP,
+
+        LD = TO_BIT,
+
+        END = DROP,
+
+        TPS = TP,
+
+        PULSE = BLINK,
+
+        CTD = CTU
     }
 }

@@ -22,6 +22,8 @@ namespace Jalmenex.ProgrammableRelay
             private set { instanceId = value; }
         }
 
+        public int Instance => InstanceId;
+
         /// <summary>
         /// Идентификатор инстанции блока без бит блока/устройства
         /// </summary>

@@ -644,6 +644,8 @@ namespace Jalmenex.ProgrammableRelay
         /// <summary>
         /// Создать экземпляр функционального блока
         /// </summary>
+        internal FunctionalBlockInstance CreateInstance(FB id) => CreateBlockInstance(id);
+
         internal FunctionalBlockInstance CreateBlockInstance(FB id)
         {
             var template = FunctionalBlocks.GetBlock(id);

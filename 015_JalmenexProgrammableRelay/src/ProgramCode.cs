@@ -108,6 +108,20 @@ namespace Jalmenex.ProgrammableRelay
         }
 
         /// <summary>
+        /// The older program API that 021's compiler drives: a variable, then LOAD or STORE; a block;
+        /// an instance; the end of the program.
+        /// </summary>
+        public void Load(int index) => AddVariableBlockToCode(index, FB.LOAD);
+
+        public void Store(int index) => AddVariableBlockToCode(index, FB.STORE);
+
+        public void Cmd(FB id) => AddFunctionalBlockToCode(id);
+
+        public void Cmd(int instance) => AddFunctionalBlockToCode(_generator.Instances[instance]);
+
+        public void Halt() => AddEndOfProgram();
+
+        /// <summary>
         /// Добавить футкциональный блок (ФБ) в код
         /// </summary>
         /// <param name="fb">Функциональный блок</param>

@@ -55,18 +55,25 @@ namespace Jalmenex.Tests.ProgrammableRelay
             generator.BuildAll(image);
             var bytes = image.ToArray();
 
-            // The image starts with its own length and ends with a Fletcher-16 of all bytes before it.
-            Assert.Equal(bytes.Length, BitConverter.ToInt32(bytes, 0));
+            Assert.Equal(bytes.Length, AssertLengthAndChecksum(bytes));
+            AssertFrames(description, bytes);
+        }
+
+        /// <summary>
+        /// The image starts with its own length and ends with a Fletcher-16 of all bytes before it.
+        /// </summary>
+        internal static int AssertLengthAndChecksum(byte[] bytes)
+        {
+            var length = BitConverter.ToInt32(bytes, 0);
             byte sum1 = 0, sum2 = 0;
-            for (var i = 0; i < bytes.Length - 2; i++)
+            for (var i = 0; i < length - 2; i++)
             {
                 sum1 += bytes[i];
                 sum2 += sum1;
             }
-            Assert.Equal(sum1, bytes[bytes.Length - 2]);
-            Assert.Equal(sum2, bytes[bytes.Length - 1]);
-
-            AssertFrames(description, bytes);
+            Assert.Equal(sum1, bytes[length - 2]);
+            Assert.Equal(sum2, bytes[length - 1]);
+            return length;
         }
 
         /// <summary>

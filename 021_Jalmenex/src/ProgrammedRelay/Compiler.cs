@@ -2,6 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Jalmenex.ProgrammableRelay;
+using Jalmenex.ProgrammableRelay.Factories;
+using Jalmenex.ProgrammableRelay.Helper;
+using Jalmenex.ProgrammableRelay.Series200;
 
 namespace Jalmenex.ProgrammedRelay
 {
@@ -49,7 +52,10 @@ namespace Jalmenex.ProgrammedRelay
             // every network compiled with it.
             this.deviceDescription = deviceDescription;
             this.architecture = architecture;
-            generator = new Generator(deviceDescription, architecture);
+            deviceDescription.Architecture = architecture;
+            generator = new GeneratorDefault(new DefaultGeneratorParametersFactory(deviceDescription), new GeneratorFacade(deviceDescription),
+                new DetermineVariableStorageByReferences(), new InstanceMapBuilder());
+            generator.Initialize();
         }
 
         /// <summary>
@@ -63,7 +69,7 @@ namespace Jalmenex.ProgrammedRelay
             foreach (Network network in networks)
             {
                 // Создаём экземпляр объекта PLC Open Program.
-                Jalmenex.ProgrammableRelay.Program program = generator.CreateProgram();
+                ProgramCode program = generator.CreateProgram();
                 // Сбрасываем режим операции И-ИЛИ.
                 Boolean resetAndOr = false;
                 // Сбрасываем режим операции.
@@ -309,7 +315,7 @@ namespace Jalmenex.ProgrammedRelay
             }
 
             // Build runs once, after all networks, so stream receives the whole output together.
-            generator.Build(stream);
+            generator.BuildAll(stream);
         }
 
         /// <summary>
@@ -324,7 +330,7 @@ namespace Jalmenex.ProgrammedRelay
             if (temporals.ContainsKey(networkVariable) == false)
             {
                 temporals.Add(networkVariable, generator.CreateVariable(VariableType.Boolean,
-                    StorageType.Temporal));
+                    StorageType.Temporal).Id);
             }
             return temporals[networkVariable];
         }

@@ -5,6 +5,8 @@ using System.IO;
 using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
+using System.Xml.Serialization;
+using Jalmenex.ProgrammableRelay;
 using Jalmenex.ProgrammedRelay.Properties;
 
 namespace Jalmenex.ProgrammedRelay
@@ -307,7 +309,38 @@ namespace Jalmenex.ProgrammedRelay
     private void OnProgram(object sender, EventArgs e)
     {
       List<Network> networks = BuildNetworks();
-      // Compiler → Frames.MakeFrames → ProgrammingForm(description, device, stream) come with part 015.
+      try
+      {
+        DeviceDescription description = MakeProgramFile(networks);
+        using (Stream stream = File.OpenRead(Settings.Default.ProgramFile))
+        using (ProgrammingForm form = new ProgrammingForm(description, device, stream))
+          form.ShowDialog(this);
+      }
+      catch (Exception ex)
+      {
+        MessageBox.Show(ex.Message, Resources.TitleFrame, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+      }
+    }
+
+    /// <summary>
+    /// Компиляция цепей для прибора и архитектуры из настроек и запись кадров загрузчика в файл программы.
+    /// </summary>
+    internal DeviceDescription MakeProgramFile(List<Network> networks)
+    {
+      DeviceDescription description;
+      using (Stream stream = File.OpenRead(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Settings.Default.DeviceDescription)))
+        description = DeviceDescription.LoadDescription(stream, DeviceDescriptionSerializer.CreateInstance());
+      List<Jalmenex.ProgrammableRelay.Architecture> architectures;
+      using (Stream stream = File.OpenRead(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Settings.Default.ArchitectureDescriptions)))
+        architectures = (List<Jalmenex.ProgrammableRelay.Architecture>)new XmlSerializer(typeof(List<Jalmenex.ProgrammableRelay.Architecture>)).Deserialize(stream);
+      MemoryStream image = new MemoryStream();
+      new Compiler(description, architectures[Settings.Default.Architecture]).Compile(networks, image);
+      // Кадры копируют образ целыми блоками по 8 байт.
+      byte[] program = new byte[(image.Length + 7) / 8 * 8];
+      Array.Copy(image.ToArray(), program, image.Length);
+      using (BinaryWriter writer = new BinaryWriter(File.Create(Settings.Default.ProgramFile)))
+        new Frames().MakeFrames(description, program, (int)image.Length, writer);
+      return description;
     }
   }
 }
