@@ -8,6 +8,13 @@ namespace Jalmenex.ProgrammableRelay
 
         WriteOnly = 2,
 
-        ReadWrite = 3
+        ReadWrite = 3,
+
+        /// <summary>
+        /// Flags of a reference that a control element holds (016): its variable may not be moved or deleted.
+        /// </summary>
+        PreventDisplacement = 4,
+
+        PreventDeletion = 8
     }
 }
