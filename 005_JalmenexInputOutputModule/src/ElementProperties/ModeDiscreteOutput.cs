@@ -1,4 +1,3 @@
-using Jalmenex.ExternalInterfaces.Attributes;
 
 namespace Jalmenex.InputOutputModule.ElementProperties
 {

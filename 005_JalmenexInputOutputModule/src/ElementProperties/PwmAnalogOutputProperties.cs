@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Text.Json;
 using Jalmenex.ExternalInterfaces;
-using Jalmenex.ExternalInterfaces.Attributes;
 using Jalmenex.ExternalInterfaces.Interfaces;
 using Jalmenex.General;
 using Jalmenex.General.Interfaces;

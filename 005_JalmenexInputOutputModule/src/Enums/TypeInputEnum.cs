@@ -1,4 +1,3 @@
-using Jalmenex.ExternalInterfaces.Attributes;
 
 namespace Jalmenex.InputOutputModule.Enums
 {
@@ -17,6 +16,12 @@ namespace Jalmenex.InputOutputModule.Enums
         /// Дискретный
         /// </summary>
         [MyDescription("String3")]
-        Discret = 0x01
+        Discret = 0x01,
+
+        /// <summary>
+        /// Name of the analogue mode in the newer presenter (its filter range 0.01..60)
+        /// </summary>
+        [System.ComponentModel.Browsable(false)]
+        Frequency = Analogue
     }
 }

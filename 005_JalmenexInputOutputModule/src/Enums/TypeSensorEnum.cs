@@ -1,4 +1,3 @@
-using Jalmenex.ExternalInterfaces.Attributes;
 using Jalmenex.ProgrammableRelay.Attributes;
 
 namespace Jalmenex.InputOutputModule.Enums
@@ -32,6 +31,14 @@ namespace Jalmenex.InputOutputModule.Enums
         /// Напряжение
         /// </summary>
         [MyDescription("String7")]
-        Voltage = 0x0E
+        Voltage = 0x0E,
+
+        /// <summary>
+        /// Names of Resistance in the newer presenter and view: the limits are pinned to 0..1 and not edited
+        /// </summary>
+        [System.ComponentModel.Browsable(false)]
+        NonConnected = Resistance,
+        [System.ComponentModel.Browsable(false)]
+        Levels = Resistance
     }
 }
