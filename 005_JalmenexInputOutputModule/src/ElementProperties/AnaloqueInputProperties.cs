@@ -258,7 +258,7 @@ namespace Jalmenex.InputOutputModule.ElementProperties
 
 		static void SetElementPortType(IDynamicElement element, TypeInputEnum newValue)
 		{
-			element.SetPortType(newValue == TypeInputEnum.Discret ? VariableType.Discreet : VariableType.Analog, -1);
+			element.SetPortType(newValue == TypeInputEnum.Discret ? VariableType.Boolean : VariableType.Float, -1);
 		}
 
 		bool OnWorkModeChanging(TypeInputEnum newValue)

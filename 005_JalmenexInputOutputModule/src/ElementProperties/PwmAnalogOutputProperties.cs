@@ -274,7 +274,7 @@ namespace Jalmenex.InputOutputModule.ElementProperties
         /// </summary>
         private void SetElementPortType(ModeDiscreteOutput newValue)
         {
-            _dynamicElement.SetPortType(newValue == ModeDiscreteOutput.Discret ? VariableType.BOOLEAN : VariableType.FLOAT);
+            _dynamicElement.SetPortType(newValue == ModeDiscreteOutput.Discret ? VariableType.Boolean : VariableType.Float);
         }
         #endregion
     }

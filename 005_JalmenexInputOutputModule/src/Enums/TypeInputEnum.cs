@@ -16,12 +16,6 @@ namespace Jalmenex.InputOutputModule.Enums
         /// Дискретный
         /// </summary>
         [MyDescription("String3")]
-        Discret = 0x01,
-
-        /// <summary>
-        /// Name of the analogue mode in the newer presenter (its filter range 0.01..60)
-        /// </summary>
-        [System.ComponentModel.Browsable(false)]
-        Frequency = Analogue
+        Discret = 0x01
     }
 }

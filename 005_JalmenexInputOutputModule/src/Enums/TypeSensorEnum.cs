@@ -31,14 +31,6 @@ namespace Jalmenex.InputOutputModule.Enums
         /// Напряжение
         /// </summary>
         [MyDescription("String7")]
-        Voltage = 0x0E,
-
-        /// <summary>
-        /// Names of Resistance in the newer presenter and view: the limits are pinned to 0..1 and not edited
-        /// </summary>
-        [System.ComponentModel.Browsable(false)]
-        NonConnected = Resistance,
-        [System.ComponentModel.Browsable(false)]
-        Levels = Resistance
+        Voltage = 0x0E
     }
 }

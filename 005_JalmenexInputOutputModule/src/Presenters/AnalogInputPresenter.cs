@@ -36,7 +36,7 @@ namespace Jalmenex.InputOutputModule.Presenters
                     return;
                 _model.WorkMode = value;
                 // Switching the work mode resets the filter to 0.01, which lies inside both filter
-                // ranges: 0.01 to 60 for Frequency and 0 to 0.255 otherwise. A filter kept from
+                // ranges: 0.01 to 60 for Analogue and 0 to 0.255 otherwise. A filter kept from
                 // the old mode could be out of range for the new one.
                 var defaultFilter = 0.01f;
                 _model.Filter = Convert.ToSingle(defaultFilter);
@@ -52,9 +52,9 @@ namespace Jalmenex.InputOutputModule.Presenters
             set
             {
                 _model.SensorType = value;
-                // Only the Levels sensor forces the scale to 0..1. Other sensor types keep the
+                // Only the Resistance sensor forces the scale to 0..1. Other sensor types keep the
                 // limits they already had.
-                if (value != TypeSensorEnum.Levels)
+                if (value != TypeSensorEnum.Resistance)
                     return;
                 _model.LowLimit = 0;
                 _model.HighLimit = 1;
@@ -234,11 +234,11 @@ namespace Jalmenex.InputOutputModule.Presenters
         /// <summary>
         /// Минимальное значение фильтра
         /// </summary>
-        private float MinFilterValue => WorkMode == TypeInputEnum.Frequency ? 0.01f : 0;
+        private float MinFilterValue => WorkMode == TypeInputEnum.Analogue ? 0.01f : 0;
 
         /// <summary>
         /// Максимальное значение фильтра
         /// </summary>
-        private float MaxFilterValue => WorkMode == TypeInputEnum.Frequency ? 60 : 0.255f;
+        private float MaxFilterValue => WorkMode == TypeInputEnum.Analogue ? 60 : 0.255f;
     }
 }

@@ -91,18 +91,18 @@ public class AnalogInputView : UserControl, INodeContainer, IDisposable
     {
         TypeSensorEnum typeSensorEnum = (TypeSensorEnum)sensorCombobox.SelectedItem;
         _presenter.SensorType = typeSensorEnum;
-        // When no sensor is connected, the limits are refilled from the presenter because the
+        // For a resistance sensor the limits are refilled from the presenter because the
         // presenter may have reset them after SensorType changed.
-        if (typeSensorEnum == TypeSensorEnum.NonConnected)
+        if (typeSensorEnum == TypeSensorEnum.Resistance)
         {
             lowTextBox.Text = _presenter.LowLimitAsString;
             highTextBox.Text = _presenter.HighLimitAsString;
         }
-        // The dot value can only be edited for a current sensor; the limits can be edited for any
-        // connected sensor.
+        // The dot value can only be edited for a current sensor; the limits can be edited for any sensor
+        // but a resistance one.
         dotLabel.Enabled = (dotTextBox.Enabled = typeSensorEnum == TypeSensorEnum.Current);
-        lowLabel.Enabled = (lowTextBox.Enabled = typeSensorEnum != TypeSensorEnum.NonConnected);
-        highLabel.Enabled = (highTextBox.Enabled = typeSensorEnum != TypeSensorEnum.NonConnected);
+        lowLabel.Enabled = (lowTextBox.Enabled = typeSensorEnum != TypeSensorEnum.Resistance);
+        highLabel.Enabled = (highTextBox.Enabled = typeSensorEnum != TypeSensorEnum.Resistance);
     }
 
     private void OnWorkModeComboboxSelectedIndexChanged(object sender, EventArgs e)
