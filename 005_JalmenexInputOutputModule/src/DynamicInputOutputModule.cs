@@ -31,6 +31,9 @@ namespace Jalmenex.InputOutputModule
 
         public IDynamicElementProperties CreateElementProperties(IDynamicElement dynamicElement, IModelInfo model)
         {
+            // A module described by parameter and type descriptions (022) gets the universal property sheet.
+            if (model is UniversalInputOutputModule.Models.InputOutputModel)
+                return new UniversalInputOutputModule.PropertyGrid.UniversalModuleProperties(model, new JsonSerializerOptions { Converters = { new Jalmenex.Visualization.Infrastructure.Adapters.JsonConverters.ObjectToInferredTypesConverter() } });
             return new DynamicInputOutputProperties((DynamicInputOutputModel)model, dynamicElement);
         }
 

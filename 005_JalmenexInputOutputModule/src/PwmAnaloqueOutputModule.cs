@@ -39,6 +39,10 @@ public sealed partial class PwmAnaloqueOutputModule : IInputOutputModule, IModul
 
     public IModelInfo CreateModel(IInputOutputDescription inOutDescription) => new PwmAnalogOutputModel(inOutDescription.ParameterId);
 
+    public string GetTypeName() => throw new System.NotImplementedException();
+
+    public System.Drawing.Image GetIcon() => null;
+
     /// <summary>
     /// Reads only the PWM output store model, so the data must come from this module's own saved
     /// form.

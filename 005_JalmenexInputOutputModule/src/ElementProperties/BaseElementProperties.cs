@@ -19,7 +19,7 @@ namespace Jalmenex.InputOutputModule.ElementProperties
 	/// ICustomTypeDescriptor, so properties can be shown or hidden depending on other values.
 	/// </summary>
 	[Serializable]
-	abstract class BaseElementProperties : IDynamicElementProperties
+	abstract class BaseElementProperties : IDynamicElementProperties, ICustomTypeDescriptor, ICloneable, ICopyable
 	{
 		[MyCategory(nameof(Category.Main))]
 		[MyDisplayName(nameof(DisplayName.Comment))]

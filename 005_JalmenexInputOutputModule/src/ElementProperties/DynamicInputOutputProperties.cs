@@ -90,7 +90,7 @@ namespace Jalmenex.InputOutputModule.ElementProperties
             {
                 InputOutputDescription inputOutputDescription = GetInputOutputDescriptionFrom(deviceDescription);
                 if (!Equals(inputOutputDescription.ModeParamId, id))
-                    return ValidationResult.Success;
+                    return ValidationResult.SuccessResult;
 
                 if (inputOutputDescription.ParameterMap == null)
                     throw new InvalidOperationException(nameof(inputOutputDescription.ParameterMap));
@@ -111,7 +111,7 @@ namespace Jalmenex.InputOutputModule.ElementProperties
                 // Stored after the port change, so a failing SetPortType leaves the old mode value
                 // in place.
                 modeParameterModel.ParameterValue = value;
-                return ValidationResult.Success;
+                return ValidationResult.SuccessResult;
             }
             catch (Exception ex)
             {

@@ -10,7 +10,6 @@ using Jalmenex.ExternalInterfaces.Interfaces;
 using Jalmenex.InputOutputModule.Enums;
 using Jalmenex.InputOutputModule.Presenters;
 using Jalmenex.InputOutputModule.Properties;
-using Jalmenex.MessageBox;
 using Jalmenex.ProgrammableRelay;
 
 namespace Jalmenex.InputOutputModule.Views;
@@ -256,7 +255,7 @@ public class AnalogInputView : UserControl, INodeContainer, IDisposable
     /// <summary>
     /// Always succeeds; input is checked per field while editing.
     /// </summary>
-    public ValidationResult ValidateData() => ValidationResult.Success;
+    public ValidationResult ValidateData() => ValidationResult.SuccessResult;
 
     /// <summary>
     /// Exactly one of the two groups is enabled for the analogue and discrete modes; for any other

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Nevron.UI.WinForm.Controls;
 using Jalmenex.ExternalInterfaces;
 using Jalmenex.ExternalInterfaces.Interfaces;
-using Jalmenex.InputOutputModule.Messages;
 using Jalmenex.InputOutputModule.Presenters;
 using Jalmenex.InputOutputModule.Properties;
 
@@ -82,7 +81,7 @@ namespace Jalmenex.InputOutputModule.Views
 
         public ValidationResult ValidateData()
         {
-            return ValidationResult.Success;
+            return ValidationResult.SuccessResult;
         }
 
         #endregion

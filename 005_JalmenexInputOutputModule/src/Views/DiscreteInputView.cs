@@ -4,9 +4,7 @@ using System.Windows.Forms;
 using Nevron.UI.WinForm.Controls;
 using Jalmenex.ExternalInterfaces;
 using Jalmenex.ExternalInterfaces.Interfaces;
-using Jalmenex.InputOutputModule.Messages;
 using Jalmenex.InputOutputModule.Presenters;
-using Jalmenex.MessageBox;
 
 namespace Jalmenex.InputOutputModule.Views
 {
@@ -53,7 +51,7 @@ namespace Jalmenex.InputOutputModule.Views
 
         public ValidationResult ValidateData()
         {
-            return ValidationResult.Success;
+            return ValidationResult.SuccessResult;
         }
 
         #endregion

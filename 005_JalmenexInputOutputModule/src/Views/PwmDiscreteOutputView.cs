@@ -5,10 +5,8 @@ using Nevron.UI.WinForm.Controls;
 using Jalmenex.ExternalInterfaces;
 using Jalmenex.ExternalInterfaces.Interfaces;
 using Jalmenex.InputOutputModule.ElementProperties;
-using Jalmenex.InputOutputModule.Messages;
 using Jalmenex.InputOutputModule.Presenters;
 using Jalmenex.InputOutputModule.Properties;
-using Jalmenex.MessageBox;
 
 namespace Jalmenex.InputOutputModule.Views
 {
@@ -184,7 +182,7 @@ namespace Jalmenex.InputOutputModule.Views
 
         public ValidationResult ValidateData()
         {
-            return ValidationResult.Success;
+            return ValidationResult.SuccessResult;
         }
 
         #endregion

@@ -7,6 +7,7 @@ using Jalmenex.ExternalInterfaces;
 using Jalmenex.ExternalInterfaces.Interfaces;
 using Jalmenex.General;
 using Jalmenex.General.Interfaces;
+using Jalmenex.Visualization.Infrastructure.Adapters.JsonConverters;
 using UniversalInputOutputModule.Helper;
 using UniversalInputOutputModule.Models;
 using UniversalInputOutputModule.Serialization;
@@ -56,8 +57,8 @@ namespace UniversalInputOutputModule.PropertyGrid
     }
 
     [MyCategory("Misc"), MyDisplayName("Comment"), MyDescription("CommentDescription")]
-    [Editor(typeof(PropertyGrid.Editors.MultilineTextEditor), typeof(System.Drawing.Design.UITypeEditor))]
-    [TypeConverter(typeof(Converters.EditablePropertyTypeConverter))]
+    [Editor(typeof(Jalmenex.InputOutputModule.ElementProperties.Editors.MultilineTextEditor), typeof(System.Drawing.Design.UITypeEditor))]
+    [TypeConverter(typeof(Jalmenex.InputOutputModule.ElementProperties.Converters.EditablePropertyTypeConverter))]
     public string Comment
     {
       get => _model.Comment;
@@ -180,7 +181,7 @@ namespace UniversalInputOutputModule.PropertyGrid
         // re-evaluated on each descriptor request.
         parameterAttributes.AddRange(BuildAdditionalAttributes(parameter, _parameterViewModels.Except(new[] { parameter })));
 
-        result.Add(new ParameterPropertyDescriptor(parameter, typeof(ParameterViewModel).GetProperty(ExtensionMethods.GetPropertyName<object>(() => parameter.ParameterValue)), parameterAttributes.ToArray(), this));
+        result.Add(new ParameterPropertyDescriptor(parameter, typeof(ParameterViewModel).GetProperty(MVP.BaseViewModel.GetPropertyName<object>(() => parameter.ParameterValue)), parameterAttributes.ToArray(), this));
       }
 
       // Comment comes from the reflected properties and is placed after all parameters; a missing
@@ -239,7 +240,7 @@ namespace UniversalInputOutputModule.PropertyGrid
         throw new InvalidOperationException();
       }
 
-      foreach (var (item, value) in properties._model.GetParameterModels().ToArray().Zip(values))
+      foreach (var (item, value) in properties._model.GetParameterModels().ToArray().Zip(values, (item, value) => (item, value)))
       {
         item.ParameterValue = value;
       }

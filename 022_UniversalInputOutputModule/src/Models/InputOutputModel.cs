@@ -1,0 +1,78 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Globalization;
+using System.Linq;
+using Jalmenex.ExternalInterfaces;
+using Jalmenex.ProgrammableRelay;
+using UniversalInputOutputModule.Helper;
+
+namespace UniversalInputOutputModule.Models
+{
+  /// <summary>
+  /// Model of an input/output module described by its parameter and type descriptions.
+  /// </summary>
+  [Serializable]
+  internal sealed class InputOutputModel : IModelInfo
+  {
+    private readonly List<ParameterModel> _parameterModels;
+    private readonly List<ParameterTypeDescription> _parameterTypes;
+    private readonly ParameterTypeProxy _typeProxy;
+
+    public InputOutputModel(IEnumerable<ParameterModel> parameterModels, IEnumerable<ParameterTypeDescription> parameterTypes)
+    {
+      _parameterModels = parameterModels.ToList();
+      _parameterTypes = parameterTypes.ToList();
+      _typeProxy = new ParameterTypeProxy(_parameterTypes);
+    }
+
+    public string Comment { get; set; }
+
+    public bool IsModified { get; set; }
+
+    public IModelInfo ParentModelInfo => null;
+
+    public INodeContainerFactory NodeContainerFactory => null;
+
+    public IList<IModelInfo> GetModelChildren() => new List<IModelInfo>();
+
+    public IEnumerable<ParameterModel> GetParameterModels() => _parameterModels;
+
+    public TypeConverter GetTypeConverter(string typeName) => _typeProxy.GetTypeConverter(typeName);
+
+    /// <summary>
+    /// The type's display name, or its name when the library gives none.
+    /// </summary>
+    public string GetTypeDisplayName(string typeName) =>
+      _parameterTypes.FirstOrDefault(item => string.Equals(item.Name, typeName, StringComparison.InvariantCultureIgnoreCase))?.DisplayName ?? typeName;
+
+    /// <summary>
+    /// The parameters written to the device: every one but the virtual ones.
+    /// </summary>
+    public IEnumerable<IParameter> GetDeviceParameters(IDeviceParameterFactory parameterFactory) =>
+      _parameterModels.Where(item => !item.ParameterDescriptor.IsVirtual).Select(item => CreateParameter(parameterFactory, item));
+
+    /// <summary>
+    /// The module's whole structure: every parameter, virtual ones too.
+    /// </summary>
+    public IEnumerable<IParameter> GetDeviceStructureParameters(IDeviceParameterFactory parameterFactory) =>
+      _parameterModels.Select(item => CreateParameter(parameterFactory, item));
+
+    public InputOutputModelSnapshot CreateSnapshot() =>
+      new(Comment, _parameterModels.Select(item => new KeyValuePair<string, object>(item.Name, item.ParameterValue)).ToArray());
+
+    private IParameter CreateParameter(IDeviceParameterFactory parameterFactory, ParameterModel model)
+    {
+      var descriptor = model.ParameterDescriptor;
+      var parameter = parameterFactory.Create(descriptor.Name, typeof(string), descriptor.Index, descriptor.Description, descriptor.IsReadOnly);
+      parameter.WriteOnly = descriptor.IsWriteOnly;
+      parameter.Value = GetTypeConverter(descriptor.TypeName).ConvertToString(null, CultureInfo.InvariantCulture, model.ParameterValue);
+      return parameter;
+    }
+  }
+
+  /// <summary>
+  /// The module's comment and parameter values by name.
+  /// </summary>
+  internal sealed record InputOutputModelSnapshot(string Comment, KeyValuePair<string, object>[] ParameterValues);
+}
