@@ -22,7 +22,7 @@ namespace Jalmenex.InputOutputModule
     [Export(typeof(IInputOutputModule))]
     [ExportMetadata("ModuleName", "AnaloqueInputModule")]
     [ExportMetadata("Company", "Jalmenex-Moscow")]
-    public sealed class AnaloqueInputModule : IInputOutputModule, IModelDeserializable<IModelInfo>
+    public sealed class AnaloqueInputModule : IInputOutputModule, IInOutModelFactory, IModelDeserializable<IModelInfo>
     {
         /// <summary>
         /// Set only by Initialize; CreateNodeContainer casts it to IDeviceDescriptor, so Initialize

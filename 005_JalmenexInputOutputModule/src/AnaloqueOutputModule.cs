@@ -21,7 +21,7 @@ namespace Jalmenex.InputOutputModule
     [Export(typeof(IInputOutputModule))]
     [ExportMetadata("ModuleName", "AnaloqueOutputModule")]
     [ExportMetadata("Company", "Jalmenex-Moscow")]
-    public sealed class AnaloqueOutputModule : IInputOutputModule, IModelDeserializable<IModelInfo>
+    public sealed class AnaloqueOutputModule : IInputOutputModule, IInOutModelFactory, IModelDeserializable<IModelInfo>
     {
         public string GroupName => Resources.Analog;
 

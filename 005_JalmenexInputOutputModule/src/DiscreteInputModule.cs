@@ -21,7 +21,7 @@ namespace Jalmenex.InputOutputModule
     [Export(typeof(IInputOutputModule))]
     [ExportMetadata("ModuleName", "DiscreteInputModule")]
     [ExportMetadata("Company", "Jalmenex-Moscow")]
-    public sealed class DiscreteInputModule : IInputOutputModule, IModelDeserializable<IModelInfo>
+    public sealed class DiscreteInputModule : IInputOutputModule, IInOutModelFactory, IModelDeserializable<IModelInfo>
     {
         private IModuleHost _host;
 

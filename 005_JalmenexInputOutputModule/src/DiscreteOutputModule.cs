@@ -20,7 +20,7 @@ namespace Jalmenex.InputOutputModule
     [Export(typeof(IInputOutputModule))]
     [ExportMetadata("ModuleName", "DiscreteOutputModule")]
     [ExportMetadata("Company", "Jalmenex-Moscow")]
-    public sealed class DiscreteOutputModule : IInputOutputModule, IModelDeserializable<IModelInfo>
+    public sealed class DiscreteOutputModule : IInputOutputModule, IInOutModelFactory, IModelDeserializable<IModelInfo>
     {
         public string GroupName => Resources.Discrete;
 

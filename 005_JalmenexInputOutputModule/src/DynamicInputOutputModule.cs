@@ -23,7 +23,7 @@ namespace Jalmenex.InputOutputModule
     [Export(typeof(IInputOutputModule))]
     [ExportMetadata("ModuleName", "DynamicInputOutputModule")]
     [ExportMetadata("Company", "Jalmenex-Moscow")]
-    public sealed class DynamicInputOutputModule : IInputOutputModule, IModelDeserializable<IModelInfo>
+    public sealed class DynamicInputOutputModule : IInputOutputModule, IInOutModelFactory, IModelDeserializable<IModelInfo>
     {
         private IModuleHost _host;
 
