@@ -20,11 +20,26 @@ namespace Jalmenex.ProgrammableRelay
         [MyDescription("ReadFunc_OxO4")]
         OxO4 = 4,
 
+        // Names the RS-485 validators (019) use for the same function codes.
+        [MyDescription("No")]
+        None = No,
+
+        [MyDescription("No")]
         ReadNone = No,
+
+        [MyDescription("No")]
         ReadAllNetworkFunctions = No,
+
+        [MyDescription("ReadFunc_OxO1")]
         ReadCoils = OxO1,
+
+        [MyDescription("ReadFunc_OxO2")]
         ReadDiscreteInputs = OxO2,
+
+        [MyDescription("ReadFunc_OxO3")]
         ReadHoldingRegisters = OxO3,
+
+        [MyDescription("ReadFunc_OxO4")]
         ReadInputRegisters = OxO4
     }
 }

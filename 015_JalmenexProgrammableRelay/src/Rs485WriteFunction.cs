@@ -20,11 +20,26 @@ namespace Jalmenex.ProgrammableRelay
         [MyDescription("Write_Func_Ox1O")]
         Ox1O = 16,
 
+        // Names the RS-485 validators (019) use for the same function codes.
+        [MyDescription("No")]
+        None = No,
+
+        [MyDescription("No")]
         WriteNone = No,
+
+        [MyDescription("No")]
         WriteAllNetworkFunctions = No,
+
+        [MyDescription("Write_Func_OxO5")]
         WriteSingleCoil = OxO5,
+
+        [MyDescription("Write_Func_OxO6")]
         WriteSingleRegister = OxO6,
+
+        [MyDescription("Write_Func_OxOF")]
         WriteMultipleCoils = OxOf,
+
+        [MyDescription("Write_Func_Ox1O")]
         WriteMultipleRegisters = Ox1O
     }
 }

@@ -42,9 +42,32 @@ namespace Jalmenex.ProgrammableRelay
         [MyDescription("Array")]
         Array = 7,
 
-        Coil = 8,
-        DiscreteInput = 9,
-        InputRegister = 10,
-        HoldingRegister = 11
+        // Names the RS-485 validators (019) use.
+        [Browsable(false)]
+        Bool = 10,
+
+        [Browsable(false)]
+        Bit = 11,
+
+        [Browsable(false)]
+        Binary = 12,
+
+        [Browsable(false)]
+        Coil = 13,
+
+        [Browsable(false)]
+        Dint = 14,
+
+        [Browsable(false)]
+        Udint = 15,
+
+        [Browsable(false)]
+        DiscreteInput = 16,
+
+        [Browsable(false)]
+        InputRegister = 17,
+
+        [Browsable(false)]
+        HoldingRegister = 18
     }
 }

@@ -115,5 +115,13 @@ namespace Jalmenex.ExternalInterfaces
 				yield return control = control.Parent;
 			}
 		}
+
+		/// <summary>
+		/// Each distinct value of the enum with its description.
+		/// </summary>
+		public static System.Collections.Generic.IEnumerable<Tuple<string, TEnum>> GetValuesFromEnum<TEnum>()
+		{
+			return Enum.GetValues(typeof(TEnum)).Cast<TEnum>().Distinct().Select(item => Tuple.Create(EnumHelper.GetDescription((Enum)(object)item), item));
+		}
 	}
 }

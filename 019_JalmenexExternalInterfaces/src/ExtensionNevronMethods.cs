@@ -177,7 +177,7 @@ namespace Jalmenex.ExternalInterfaces
         /// Strips all tags, then maps the resource newline token to Environment.NewLine. Null or
         /// empty input returns an empty string.
         /// </summary>
-        public static string FromHtml(this string html)
+        public static string FromHtml(string html)
         {
             return (string.IsNullOrEmpty(html) ? string.Empty : Regex.Replace(html, "<[^>]*>", string.Empty, RegexOptions.Compiled)).Replace(Resources.NewLine, Environment.NewLine);
         }
@@ -213,7 +213,7 @@ namespace Jalmenex.ExternalInterfaces
         /// <summary>
         /// DoubleBuffered is protected on Control, so reflection is needed to set it from outside.
         /// </summary>
-        public static void SetDoubleBuffered(this Control control, bool value)
+        public static void SetDoubleBuffered(Control control, bool value)
         {
             var prop = control.GetType().GetProperty("DoubleBuffered", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
             if (prop != null) prop.SetValue(control, value, null);

@@ -18,6 +18,14 @@ namespace Jalmenex.ExternalInterfaces
         /// </summary>
         void SetStateMemento(ElementStateMemento memento);
         ElementStateMemento CreateStateMemento();
+
+        /// <summary>
+        /// StateCommand and SaverElementState save the referenced elements with this one;
+        /// SetState pops what GetState pushed, in reverse order.
+        /// </summary>
+        System.Collections.Generic.IEnumerable<IElementState> GetReferenceElements();
+        void GetState(System.Collections.Generic.Stack<object> stack);
+        void SetState(System.Collections.Generic.Stack<object> stack);
     }
 
 

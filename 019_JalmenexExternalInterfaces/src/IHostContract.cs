@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using Nevron.UI.WinForm.Controls;
 using Nevron.Diagram.WinForm;
 using Nevron.Diagram;
-using Jalmenex.ExternalInterfaces.Managers;
+using Managers;
 using Jalmenex.General;
 
 namespace Jalmenex.ExternalInterfaces

@@ -38,6 +38,19 @@ namespace Jalmenex.ExternalInterfaces
         {
             return Show(null, content, title, null, buttons, image, default(TaskDialogButtons));
         }
+        public static DialogResult Show(string content, string title, MessageBoxButtons buttons, Image image, IWin32Window owner)
+        {
+            return Show(owner, content, title, null, buttons, image, default(TaskDialogButtons));
+        }
+        /// <summary>
+        /// Shows the innermost exception's message (or the given one) with the full exception text
+        /// in the footer.
+        /// </summary>
+        public static DialogResult ShowBaseErrorWithDetails(Exception exception, string title = null, string message = null, IWin32Window owner = null)
+        {
+            var baseException = exception.GetBaseException();
+            return Show(owner, message ?? baseException.Message, title, baseException.ToString(), MessageBoxButtons.OK, JalmenexSystemImages.Error, default(TaskDialogButtons));
+        }
 
         public static DialogResult Show(IWin32Window owner, string content, string title, string footer, MessageBoxButtons buttons, Image image, TaskDialogButtons defaultButton)
         {

@@ -175,7 +175,7 @@ public class NDataGridViewDragDrop : NDataGridView
         var directionValue = direction is ListSortDirection.Ascending ? SortOrder.Ascending : SortOrder.Descending;
 
         //reset glyph direction
-        Columns.Cast<DataGridViewColumn>().Where(item => item != dataGridViewColumn).ForEach(column => column.HeaderCell.SortGlyphDirection = SortOrder.None);
+        Columns.Cast<DataGridViewColumn>().Where(item => item != dataGridViewColumn).ToList().ForEach(column => column.HeaderCell.SortGlyphDirection = SortOrder.None);
 
         dataGridViewColumn.HeaderCell.SortGlyphDirection = directionValue;
         // SortedColumn and SortOrder have no public setter, so reflection is used to keep them in

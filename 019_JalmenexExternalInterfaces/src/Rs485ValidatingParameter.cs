@@ -22,6 +22,7 @@ namespace Jalmenex.ExternalInterfaces
         DevicePolling = 256,
         DeviceTimeout = 512,
         ReadFunction = 1024,
-        WriteFunction = 2048
+        WriteFunction = 2048,
+        RegistersPerRequestCount = 4096
     }
 }

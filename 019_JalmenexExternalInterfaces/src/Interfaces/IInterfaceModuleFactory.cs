@@ -12,6 +12,6 @@ namespace Jalmenex.ExternalInterfaces.Interfaces
         /// <summary>
         /// The host given here is the interface host, not the plain module host.
         /// </summary>
-        IInterfaceModule CreateInterfaceModule(IInterfaceDescription interfaceDescription, IModuleInterfaceHost host);
+        IInterfaceModule CreateInterfaceModule(BaseInterfaceDescription interfaceDescription, IModuleInterfaceHost host);
     }
 }

@@ -23,6 +23,7 @@ namespace Jalmenex.ExternalInterfaces.Interfaces
         /// Returns the device that owns this variable.
         /// </summary>
         IRs485DeviceInfo GetDeviceModelInfo();
+        IModbusDevice DeviceModelInfo { get; set; }
         /// <summary>
         /// Number of registers the variable takes up, which depends on its type.
         /// </summary>

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using Jalmenex.ExternalInterfaces;
+using ValidationResult = System.ComponentModel.DataAnnotations.ValidationResult;
 
 namespace MVP
 {

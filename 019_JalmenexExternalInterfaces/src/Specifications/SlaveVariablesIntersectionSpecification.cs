@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DomainTemplates;
+using Jalmenex.General;
 using Jalmenex.ExternalInterfaces.Interfaces;
 
 namespace Jalmenex.ExternalInterfaces.Specifications

@@ -28,7 +28,7 @@ namespace Jalmenex.ExternalInterfaces.Validators
             var currentRegisterCount = owner.GetRegisterCount();
             // Master-mode bool variables use a fixed span of 4096 registers instead of the
             // configured count.
-            var registerCount = owner.GetDeviceModelInfo().Mode == DeviceMode.MasterDevice
+            var registerCount = owner.GetDeviceModelInfo().Mode == Rs485Mode.Master
                         && owner.Type == VariableType.Bool
                     ? MaxBoolVariableRegisterValue
                     : _registerCount;

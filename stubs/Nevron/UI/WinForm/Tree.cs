@@ -243,6 +243,11 @@ namespace Nevron.UI.WinForm.Controls
 
         public void RaiseItemNotify(NLightUIItemNotifyData data) => ItemNotify?.Invoke(this, data);
 
+        private bool dragging;
+
+        /// <summary>True while a node drag started here is in progress.</summary>
+        public bool IsDragDrop() => dragging;
+
         protected internal virtual void ProcessItemInserted(NLightUIItem item) { }
 
         protected virtual void ProcessItemDrag(NLightUIItemDragDropEventArgs e)
@@ -275,8 +280,10 @@ namespace Nevron.UI.WinForm.Controls
             var args = NewArgs(node, PointToClient(Cursor.Position), e.Button);
             args.Effect = DragDropEffects.Move;
             ProcessItemDrag(args);
-            if (!args.Handled && !args.Canceled && (DragDropEffects)args.Effect != DragDropEffects.None)
-                DoDragDrop(new DataObject(DragFormat, node), DragDropEffects.Move | DragDropEffects.Copy | DragDropEffects.Link);
+            if (args.Handled || args.Canceled || (DragDropEffects)args.Effect == DragDropEffects.None) return;
+            dragging = true;
+            try { DoDragDrop(new DataObject(DragFormat, node), DragDropEffects.Move | DragDropEffects.Copy | DragDropEffects.Link); }
+            finally { dragging = false; }
         }
 
         protected override void OnDragOver(DragEventArgs drgevent)
