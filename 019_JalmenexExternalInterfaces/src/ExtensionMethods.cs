@@ -117,6 +117,15 @@ namespace Jalmenex.ExternalInterfaces
 		}
 
 		/// <summary>
+		/// Shows the innermost exception with its stack trace through the host's own message box.
+		/// </summary>
+		public static DialogResult ShowErrorMessageWithDetails(this IShowingMessage showingMessage, Exception exception, string title = null)
+		{
+			var details = exception.GetBaseException().ToString();
+			return showingMessage.ShowMessage(title == null ? details : title + Environment.NewLine + details, MessageBoxButtons.OK, JalmenexSystemImages.Error);
+		}
+
+		/// <summary>
 		/// Each distinct value of the enum with its description.
 		/// </summary>
 		public static System.Collections.Generic.IEnumerable<Tuple<string, TEnum>> GetValuesFromEnum<TEnum>()

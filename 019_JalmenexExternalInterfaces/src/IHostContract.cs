@@ -70,6 +70,45 @@ namespace Jalmenex.ExternalInterfaces
 		/// 
 		/// </summary>
 		void UpdateUserProgram();
+
+		// Members the visualization module (016) calls.
+		string DevicePackageLocation { get; }
+
+		string ImagePackagePath { get; }
+
+		IVariableDescriptor GetVariableDescriptor(Guid idVariableDescriptor);
+
+		IVariableSource GetVariableSource();
+
+		IVariableDescriptor AddVariable(IVariableDescriptor variableDescriptor);
+
+		void ShowWarningToUser(string message);
+
+		string PackVariablesToString(IEnumerable<IVariableDescriptor> variables);
+
+		Task<IEnumerable<IVariableDescriptor>> UnpackVariablesFromString(string variables);
+
+		System.Runtime.Serialization.ISurrogateSelector CreateVariableSurrogateSelector();
+
+		void AttachToModifiedEvent(NDrawingDocument document);
+
+		void DetachFromModifiedEvent(NDrawingDocument document);
+
+		IEnumerable<NUIDocument> GetDocumentTabs();
+
+		void AddContainer(Control container, string title);
+
+		void ActivateContainer(NUIDocument container);
+
+		void RemoveContainer(NUIDocument container);
+
+		(bool IsGridEnabled, int GridStep) GetScreenGridSettings();
+
+		void UpdateScreenGridSettings(bool isGridEnabled, int gridStep);
+
+		CommandProcessor.IEventHandler GetVariableEventHandler();
+
+		CommandProcessor.ICommandProcessor CreateLogicCommandProcessor(CommandProcessor.ICommandProcessor visualizationContext);
 		#endregion
 	}
 }

@@ -18,22 +18,15 @@ namespace Jalmenex.ExternalInterfaces
 	{
 		#region Свойства и методы
 
-		void Initialize(IHostContract host);
+		void Initialize(IMainFrameFacade mainFrameFacade, IHostContract host, CommandProcessor.IEventAggregator eventAggregator);
 
 		/// <summary>
 		/// Добавление вьюх в контейнера библиотеки
 		/// </summary>
-		void InitializeManagerView(NDockManager manager, bool firstScreenEdit = false);
+		void InitializeScreensManager(bool firstScreenEdit = false);
 
-		/// <summary>
-		/// Serialize and Deserialize exchange an untyped object, so both must agree on its concrete
-		/// shape.
-		/// </summary>
-		object Serialize();
-		void Deserialize(object data);
-
-		//вызывается когда закончилась десериализация
-		void InitializeAfterDeserialized(IEnumerable<IVariableDescriptor> references);
+		IEnumerable<byte> Serialize();
+		void Deserialize(IEnumerable<byte> data);
 
 
 		/// <summary>
@@ -41,7 +34,7 @@ namespace Jalmenex.ExternalInterfaces
 		/// </summary>
 		/// <param name="buildingFacade"></param>
 		/// <returns></returns>
-		VisualBaseObject Compiling(BuildingFacade buildingFacade);
+		Jalmenex.General.Interfaces.IVisualObject Compiling(Jalmenex.General.Interfaces.IBuilderFacade buildingFacade);
 
 		NCommandCollection GetCommands(NDockManager dockManager);
 
@@ -50,15 +43,6 @@ namespace Jalmenex.ExternalInterfaces
 		System.Threading.Tasks.Task<IEnumerable<BaseReferenceToVariableDescriptor>> CheckVariableReferences (
 										IEnumerable<BaseReferenceToVariableDescriptor> variableDescriptors,
 										System.Threading.CancellationToken cancellationToken);
-		#region Симуляция
-
-		/// <summary>
-		/// programItems is a non-generic IEnumerable, so each item arrives as object and must be
-		/// cast.
-		/// </summary>
-		void StartVisualizationSimulate(IWin32Window owner, IEnumerable programItems);
-		void StopVisualizationSimulate();
-		#endregion
 		#endregion
 	}
 }

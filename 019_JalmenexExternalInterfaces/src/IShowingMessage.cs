@@ -9,7 +9,5 @@ namespace Jalmenex.ExternalInterfaces
     public interface IShowingMessage
     {
         DialogResult ShowMessage(string text, MessageBoxButtons buttons, Image image);
-
-        DialogResult ShowErrorMessageWithDetails(System.Exception exception, string title = null);
     }
 }
