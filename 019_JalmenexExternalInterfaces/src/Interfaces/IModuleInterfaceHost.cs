@@ -26,5 +26,10 @@ namespace Jalmenex.ExternalInterfaces.Interfaces
         void SetInterfaceDefaultSettings(object data);
         IVariableCollectionController GetVariableCollectionController ();
         Managers.CommandManager GetCommandManager();
+
+        // Members the RS-485 interface (013) calls.
+        string GetInitialNetDeviceLocalDirectory();
+        System.Threading.Tasks.Task<IEnumerable<string>> RunDeviceTemplateConverter(IEnumerable<string> fileNames);
+        bool GetFreeModbusAddress(IRs485DeviceInfo device, VariableType variableType, IEnumerable<StorageDescription> storages, out uint register, out uint bit);
     }
 }
