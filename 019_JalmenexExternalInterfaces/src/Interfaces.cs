@@ -14,6 +14,7 @@ namespace Jalmenex.ExternalInterfaces
         event EventHandler<ObjectEventArgs> FindFocusedCommand;
     }
 
+#if TYPECALIBRATION_COPY // a shorter copy of 014's Jalmenex.General.TypeCalibration, which is built (README)
     public enum TypeCalibration
     {
         /// <summary>
@@ -22,4 +23,5 @@ namespace Jalmenex.ExternalInterfaces
         None,
         PR114
     }
+#endif
 }
