@@ -31,7 +31,7 @@ namespace Jalmenex.ExternalInterfaces
 
 		void OnGridEnabled(object drawingView);
 
-		void SelectPropertyElement(object property, string title);
+		void SelectPropertyElement(object property, string title = null);
 
 		CommandManager GetCommandManager();
 
