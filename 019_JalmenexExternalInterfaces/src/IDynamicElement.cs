@@ -31,5 +31,9 @@ namespace Jalmenex.ExternalInterfaces
         /// was named.
         /// </summary>
         void SetPortType(VariableType newType, int portId = -1);
+        /// <summary>
+        /// Told after a property sheet changed a property that sets the port type, with its old value.
+        /// </summary>
+        void OnPropertyTypeValueChanged(object sender, string propertyName, object oldValue);
     }
 }

@@ -7,7 +7,7 @@ namespace Jalmenex.InputOutputModule.Models
 {
     /// <summary>
     /// Common part of the block models: the comment and the model-tree members. A block has no
-    /// children, no parent and no node container factory of its own (the modules make the views).
+    /// children, no parent and no node container of its own (its module makes its panel).
     /// </summary>
     [Serializable]
     public abstract class InputOutputModelBase : IModelInfo
@@ -21,7 +21,7 @@ namespace Jalmenex.InputOutputModule.Models
 
         public IModelInfo ParentModelInfo => null;
 
-        public INodeContainerFactory NodeContainerFactory => null;
+        public Jalmenex.ExternalInterfaces.Interfaces.INodeContainer CreateNodeContainer(Jalmenex.ExternalInterfaces.Interfaces.IModuleHost host) => null;
 
         public IList<IModelInfo> GetModelChildren() => new List<IModelInfo>();
 

@@ -7,6 +7,7 @@ using Nevron.UI;
 using Nevron.UI.WinForm.Controls;
 using Jalmenex.ExternalInterfaces;
 using Jalmenex.ExternalInterfaces.Interfaces;
+using ValidationResult = System.ComponentModel.DataAnnotations.ValidationResult;
 using Jalmenex.InputOutputModule.Enums;
 using Jalmenex.InputOutputModule.Presenters;
 using Jalmenex.InputOutputModule.Properties;
@@ -255,7 +256,7 @@ public class AnalogInputView : UserControl, INodeContainer, IDisposable
     /// <summary>
     /// Always succeeds; input is checked per field while editing.
     /// </summary>
-    public ValidationResult ValidateData() => ValidationResult.SuccessResult;
+    public ValidationResult ValidateData() => ValidationResult.Success;
 
     /// <summary>
     /// Exactly one of the two groups is enabled for the analogue and discrete modes; for any other

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using Nevron.UI.WinForm.Controls;
 using Jalmenex.ExternalInterfaces;
 using Jalmenex.ExternalInterfaces.Interfaces;
+using ValidationResult = System.ComponentModel.DataAnnotations.ValidationResult;
 using Jalmenex.InputOutputModule.ElementProperties;
 using Jalmenex.InputOutputModule.Presenters;
 using Jalmenex.InputOutputModule.Properties;
@@ -182,7 +183,7 @@ namespace Jalmenex.InputOutputModule.Views
 
         public ValidationResult ValidateData()
         {
-            return ValidationResult.SuccessResult;
+            return ValidationResult.Success;
         }
 
         #endregion

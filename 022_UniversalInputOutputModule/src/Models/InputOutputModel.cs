@@ -32,7 +32,7 @@ namespace UniversalInputOutputModule.Models
 
     public IModelInfo ParentModelInfo => null;
 
-    public INodeContainerFactory NodeContainerFactory => null;
+    public Jalmenex.ExternalInterfaces.Interfaces.INodeContainer CreateNodeContainer(Jalmenex.ExternalInterfaces.Interfaces.IModuleHost host) => null;
 
     public IList<IModelInfo> GetModelChildren() => new List<IModelInfo>();
 
