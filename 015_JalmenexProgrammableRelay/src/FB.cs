@@ -147,6 +147,20 @@ namespace Jalmenex.ProgrammableRelay
 
         RETURN_FROM_FUNC = 84,
 
-        RETURN_FROM_FB = 85
+        RETURN_FROM_FB = 85,
+
+        // Other names of the codes above, as the compiler (010) writes them.
+        CONSTANT = STACK_LOAD,
+        READ_FB = LOAD_FB,
+        RLoad = RLOAD,
+        Tp = TP,
+        PIDREG = PID_REG,
+        STACKTOSTACK = STACK_TO_STACK,
+
+        // Codes the compiler (010) uses that have no value here yet, after the existing ones.
+        F_OUT = 104, CTUD, NOP, RETURN, GOTO, IF_JUMP,
+        CMP_JUMP_EQ, CMP_JUMP_NE, CMP_JUMP_LT, CMP_JUMP_LE, CMP_JUMP_GT, CMP_JUMP_GE,
+        POP, CMP, NE, LT, LE, GE, FTOI, ITOF, NEG, INC, DEC, RESET,
+        PidValve, BigToLittleWord, Clean, SaveToVariableByOffset
     }
 }

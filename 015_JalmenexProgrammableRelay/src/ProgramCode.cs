@@ -108,6 +108,11 @@ namespace Jalmenex.ProgrammableRelay
         }
 
         /// <summary>
+        /// Добавить строку в код как есть
+        /// </summary>
+        public void AddCodeLine(int line) => _codeLine.Add(line);
+
+        /// <summary>
         /// Добавить футкциональный блок (ФБ) в код
         /// </summary>
         /// <param name="fb">Функциональный блок</param>
@@ -297,6 +302,25 @@ namespace Jalmenex.ProgrammableRelay
         {
             BaseVariable result;
             return _variables.TryGetValue(index, out result) ? result : null;
+        }
+
+        /// <summary>
+        /// Получить переменную по ID, создав её при первом обращении
+        /// </summary>
+        public BaseVariable GetVariable(int index, VariableType type) => GetVariable(index) ?? CreateVariable(index, type);
+
+        /// <summary>
+        /// Получить сохраняемую переменную по ID, создав её при первом обращении со значением по умолчанию
+        /// </summary>
+        public BaseVariable GetRetainVariable(int index, VariableType type, object defaultValue, StorageType storage)
+        {
+            var variable = GetVariable(index);
+            if (variable == null)
+            {
+                variable = CreateVariable(index, type, storage);
+                variable.Value = defaultValue;
+            }
+            return variable;
         }
 
         /// <summary>

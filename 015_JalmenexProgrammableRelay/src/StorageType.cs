@@ -60,6 +60,15 @@ namespace Jalmenex.ProgrammableRelay
         /// <summary>
         /// Область памяти с назначенными имя и адресом для предачи/приёма значений регистров на прошивку
         /// </summary>
-        Lora = 14
+        Lora = 14,
+
+        // Names the compiler (010) uses: RAM of the user program is Temporal (where Retain falls
+        // back to), program memory is Constant (what a block's parameters use when not shared).
+        Dram = Temporal,
+        Ram = Temporal,
+        RamUserProgram = Temporal,
+        Retain2 = Constant,
+        RamProgramMemory = Constant,
+        Storage_0 = 15
     }
 }

@@ -40,6 +40,11 @@ namespace Jalmenex.ProgrammableRelay
         Boolean32 = 6,
 
         [MyDescription("Array")]
-        Array = 7
+        Array = 7,
+
+        // Names the compiler (010) uses: Real is written as a Single, like Float.
+        Real = Float,
+        String = 8,
+        _N = 9
     }
 }

@@ -11,7 +11,7 @@ namespace Jalmenex.Compiling.Export
 	/// ПР-103 и аналогов.<br/>
 	/// </summary>
 	[Serializable]
-	public class ExportClockElement : ExportElement, IBuilder
+	public class ExportClockElement : ExportElement, IBuildingElement
 	{
 		/// <summary>
 		/// Инициализирует новый экземпляр класса
@@ -26,12 +26,12 @@ namespace Jalmenex.Compiling.Export
 			var value = (ClockValue) GetValueToBuilder("Value", program);
 			// The off date is pushed before the on date and the clock number last; the block
 			// registered under IdFB relies on this order.
-			ConstantElement<uint>.Create(30, value.DateOffToUInt32()).Build(program, compiler, context);
-			ConstantElement<uint>.Create(30, value.DateOnToUInt32()).Build(program, compiler, context);
-			ConstantElement<int>.Create(12, program.GetClock()).Build(program, compiler, context);
+			ConstantElement<uint>.Create((FB) 30, value.DateOffToUInt32()).Build(program, compiler, context);
+			ConstantElement<uint>.Create((FB) 30, value.DateOnToUInt32()).Build(program, compiler, context);
+			ConstantElement<int>.Create((FB) 12, program.GetClock()).Build(program, compiler, context);
 			// Throws KeyNotFoundException when no builder is registered for IdFB, unlike
 			// ExportElement.Build, which reports the missing block by name.
-			BuilderFactory.Builders[IdFB](program, this);
+			BuilderFactory.Builders[(FB) IdFB](program, this);
 		}
 	}
 }

@@ -9,7 +9,7 @@ namespace Jalmenex.Compiling.Export
 	/// ПР-103 и аналогов.<br/>
 	/// </summary>
 	[Serializable]
-	public sealed class ExportClockWeekElement : ExportClockElement, IBuilder
+	public sealed class ExportClockWeekElement : ExportClockElement, IBuildingElement
 	{
 		/// <summary>
 		/// Инициализирует новый экземпляр класса
@@ -22,15 +22,15 @@ namespace Jalmenex.Compiling.Export
 		{
 			// The weekday setting is prepared before the clock code; base.Build then adds the
 			// clock constants and block, and the trailing Clean follows them.
-			ConstantElement<int>.Create(12, program.GetWeek()).Build(program, compiler, context);
+			ConstantElement<int>.Create((FB) 12, program.GetWeek()).Build(program, compiler, context);
 			program.AddCodeLine(program.Generator.Create(FB.BigToLittleWord));
 			// Convert.ToInt32 accepts an enum, a boxed number or a numeric string for "ValueType",
 			// and throws when the parameter is missing or cannot be converted.
-			ConstantElement<int>.Create(30, Convert.ToInt32(GetValueToBuilder("ValueType", program))).Build(program, compiler, context);
+			ConstantElement<int>.Create((FB) 30, Convert.ToInt32(GetValueToBuilder("ValueType", program))).Build(program, compiler, context);
 			program.AddCodeLine(program.Generator.Create(FB.Clean));
 			// Offset 0 for SaveToVariableByOffset, so the value is written to the start of the
 			// variable.
-			ConstantElement<int>.Create(30, 0).Build(program, compiler, context);
+			ConstantElement<int>.Create((FB) 30, 0).Build(program, compiler, context);
 			program.AddCodeLine(program.Generator.Create(FB.SaveToVariableByOffset));
 			base.Build(program, compiler, context);
 			program.AddCodeLine(program.Generator.Create(FB.Clean));

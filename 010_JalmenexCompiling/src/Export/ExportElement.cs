@@ -12,7 +12,7 @@ namespace Jalmenex.Compiling.Export
 	/// Представляет доступный функциональный блок для кросс-компилятора.
 	/// </summary>
 	[Serializable]
-	public class ExportElement : IBuilderContract, IBuilder
+	public class ExportElement : IBuilderContract, IBuildingElement
 	{
 		// Идентификатор функционального блока.
 		protected int fb;
@@ -142,11 +142,16 @@ namespace Jalmenex.Compiling.Export
 			Func<ProgramCode, IBuilderContract, object> builder;
 			// An unregistered IdFB fails with a message naming the block; the cast prints the enum
 			// name, or just the number if it is not defined.
-			if (!BuilderFactory.Builders.TryGetValue(IdFB, out builder))
+			if (!BuilderFactory.Builders.TryGetValue((FB) IdFB, out builder))
 				throw new InvalidOperationException(string.Format(Resources.String9, (FB) IdFB));
 
 			builder(program, this);
 		}
+
+		// Library blocks take no part in simulation.
+		public void SimulationInput(ProgramCode program, ICompiler compiler, ISynchronizationContext context) { }
+
+		public void SimulationOutput(ProgramCode program, ICompiler compiler, ISynchronizationContext context) { }
 
 		public override string ToString()
 		{

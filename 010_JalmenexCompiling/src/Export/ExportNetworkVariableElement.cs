@@ -8,7 +8,7 @@ namespace Jalmenex.Compiling.Export
 	///  Класс приема и передача данных по сети "эксперт". <br/>
 	/// </summary>
 	[Serializable]
-	public sealed class ExportNetworkVariableElement : ExportElement, IBuilder
+	public sealed class ExportNetworkVariableElement : ExportElement, IBuildingElement
 	{
 		/// <summary>
 		/// Stored only for the network exchange code; Build and the reverse helpers all throw

@@ -8,7 +8,7 @@ namespace Jalmenex.Compiling.Export
 	/// Представляет сохраняемую локальную переменную при выключении контроллера.
 	/// </summary>
 	[Serializable]
-	public sealed class ExportRetainVariableElement : ExportOnlyParameters, IBuilder
+	public sealed class ExportRetainVariableElement : ExportOnlyParameters, IBuildingElement
 	{
 		/// <summary>
 		/// The index keeps retained variables of the same type and default separate, so duplicates
@@ -39,7 +39,7 @@ namespace Jalmenex.Compiling.Export
 			// Only the Id of the retained variable is emitted as a constant under this block id;
 			// the variable always goes to Storage_0.
 			ConstantElement<int>.Create
-				(IdFB, program.GetRetainVariable(index, type, defaultValue, StorageType.Storage_0).Id).Build
+				((FB) IdFB, program.GetRetainVariable(index, type, defaultValue, StorageType.Storage_0).Id).Build
 					(program, compiler, context);
 		}
 	}

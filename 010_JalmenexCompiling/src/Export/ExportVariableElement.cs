@@ -8,7 +8,7 @@ namespace Jalmenex.Compiling.Export
 	/// Представляет локальную переменную.
 	/// </summary>
 	[Serializable]
-	public sealed class ExportVariableElement : ExportOnlyParameters, IBuilder
+	public sealed class ExportVariableElement : ExportOnlyParameters, IBuildingElement
 	{
 		private readonly int index;
 		private readonly VariableType type;
@@ -34,7 +34,7 @@ namespace Jalmenex.Compiling.Export
 				throw new InvalidOperationException();
 			// Only the Id of the variable is pushed, as a constant under IdFB.
 			var variable = program.GetVariable(index, type);
-			ConstantElement<int>.Create(IdFB, variable.Id).Build(program, compiler, context);
+			ConstantElement<int>.Create((FB) IdFB, variable.Id).Build(program, compiler, context);
 		}
 	}
 }
