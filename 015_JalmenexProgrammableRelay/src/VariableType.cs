@@ -42,9 +42,14 @@ namespace Jalmenex.ProgrammableRelay
         [MyDescription("Array")]
         Array = 7,
 
+        Coil = 8,
+        DiscreteInput = 9,
+        InputRegister = 10,
+        HoldingRegister = 11,
+
         // Names the compiler (010) uses: Real is written as a Single, like Float.
         Real = Float,
-        String = 8,
-        _N = 9
+        String = 12,
+        _N = 13
     }
 }
