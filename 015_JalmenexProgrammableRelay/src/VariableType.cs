@@ -68,6 +68,11 @@ namespace Jalmenex.ProgrammableRelay
         InputRegister = 17,
 
         [Browsable(false)]
-        HoldingRegister = 18
+        HoldingRegister = 18,
+
+        // Names the compiler (010) uses: Real is written as a Single, like Float.
+        Real = Float,
+        String = 19,
+        _N = 20
     }
 }
