@@ -40,6 +40,39 @@ namespace Jalmenex.ProgrammableRelay
         Boolean32 = 6,
 
         [MyDescription("Array")]
-        Array = 7
+        Array = 7,
+
+        // Names the RS-485 validators (019) use.
+        [Browsable(false)]
+        Bool = 10,
+
+        [Browsable(false)]
+        Bit = 11,
+
+        [Browsable(false)]
+        Binary = 12,
+
+        [Browsable(false)]
+        Coil = 13,
+
+        [Browsable(false)]
+        Dint = 14,
+
+        [Browsable(false)]
+        Udint = 15,
+
+        [Browsable(false)]
+        DiscreteInput = 16,
+
+        [Browsable(false)]
+        InputRegister = 17,
+
+        [Browsable(false)]
+        HoldingRegister = 18,
+
+        // Names the compiler (010) uses: Real is written as a Single, like Float.
+        Real = Float,
+        String = 19,
+        _N = 20
     }
 }

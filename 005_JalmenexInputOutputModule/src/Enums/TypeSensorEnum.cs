@@ -1,4 +1,3 @@
-using Jalmenex.ExternalInterfaces.Attributes;
 using Jalmenex.ProgrammableRelay.Attributes;
 
 namespace Jalmenex.InputOutputModule.Enums
