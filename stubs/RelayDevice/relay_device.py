@@ -4,13 +4,22 @@ made with socat. It reads lines of hex digits: first the load command (address, 
 loader frame a line. A frame whose length and Fletcher-32 over loader versions, header and data
 check out is stored at its address and answered with 0x55; any other frame is answered with the
 device and loader versions (two big-endian 16-bit words), as the relay's loader does.
+Given HOST_PORT (the other end of the pair), it lists that port where the program's port dialog
+looks, HKLM\HARDWARE\DEVICEMAP\SERIALCOMM, in Mono's registry under $MONO_REGISTRY_PATH.
 
-    relay_device.py PORT DEVICE_VERSION LOADER_VERSION IMAGE_FILE
+    relay_device.py PORT DEVICE_VERSION LOADER_VERSION IMAGE_FILE [HOST_PORT]
 """
+import os
 import sys
 
 port, device_version, loader_version, image_file = sys.argv[1], int(sys.argv[2], 0), int(sys.argv[3], 0), sys.argv[4]
 memory = {}
+
+if len(sys.argv) > 5:
+    key = os.path.join(os.environ['MONO_REGISTRY_PATH'], 'LocalMachine', 'hardware', 'devicemap', 'serialcomm')
+    os.makedirs(key, exist_ok=True)
+    with open(os.path.join(key, 'values.xml'), 'w') as values:
+        values.write('<values>\n<value name="relay" type="string">%s</value>\n</values>\n' % sys.argv[5])
 
 
 def frame_is_valid(frame):
