@@ -26,7 +26,7 @@ namespace Jalmenex.ProgrammedRelay.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("C:\\prog.bin")]
+        [global::System.Configuration.DefaultSettingValueAttribute("prog.bin")]
         public string ProgramFile {
             get {
                 return ((string)(this["ProgramFile"]));
