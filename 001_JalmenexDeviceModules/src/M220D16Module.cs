@@ -6,6 +6,7 @@ using Jalmenex.DeviceModules.Models;
 using Jalmenex.DeviceModules.Presenters;
 using Jalmenex.DeviceModules.Properties;
 using Jalmenex.ExternalInterfaces;
+using Jalmenex.ExternalInterfaces.BoundaryObjects;
 using Jalmenex.ExternalInterfaces.Interfaces;
 
 #endregion
@@ -15,7 +16,7 @@ namespace Jalmenex.DeviceModules
     /// <summary>
     /// Модуль узла M220.
     /// </summary>
-    internal sealed class M220D16Module : IModule, IEquatable<int>
+    internal sealed class M220D16Module : IModule, IModelFactory, IEquatable<int>
     {
         #region Поля
 
@@ -93,6 +94,10 @@ namespace Jalmenex.DeviceModules
             // A negative slot number wraps to a large unsigned value instead of failing, for
             // example -1 becomes 4294967295.
             return new M220D16Model((uint)slotNumber);
+        }
+
+        IModelInfo IModelFactory.CreateModel(DeviceInfo deviceInfo) {
+            return CreateModel(deviceInfo.SlotNumber);
         }
 
         #region IEquatable<int>

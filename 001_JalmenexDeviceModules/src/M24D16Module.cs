@@ -4,6 +4,7 @@ using Jalmenex.DeviceModules.Models;
 using Jalmenex.DeviceModules.Presenters;
 using Jalmenex.DeviceModules.Properties;
 using Jalmenex.ExternalInterfaces;
+using Jalmenex.ExternalInterfaces.BoundaryObjects;
 using Jalmenex.ExternalInterfaces.Interfaces;
 
 namespace Jalmenex.DeviceModules
@@ -12,7 +13,7 @@ namespace Jalmenex.DeviceModules
     /// Plug-in entry point for the 24D16 module. Through Equals(int) the host can match this module
     /// against a hardware controller id.
     /// </summary>
-    internal sealed class M24D16Module: IModule, IEquatable<int>
+    internal sealed class M24D16Module: IModule, IModelFactory, IEquatable<int>
     {
         #region Константы
 
@@ -82,6 +83,10 @@ namespace Jalmenex.DeviceModules
             // A negative slot number wraps to a large uint unless overflow checking is on. For
             // example, -1 becomes 4294967295.
             return new M24D16Model((uint) slotNumber);
+        }
+
+        IModelInfo IModelFactory.CreateModel(DeviceInfo deviceInfo) {
+            return CreateModel(deviceInfo.SlotNumber);
         }
 
         #endregion

@@ -132,6 +132,21 @@ namespace Jalmenex.ExternalData
             }
         }
 
+        /// <summary>
+        /// Описания модулей расширения, встроенные в сборку (Jalmenex.ExternalData.Modules.*.tag).
+        /// </summary>
+        public IEnumerable<Stream> GetModuleTargets()
+        {
+            Assembly assembly = this.GetType().Assembly;
+            foreach (string name in assembly.GetManifestResourceNames())
+            {
+                if (name.StartsWith("Jalmenex.ExternalData.Modules.", StringComparison.Ordinal))
+                {
+                    yield return assembly.GetManifestResourceStream(name);
+                }
+            }
+        }
+
         /// <include file='ExternalDataXMLDoc.xml' path='ExternalDataDocs/ExternalData[@name="GetTargetsModule"]/*'/>
         public Stream[] GetTargetsModule(UInt16 id)
         {

@@ -86,7 +86,7 @@ namespace Jalmenex.ExternalInterfaces
             return nodes.OfType<TIn>().Any(predicate);
         }
 
-        public static void FillComboBox<TEnum>(NComboBox combo)
+        public static void FillComboBox<TEnum>(this NComboBox combo)
         {
             AddRange(combo.Items, ExtensionMethods.GetValuesFromEnum<TEnum>().Select(item => new NListBoxItem {Text = item.Item1, Tag = item.Item2}));
         }

@@ -12,7 +12,7 @@ namespace Jalmenex.ExternalInterfaces
         /// Parent in the model tree; the tree is walked upward through this link.
         /// </summary>
         IModelInfo ParentModelInfo { get; }
-        INodeContainerFactory NodeContainerFactory {get;}
+        Interfaces.INodeContainer CreateNodeContainer(Interfaces.IModuleHost host);
         IList<IModelInfo> GetModelChildren();
         /// <summary>
         /// Parameters are built through the given factory, so callers choose how they are

@@ -16,7 +16,7 @@ namespace Jalmenex.DeviceModules.Factories
 			_model = model;
 		}
 
-		public INodeContainer CreateNodeContainer(IModuleHost deviceModuleHost)
+		public INodeContainer CreateNodeContainer(IModelInfo model, IModuleHost deviceModuleHost)
 		{
 			// A null host also fails the type test, so it gets the same NotSupportedException
 			// rather than a null reference error.

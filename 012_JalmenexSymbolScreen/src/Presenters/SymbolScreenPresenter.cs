@@ -82,7 +82,7 @@ namespace Jalmenex.SymbolScreen.Presenters
 
         public ValidationResult ValidateData()
         {
-            return ValidationResult.Success;
+            return ValidationResult.SuccessResult;
         }
 
         public void UpdateView()

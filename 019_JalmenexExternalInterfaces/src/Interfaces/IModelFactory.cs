@@ -5,6 +5,6 @@ namespace Jalmenex.ExternalInterfaces.Interfaces
     /// </summary>
     public interface IModelFactory
     {
-        IModelInfo CreateModel(int slotNumber);
+        IModelInfo CreateModel(BoundaryObjects.DeviceInfo deviceInfo);
     }
 }

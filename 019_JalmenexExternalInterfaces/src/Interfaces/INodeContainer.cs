@@ -24,6 +24,6 @@ namespace Jalmenex.ExternalInterfaces.Interfaces
         void UpdateModelFromParameters(out string error);
         NTreeNode GetTreeNode();
         IModelInfo GetModelInfo();
-        void ValidateData();
+        ValidationResult ValidateData();
     }
 }
