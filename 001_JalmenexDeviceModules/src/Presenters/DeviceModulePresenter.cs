@@ -5,6 +5,7 @@ using Jalmenex.ExternalInterfaces;
 using Jalmenex.ExternalInterfaces.Interfaces;
 using Jalmenex.ExternalInterfaces.Properties;
 using Nevron.UI.WinForm.Controls;
+using ValidationResult = System.ComponentModel.DataAnnotations.ValidationResult;
 
 namespace Jalmenex.DeviceModules.Presenters {
     /// <summary>
@@ -135,7 +136,7 @@ namespace Jalmenex.DeviceModules.Presenters {
         }
 
         public ValidationResult ValidateData() {
-            return ValidationResult.SuccessResult;
+            return ValidationResult.Success;
         }
 
         public void Dispose() {

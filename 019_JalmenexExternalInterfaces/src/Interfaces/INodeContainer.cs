@@ -24,6 +24,6 @@ namespace Jalmenex.ExternalInterfaces.Interfaces
         void UpdateModelFromParameters(out string error);
         NTreeNode GetTreeNode();
         IModelInfo GetModelInfo();
-        ValidationResult ValidateData();
+        System.ComponentModel.DataAnnotations.ValidationResult ValidateData();
     }
 }
