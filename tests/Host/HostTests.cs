@@ -1,6 +1,7 @@
 using System.ComponentModel;
 using System.Reflection;
 using System.Windows.Forms;
+using Jalmenex.DeviceModules;
 using Jalmenex.DeviceModules.Models;
 using Jalmenex.DeviceModules.Views;
 using Jalmenex.ExternalInterfaces;
@@ -58,6 +59,18 @@ namespace Jalmenex.Tests.Host
                 Assert.Equal(2, device.Nodes.Count);
                 Assert.Equal(2u, form.moduleHost.GetFreeSlotNumber());
             }
+        }
+
+        [Fact]
+        public void AFilterTimeIsAtMostThreeDigits()
+        {
+            var validators = new M24D16Model(1).ValidatorChainProxy.GetModuleValidators();
+            var errors = new List<string>();
+            var request = new DeviceModuleRequest(DeviceModuleValidatingParameter.TimeFilter);
+            Assert.True(validators.IsValid("999", null, request, errors.Add));
+            Assert.False(validators.IsValid("1000", null, request, errors.Add));
+            Assert.False(validators.IsValid("-5", null, request, errors.Add));
+            Assert.Equal(2, errors.Count);
         }
 
         [Fact]

@@ -59,7 +59,7 @@ namespace Jalmenex.DeviceModules.Presenters {
         /// Команды панели инструментов, общие для всех модулей: удаление модуля из проекта.
         /// </summary>
         protected NCommand[] GetBaseToolBarCommands() {
-            var removeCommand = new NCommand(new NCommandProperties { Text = Resources.Remove });
+            var removeCommand = new NCommand(new NCommandProperties { Text = Resources.Remove, Style = CommandStyle.ImageAndText });
             removeCommand.Properties.ImageInfo.Image = Resources.remove_device;
             removeCommand.Click += delegate { _host.RemoveDeviceModule(_model); };
             return new[] { removeCommand };

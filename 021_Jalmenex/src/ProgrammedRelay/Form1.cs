@@ -95,7 +95,7 @@ namespace Jalmenex.ProgrammedRelay
       this.devicePage = new TabPage("Прибор");
       this.deviceTree = new NTreeViewEx();
       this.devicePanel = new Panel();
-      this.moduleHost = new ModuleHost(this.deviceTree, this.devicePanel);
+      this.moduleHost = new ModuleHost(this.deviceTree, this.devicePanel, this.toolStrip);
       // 
       // bindingSource
       // 

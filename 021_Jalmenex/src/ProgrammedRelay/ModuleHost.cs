@@ -12,6 +12,7 @@ using Jalmenex.ExternalData;
 using Jalmenex.ExternalInterfaces;
 using Jalmenex.ExternalInterfaces.BoundaryObjects;
 using Jalmenex.ExternalInterfaces.Interfaces;
+using Jalmenex.General.Interfaces;
 using Jalmenex.ProgrammableRelay;
 using Jalmenex.ProgrammableRelay.ContainersVer2;
 using Jalmenex.ProgrammableRelay.Series200;
@@ -24,10 +25,11 @@ namespace Jalmenex.ProgrammedRelay
   /// Рабочее место модулей: прибор из описания, модули, которые описание называет, и их узлы в дереве прибора.
   /// Выбранный узел показывает свое представление на панели.
   /// </summary>
-  internal sealed class ModuleHost : IDeviceModuleHost
+  internal sealed class ModuleHost : IDeviceModuleHost, IAddOnHost
   {
     private readonly NTreeViewEx tree;
     private readonly Control viewPanel;
+    private readonly ToolStrip toolStrip;
     private readonly SourceData sourceData = new SourceData();
     private readonly IEventAggregator eventAggregator = new EventAggregator();
 
@@ -49,10 +51,11 @@ namespace Jalmenex.ProgrammedRelay
     /// </summary>
     internal CompositionContainer Composition { get; private set; }
 
-    public ModuleHost(NTreeViewEx tree, Control viewPanel)
+    public ModuleHost(NTreeViewEx tree, Control viewPanel, ToolStrip toolStrip)
     {
       this.tree = tree;
       this.viewPanel = viewPanel;
+      this.toolStrip = toolStrip;
       tree.AfterSelect += this.OnAfterSelect;
     }
 
@@ -100,6 +103,21 @@ namespace Jalmenex.ProgrammedRelay
         AddNode(module.CreateNodeContainer(((IModelFactory)module).CreateModel(new DeviceInstanceInfo(0, deviceUniqueId))));
       }
       deviceContainer.GetTreeNode().Expand();
+      foreach (IAddOnModule addOn in Composition.GetExportedValues<IAddOnModule>())
+        AddCommand(addOn.GetCommand(this));
+    }
+
+    /// <summary>
+    /// Команда дополнения на панели инструментов программы.
+    /// </summary>
+    private void AddCommand(ICommandDescription command)
+    {
+      ToolStripItem item = toolStrip.Items.Add(command.Text, command.Image, delegate
+      {
+        if (command.CanExecuteFunc == null || command.CanExecuteFunc())
+          command.Command.Execute(() => new ITreeNodeDescription[0]);
+      });
+      item.ToolTipText = command.Description;
     }
 
     /// <summary>
@@ -241,6 +259,15 @@ namespace Jalmenex.ProgrammedRelay
     public bool SelectVariableDescriptor(VariableType variableType, ref IVariableDescriptor variableDescriptor)
     {
       return false;
+    }
+
+    #endregion
+
+    #region IAddOnHost
+
+    public Version GetJalmenexLogicVersion()
+    {
+      return typeof(ModuleHost).Assembly.GetName().Version;
     }
 
     #endregion
