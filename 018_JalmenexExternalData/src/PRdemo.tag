@@ -1,73 +1,89 @@
 <?xml version="1.0" encoding="utf-8"?>
 <!-- The program's device in full: the relay that 021's settings name (DeviceDescription.xml, equal by loader
-     versions and Dev), with the screens and extension modules that the module host creates. -->
+     versions and Dev), with the input/output, screen and extension modules that the module host creates. -->
 <DeviceDescription>
   <InputDescriptions>
     <InOutDescription>
       <PinType>Boolean</PinType>
       <Title>I1</Title>
+      <ModuleName>DiscreteInputModule</ModuleName>
     </InOutDescription>
     <InOutDescription>
       <PinType>Boolean</PinType>
       <Title>I2</Title>
+      <ModuleName>DiscreteInputModule</ModuleName>
     </InOutDescription>
     <InOutDescription>
       <PinType>Boolean</PinType>
       <Title>I3</Title>
+      <ModuleName>DiscreteInputModule</ModuleName>
     </InOutDescription>
     <InOutDescription>
       <PinType>Boolean</PinType>
       <Title>I4</Title>
+      <ModuleName>DiscreteInputModule</ModuleName>
     </InOutDescription>
     <InOutDescription>
       <PinType>Boolean</PinType>
       <Title>I5</Title>
+      <ModuleName>DiscreteInputModule</ModuleName>
     </InOutDescription>
     <InOutDescription>
       <PinType>Boolean</PinType>
       <Title>I6</Title>
+      <ModuleName>DiscreteInputModule</ModuleName>
     </InOutDescription>
     <InOutDescription>
       <PinType>Boolean</PinType>
       <Title>I7</Title>
+      <ModuleName>DiscreteInputModule</ModuleName>
     </InOutDescription>
     <InOutDescription>
       <PinType>Boolean</PinType>
       <Title>I8</Title>
+      <ModuleName>DiscreteInputModule</ModuleName>
     </InOutDescription>
   </InputDescriptions>
   <OutputDescriptions>
     <InOutDescription>
       <PinType>Boolean</PinType>
       <Title>Q1</Title>
+      <ModuleName>DiscreteOutputModule</ModuleName>
     </InOutDescription>
     <InOutDescription>
       <PinType>Boolean</PinType>
       <Title>Q2</Title>
+      <ModuleName>DiscreteOutputModule</ModuleName>
     </InOutDescription>
     <InOutDescription>
       <PinType>Boolean</PinType>
       <Title>Q3</Title>
+      <ModuleName>DiscreteOutputModule</ModuleName>
     </InOutDescription>
     <InOutDescription>
       <PinType>Boolean</PinType>
       <Title>Q4</Title>
+      <ModuleName>DiscreteOutputModule</ModuleName>
     </InOutDescription>
     <InOutDescription>
       <PinType>Boolean</PinType>
       <Title>Q5</Title>
+      <ModuleName>DiscreteOutputModule</ModuleName>
     </InOutDescription>
     <InOutDescription>
       <PinType>Boolean</PinType>
       <Title>Q6</Title>
+      <ModuleName>DiscreteOutputModule</ModuleName>
     </InOutDescription>
     <InOutDescription>
       <PinType>Boolean</PinType>
       <Title>Q7</Title>
+      <ModuleName>DiscreteOutputModule</ModuleName>
     </InOutDescription>
     <InOutDescription>
       <PinType>Boolean</PinType>
       <Title>Q8</Title>
+      <ModuleName>DiscreteOutputModule</ModuleName>
     </InOutDescription>
   </OutputDescriptions>
   <Series200System>
@@ -90,6 +106,7 @@
       </DeviceModuleDescription>
     </DeviceModules>
   </Series200System>
+  <CanFilterInput>true</CanFilterInput>
   <ModulesCount>2</ModulesCount>
   <Architecture>
     <Id>ARM</Id>

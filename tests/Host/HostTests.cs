@@ -5,6 +5,7 @@ using Jalmenex.DeviceModules;
 using Jalmenex.DeviceModules.Models;
 using Jalmenex.DeviceModules.Views;
 using Jalmenex.ExternalInterfaces;
+using Jalmenex.InputOutputModule.Models;
 using Jalmenex.ProgrammedRelay;
 using Jalmenex.SymbolScreen.Enums;
 using Jalmenex.SymbolScreen.Models;
@@ -27,6 +28,9 @@ namespace Jalmenex.Tests.Host
                 Assert.Equal(new[] { "М24D16", "М220-16Р" }, device.ContextCommands.Select(command => command.Properties.Text));
                 var screen = (TreeNodeEx)device.Nodes[0];
                 Assert.IsType<SymbolScreenModel>(screen.ParamsContainer.GetModelInfo());
+                var input = (TreeNodeEx)device.Nodes[1];
+                Assert.Equal("I1", input.Text);
+                Assert.IsType<DiscreteInputModel>(input.ParamsContainer.GetModelInfo());
 
                 form.deviceTree.SelectedNode = screen;
                 Assert.Same(screen.ParamsContainer.Content, form.devicePanel.Controls[0]);
@@ -44,8 +48,8 @@ namespace Jalmenex.Tests.Host
                 device.ContextCommands[0].PerformClick();
                 device.ContextCommands[1].PerformClick();
                 // The description allows two modules; the second M24D16 takes slot 2.
-                Assert.Equal(3, device.Nodes.Count);
-                var node = (TreeNodeEx)device.Nodes[2];
+                Assert.Equal(19, device.Nodes.Count);
+                var node = (TreeNodeEx)device.Nodes[18];
                 var model = (M24D16Model)node.ParamsContainer.GetModelInfo();
                 Assert.Equal(2u, model.SlotNumber);
 
@@ -56,7 +60,7 @@ namespace Jalmenex.Tests.Host
 
                 // The module's toolbar removes it, and its slot is free again.
                 ((M24D16View)node.ParamsContainer.Content).ToolBarCommands[0].PerformClick();
-                Assert.Equal(2, device.Nodes.Count);
+                Assert.Equal(18, device.Nodes.Count);
                 Assert.Equal(2u, form.moduleHost.GetFreeSlotNumber());
             }
         }

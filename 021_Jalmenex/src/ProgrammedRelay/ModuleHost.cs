@@ -94,11 +94,18 @@ namespace Jalmenex.ProgrammedRelay
         module.Initialize(this);
         AddNode(((IModelFactory)module).CreateModel(new DeviceInfo(0)).CreateNodeContainer(this));
       }
+      foreach (InOutDescription inOut in description.InputDescriptions.Concat(description.OutputDescriptions).Where(item => !string.IsNullOrEmpty(item.ModuleName)))
+      {
+        IInputOutputModule module = GetExport<IInputOutputModule>(inOut.ModuleName);
+        module.Initialize(this);
+        INodeContainer container = module.CreateNodeContainer(((IInOutModelFactory)module).CreateModel(inOut));
+        container.GetTreeNode().Text = inOut.Title;
+        AddNode(container);
+      }
       ContainersVer2System containersVer2 = description.DeviceFamily as ContainersVer2System;
       if (containersVer2 != null && !string.IsNullOrEmpty(containersVer2.ContainerParametersModuleName))
       {
-        IModule module = Composition.GetExports<IModule, IDictionary<string, object>>()
-          .Single(export => Equals(export.Metadata["ModuleName"], containersVer2.ContainerParametersModuleName)).Value;
+        IModule module = GetExport<IModule>(containersVer2.ContainerParametersModuleName);
         module.Initialize(this);
         AddNode(module.CreateNodeContainer(((IModelFactory)module).CreateModel(new DeviceInstanceInfo(0, deviceUniqueId))));
       }
@@ -118,6 +125,14 @@ namespace Jalmenex.ProgrammedRelay
           command.Command.Execute(() => new ITreeNodeDescription[0]);
       });
       item.ToolTipText = command.Description;
+    }
+
+    /// <summary>
+    /// Экспорт MEF, который описание прибора называет по метаданным ModuleName.
+    /// </summary>
+    private T GetExport<T>(string moduleName)
+    {
+      return Composition.GetExports<T, IDictionary<string, object>>().Single(export => Equals(export.Metadata["ModuleName"], moduleName)).Value;
     }
 
     /// <summary>
