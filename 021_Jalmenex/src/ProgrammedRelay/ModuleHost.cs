@@ -5,7 +5,6 @@ using System.ComponentModel.Composition.Hosting;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using CommandProcessor;
 using Jalmenex.ExternalData;
@@ -90,7 +89,7 @@ namespace Jalmenex.ProgrammedRelay
 
       foreach (DeviceScreenDescription screen in description.DeviceFamily.DeviceScreens)
       {
-        IModule module = (IModule)CreateInstance(screen.Library, screen.ClassName);
+        IModule module = (IModule)CreateInstance(screen.ClassName);
         module.Initialize(this);
         AddNode(((IModelFactory)module).CreateModel(new DeviceInfo(0)).CreateNodeContainer(this));
       }
@@ -136,11 +135,11 @@ namespace Jalmenex.ProgrammedRelay
     }
 
     /// <summary>
-    /// Тип из библиотеки, названной в описании прибора; все библиотеки собраны в сборку программы.
+    /// Класс, названный в описании прибора: библиотеки модулей собраны в сборку программы, под каким бы именем их ни называло описание.
     /// </summary>
-    private static object CreateInstance(string library, string className)
+    private static object CreateInstance(string className)
     {
-      return Activator.CreateInstance(Assembly.Load(library).GetType(className, true), true);
+      return Activator.CreateInstance(typeof(ModuleHost).Assembly.GetType(className, true), true);
     }
 
     /// <summary>
@@ -148,7 +147,7 @@ namespace Jalmenex.ProgrammedRelay
     /// </summary>
     private NCommand CreateAddCommand(DeviceModuleDescription moduleDescription)
     {
-      IDeviceModules modules = (IDeviceModules)CreateInstance(moduleDescription.Library, moduleDescription.ModuleFactory);
+      IDeviceModules modules = (IDeviceModules)CreateInstance(moduleDescription.ModuleFactory);
       modules.Initialize(this);
       int hardwareId = int.Parse(moduleDescription.HardwareDev);
       IModule module = modules.GetDeviceModules().Single(item => item is IEquatable<int> && ((IEquatable<int>)item).Equals(hardwareId));
