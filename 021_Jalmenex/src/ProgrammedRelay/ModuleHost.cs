@@ -5,6 +5,7 @@ using System.ComponentModel.Composition.Hosting;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using CommandProcessor;
 using Jalmenex.ExternalData;
@@ -74,7 +75,18 @@ namespace Jalmenex.ProgrammedRelay
           break;
         }
       }
-      Composition = new CompositionContainer(new AssemblyCatalog(typeof(ModuleHost).Assembly));
+      Type[] types;
+      try
+      {
+        types = typeof(ModuleHost).Assembly.GetTypes();
+      }
+      catch (ReflectionTypeLoadException e)
+      {
+        // Под Mono нет WPF: типы на его основе не загружаются.
+        types = e.Types.Where(type => type != null).ToArray();
+      }
+      // Только классы с [Export]: члены прочих классов могут ссылаться на WPF, которого под Mono нет.
+      Composition = new CompositionContainer(new TypeCatalog(types.Where(type => type.IsDefined(typeof(ExportAttribute), false))));
       Composition.ComposeExportedValue<IModuleHost>(this);
       Composition.ComposeExportedValue<IDeviceModuleHost>(this);
       Composition.ComposeExportedValue(eventAggregator);
