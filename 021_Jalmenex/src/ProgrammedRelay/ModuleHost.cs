@@ -25,7 +25,7 @@ namespace Jalmenex.ProgrammedRelay
   /// Рабочее место модулей: прибор из описания, модули, которые описание называет, и их узлы в дереве прибора.
   /// Выбранный узел показывает свое представление на панели.
   /// </summary>
-  internal sealed class ModuleHost : IDeviceModuleHost, IAddOnHost
+  internal sealed partial class ModuleHost : IDeviceModuleHost, IAddOnHost
   {
     private readonly NTreeViewEx tree;
     private readonly Control viewPanel;
