@@ -7,6 +7,7 @@ using System.Linq;
 using CommandProcessor;
 using Jalmenex.ContainersVer2Module.ApplicationLayer;
 using Jalmenex.ContainersVer2Module.DomainLayer;
+using Jalmenex.ContainersVer2Module.DomainLayer.TypeConverters;
 using Jalmenex.ContainersVer2Module.Entities;
 using Jalmenex.ContainersVer2Module.Infrastructure;
 using Jalmenex.ContainersVer2Module.Infrastructure.Adapters;

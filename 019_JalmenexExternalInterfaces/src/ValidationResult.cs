@@ -23,6 +23,7 @@ namespace Jalmenex.ExternalInterfaces
         /// Результат проверки.
         /// </summary>
         public bool Success { get { return _result; } }
+        public bool IsSuccessful => _result;
         /// <summary>
         /// Текст ошибки.
         /// </summary>

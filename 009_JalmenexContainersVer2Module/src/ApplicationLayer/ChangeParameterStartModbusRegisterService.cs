@@ -5,7 +5,7 @@ using Jalmenex.ExternalInterfaces.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DomainTemplates;
+using Jalmenex.General;
 using Jalmenex.DeviceContainersVer2.ValueObjects;
 
 namespace Jalmenex.ContainersVer2Module.ApplicationLayer;

@@ -77,12 +77,14 @@ namespace Jalmenex.ContainersVer2Module.ApplicationLayer
         // Assumes CheckDevicePassword already ran UpdateControl; until then _passwordControl is
         // null.
         _passwordControl.CanWritePassword = false;
-        await _parametersContainerHost.SetNewPasswordForDevice(newPassword, oldPassword, default(CancellationToken));
+        await (string.IsNullOrEmpty(oldPassword) ? _parametersContainerHost.SetNewPassword(newPassword)
+          : string.IsNullOrEmpty(newPassword) ? _parametersContainerHost.ResetPassword(oldPassword)
+          : _parametersContainerHost.ChangePassword(oldPassword, newPassword));
         // Rebuilding the control reflects the new state: any non-empty new password means the
         // device is now protected.
         UpdateControl(!string.IsNullOrEmpty(newPassword));
-        showingMessage.ShowNotification(Resources.WritePasswordTitle, successMessage,
-          (Image)JalmenexSystemImages.Information);
+        showingMessage.ShowMessage(string.Concat(Resources.WritePasswordTitle, Environment.NewLine, successMessage),
+          MessageBoxButtons.OK, (Image)JalmenexSystemImages.Information);
       }
       catch (ObjectDisposedException)
       {
@@ -116,7 +118,7 @@ namespace Jalmenex.ContainersVer2Module.ApplicationLayer
     {
       try
       {
-        var isDevicePasswordProtected = await _parametersContainerHost.IsPasswordProtected(token);
+        var isDevicePasswordProtected = !await _parametersContainerHost.IsNotPasswordProtected(token);
         UpdateControl(isDevicePasswordProtected);
       }
       catch (ObjectDisposedException)
@@ -160,8 +162,9 @@ namespace Jalmenex.ContainersVer2Module.ApplicationLayer
     {
     }
 
-    public void ValidateData()
+    public System.ComponentModel.DataAnnotations.ValidationResult ValidateData()
     {
+      return System.ComponentModel.DataAnnotations.ValidationResult.Success;
     }
 
     private void UpdateControl(bool isDevicePasswordProtected)

@@ -1,4 +1,6 @@
+using Jalmenex.ContainersVer2Module.DomainLayer;
 using Jalmenex.ContainersVer2Module.DomainLayer.Interfaces;
+using Jalmenex.ContainersVer2Module.DomainLayer.TypeConverters;
 using Jalmenex.DeviceContainersVer2;
 using Jalmenex.DeviceContainersVer2.Entities;
 using Jalmenex.DeviceContainersVer2.ValueObjects;

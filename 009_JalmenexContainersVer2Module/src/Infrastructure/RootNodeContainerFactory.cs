@@ -5,6 +5,7 @@ using Jalmenex.ContainersVer2Module.ApplicationLayer;
 using Jalmenex.ContainersVer2Module.DomainLayer;
 using Jalmenex.ContainersVer2Module.DomainLayer.Entities;
 using Jalmenex.ContainersVer2Module.DomainLayer.Services;
+using Jalmenex.ContainersVer2Module.DomainLayer.TypeConverters;
 using Jalmenex.ContainersVer2Module.Entities;
 using Jalmenex.DeviceContainersVer2;
 using Jalmenex.DeviceContainersVer2.Entities;
@@ -12,7 +13,6 @@ using Jalmenex.DeviceContainersVer2.Services;
 using Jalmenex.DeviceContainersVer2.ValueObjects;
 using Jalmenex.ExternalInterfaces;
 using Jalmenex.ExternalInterfaces.Interfaces;
-using Jalmenex.ExternalInterfaces.Presenters;
 using Jalmenex.ExternalInterfaces.TypeConverters;
 using Jalmenex.ProgrammableRelay;
 using Jalmenex.ProgrammableRelay.ContainersVer2;
@@ -96,7 +96,7 @@ public sealed class RootNodeContainerFactory : INodeContainerFactory
         IList<IModelInfo> modelChildren = model.GetModelChildren();
 
         var selectHiddenParametersService = new SelectHiddenParametersService(linkerParameterIndexRepository,
-            new FindNodeIndexService(), containerNodesRepository);
+            new Jalmenex.ContainersVer2Module.DomainLayer.Services.FindNodeIndexService(), containerNodesRepository);
 
         // Both selections must run before the loop, because each container reads its linked
         // parameter ids from the repository they fill.
@@ -196,6 +196,9 @@ public sealed class RootNodeContainerFactory : INodeContainerFactory
             }
         }
 
+        // The password page is added after all catalogs, so it is always the last child.
+        modelChildren.Add(new PasswordSettingsModel(new PasswordPresenter(parametersContainerModuleHost, model,
+            new PasswordControlFactory()), model));
         return containerNodeFactory;
     }
 

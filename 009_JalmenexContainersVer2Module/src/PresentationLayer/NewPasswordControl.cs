@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Microsoft.Runtime.CompilerServices;
 using Jalmenex.ContainersVer2Module.ApplicationLayer;
 using Jalmenex.ContainersVer2Module.Properties;
 using System.Threading;

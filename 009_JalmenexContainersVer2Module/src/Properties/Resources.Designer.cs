@@ -68,6 +68,12 @@ namespace Jalmenex.ContainersVer2Module.Properties {
             }
         }
         
+        internal static string InvalidStringPosition {
+            get {
+                return ResourceManager.GetString("InvalidStringPosition", resourceCulture);
+            }
+        }
+        
         internal static string MaxValue {
             get {
                 return ResourceManager.GetString("MaxValue", resourceCulture);

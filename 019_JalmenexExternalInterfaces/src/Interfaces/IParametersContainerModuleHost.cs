@@ -9,7 +9,7 @@ namespace Jalmenex.ExternalInterfaces.Interfaces;
 /// Module host for parameter containers: links parameters to variables, persists store models and
 /// reads or writes parameters on the device.
 /// </summary>
-public interface IParametersContainerModuleHost : IModuleHost, IShowingMessage, IDeviceDescriptor, IContainerParameterUpdater
+public interface IParametersContainerModuleHost : IModuleHost, IShowingMessage, IDeviceDescriptor, IContainerParameterUpdater, IPasswordConteinerHost
 {
     /// <summary>
     /// A containerId of -1 is the default, used when no particular container is requested.

@@ -14,7 +14,7 @@ namespace MVP {
 		public event PropertyChangedEventHandler PropertyChanged;
 
 		[NotifyPropertyChangedInvocator]
-		protected void OnPropertyChanged(string propertyName) {
+		protected void OnPropertyChanged([System.Runtime.CompilerServices.CallerMemberName] string propertyName = null) {
 			// Copying the event to a local keeps the null check and the call on the same delegate
 			// if a subscriber detaches in between.
 			var handler = PropertyChanged;

@@ -51,7 +51,7 @@ namespace MVP {
 		/// Keeps the same error bookkeeping as Validate, but returns the full result so callers can
 		/// read its message.
 		/// </summary>
-		protected ValidationResult ValidateWithResult(object newValue, string propertyName) {
+		protected ValidationResult ValidateWithResult(object newValue, [System.Runtime.CompilerServices.CallerMemberName] string propertyName = null) {
 			if(!_validators.TryGetValue(propertyName, out Func<object, ValidationResult> validator)) {
 				_errors.Remove(propertyName);
 				return ValidationResult.SuccessResult;
@@ -66,6 +66,10 @@ namespace MVP {
 
 			_errors[propertyName] = result.Message;
 			return result;
+		}
+
+		protected void SetError(string propertyName, string error) {
+			_errors[propertyName] = error;
 		}
 
 		protected void RemoveError(string propertyName) {
@@ -85,6 +89,13 @@ namespace MVP {
 			// Registering the same name again replaces the previous validator rather than adding a
 			// second one.
 			_validators[propertyName] = func;
+		}
+
+		/// <summary>
+		/// The validator registered for the property, or null.
+		/// </summary>
+		public Func<object, ValidationResult> GetValidator(string propertyName) {
+			return _validators.TryGetValue(propertyName, out Func<object, ValidationResult> validator) ? validator : null;
 		}
 
 		/// <summary>

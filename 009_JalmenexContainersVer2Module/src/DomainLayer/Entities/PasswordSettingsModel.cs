@@ -1,6 +1,5 @@
 using Jalmenex.ExternalInterfaces;
 using Jalmenex.ExternalInterfaces.Interfaces;
-using Jalmenex.GeneralResources.Properties;
 using System;
 using System.Collections.Generic;
 

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using DomainTemplates;
+using Jalmenex.General;
 
 namespace Jalmenex.ContainersVer2Module.DomainLayer.Entities;
 

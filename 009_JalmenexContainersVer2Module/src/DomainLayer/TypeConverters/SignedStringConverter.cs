@@ -11,7 +11,7 @@ namespace Jalmenex.ContainersVer2Module.DomainLayer.TypeConverters
     /// Limits signed input to decimal digits with a leading minus, or to a 0x prefix followed by
     /// hex digits, before the wrapped converter parses it.
     /// </summary>
-    public sealed class SignedStringConverter : BaseNumberConverter
+    public sealed class SignedStringConverter : Jalmenex.ExternalInterfaces.TypeConverters.BaseNumberConverter
     {
         public SignedStringConverter(TypeConverter converter) : base(converter) { }
 

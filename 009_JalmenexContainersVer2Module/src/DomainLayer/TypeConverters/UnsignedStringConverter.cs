@@ -11,7 +11,7 @@ namespace Jalmenex.ContainersVer2Module.DomainLayer.TypeConverters
     /// Accepts decimal digits, or a 0x prefix followed by hex digits; a sign is rejected as a bad
     /// symbol.
     /// </summary>
-    public sealed class UnsignedStringConverter : BaseNumberConverter
+    public sealed class UnsignedStringConverter : Jalmenex.ExternalInterfaces.TypeConverters.BaseNumberConverter
     {
         public UnsignedStringConverter(TypeConverter converter) : base(converter) { }
 

@@ -1,3 +1,4 @@
+using System.Windows.Forms;
 using Jalmenex.ContainersVer2Module.ApplicationLayer;
 using Jalmenex.ContainersVer2Module.ApplicationLayer.EthernetSettings;
 using Jalmenex.ContainersVer2Module.Properties;
@@ -81,7 +82,7 @@ namespace Jalmenex.ContainersVer2Module.Infrastructure.Adapters
             {
                 // Each returned id must have been requested. An unknown id throws
                 // KeyNotFoundException after earlier values were already assigned.
-                parameterDictionary[parameter.UniqueId].Value = parameter.Value;
+                parameterDictionary[parameter.UniqueId].Value = (string)parameter.Value;
             }
         }
 

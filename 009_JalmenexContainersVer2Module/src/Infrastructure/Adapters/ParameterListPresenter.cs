@@ -1,3 +1,4 @@
+using System.Windows.Forms;
 using Jalmenex.ContainersVer2Module.ApplicationLayer;
 using Jalmenex.ContainersVer2Module.Entities;
 using Jalmenex.DeviceContainersVer2.Entities;

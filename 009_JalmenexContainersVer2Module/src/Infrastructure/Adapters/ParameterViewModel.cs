@@ -5,7 +5,9 @@ using System.ComponentModel;
 using System.Linq;
 using MVP;
 using Jalmenex.ContainersVer2Module.ApplicationLayer;
+using Jalmenex.ContainersVer2Module.DomainLayer;
 using Jalmenex.ContainersVer2Module.DomainLayer.Entities;
+using Jalmenex.ContainersVer2Module.DomainLayer.TypeConverters;
 using Jalmenex.ContainersVer2Module.Entities;
 using Jalmenex.ContainersVer2Module.Properties;
 using Jalmenex.DeviceContainersVer2;
@@ -307,7 +309,7 @@ namespace Jalmenex.ContainersVer2Module.Infrastructure.Adapters
             OnPropertyChanged(nameof(MinValueAsString));
             // With no register stored, the default is used; an empty ModbusRegister string then
             // hides the register line in the attribute text.
-            _register = _registerTypeConverter.ConvertFromStringOrDefault(_parameter.GetModbusRegister());
+            _register = _registerTypeConverter.ConvertFromStringOrDefault(_parameter.GetModbusRegister(), null);
             OnPropertyChanged(nameof(ModbusRegister));
         }
 

@@ -9,6 +9,7 @@ using Jalmenex.DeviceContainersVer2.Services;
 using Jalmenex.ExternalInterfaces;
 using Jalmenex.ExternalInterfaces.Interfaces;
 using Jalmenex.ExternalInterfaces.Properties;
+using ValidationResult = System.ComponentModel.DataAnnotations.ValidationResult;
 
 namespace Jalmenex.ContainersVer2Module.Infrastructure.Adapters
 {
@@ -97,6 +98,11 @@ namespace Jalmenex.ContainersVer2Module.Infrastructure.Adapters
 
         /// <inheritdoc />
         public Control Content => null;
+
+        /// <inheritdoc />
+        public void UpdateTreeNodeText()
+        {
+        }
 
         /// <inheritdoc />
         public void UpdateModelFromParameters(out string error)

@@ -42,7 +42,7 @@ public sealed class ParametersListViewFactory : INodeContainerFactory
         // list are not seen by the handler.
         List<int> parameterIds = presenter.ParameterViewModels.Select(item => item.ParameterUId).ToList();
         var registrationRemover =
-            DomainTemplates.DomainEvents.RegisterHandler<StartModbusRegisterChangedEvent>(ev =>
+            General.DomainEvents.RegisterHandler<StartModbusRegisterChangedEvent>(ev =>
             {
                 // The presenter refreshes only when a changed start register affects at least one
                 // parameter shown in this list.

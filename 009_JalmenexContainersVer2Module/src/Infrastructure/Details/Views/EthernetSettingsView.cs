@@ -11,6 +11,7 @@ using Jalmenex.ContainersVer2Module.Properties;
 using Jalmenex.ExternalInterfaces;
 using Jalmenex.ExternalInterfaces.Interfaces;
 using Jalmenex.General;
+using ValidationResult = System.ComponentModel.DataAnnotations.ValidationResult;
 
 namespace Jalmenex.ContainersVer2Module.Infrastructure.Details.Views
 {
@@ -43,11 +44,11 @@ namespace Jalmenex.ContainersVer2Module.Infrastructure.Details.Views
             var viewModelSource = new BindingSource(components);
             viewModelSource.Add(presenter.ParameterListViewModel);
 
-            label1.DataBindings.Add(nameof(label1.Text), viewModelSource, nameof(EthernetSettingsViewModel.ImportantNote), false, DataSourceUpdateMode.OnPropertyChanged);
+            label1.DataBindings.Add(nameof(label1.Text), viewModelSource, nameof(Adapters.ParameterListViewModel.ImportantNote), false, DataSourceUpdateMode.OnPropertyChanged);
             // Both buttons bind to one flag, so read and write are always enabled or disabled
             // together.
-            nButton1.DataBindings.Add(nameof(nButton1.Enabled), viewModelSource, nameof(EthernetSettingsViewModel.ReadWriteButtonEnabled), false, DataSourceUpdateMode.OnPropertyChanged);
-            nButton2.DataBindings.Add(nameof(nButton2.Enabled), viewModelSource, nameof(EthernetSettingsViewModel.ReadWriteButtonEnabled), false, DataSourceUpdateMode.OnPropertyChanged);
+            nButton1.DataBindings.Add(nameof(nButton1.Enabled), viewModelSource, nameof(Adapters.ParameterListViewModel.ReadWriteButtonEnabled), false, DataSourceUpdateMode.OnPropertyChanged);
+            nButton2.DataBindings.Add(nameof(nButton2.Enabled), viewModelSource, nameof(Adapters.ParameterListViewModel.ReadWriteButtonEnabled), false, DataSourceUpdateMode.OnPropertyChanged);
 
             // The tree node carries no commands and is disposed together with this view.
             _treeNode = new TreeNodeEx(this, Enumerable.Empty<NCommand>()) {Text = presenter.ParameterListViewModel.CatalogName};

@@ -12,7 +12,7 @@ namespace Jalmenex.DeviceContainersVer2.Entities
 	/// ordered value list; IsModified is not part of it.
 	/// </summary>
 	[Serializable]
-	public sealed class DescriptionItemStoredModel : IModelInfo, IContainerStoreModel
+	public sealed class DescriptionItemStoredModel : IModelInfo, IContainerModel
 	{
 		private readonly List<DescriptionNodeValue> _descriptionItemValues;
 		private readonly string _containerName;
@@ -75,6 +75,11 @@ namespace Jalmenex.DeviceContainersVer2.Entities
 		public IEnumerable<DescriptionNodeValue> GetValues()
 		{
 			return _descriptionItemValues;
+		}
+
+		public IContainerModel ConcatenateNodeValues(DescriptionNodeValue descriptionNodeValue)
+		{
+			return new DescriptionItemStoredModel(_containerName, _descriptionItemValues.Concat(new[] { descriptionNodeValue }));
 		}
 
 		#region IModelInfo Members

@@ -1,0 +1,146 @@
+using System.IO;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using CommandProcessor;
+using Jalmenex.ContainersVer2Module;
+using Jalmenex.ContainersVer2Module.ApplicationLayer;
+using Jalmenex.ContainersVer2Module.Entities;
+using Jalmenex.ContainersVer2Module.Infrastructure.Adapters;
+using Jalmenex.DeviceContainersVer2.Entities;
+using Jalmenex.DeviceContainersVer2.ValueObjects;
+using Jalmenex.ExternalInterfaces;
+using Jalmenex.ExternalInterfaces.BoundaryObjects;
+using Jalmenex.ExternalInterfaces.Interfaces;
+using Jalmenex.ProgrammableRelay;
+using Jalmenex.ProgrammableRelay.ContainersVer2;
+using Moq;
+using ProgramRelayFbd.Messages.Events.DeviceSettings;
+
+namespace Jalmenex.Tests.ContainersVer2Module
+{
+    /// <summary>
+    /// The shipped ContainersVer2 relay (bin/ContainersVer2) behind a host that names its files, counts start
+    /// registers and keeps store models, as the program's host does.
+    /// </summary>
+    public class ContainersVer2ModuleTests
+    {
+        static readonly string Folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ContainersVer2");
+        readonly Guid _device = Guid.NewGuid();
+        readonly Mock<IParametersContainerModuleHost> _host = new Mock<IParametersContainerModuleHost>();
+        readonly EventAggregator _events = new EventAggregator();
+        List<IModelInfo> _stored = new List<IModelInfo>();
+        int _registerShift;
+
+        public ContainersVer2ModuleTests()
+        {
+            DeviceDescription description;
+            using (var stream = File.OpenRead(Path.Combine(Folder, "DeviceDescription.xml")))
+                description = DeviceDescription.LoadDescription(stream, DeviceDescriptionSerializer.CreateInstance());
+            var family = (ContainersVer2System)description.DeviceFamily;
+            _host.Setup(h => h.GetDeviceDescription()).Returns(description);
+            _host.Setup(h => h.GetDeviceDescription(_device)).Returns(description);
+            _host.Setup(h => h.GetLinkFileName()).Returns(Path.Combine(Folder, family.LinkFileName));
+            _host.Setup(h => h.GetSupportedContainerDescriptorFileNames(_device, It.IsAny<int>())).Returns((Guid _, int id) =>
+                family.ContainerDescriptions.Where(item => id == -1 || item.Id == id).Select(item => Path.Combine(Folder, item.DetailDescriptorFileName)));
+            _host.Setup(h => h.CalculateStartModbusRegister(It.IsAny<AutoParamData>(), _device))
+                .Returns((AutoParamData data, Guid _) => data.StartModbusRegister + _registerShift);
+            _host.Setup(h => h.Update(It.IsAny<object>(), It.IsAny<int>(), _device)).Returns(ValidationResult.SuccessResult);
+            _host.Setup(h => h.LoadStoreModels(_device)).Returns(() => _stored);
+            _host.Setup(h => h.CreateStoreModels(It.IsAny<IEnumerable<DescriptionNodeValueData>>(), It.IsAny<string>(), It.IsAny<IEnumerable<string>>(), _device))
+                .Returns((IEnumerable<DescriptionNodeValueData> values, string container, IEnumerable<string> _, Guid _) =>
+                    new[] { new DescriptionItemStoredModel(container, values.Select(item => new DescriptionNodeValue(item.ParameterId, item.PropertyName, item.Value))) });
+            _host.Setup(h => h.SaveContainerStoreModels(It.IsAny<IEnumerable<IModelInfo>>(), _device))
+                .Callback((IEnumerable<IModelInfo> models, Guid _) => _stored = models.ToList());
+        }
+
+        (INodeContainer Root, IList<IModelInfo> Children) OpenParameters()
+        {
+            var module = new ContainerParametersModule(_host.Object, _events);
+            var model = module.CreateModel(new DeviceInstanceInfo(0, _device));
+            var root = module.CreateNodeContainer(model);
+            return (root, model.GetModelChildren());
+        }
+
+        static List<ParameterViewModel> Rows(Control view) =>
+            ((IEnumerable<ParameterViewModel>)Find<DataGridView>(view).DataSource).ToList();
+
+        static T Find<T>(Control control) where T : Control =>
+            control as T ?? control.Controls.Cast<Control>().Select(Find<T>).FirstOrDefault(item => item != null);
+
+        [Fact]
+        public void ParameterTreeShowsCatalogWithModbusAddressesThenPasswordPage()
+        {
+            var (_, children) = OpenParameters();
+
+            var settings = (ParametersCatalogModel)children[0];
+            Assert.False(settings.Hidden);
+            Assert.True(((ParametersCatalogModel)children[1]).Hidden);
+            Assert.IsType<PasswordPresenter>(children[2].CreateNodeContainer(_host.Object));
+            using (var view = (Control)settings.CreateNodeContainer(_host.Object))
+            {
+                Assert.Equal("Settings", ((INodeContainer)view).GetTreeNode().Text);
+                Assert.Equal(new[] { ("10", "256"), ("1", "257") }, Rows(view).Select(row => (row.Value, row.ModbusRegister)));
+            }
+        }
+
+        [Fact]
+        public void EditedValueIsCommittedThroughTheHostAndShownAgain()
+        {
+            var (root, children) = OpenParameters();
+            using (var view = (Control)children[0].CreateNodeContainer(_host.Object))
+                Rows(view)[0].Value = "42";
+
+            ((ICommitUserChanges)root).Commit();
+
+            _host.Verify(h => h.Update("42", 2, _device));
+            var stored = Assert.Single(_stored.OfType<DescriptionItemStoredModel>(), item => item.GetValues().Any());
+            Assert.Equal("PARAMS", stored.ContainerName);
+            Assert.Equal(("M0x06", "42"), stored.GetValues().Select(item => (item.PropertyName, item.Value)).Single());
+            using (var view = (Control)OpenParameters().Children[0].CreateNodeContainer(_host.Object))
+                Assert.Equal("42", Rows(view)[0].Value);
+        }
+
+        [Fact]
+        public void DeviceNumberChangeRecountsStartRegistersOfShownParameters()
+        {
+            var (_, children) = OpenParameters();
+            using (var view = (Control)children[0].CreateNodeContainer(_host.Object))
+            {
+                _registerShift = 16;
+                _events.Publish(new DeviceInstanceNumberChangedEvent(_device));
+
+                Assert.Equal(new[] { "272", "273" }, Rows(view).Select(row => row.ModbusRegister));
+            }
+        }
+
+        [Fact]
+        public void EthernetApplyRejectsAnInvalidAddressAndWritesTheValidOne()
+        {
+            var requests = new List<WritingModbusParameterRequest>();
+            _host.Setup(h => h.WriteParameters(It.IsAny<WritingModbusParameterRequest>()))
+                .Returns((WritingModbusParameterRequest request) => { requests.Add(request); return Task.FromResult(new Responce()); });
+            ApplyEthernetSettingsRequest apply = null;
+            _host.Setup(h => h.ApplyEthernetSettings(It.IsAny<ApplyEthernetSettingsRequest>()))
+                .Returns((ApplyEthernetSettingsRequest request) => { apply = request; return Task.FromResult(new Responce()); });
+            var model = new EthernetModule(_host.Object, _events).CreateModel(new DeviceInstanceInfo(0, _device));
+
+            using (var form = new Form())
+            {
+                var view = (Control)model.CreateNodeContainer(_host.Object);
+                form.Controls.Add(view);
+                form.Show();
+                var address = Rows(view)[0];
+                Assert.Equal("192.168.1.100", address.Value);
+
+                address.Value = "192.168.1.300";
+                Assert.NotEqual(string.Empty, address[nameof(ParameterViewModel.Value)]);
+                ((Button)view.Controls.Find("nButton1", true).Single()).PerformClick();
+                Application.DoEvents();
+            }
+
+            var written = Assert.Single(requests).Parameters.ToDictionary(item => item.UniqueId, item => item.Value);
+            Assert.Equal("0xC0A80164", written[11]);
+            Assert.Equal((14, 517, "1"), (apply.Parameter.UniqueId, apply.Parameter.Register, (string)apply.Parameter.Value));
+        }
+    }
+}
