@@ -1,6 +1,6 @@
 using System;
 using InterfaceRs485.Views;
-using Jalmenex.DeviceTemplates.InfrastructureLayer.Details;
+using Jalmenex.InterfaceRs485.Details;
 using Jalmenex.ExternalInterfaces;
 using Jalmenex.ExternalInterfaces.Interfaces;
 using Jalmenex.InterfaceRs485.Models;

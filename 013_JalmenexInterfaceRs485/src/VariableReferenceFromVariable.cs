@@ -1,6 +1,6 @@
 using System;
 using System.Reflection;
-using DomainTemplates;
+using Jalmenex.General;
 using Jalmenex.ExternalInterfaces.Interfaces;
 using Jalmenex.InterfaceRs485.Models;
 using Jalmenex.ProgrammableRelay;

@@ -18,6 +18,8 @@ namespace Jalmenex.ProgrammableRelay
         OxO3 = 3,
 
         [MyDescription("ReadFunc_OxO4")]
-        OxO4 = 4
+        OxO4 = 4,
+
+        [MyDescription("No")] ReadNone = No, [MyDescription("ReadFunc_OxO1")] Coil = OxO1, [MyDescription("ReadFunc_OxO2")] Discrete = OxO2 // names 013 uses
     }
 }

@@ -18,6 +18,8 @@ namespace Jalmenex.ProgrammableRelay
         OxOf = 15,
 
         [MyDescription("Write_Func_Ox1O")]
-        Ox1O = 16
+        Ox1O = 16,
+
+        [MyDescription("No")] WriteNone = No, [MyDescription("Write_Func_OxO5")] SingleCoil = OxO5, [MyDescription("Write_Func_OxOF")] MultipleCoil = OxOf // names 013 uses
     }
 }

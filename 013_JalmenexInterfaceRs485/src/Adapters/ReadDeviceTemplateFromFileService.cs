@@ -37,8 +37,8 @@ namespace Jalmenex.InterfaceRs485.Details
             if (!Zipper.IsZipped(fileName))
                 throw new InvalidOperationException();
 
-            await using var sourceFileStream = File.OpenRead(fileName);
-            await using var memory = new MemoryStream();
+            using var sourceFileStream = File.OpenRead(fileName);
+            using var memory = new MemoryStream();
             await sourceFileStream.CopyToAsync(memory);
 
             // Returns the whole archive bytes unchanged; no entry is extracted here.

@@ -19,8 +19,8 @@ namespace Jalmenex.InterfaceRs485.Details
         /// </summary>
         public async Task Write(IEnumerable<byte> data, string fileName)
         {
-            await using var fileStream = new FileStream(fileName, FileMode.Create);
-            await using var memroy = new MemoryStream(data.ToArray());
+            using var fileStream = new FileStream(fileName, FileMode.Create);
+            using var memroy = new MemoryStream(data.ToArray());
             await memroy.CopyToAsync(fileStream);
         }
     }

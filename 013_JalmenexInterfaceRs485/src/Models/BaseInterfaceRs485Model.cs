@@ -10,7 +10,7 @@ using Jalmenex.ProgrammableRelay;
 using Jalmenex.ProgrammableRelay.Interfaces;
 using Jalmenex.ProgrammableRelay.LowLevelStructures.MasterModbusStructures;
 using Jalmenex.ProgrammableRelay.Ranges;
-using Jalmenex.ProgrammableRelay.ModbusDefinitions;
+using static Jalmenex.ProgrammableRelay.ModbusDefinitions;
 using Jalmenex.ExternalInterfaces.Metadata;
 using Jalmenex.General;
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
 using System.Security.Permissions;
-using DomainTemplates;
 using Jalmenex.DeviceTemplates.DomainLayer;
 using Jalmenex.ExternalInterfaces;
 using Jalmenex.ExternalInterfaces.Interfaces;
@@ -15,7 +14,7 @@ using Jalmenex.ProgrammableRelay;
 using Jalmenex.ProgrammableRelay.Exceptions;
 using Jalmenex.ProgrammableRelay.Interfaces;
 using Jalmenex.ProgrammableRelay.LowLevelStructures.MasterModbusStructures;
-using Jalmenex.ProgrammableRelay.ModbusDefinitions;
+using static Jalmenex.ProgrammableRelay.ModbusDefinitions;
 
 #pragma warning disable CS8673
 

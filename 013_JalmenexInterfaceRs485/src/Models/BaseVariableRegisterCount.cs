@@ -1,4 +1,4 @@
-using DomainTemplates;
+using Jalmenex.General;
 using Jalmenex.ProgrammableRelay;
 
 namespace Jalmenex.InterfaceRs485.Models

@@ -1,5 +1,5 @@
 using System;
-using DomainTemplates;
+using Jalmenex.General;
 using Jalmenex.ExternalInterfaces;
 
 namespace Jalmenex.InterfaceRs485.Models

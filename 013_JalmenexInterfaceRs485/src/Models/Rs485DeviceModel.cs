@@ -1,4 +1,3 @@
-using DomainTemplates;
 using Jalmenex.DeviceTemplates.DomainLayer;
 using Jalmenex.ExternalInterfaces;
 using Jalmenex.General;

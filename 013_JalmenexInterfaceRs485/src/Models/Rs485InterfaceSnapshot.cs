@@ -2,7 +2,7 @@ using Jalmenex.ExternalInterfaces;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Jalmenex.ProgrammableRelay.ModbusDefinitions;
+using static Jalmenex.ProgrammableRelay.ModbusDefinitions;
 
 namespace Jalmenex.InterfaceRs485.Models
 {

@@ -1,4 +1,4 @@
-using DomainTemplates;
+using Jalmenex.General;
 using Jalmenex.ExternalInterfaces;
 using Jalmenex.ExternalInterfaces.DomainEvents;
 using Jalmenex.ExternalInterfaces.Interfaces;

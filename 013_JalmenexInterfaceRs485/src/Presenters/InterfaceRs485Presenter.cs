@@ -12,7 +12,7 @@ using Jalmenex.InterfaceRs485.Properties;
 using Jalmenex.InterfaceRs485.Views;
 using Jalmenex.MessageBox;
 using Jalmenex.ProgrammableRelay;
-using Jalmenex.ProgrammableRelay.ModbusDefinitions;
+using static Jalmenex.ProgrammableRelay.ModbusDefinitions;
 using Jalmenex.ProgrammableRelay.Series200;
 using System;
 using System.Collections.Generic;

@@ -407,7 +407,7 @@ public sealed class Rs485DevicePresenter : BaseViewModelWithValidation, IService
             .Where(item => !string.IsNullOrEmpty(item.Name))
             .Select(item => new
                 {item, find = item.Name.IndexOf(Jalmenex.ExternalInterfaces.Properties.Resources.VariableDefaultName, StringComparison.InvariantCulture)})
-            .Where(e => e.find >= 0).Select(e => e.item.Name[(e.find + Jalmenex.ExternalInterfaces.Properties.Resources.VariableDefaultName.Length)..]))
+            .Where(e => e.find >= 0).Select(e => e.item.Name.Substring(e.find + Jalmenex.ExternalInterfaces.Properties.Resources.VariableDefaultName.Length)))
         {
             if (!uint.TryParse(v, out var s))
                 continue;

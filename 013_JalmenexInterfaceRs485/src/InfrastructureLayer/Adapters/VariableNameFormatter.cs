@@ -13,14 +13,14 @@ namespace Jalmenex.InterfaceRs485.InfrastructureLayer.Adapters
             // StartsWith and EndsWith here use culture-sensitive comparison.
             if (!string.IsNullOrEmpty(prefix) && variableName.StartsWith(prefix))
             {
-                variableName = variableName[prefix.Length..];
+                variableName = variableName.Substring(prefix.Length);
             }
 
             if (!string.IsNullOrEmpty(postfix) && variableName.EndsWith(postfix))
             {
                 // If the name is exactly the prefix plus the postfix, the result is an empty
                 // string.
-                variableName = variableName[0..^postfix.Length];
+                variableName = variableName.Substring(0, variableName.Length - postfix.Length);
             }
 
             return variableName;

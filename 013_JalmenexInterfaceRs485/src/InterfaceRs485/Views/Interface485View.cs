@@ -7,7 +7,7 @@ using Nevron.UI.WinForm.Controls;
 using Jalmenex.ExternalInterfaces;
 using Jalmenex.InterfaceRs485;
 using Jalmenex.ProgrammableRelay;
-using Jalmenex.ProgrammableRelay.ModbusDefinitions;
+using static Jalmenex.ProgrammableRelay.ModbusDefinitions;
 
 namespace InterfaceRs485.Views
 {
