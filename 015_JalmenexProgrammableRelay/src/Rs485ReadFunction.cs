@@ -20,6 +20,12 @@ namespace Jalmenex.ProgrammableRelay
         [MyDescription("ReadFunc_OxO4")]
         OxO4 = 4,
 
-        [MyDescription("No")] ReadNone = No, [MyDescription("ReadFunc_OxO1")] Coil = OxO1, [MyDescription("ReadFunc_OxO2")] Discrete = OxO2 // names 013 uses
+        ReadNone = No,
+        ReadAllNetworkFunctions = No,
+        ReadCoils = OxO1,
+        ReadDiscreteInputs = OxO2,
+        ReadHoldingRegisters = OxO3,
+        ReadInputRegisters = OxO4,
+        Coil = OxO1, Discrete = OxO2 // names 013 uses
     }
 }

@@ -20,6 +20,12 @@ namespace Jalmenex.ProgrammableRelay
         [MyDescription("Write_Func_Ox1O")]
         Ox1O = 16,
 
-        [MyDescription("No")] WriteNone = No, [MyDescription("Write_Func_OxO5")] SingleCoil = OxO5, [MyDescription("Write_Func_OxOF")] MultipleCoil = OxOf // names 013 uses
+        WriteNone = No,
+        WriteAllNetworkFunctions = No,
+        WriteSingleCoil = OxO5,
+        WriteSingleRegister = OxO6,
+        WriteMultipleCoils = OxOf,
+        WriteMultipleRegisters = Ox1O,
+        SingleCoil = OxO5, MultipleCoil = OxOf // names 013 uses
     }
 }
