@@ -8,6 +8,8 @@ namespace Jalmenex.ProgrammableRelay
         [MyDescription("No")]
         No = 0,
 
+        Coil = OxO1, Discrete = OxO2, // names 013 uses
+
         [MyDescription("ReadFunc_OxO1")]
         OxO1 = 1,
 
@@ -25,7 +27,6 @@ namespace Jalmenex.ProgrammableRelay
         ReadCoils = OxO1,
         ReadDiscreteInputs = OxO2,
         ReadHoldingRegisters = OxO3,
-        ReadInputRegisters = OxO4,
-        Coil = OxO1, Discrete = OxO2 // names 013 uses
+        ReadInputRegisters = OxO4
     }
 }

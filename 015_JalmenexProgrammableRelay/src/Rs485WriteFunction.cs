@@ -8,6 +8,8 @@ namespace Jalmenex.ProgrammableRelay
         [MyDescription("No")]
         No = 0,
 
+        SingleCoil = OxO5, MultipleCoil = OxOf, // names 013 uses
+
         [MyDescription("Write_Func_OxO5")]
         OxO5 = 5,
 
@@ -25,7 +27,6 @@ namespace Jalmenex.ProgrammableRelay
         WriteSingleCoil = OxO5,
         WriteSingleRegister = OxO6,
         WriteMultipleCoils = OxOf,
-        WriteMultipleRegisters = Ox1O,
-        SingleCoil = OxO5, MultipleCoil = OxOf // names 013 uses
+        WriteMultipleRegisters = Ox1O
     }
 }

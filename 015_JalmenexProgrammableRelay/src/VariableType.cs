@@ -11,6 +11,14 @@ namespace Jalmenex.ProgrammableRelay
         [Description("")]
         None = -1,
 
+        // Names the RS-485 interface (013) uses for the types below, hidden and described alike so
+        // a name lookup by value finds the same text; Time is a type of its own.
+        [Browsable(false), MyDescription("String3")] Logic = Boolean, [Browsable(false), MyDescription("String3")] Char = Boolean,
+        [Browsable(false)] Short = UInt, [Browsable(false)] Int = UInt, [Browsable(false)] AnalogInput = UInt,
+        [Browsable(false), MyDescription("String4")] Lng32 = Long, [Browsable(false), MyDescription("String4")] Int32 = Long, [Browsable(false), MyDescription("String4")] Real = Long,
+        [Browsable(false), MyDescription("String4")] UserType3 = Long, [Browsable(false), MyDescription("String4")] AnalogOutput = Long,
+        [Browsable(false), MyDescription("String5")] PhysicalFloat = Float, [Browsable(false), Description("")] Invalid = None, [Browsable(false)] Time = 19,
+
         [MyDescription("String3")]
         Boolean = 0,
 
@@ -45,14 +53,6 @@ namespace Jalmenex.ProgrammableRelay
         Coil = 8,
         DiscreteInput = 9,
         InputRegister = 10,
-        HoldingRegister = 11,
-
-        // Names the RS-485 interface (013) uses for the types above, hidden and described alike so
-        // a name lookup by value finds the same text; Time is a type of its own.
-        [Browsable(false), MyDescription("String3")] Logic = Boolean, [Browsable(false), MyDescription("String3")] Bit = Boolean,
-        [Browsable(false), MyDescription("String3")] Char = Boolean, [Browsable(false)] Short = UInt, [Browsable(false)] Int = UInt, [Browsable(false)] AnalogInput = UInt,
-        [Browsable(false), MyDescription("String4")] Lng32 = Long, [Browsable(false), MyDescription("String4")] Int32 = Long, [Browsable(false), MyDescription("String4")] Real = Long,
-        [Browsable(false), MyDescription("String4")] UserType3 = Long, [Browsable(false), MyDescription("String4")] AnalogOutput = Long,
-        [Browsable(false), MyDescription("String5")] PhysicalFloat = Float, [Browsable(false), Description("")] Invalid = None, [Browsable(false)] Time = 12
+        HoldingRegister = 11
     }
 }
