@@ -9,9 +9,8 @@ using Jalmenex.InterfaceRs485.Helper;
 using Jalmenex.ProgrammableRelay;
 using Jalmenex.ProgrammableRelay.Interfaces;
 using Jalmenex.ProgrammableRelay.LowLevelStructures.MasterModbusStructures;
-using Jalmenex.ProgrammableRelay.Ranges;
+using IModbusDeviceInfo = Jalmenex.ProgrammableRelay.IModbusDeviceInfo;
 using static Jalmenex.ProgrammableRelay.ModbusDefinitions;
-using Jalmenex.ExternalInterfaces.Metadata;
 using Jalmenex.General;
 
 namespace Jalmenex.InterfaceRs485.Models

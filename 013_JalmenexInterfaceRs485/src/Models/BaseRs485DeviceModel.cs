@@ -4,7 +4,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
 using System.Security.Permissions;
-using Jalmenex.DeviceTemplates.DomainLayer;
+using IVariableDescriptorContainer = Jalmenex.ProgrammableRelay.IVariableDescriptorContainer;
+using IModbusDeviceInfo = Jalmenex.ProgrammableRelay.LowLevelStructures.MasterModbusStructures.IModbusDeviceInfo;
 using Jalmenex.ExternalInterfaces;
 using Jalmenex.ExternalInterfaces.Interfaces;
 using Jalmenex.General;
@@ -24,7 +25,7 @@ namespace Jalmenex.InterfaceRs485.Models
 	/// Defines the <see cref="BaseRs485DeviceModel" />
 	/// </summary>
 	[Serializable]
-	public abstract class BaseRs485DeviceModel : IRs485DeviceInfo, IVariableDescriptorContainer, IModbusDevice, IModelInfo, IModbusDeviceInfo, ISerializable, ICloneable
+	public abstract class BaseRs485DeviceModel : IRs485DeviceInfo, IVariableDescriptorContainer, IModbusDevice, IModelInfo, IModbusDeviceInfo, Jalmenex.ProgrammableRelay.IModbusDeviceInfo, ISerializable, ICloneable
 	{
 		/// <summary>
 		/// Property names used as keys in variable references and in SetVariableDescriptor;

@@ -1,4 +1,3 @@
-using Jalmenex.DeviceTemplates.DomainLayer;
 using Jalmenex.ExternalInterfaces;
 using Jalmenex.General;
 using Jalmenex.InterfaceRs485.Converters;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Jalmenex.DeviceTemplates.DomainLayer;
 using Jalmenex.ExternalInterfaces;
 
 namespace Jalmenex.InterfaceRs485.Models

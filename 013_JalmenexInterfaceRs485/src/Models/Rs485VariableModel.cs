@@ -5,6 +5,7 @@ using Jalmenex.ExternalInterfaces.Interfaces;
 using Jalmenex.ExternalInterfaces.Properties;
 using Jalmenex.ProgrammableRelay;
 using Jalmenex.ProgrammableRelay.Events;
+using IVariableDescriptorContainer = Jalmenex.ProgrammableRelay.IVariableDescriptorContainer;
 using System;
 using System.Collections.Generic;
 
@@ -257,6 +258,8 @@ namespace Jalmenex.InterfaceRs485.Models
                 _parentModelInfo = (BaseRs485DeviceModel)value;
             }
         }
+
+        public IRs485DeviceInfo GetDeviceModelInfo() => _parentModelInfo;
 
         public Rs485VariableModel(VariableType variableType, BaseRs485DeviceModel parentModelInfo)
         {

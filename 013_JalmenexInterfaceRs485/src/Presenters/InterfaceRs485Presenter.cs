@@ -10,7 +10,6 @@ using Jalmenex.InterfaceRs485.Adapters;
 using Jalmenex.InterfaceRs485.Models;
 using Jalmenex.InterfaceRs485.Properties;
 using Jalmenex.InterfaceRs485.Views;
-using Jalmenex.MessageBox;
 using Jalmenex.ProgrammableRelay;
 using static Jalmenex.ProgrammableRelay.ModbusDefinitions;
 using Jalmenex.ProgrammableRelay.Series200;

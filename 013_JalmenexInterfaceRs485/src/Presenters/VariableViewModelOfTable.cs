@@ -6,7 +6,6 @@ using Jalmenex.ExternalInterfaces;
 using Jalmenex.ExternalInterfaces.Interfaces;
 using Jalmenex.InterfaceRs485.Properties;
 using Jalmenex.ProgrammableRelay;
-using Jalmenex.ProgrammableRelay.Dialogs;
 
 namespace Jalmenex.InterfaceRs485.Presenters
 {

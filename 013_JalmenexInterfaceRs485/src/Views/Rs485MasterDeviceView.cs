@@ -2,7 +2,6 @@ using MVP;
 using Nevron.UI;
 using Nevron.UI.WinForm.Controls;
 using Jalmenex.ExternalInterfaces;
-using Jalmenex.ExternalInterfaces.Enums;
 using Jalmenex.ExternalInterfaces.Interfaces;
 using Jalmenex.ExternalInterfaces.Properties;
 using Jalmenex.InterfaceRs485.Presenters;
