@@ -4,6 +4,7 @@ using Jalmenex.InterfaceRs485.Details;
 using Jalmenex.ExternalInterfaces;
 using Jalmenex.ExternalInterfaces.Interfaces;
 using Jalmenex.InterfaceRs485.Models;
+using Jalmenex.InterfaceRs485.Presenters;
 
 namespace Jalmenex.InterfaceRs485;
 

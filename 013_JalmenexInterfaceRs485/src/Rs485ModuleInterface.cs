@@ -6,6 +6,7 @@ using Jalmenex.ExternalInterfaces;
 using Jalmenex.ExternalInterfaces.BoundaryObjects;
 using Jalmenex.ExternalInterfaces.Interfaces;
 using Jalmenex.InterfaceRs485.Factories;
+using Jalmenex.InterfaceRs485.Presenters;
 
 namespace Jalmenex.InterfaceRs485
 {

@@ -3,6 +3,7 @@ using System.Reflection;
 using Jalmenex.ExternalInterfaces.Interfaces;
 using Jalmenex.InterfaceRs485.Models;
 using Jalmenex.ProgrammableRelay;
+using IVariableDescriptorContainer = Jalmenex.ProgrammableRelay.IVariableDescriptorContainer;
 
 namespace Jalmenex.InterfaceRs485
 {

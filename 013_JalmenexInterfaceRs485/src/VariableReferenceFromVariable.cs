@@ -4,6 +4,7 @@ using Jalmenex.General;
 using Jalmenex.ExternalInterfaces.Interfaces;
 using Jalmenex.InterfaceRs485.Models;
 using Jalmenex.ProgrammableRelay;
+using IVariableDescriptorContainer = Jalmenex.ProgrammableRelay.IVariableDescriptorContainer;
 
 namespace Jalmenex.InterfaceRs485
 {

@@ -26,7 +26,9 @@ namespace Jalmenex.ProgrammableRelay {
             /// <summary>
             /// Автоматически определяемый протокол Modbus RTU/ASCII
             /// </summary>
-            [MyDescription("ProtocolAuto")] Auto
+            [MyDescription("ProtocolAuto")] Auto,
+
+            ModbusRtu = Rtu, ModbusAscii = Ascii // names 013 uses
         } ;
     }
 }

@@ -4,6 +4,8 @@ namespace Jalmenex.ProgrammableRelay
     {
         None = 0,
 
+        Read = ReadOnly, Write = WriteOnly, Use = ReadOnly, Change = WriteOnly, // names 013 uses
+
         ReadOnly = 1,
 
         WriteOnly = 2,

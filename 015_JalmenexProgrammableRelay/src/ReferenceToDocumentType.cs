@@ -4,6 +4,8 @@ namespace Jalmenex.ProgrammableRelay
     {
         OwnerDocument = 0,
 
+        ProgrammableRelay = OwnerDocument, LocalDocument = OwnerDocument, // names 013 uses
+
         OtherDocument = 1
     }
 }

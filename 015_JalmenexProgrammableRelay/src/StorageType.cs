@@ -11,6 +11,8 @@ namespace Jalmenex.ProgrammableRelay
         /// </summary>
         None = -1,
 
+        MasterDevices_Settings = 15, // name 013 uses
+
         [MyDescription("String6")]
         Output = 0,
 

@@ -63,7 +63,7 @@ namespace Jalmenex.InterfaceRs485.Adapters
             // comes back as a Rs485Mode.
             var deviceMode = (Rs485Mode)Enum.ToObject(typeof(Rs485Mode), Rs485Mode);
             // Lazy; each variable is translated with the device's mode when enumerated.
-            var variableModels = VariableModels.Select(m => Rs485DeviceTemplateTranslator.From(m, deviceMode));
+            var variableModels = VariableModels.Select(m => Rs485VariableModel.FromSnapshot(m.CreateVariableSnapshot(), deviceMode));
 
             // The arguments after EnablePollingVariable are always Guid.Empty and false for
             // templates read from file; these values are not stored in the model.
@@ -73,7 +73,7 @@ namespace Jalmenex.InterfaceRs485.Adapters
                 deviceMode, IsElderRegForward, IsElderByteForward,
                 variableModels,
                 Polling, TimeOut, Attempts, Comment, StatusVariable,
-                EnablePollingVariable, Guid.Empty, false, metaData, Version);
+                EnablePollingVariable, Guid.Empty, false, metaData, Version, 0, false, null, null);
         }
     }
 
@@ -138,7 +138,7 @@ namespace Jalmenex.InterfaceRs485.Adapters
             return new Rs485VariableSnapshot(UniqueId, Name, (VariableType)Enum.ToObject(typeof(VariableType), DataType), Register, RegisterCount, BitNumber,
                 (Rs485ReadFunction)Enum.ToObject(typeof(Rs485ReadFunction), ReadFunction), (Rs485WriteFunction)Enum.ToObject(typeof(Rs485WriteFunction), WriteFunction),
                 StartReadingVariable,
-                StartWritingVariable, RwStatusVariable, OwnerDeviceId, Comment, WritedVariableToChanged);
+                StartWritingVariable, RwStatusVariable, Comment, OwnerDeviceId, WritedVariableToChanged);
         }
     }
 }

@@ -1,4 +1,5 @@
 using Jalmenex.ExternalInterfaces.Interfaces;
+using Jalmenex.ProgrammableRelay;
 using Jalmenex.ProgrammableRelay.Series200;
 using System;
 
@@ -11,8 +12,8 @@ internal sealed class Rs485InterfaceModuleFactory : IInterfaceModuleFactory
     {
         string modelType = interfaceDescription.ModelFactory;
         // An empty factory name falls back to the old factory; an unknown type name throws because
-        // throwOnError is true.
-        Type modelTypeConverted = Type.GetType(string.IsNullOrEmpty(modelType) ? "Jalmenex.InterfaceRs485.Factories.OldInterfaceRs485ModelFactory" : modelType, true)!;
+        // throwOnError is true. An assembly name after the type name is dropped: all types are in this one.
+        Type modelTypeConverted = Type.GetType(string.IsNullOrEmpty(modelType) ? "Jalmenex.InterfaceRs485.Factories.OldInterfaceRs485ModelFactory" : modelType.Split(',')[0], true)!;
 
         var deviceFactory = new Rs485DevicePresenterFactory();
         // The named type must implement IInterfaceRs485ModelFactory and have a parameterless

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Jalmenex.ExternalInterfaces;
+using Jalmenex.ExternalInterfaces.Interfaces;
 using Jalmenex.General;
 using Jalmenex.InterfaceRs485.Properties;
 using Jalmenex.InterfaceRs485.Views;
@@ -15,13 +16,14 @@ namespace Jalmenex.InterfaceRs485.Models
 	/// serializable or saving the component fails.
 	/// </summary>
 	[Serializable]
-	public class DeviceMetaData : ComponentMetaDataBase
+	public class DeviceMetaData : ComponentMetaDataBase, IViewableMetaData
 	{
 
 		readonly List<DeviceMetaDataVariable> _variables;
 
 		public override ComponentTypesEnum Type => ComponentTypesEnum.Device;
-		public override Image Image => Resources.netDevice64;
+		public new Image Image => Resources.netDevice64;
+		public override ComponentUniquenessAttribute UniquenessAttribute => new DeviceUniquenessAttribute(UniqueId, ModificationId);
 
 		public List<DeviceMetaDataVariable> Variables => _variables;
 
@@ -42,10 +44,32 @@ namespace Jalmenex.InterfaceRs485.Models
 			_variables = variables.ToList();
 		}
 
+		public DeviceMetaData(DeviceMetaDataSnapshot snapshot) : base(snapshot.ComponentMetaData)
+		{
+			_variables = snapshot.Variables.ToList();
+		}
+
+		public DeviceMetaDataSnapshot CreateSnapshot() => new DeviceMetaDataSnapshot(CreateMetaDataSnapshot(), _variables);
+
 		/// <summary>
 		/// Each call builds a new view docked to the top and fills it from this instance at once.
 		/// </summary>
-		public override Control CreateMetaDataView() =>
+		public Control CreateMetaDataView() =>
 			new Rs485SlaveDeviceMetaDataView() {Dock = DockStyle.Top}.Do(i => i.DisplayMetaData(this));
+	}
+
+	/// <summary>
+	/// Two device metadata are the same component when id and modification match.
+	/// </summary>
+	sealed class DeviceUniquenessAttribute(Guid uniqueId, Guid modificationId) : ComponentUniquenessAttribute
+	{
+		protected override ComponentTypesEnum ComponentType => ComponentTypesEnum.Device;
+
+		protected override IEnumerable<object> GetEqualityAttributes()
+		{
+			yield return ComponentType;
+			yield return uniqueId;
+			yield return modificationId;
+		}
 	}
 }

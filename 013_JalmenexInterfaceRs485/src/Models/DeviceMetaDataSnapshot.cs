@@ -34,6 +34,20 @@ namespace Jalmenex.InterfaceRs485.Models
 			CreationDateTime = creationDateTime;
 		}
 
+		/// <summary>
+		/// The form templates store: the component's own metadata and the device's variables.
+		/// </summary>
+		public DeviceMetaDataSnapshot(ComponentMetaDataSnapshot componentMetaData, IEnumerable<DeviceMetaDataVariable> variables)
+			: this(componentMetaData.Name, componentMetaData.UniqueId, componentMetaData.ModificationId, componentMetaData.GroupName,
+				componentMetaData.Author, componentMetaData.Description, componentMetaData.Image, componentMetaData.Tags,
+				componentMetaData.ModificationDateTime, componentMetaData.CreationDateTime)
+		{
+			ComponentMetaData = componentMetaData;
+			Variables = variables.ToArray();
+		}
+
+		public ComponentMetaDataSnapshot ComponentMetaData { get; }
+		public DeviceMetaDataVariable[] Variables { get; }
 		public string Name { get; }
 		public Guid UniqueId { get; }
 		public Guid ModificationId { get; }

@@ -91,7 +91,7 @@ namespace Jalmenex.InterfaceRs485.Models
 			_parameterValueConverters.Clear();
 
 			var parameter = parameterFactory.Create(
-				Resources.Rs485Interf_mode, typeof(byte), _slotNumber, Resources.Rs485Interf_modeDesc, false);
+				Resources.Rs485Interf_mode, typeof(byte), (int)_slotNumber, Resources.Rs485Interf_modeDesc, false);
 			// Values are written with the invariant culture, so the text does not depend on the
 			// user's locale settings.
 			parameter.Value = ((byte)_mode).ToString(System.Globalization.CultureInfo.InvariantCulture);
@@ -99,31 +99,31 @@ namespace Jalmenex.InterfaceRs485.Models
 			yield return parameter;
 
 			parameter = parameterFactory.Create(
-				Resources.Rs485Interf_speed, typeof(uint), _slotNumber, Resources.Rs485Interf_speedDesc, false);
+				Resources.Rs485Interf_speed, typeof(uint), (int)_slotNumber, Resources.Rs485Interf_speedDesc, false);
 			parameter.Value = ((uint)_speed).ToString(System.Globalization.CultureInfo.InvariantCulture);
 			_parameterValueConverters.Add(new EnumValueConverter(parameter, this, "Speed"));
 			yield return parameter;
 
 			parameter = parameterFactory.Create(
-				Resources.Rs485Interf_stopBits, typeof(byte), _slotNumber, Resources.Rs485Interf_stopBitsDesc, false);
+				Resources.Rs485Interf_stopBits, typeof(byte), (int)_slotNumber, Resources.Rs485Interf_stopBitsDesc, false);
 			parameter.Value = ((byte)_stopBitsCount).ToString(System.Globalization.CultureInfo.InvariantCulture);
 			_parameterValueConverters.Add(new StopBitConverter(parameter, this, "StopBitsCount"));
 			yield return parameter;
 
 			parameter = parameterFactory.Create(
-				Resources.Rs485Interf_parity, typeof(byte), _slotNumber, Resources.Rs485Interf_parityDesc, false);
+				Resources.Rs485Interf_parity, typeof(byte), (int)_slotNumber, Resources.Rs485Interf_parityDesc, false);
 			parameter.Value = ((byte)_parity).ToString(System.Globalization.CultureInfo.InvariantCulture);
 			_parameterValueConverters.Add(new EnumValueConverter(parameter, this, "Parity"));
 			yield return parameter;
 
 			parameter = parameterFactory.Create(
-				Resources.Rs485Interf_dataBits, typeof(byte), _slotNumber, Resources.Rs485Interf_dataBitsDesc, false);
+				Resources.Rs485Interf_dataBits, typeof(byte), (int)_slotNumber, Resources.Rs485Interf_dataBitsDesc, false);
 			parameter.Value = ((byte)_dataBits).ToString(System.Globalization.CultureInfo.InvariantCulture);
 			_parameterValueConverters.Add(new EnumValueConverter(parameter, this, "DataBits"));
 			yield return parameter;
 
 			parameter = parameterFactory.Create(
-				Resources.Rs485Interf_timeout, typeof(ushort), _slotNumber, Resources.Rs485Interf_timeoutDesc, false);
+				Resources.Rs485Interf_timeout, typeof(ushort), (int)_slotNumber, Resources.Rs485Interf_timeoutDesc, false);
 			parameter.Value = ((ushort)_timeout).ToString(System.Globalization.CultureInfo.InvariantCulture);
 			// The timeout is cast to ushort, so values above 65535 wrap. For example, 70000 is
 			// shown as 4464.
@@ -135,7 +135,7 @@ namespace Jalmenex.InterfaceRs485.Models
 			if (_mode == Rs485Mode.Master)
 			{
 				parameter = parameterFactory.Create(
-					Resources.Rs485Interf_protocol, typeof(byte), _slotNumber, Resources.Rs485Interf_protocolDesc, false);
+					Resources.Rs485Interf_protocol, typeof(byte), (int)_slotNumber, Resources.Rs485Interf_protocolDesc, false);
 				parameter.Value = ((byte)_protocol).ToString(System.Globalization.CultureInfo.InvariantCulture);
 				_parameterValueConverters.Add(new EnumValueConverter(parameter, this, "Protocol"));
 				yield return parameter;

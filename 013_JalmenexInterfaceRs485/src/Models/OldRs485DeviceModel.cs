@@ -2,6 +2,7 @@ using Jalmenex.ExternalInterfaces;
 using System;
 using System.Runtime.Serialization;
 using Jalmenex.InterfaceRs485.Properties;
+using Jalmenex.InterfaceRs485.Converters;
 using System.Collections.Generic;
 using System.Security.Permissions;
 

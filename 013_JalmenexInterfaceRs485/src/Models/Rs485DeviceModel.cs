@@ -3,6 +3,7 @@ using Jalmenex.General;
 using Jalmenex.InterfaceRs485.Converters;
 using Jalmenex.InterfaceRs485.Properties;
 using Jalmenex.ProgrammableRelay;
+using ExtensionMethods = Jalmenex.ExternalInterfaces.ExtensionMethods;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

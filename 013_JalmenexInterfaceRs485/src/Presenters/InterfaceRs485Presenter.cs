@@ -21,6 +21,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using ValidationResult = System.ComponentModel.DataAnnotations.ValidationResult;
 
 namespace Jalmenex.InterfaceRs485.Presenters
 {
@@ -81,16 +82,16 @@ namespace Jalmenex.InterfaceRs485.Presenters
             _view.ToolBarCommands.AddRange(GetToolBarCommands());
             _root.ContextCommands.AddRange(GetContextMenuCommands());
 
+            // The slot count comes from the device description, and the view limits slot choices
+            // to it; the list is filled before the view shows the model's slot.
+            _view.ApplySlotSettings(_host.GetDeviceDescription().SlotCount, _model.SlotNumber);
+
             // The view is filled before any handlers are attached, so these initial values do not
             // write back to the model.
             UpdateTreeNodeText();
             UpdateView();
 
             AttachToModelEvents();
-
-            // The slot count comes from the device description, and the view limits slot choices
-            // to it.
-            _view.ApplySlotSettings(_host.GetDeviceDescription().SlotCount, _model.SlotNumber);
         }
 
         public IEnumerable<IRs485DeviceInfo> GetDevicesInfo()

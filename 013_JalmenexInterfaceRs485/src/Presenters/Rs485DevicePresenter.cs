@@ -18,6 +18,7 @@ using Jalmenex.InterfaceRs485.Application;
 using Jalmenex.InterfaceRs485.InfrastructureLayer.Adapters;
 using Jalmenex.InterfaceRs485.Models;
 using Jalmenex.ProgrammableRelay;
+using ExtensionMethods = Jalmenex.ExternalInterfaces.ExtensionMethods;
 using Jalmenex.InterfaceRs485.Views;
 using OperationCanceledException = System.OperationCanceledException;
 using Resources = Jalmenex.InterfaceRs485.Properties.Resources;
@@ -471,8 +472,8 @@ public sealed class Rs485DevicePresenter : BaseViewModelWithValidation, IService
         var deviceValidatorChain = _validatorChainProxy.GetDeviceValidator();
         string? error = null;
         if (deviceValidatorChain.IsValid(newAddress, _model, new Rs485Request(Rs485ValidatingParameter.Address),
-                s => error = s)) return new ValidationResult(isValid: true, errorMessage: null);
-        return new ValidationResult(isValid: false, errorMessage: error);
+                s => error = s)) return new ValidationResult(true, null);
+        return new ValidationResult(false, error);
     }
 
     private ValidationResult OnRegistersPerRequestCountValidate(object newValue)
@@ -482,8 +483,8 @@ public sealed class Rs485DevicePresenter : BaseViewModelWithValidation, IService
 
         if (deviceValidatorChain.IsValid(newValue, _model,
                 new Rs485Request(Rs485ValidatingParameter.RegistersPerRequestCount), s => error = s))
-            return new ValidationResult(isValid: true, errorMessage: null);
-        return new ValidationResult(isValid: false, errorMessage: error);
+            return new ValidationResult(true, null);
+        return new ValidationResult(false, error);
     }
 
     private ValidationResult OnNameValidate(object newName)
@@ -491,8 +492,8 @@ public sealed class Rs485DevicePresenter : BaseViewModelWithValidation, IService
         var deviceValidatorChain = _validatorChainProxy.GetDeviceValidator();
         string? error = null;
         if (deviceValidatorChain.IsValid(newName, _model, new Rs485Request(Rs485ValidatingParameter.Name),
-                s => error = s)) return ValidationResult.Success;
-        return new ValidationResult(isValid: false, errorMessage: error);
+                s => error = s)) return ValidationResult.SuccessResult;
+        return new ValidationResult(false, error);
     }
 
     private ValidationResult OnPollingValidate(object newPolling)
@@ -500,8 +501,8 @@ public sealed class Rs485DevicePresenter : BaseViewModelWithValidation, IService
         var deviceValidatorChain = _validatorChainProxy.GetDeviceValidator();
         string? error = null;
         if (deviceValidatorChain.IsValid(newPolling, _model, new Rs485Request(Rs485ValidatingParameter.Polling),
-                s => error = s)) return ValidationResult.Success;
-        return new ValidationResult(isValid: false, errorMessage: error);
+                s => error = s)) return ValidationResult.SuccessResult;
+        return new ValidationResult(false, error);
     }
 
     private ValidationResult OnTimeOutValidate(object newTimeout)
@@ -509,8 +510,8 @@ public sealed class Rs485DevicePresenter : BaseViewModelWithValidation, IService
         var deviceValidatorChain = _validatorChainProxy.GetDeviceValidator();
         string? error = null;
         if (deviceValidatorChain.IsValid(newTimeout, _model, new Rs485Request(Rs485ValidatingParameter.TimeOut),
-                s => error = s)) return ValidationResult.Success;
-        return new ValidationResult(isValid: false, errorMessage: error);
+                s => error = s)) return ValidationResult.SuccessResult;
+        return new ValidationResult(false, error);
     }
 
     private ValidationResult OnAttemptsValidate(object newAttempts)
@@ -518,8 +519,8 @@ public sealed class Rs485DevicePresenter : BaseViewModelWithValidation, IService
         var deviceValidatorChain = _validatorChainProxy.GetDeviceValidator();
         string? error = null;
         if (deviceValidatorChain.IsValid(newAttempts, _model, new Rs485Request(Rs485ValidatingParameter.Attempt),
-                s => error = s)) return ValidationResult.Success;
-        return new ValidationResult(isValid: false, errorMessage: error);
+                s => error = s)) return ValidationResult.SuccessResult;
+        return new ValidationResult(false, error);
     }
 
     #endregion
@@ -580,7 +581,7 @@ public sealed class Rs485DevicePresenter : BaseViewModelWithValidation, IService
                                         .Where(item => item.StartsWith(variableName))
                                         .Select(item => item.Skip(variableName.Length)
                 .TakeWhile(char.IsDigit).ToArray())
-                                        .Select(item => uint.TryParse(item, out var n) ? n : default     )
+                                        .Select(item => uint.TryParse(new string(item), out var n) ? n : default     )
             .ToHashSet();
         for (uint i = 1; i < uint.MaxValue; i++)
         {

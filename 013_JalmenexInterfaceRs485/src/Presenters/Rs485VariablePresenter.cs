@@ -322,7 +322,7 @@ namespace Jalmenex.InterfaceRs485.Presenters {
     /// </summary>
     public int WriteFunctionsSelectedIndex {
       get {
-        return _writeFunctions.FindIndex(item => item == _viewModel.Model.WriteFunction);
+        return WriteFunctions.FindIndex(item => item == _viewModel.Model.WriteFunction);
       }
       set {
         var writeFunction = GetWriteFunctionFromIndex(value);
@@ -343,7 +343,7 @@ namespace Jalmenex.InterfaceRs485.Presenters {
     /// Same rules as WriteFunctionsSelectedIndex, with read and write swapped.
     /// </summary>
     public int ReadFunctionsSelectedIndex {
-      get { return _readFunctions.FindIndex(item => _viewModel.Model.ReadFunction == item); }
+      get { return ReadFunctions.FindIndex(item => _viewModel.Model.ReadFunction == item); }
       set {
         var readFunction = GetReadFunctionFromIndex(value);
 

@@ -37,7 +37,7 @@ namespace Jalmenex.InterfaceRs485.Presenters.Validators
     /// </summary>
     internal sealed class RegisterValidationAttribute : Rs485VariableValidationAttribute
     {
-        public RegisterValidationAttribute() : base(Rs485ValidatingParameter.Register, Rs485ValidatingParameter.Address) { }
+        public RegisterValidationAttribute() : base(Rs485ValidatingParameter.Address, Rs485ValidatingParameter.Register) { }
     }
 
     internal sealed class BitValidationAttribute : Rs485VariableValidationAttribute

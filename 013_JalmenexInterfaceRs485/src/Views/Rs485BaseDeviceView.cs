@@ -10,6 +10,7 @@ using Jalmenex.ExternalInterfaces.Interfaces;
 using Jalmenex.InterfaceRs485.Presenters;
 using Jalmenex.ExternalInterfaces.Properties;
 using ResourcesAlias = Jalmenex.InterfaceRs485.Properties.Resources;
+using ValidationResult = System.ComponentModel.DataAnnotations.ValidationResult;
 
 namespace Jalmenex.InterfaceRs485.Views
 {

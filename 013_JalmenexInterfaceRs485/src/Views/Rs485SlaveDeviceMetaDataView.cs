@@ -4,10 +4,12 @@ using System.Windows.Forms;
 using Nevron.UI.WinForm.Controls;
 using Jalmenex.General;
 using Jalmenex.InterfaceRs485.InfrastructureLayer.Adapters;
+using Jalmenex.InterfaceRs485.Models;
+using Jalmenex.ExternalInterfaces.Interfaces;
 
 namespace Jalmenex.InterfaceRs485.Views
 {
-    public class Rs485SlaveDeviceMetaDataView : UserControl
+    public class Rs485SlaveDeviceMetaDataView : UserControl, IMetaDataView<DeviceMetaData>
     {
         #region Fields
 
@@ -51,6 +53,20 @@ namespace Jalmenex.InterfaceRs485.Views
         }
 
         #endregion
+
+        /// <summary>
+        /// Shows the device's name, dates and variables.
+        /// </summary>
+        public void DisplayMetaData(DeviceMetaData component)
+        {
+            ViewModel = new DeviceTemplateMetaDataViewModel
+            {
+                HeaderText = component.Name, Image = component.Image, CreationData = component.CreationDateTime.ToString(),
+                ModificationData = component.ModificationDateTime.ToString(),
+                Pins = component.Variables.Select(item => new DevicePinViewModel
+                    { Name = item.VariableName, Type = item.VariableDataType, Description = item.Comment, RegisterAdress = item.VariableRegister }).ToList()
+            };
+        }
 
         public Rs485SlaveDeviceMetaDataView()
         {

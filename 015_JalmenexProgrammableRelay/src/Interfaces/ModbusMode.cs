@@ -4,6 +4,8 @@ namespace Jalmenex.ProgrammableRelay.Interfaces
     {
         Slave = 0,
 
+        Off = -1, MasterModbus = Master, // names 013 uses
+
         Master = 1
     }
 }
