@@ -14,7 +14,7 @@ namespace Jalmenex.InterfaceRs485
 	/// Adds the RS-485 interface and its own device to the host's variable collection; Initialize
 	/// does nothing, and all host access goes through the host passed to the constructor.
 	/// </summary>
-	sealed class Rs485ModuleInterface : IInterfaceModule
+	sealed class Rs485ModuleInterface : IInterfaceModule, IModelFactory
 	{
 		readonly IModuleInterfaceHost _host;
 		readonly IInterfaceRs485ModelFactory _modelFactory;

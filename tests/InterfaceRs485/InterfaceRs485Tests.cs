@@ -14,6 +14,7 @@ using Jalmenex.InterfaceRs485.Models;
 using Jalmenex.InterfaceRs485.Presenters;
 using Jalmenex.InterfaceRs485.Views;
 using Jalmenex.ProgrammableRelay;
+using Jalmenex.ProgrammableRelay.Series200;
 using Nevron.UI.WinForm.Controls;
 
 namespace Jalmenex.Tests.InterfaceRs485
@@ -35,6 +36,22 @@ namespace Jalmenex.Tests.InterfaceRs485
             var variable = devicePage.Presenter.AddVariable();
             Assert.Same(variable, Assert.Single(device.GetDeviceVariables()));
             Assert.Equal(Jalmenex.ExternalInterfaces.Properties.Resources.VariableDefaultName + "1", variable.Name);
+        }
+
+        [Fact]
+        public void ModuleNamedInTheDescriptionShowsItsInterfaceWithTheRelayAsDevice()
+        {
+            var host = new Host();
+            var module = new Rs485InterfaceModuleFactory().CreateInterfaceModule(new Rs485InterfaceDescription
+                { ModelFactory = "Jalmenex.InterfaceRs485.Factories.InterfaceRs485ModelFactory, Jalmenex.InterfaceRs485" }, host);
+
+            var model = ((IModelFactory)module).CreateModel(new Jalmenex.ExternalInterfaces.BoundaryObjects.DeviceInfo(1));
+            var page = module.CreateNodeContainer(model);
+
+            Assert.IsType<InterfaceRs485Model>(model);
+            Assert.Equal(1, ((BaseInterfaceRs485Model)model).SlotNumber);
+            Assert.Single(model.GetModelChildren());
+            Assert.Single(page.GetTreeNode().Nodes);
         }
 
         [Fact]
