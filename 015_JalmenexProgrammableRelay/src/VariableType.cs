@@ -15,9 +15,9 @@ namespace Jalmenex.ProgrammableRelay
         // a name lookup by value finds the same text; Time is a type of its own.
         [Browsable(false), MyDescription("String3")] Logic = Boolean, [Browsable(false), MyDescription("String3")] Char = Boolean,
         [Browsable(false)] Short = UInt, [Browsable(false)] Int = UInt, [Browsable(false)] AnalogInput = UInt,
-        [Browsable(false), MyDescription("String4")] Lng32 = Long, [Browsable(false), MyDescription("String4")] Int32 = Long, [Browsable(false), MyDescription("String4")] Real = Long,
+        [Browsable(false), MyDescription("String4")] Lng32 = Long, [Browsable(false), MyDescription("String4")] Int32 = Long,
         [Browsable(false), MyDescription("String4")] UserType3 = Long, [Browsable(false), MyDescription("String4")] AnalogOutput = Long,
-        [Browsable(false), MyDescription("String5")] PhysicalFloat = Float, [Browsable(false), Description("")] Invalid = None, [Browsable(false)] Time = 19,
+        [Browsable(false), MyDescription("String5")] PhysicalFloat = Float, [Browsable(false), Description("")] Invalid = None, [Browsable(false)] Time = 21,
 
         [MyDescription("String3")]
         Boolean = 0,
@@ -76,6 +76,11 @@ namespace Jalmenex.ProgrammableRelay
         InputRegister = 17,
 
         [Browsable(false)]
-        HoldingRegister = 18
+        HoldingRegister = 18,
+
+        // Names the compiler (010) uses: Real is written as a Single, like Float.
+        Real = Float,
+        String = 19,
+        _N = 20
     }
 }

@@ -4,11 +4,10 @@ using System.Windows.Forms;
 using Nevron.UI.WinForm.Controls;
 using Jalmenex.ExternalInterfaces;
 using Jalmenex.ExternalInterfaces.Interfaces;
+using ValidationResult = System.ComponentModel.DataAnnotations.ValidationResult;
 using Jalmenex.InputOutputModule.ElementProperties;
-using Jalmenex.InputOutputModule.Messages;
 using Jalmenex.InputOutputModule.Presenters;
 using Jalmenex.InputOutputModule.Properties;
-using Jalmenex.MessageBox;
 
 namespace Jalmenex.InputOutputModule.Views
 {
