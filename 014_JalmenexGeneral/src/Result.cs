@@ -12,12 +12,14 @@ namespace Jalmenex.General {
 
         public T Value { get; }
 
+        public IEnumerable<string> Errors { get; private set; } = new string[0];
+
         public static Result<T> Success(T value) {
             return new Result<T>(true, value);
         }
 
-        public static Result<T> Failure() {
-            return new Result<T>(false, default(T));
+        public static Result<T> Failure(params string[] errors) {
+            return new Result<T>(false, default(T)) { Errors = errors };
         }
     }
 }

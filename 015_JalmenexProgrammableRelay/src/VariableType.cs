@@ -52,7 +52,7 @@ namespace Jalmenex.ProgrammableRelay
 
         // Names the RS-485 validators (019) use.
         [Browsable(false)]
-        Bool = 10,
+        Bool = Boolean,
 
         [Browsable(false)]
         Bit = 11,
@@ -64,10 +64,10 @@ namespace Jalmenex.ProgrammableRelay
         Coil = 13,
 
         [Browsable(false)]
-        Dint = 14,
+        Dint = Long,
 
         [Browsable(false)]
-        Udint = 15,
+        Udint = UInt,
 
         [Browsable(false)]
         DiscreteInput = 16,

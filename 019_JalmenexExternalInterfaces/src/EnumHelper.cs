@@ -10,7 +10,7 @@ namespace Jalmenex.ExternalInterfaces {
 		/// </summary>
 		/// <param name="value">The value.</param>
 		/// <exception cref="System.ArgumentNullException">value</exception>
-		public static string GetDescription(Enum value) {
+		public static string GetDescription(this Enum value) {
 			if(value == null) {
 				throw new ArgumentNullException(nameof(value));
 			}

@@ -132,5 +132,9 @@ namespace Jalmenex.ExternalInterfaces
 		{
 			return Enum.GetValues(typeof(TEnum)).Cast<TEnum>().Distinct().Select(item => Tuple.Create(EnumHelper.GetDescription((Enum)(object)item), item));
 		}
+	
+		public static T Do<T>(this T item, Action<T> action) { action(item); return item; }
+
+		public static string GetPropertyName<T>(System.Linq.Expressions.Expression<Func<T>> property) => MVP.BaseViewModel.GetPropertyName(property);
 	}
 }

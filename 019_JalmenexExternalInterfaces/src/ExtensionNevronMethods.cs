@@ -205,9 +205,9 @@ namespace Jalmenex.ExternalInterfaces
             }
         }
 
-        public static IEnumerable<NTreeNode> GetAllChildTreeNodes(this NTreeNode root)
+        public static IEnumerable<NTreeNode> GetAllChildTreeNodes(this NTreeNode root, bool includeRoot = false)
         {
-            return root.Nodes.GetAllTreeNodes();
+            return includeRoot ? new[] { root }.Concat(root.Nodes.GetAllTreeNodes()) : root.Nodes.GetAllTreeNodes();
         }
 
         /// <summary>

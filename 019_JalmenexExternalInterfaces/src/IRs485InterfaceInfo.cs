@@ -16,7 +16,9 @@ namespace Jalmenex.ExternalInterfaces
         /// Ведущий
         /// </summary>
         [MultilingualDescription("ModeMaster")]
-        Master
+        Master,
+
+        Off = 2, MasterModbus = Master, MasterDevice = Master
     }
     /// <summary>
     /// An RS-485 interface; its slot number here is an int, unlike the uint used by device modules.

@@ -12,11 +12,11 @@ namespace Jalmenex.ExternalInterfaces
     /// </summary>
     public interface IVariableCollectionController
     {
-        void RemoveVariable(IRs485VariableInfo variableModel);
+        Jalmenex.General.Result<bool> RemoveVariable(IRs485VariableInfo variableModel);
         /// <summary>
         /// Creates a descriptor for the variable model and registers it with the host.
         /// </summary>
-        IVariableDescriptor AddVariableDescriptorFromModel(IRs485DeviceInfo deviceInfo, IRs485VariableInfo variableModel, IModuleInterfaceHost moduleInterfaceHost);
+        IVariableDescriptor AddVariableDescriptorFromModel(IModbusDevice deviceInfo, IModbusDeviceVariable variableModel);
         void AddDeviceInfo(IModelInfo deviceModel);
         void RemoveDeviceInfo(IRs485DeviceInfo deviceInfo);
         void AddInterfaceInfo(IModelInfo interfaceModel);

@@ -23,6 +23,7 @@ namespace Jalmenex.ExternalInterfaces
         DeviceTimeout = 512,
         ReadFunction = 1024,
         WriteFunction = 2048,
-        RegistersPerRequestCount = 4096
+        RegistersPerRequestCount = 4096,
+        Name = DeviceName, TimeOut = DeviceTimeout, Time = InterfaceTimeout, Polling = DevicePolling, DeviceModelQty = DeviceQty, Attempt = DeviceAttempts
     }
 }

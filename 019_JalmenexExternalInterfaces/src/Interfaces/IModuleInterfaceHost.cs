@@ -28,7 +28,8 @@ namespace Jalmenex.ExternalInterfaces.Interfaces
         Managers.CommandManager GetCommandManager();
 
         // Members the RS-485 interface (013) calls.
-        IVariableDescriptor SelectVariableDescriptor(IEnumerable<VariableType> variableTypes);
+        IVariableDescriptor SelectVariableDescriptor(IEnumerable<VariableType> variableTypes, IVariableDescriptor variableDescriptor = null);
+        new Jalmenex.General.Result<uint> GetFreeSlotNumber();
         string GetInitialNetDeviceLocalDirectory();
         System.Threading.Tasks.Task<IEnumerable<string>> RunDeviceTemplateConverter(IEnumerable<string> fileNames);
         bool GetFreeModbusAddress(IRs485DeviceInfo device, VariableType variableType, IEnumerable<StorageDescription> storages, out uint register, out uint bit);

@@ -10,7 +10,7 @@ namespace Jalmenex.ExternalInterfaces.Interfaces
     /// An RS-485 device on the network, which owns variables and raises events when they are added
     /// or removed.
     /// </summary>
-    public interface IRs485DeviceInfo : IVariableDescriptorContainer
+    public interface IRs485DeviceInfo : IVariableDescriptorContainer, IModbusDevice
     {
         /// <summary>
         /// Raised after a variable model is added to the device.
@@ -37,12 +37,9 @@ namespace Jalmenex.ExternalInterfaces.Interfaces
         /// </summary>
         IVariableDescriptor EnablePollingVariableDescriptor { get; }
 
-        IEnumerable<IRs485VariableInfo> GetDeviceVariables();
 
         int GetSlotNumber();
         string GetGroupName();
-        void AddVariableModel(IRs485VariableInfo variableModel);
-        void RemoveVariableModel(IRs485VariableInfo variableModel);
         /// <summary>
         /// Creates a variable model of the given type without adding it to the device.
         /// </summary>
@@ -51,10 +48,8 @@ namespace Jalmenex.ExternalInterfaces.Interfaces
         /// Finds the next free register and bit for the type in the given storages; false means
         /// none was found.
         /// </summary>
-        bool GetNextAddress(IEnumerable<StorageDescription> storages, VariableType variableType, out uint register, out uint bit);
         /// <summary>
         /// Returns the model of the RS-485 interface this device belongs to.
         /// </summary>
-        IModelInfo GetInterfaceRs485Model();
     }
 }

@@ -60,7 +60,7 @@ namespace MVP
 		/// Reuses the list already stored for the property, so stale results are cleared before
 		/// revalidating; on success the entry is removed entirely so the indexer returns null.
 		/// </summary>
-		public bool Validate(object value, string propertyName)
+		public bool Validate(object value, [System.Runtime.CompilerServices.CallerMemberName] string propertyName = null)
 		{
 			_validationContext.MemberName = propertyName;
 

@@ -46,7 +46,7 @@ namespace Jalmenex.ExternalInterfaces.Validators
         /// <param name="owner">Объект, свойство которого проверяется.</param>
         /// <param name="request">Свойство проверки.</param>
         /// <param name="errorCallback">Метод, вызываемый при обнаружении ошибки проверки.</param>
-        public Boolean IsValid(Object newValue, TOwner owner, IValidationRequest request, Action<String> errorCallback)
+        public Boolean IsValid(Object newValue, TOwner owner, IValidationRequest request, Action<String> errorCallback = null)
         {
             // Thrown when a derived class did not set _request in its constructor; the request
             // argument itself is not checked.

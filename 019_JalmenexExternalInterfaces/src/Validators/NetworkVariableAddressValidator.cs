@@ -39,7 +39,7 @@ namespace Jalmenex.ExternalInterfaces.Validators
                     .Any();
         }
 
-        private static Boolean IsIntersects(UInt32 newRegister, IRs485VariableInfo owner, UInt32 newBit, IRs485VariableInfo var2)
+        private static Boolean IsIntersects(UInt32 newRegister, IRs485VariableInfo owner, UInt32 newBit, IModbusDeviceVariable var2)
         {
             var newSize = owner.GetRegisterCount();
             var oldSize = var2.GetRegisterCount();
