@@ -1,9 +1,10 @@
 using System;
 using InterfaceRs485.Views;
-using Jalmenex.DeviceTemplates.InfrastructureLayer.Details;
+using Jalmenex.InterfaceRs485.Details;
 using Jalmenex.ExternalInterfaces;
 using Jalmenex.ExternalInterfaces.Interfaces;
 using Jalmenex.InterfaceRs485.Models;
+using Jalmenex.InterfaceRs485.Presenters;
 
 namespace Jalmenex.InterfaceRs485;
 

@@ -1,10 +1,9 @@
-using DomainTemplates;
-using Jalmenex.DeviceTemplates.DomainLayer;
 using Jalmenex.ExternalInterfaces;
 using Jalmenex.General;
 using Jalmenex.InterfaceRs485.Converters;
 using Jalmenex.InterfaceRs485.Properties;
 using Jalmenex.ProgrammableRelay;
+using ExtensionMethods = Jalmenex.ExternalInterfaces.ExtensionMethods;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using Jalmenex.ProgrammableRelay;
 using Jalmenex.ProgrammedRelay.Properties;
+using Nevron.UI.WinForm.Controls;
 
 namespace Jalmenex.ProgrammedRelay
 {
@@ -26,6 +27,9 @@ namespace Jalmenex.ProgrammedRelay
     private TabControl tabControl;
     private DataGridView gridLogic;
     internal FlowLayoutPanel flowPanel;
+    private TabPage devicePage;
+    internal NTreeViewEx deviceTree;
+    internal Panel devicePanel;
 
     //=== Члены класса ==========================================================
 
@@ -48,6 +52,11 @@ namespace Jalmenex.ProgrammedRelay
     /// Программируемый прибор.
     /// </summary>
     private Device device = new Device();
+
+    /// <summary>
+    /// Рабочее место модулей прибора.
+    /// </summary>
+    internal ModuleHost moduleHost;
 
     /// <summary>
     /// Признак несохраненных изменений.
@@ -85,6 +94,10 @@ namespace Jalmenex.ProgrammedRelay
       this.tabControl = new TabControl();
       this.gridLogic = new DataGridView();
       this.flowPanel = new FlowLayoutPanel();
+      this.devicePage = new TabPage("Прибор");
+      this.deviceTree = new NTreeViewEx();
+      this.devicePanel = new Panel();
+      this.moduleHost = new ModuleHost(this.deviceTree, this.devicePanel, this.toolStrip);
       // 
       // bindingSource
       // 
@@ -105,6 +118,7 @@ namespace Jalmenex.ProgrammedRelay
       this.splitContainer.Dock = DockStyle.Fill;
       this.splitContainer.Panel1.Controls.Add(this.tabControl);
       this.splitContainer.Panel2.Controls.Add(this.flowPanel);
+      this.splitContainer.Panel2.Controls.Add(this.devicePanel);
       // 
       // tabControl
       // 
@@ -114,6 +128,16 @@ namespace Jalmenex.ProgrammedRelay
       this.AddTab("Выходы", new DataGridView(), this.bindingOutput);
       this.AddTab("Переменные", new DataGridView(), this.bindingVariable);
       this.gridLogic.CellEndEdit += new DataGridViewCellEventHandler(this.OnCellEndEdit);
+      this.tabControl.TabPages.Add(this.devicePage);
+      this.tabControl.SelectedIndexChanged += new EventHandler(this.OnTabChanged);
+      // 
+      // deviceTree, devicePanel: дерево прибора на вкладке, представление выбранного узла на месте цепей
+      // 
+      this.deviceTree.Dock = DockStyle.Fill;
+      this.devicePage.Controls.Add(this.deviceTree);
+      this.devicePanel.AutoScroll = true;
+      this.devicePanel.Dock = DockStyle.Fill;
+      this.devicePanel.Visible = false;
       // 
       // flowPanel
       // 
@@ -155,6 +179,7 @@ namespace Jalmenex.ProgrammedRelay
     private void OnLoad(object sender, EventArgs e)
     {
       this.splitContainer.SplitterDistance = 300;
+      this.moduleHost.Load();
       HelloForm hello = new HelloForm();
       this.components.Add(hello);
       hello.Show(this);
@@ -162,6 +187,15 @@ namespace Jalmenex.ProgrammedRelay
       timer.Interval = 2000;
       timer.Tick += delegate { timer.Stop(); hello.Close(); };
       timer.Start();
+    }
+
+    /// <summary>
+    /// Вкладка прибора показывает справа представление выбранного узла, остальные вкладки — цепи.
+    /// </summary>
+    private void OnTabChanged(object sender, EventArgs e)
+    {
+      this.devicePanel.Visible = this.tabControl.SelectedTab == this.devicePage;
+      this.flowPanel.Visible = !this.devicePanel.Visible;
     }
 
     private void OnFormClosing(object sender, FormClosingEventArgs e)
