@@ -51,7 +51,6 @@ namespace Jalmenex.Tests.ProgrammableRelay
                 Block(FB.DUP), timer.InstanceId, generator.GetOutput(3), Block(FB.STORE), Block(FB.DROP), -1
             }, programs[1]);
             Assert.Equal(2000, timer.GetVariables()[0].Value);
-            Assert.Equal((int)image.Length, ImageTests.AssertLengthAndChecksum(image.ToArray()));
         }
 
         private static Process Start(string file, string arguments)

@@ -1,8 +1,7 @@
 using System;
 using System.IO;
 using Jalmenex.ProgrammableRelay;
-using Jalmenex.ProgrammableRelay.Factories;
-using Jalmenex.ProgrammableRelay.Helper;
+using Jalmenex.ProgrammedRelay;
 
 namespace Jalmenex.Tests.ProgrammableRelay
 {
@@ -42,17 +41,12 @@ namespace Jalmenex.Tests.ProgrammableRelay
         public void ImageCarriesLengthAndChecksumAndFramesCoverIt()
         {
             var description = Load();
-            var generator = new GeneratorDefault(new DefaultGeneratorParametersFactory(description), new GeneratorFacade(description),
-                new Jalmenex.ProgrammableRelay.Series200.DetermineVariableStorageByReferences(), new InstanceMapBuilder());
-            generator.Initialize();
-            var program = generator.CreateProgram();
-            program.AddVariableBlockToCode(program.GetInput(0), FB.LOAD);
-            program.AddVariableBlockToCode(program.GetInput(1), FB.LOAD);
-            program.AddFunctionalBlockToCode(FB.AND);
-            program.AddVariableBlockToCode(program.GetOutput(0), FB.STORE);
-            program.AddEndOfProgram();
+            var network = new Network { Name = "A", IsVisible = true };
+            network.AddCondition(StorageType.Input, 0, false, ConnectionType.And);
+            network.AddCondition(StorageType.Input, 1, false, ConnectionType.None);
+            network.AddAction(StorageType.Output, 0, ActionType.Store, new[] { 0, 0 });
             var image = new MemoryStream();
-            generator.BuildAll(image);
+            new Compiler(description, description.Architecture).Compile(new List<Network> { network }, image);
             var bytes = image.ToArray();
 
             Assert.Equal(bytes.Length, AssertLengthAndChecksum(bytes));
