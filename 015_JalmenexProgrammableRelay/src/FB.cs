@@ -147,6 +147,36 @@ namespace Jalmenex.ProgrammableRelay
 
         RETURN_FROM_FUNC = 84,
 
-        RETURN_FROM_FB = 85
+        RETURN_FROM_FB = 85,
+
+        /// <summary>
+        /// Names of the older relay generation (021's compiler): IF keeps the network result for the
+        /// next action, LD turns it into a bit, END drops it; TPS, PULSE and CTD are TP, BLINK and CTU.
+        /// </summary>
+        IF = DUP,
+
+        LD = TO_BIT,
+
+        END = DROP,
+
+        TPS = TP,
+
+        PULSE = BLINK,
+
+        CTD = CTU,
+
+        // Other names of the codes above, as the compiler (010) writes them.
+        CONSTANT = STACK_LOAD,
+        READ_FB = LOAD_FB,
+        RLoad = RLOAD,
+        Tp = TP,
+        PIDREG = PID_REG,
+        STACKTOSTACK = STACK_TO_STACK,
+
+        // Codes the compiler (010) uses that have no value here yet, after the existing ones.
+        F_OUT = 104, CTUD, NOP, RETURN, GOTO, IF_JUMP,
+        CMP_JUMP_EQ, CMP_JUMP_NE, CMP_JUMP_LT, CMP_JUMP_LE, CMP_JUMP_GT, CMP_JUMP_GE,
+        POP, CMP, NE, LT, LE, GE, FTOI, ITOF, NEG, INC, DEC, RESET,
+        PidValve, BigToLittleWord, Clean, SaveToVariableByOffset
     }
 }

@@ -11,6 +11,14 @@ namespace Jalmenex.ProgrammableRelay
         [Description("")]
         None = -1,
 
+        // Names the RS-485 interface (013) uses for the types below, hidden and described alike so
+        // a name lookup by value finds the same text; Time is a type of its own.
+        [Browsable(false), MyDescription("String3")] Logic = Boolean, [Browsable(false), MyDescription("String3")] Char = Boolean,
+        [Browsable(false)] Short = UInt, [Browsable(false)] Int = UInt, [Browsable(false)] AnalogInput = UInt,
+        [Browsable(false), MyDescription("String4")] Lng32 = Long, [Browsable(false), MyDescription("String4")] Int32 = Long,
+        [Browsable(false), MyDescription("String4")] UserType3 = Long, [Browsable(false), MyDescription("String4")] AnalogOutput = Long,
+        [Browsable(false), MyDescription("String5")] PhysicalFloat = Float, [Browsable(false), Description("")] Invalid = None, [Browsable(false)] Time = 21,
+
         [MyDescription("String3")]
         Boolean = 0,
 
@@ -42,9 +50,37 @@ namespace Jalmenex.ProgrammableRelay
         [MyDescription("Array")]
         Array = 7,
 
-        Coil = 8,
-        DiscreteInput = 9,
-        InputRegister = 10,
-        HoldingRegister = 11
+        // Names the RS-485 validators (019) use.
+        [Browsable(false)]
+        Bool = Boolean,
+
+        [Browsable(false)]
+        Bit = 11,
+
+        [Browsable(false)]
+        Binary = 12,
+
+        [Browsable(false)]
+        Coil = 13,
+
+        [Browsable(false)]
+        Dint = Long,
+
+        [Browsable(false)]
+        Udint = UInt,
+
+        [Browsable(false)]
+        DiscreteInput = 16,
+
+        [Browsable(false)]
+        InputRegister = 17,
+
+        [Browsable(false)]
+        HoldingRegister = 18,
+
+        // Names the compiler (010) uses: Real is written as a Single, like Float.
+        Real = Float,
+        String = 19,
+        _N = 20
     }
 }

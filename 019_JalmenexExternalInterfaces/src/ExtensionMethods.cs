@@ -115,5 +115,26 @@ namespace Jalmenex.ExternalInterfaces
 				yield return control = control.Parent;
 			}
 		}
+
+		/// <summary>
+		/// Shows the innermost exception with its stack trace through the host's own message box.
+		/// </summary>
+		public static DialogResult ShowErrorMessageWithDetails(this IShowingMessage showingMessage, Exception exception, string title = null)
+		{
+			var details = exception.GetBaseException().ToString();
+			return showingMessage.ShowMessage(title == null ? details : title + Environment.NewLine + details, MessageBoxButtons.OK, JalmenexSystemImages.Error);
+		}
+
+		/// <summary>
+		/// Each distinct value of the enum with its description.
+		/// </summary>
+		public static System.Collections.Generic.IEnumerable<Tuple<string, TEnum>> GetValuesFromEnum<TEnum>()
+		{
+			return Enum.GetValues(typeof(TEnum)).Cast<TEnum>().Distinct().Select(item => Tuple.Create(EnumHelper.GetDescription((Enum)(object)item), item));
+		}
+	
+		public static T Do<T>(this T item, Action<T> action) { action(item); return item; }
+
+		public static string GetPropertyName<T>(System.Linq.Expressions.Expression<Func<T>> property) => MVP.BaseViewModel.GetPropertyName(property);
 	}
 }

@@ -22,6 +22,8 @@ namespace Jalmenex.ExternalInterfaces
         DevicePolling = 256,
         DeviceTimeout = 512,
         ReadFunction = 1024,
-        WriteFunction = 2048
+        WriteFunction = 2048,
+        RegistersPerRequestCount = 4096,
+        Name = DeviceName, TimeOut = DeviceTimeout, Time = InterfaceTimeout, Polling = DevicePolling, DeviceModelQty = DeviceQty, Attempt = DeviceAttempts
     }
 }

@@ -4,12 +4,13 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Nevron.UI.WinForm.Controls;
-using Jalmenex.DeviceTemplates.InfrastructureLayer.Details;
+using Jalmenex.InterfaceRs485.Details;
 using Jalmenex.ExternalInterfaces;
 using Jalmenex.ExternalInterfaces.Interfaces;
 using Jalmenex.InterfaceRs485.Presenters;
 using Jalmenex.ExternalInterfaces.Properties;
 using ResourcesAlias = Jalmenex.InterfaceRs485.Properties.Resources;
+using ValidationResult = System.ComponentModel.DataAnnotations.ValidationResult;
 
 namespace Jalmenex.InterfaceRs485.Views
 {
