@@ -1,5 +1,5 @@
 using Jalmenex.GraphicInterfaces;
-using Jalmenex.LibraryGraphDisplay;
+using Jalmenex.LibraryGraphDisplay.Editors.Graphic;
 using Jalmenex.LibraryGraphDisplay.Factories;
 
 namespace Jalmenex.Tests.LibraryGraphDisplay

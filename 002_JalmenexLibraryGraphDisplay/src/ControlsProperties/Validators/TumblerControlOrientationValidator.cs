@@ -20,7 +20,7 @@ namespace Jalmenex.LibraryGraphDisplay.ControlsProperties.Validators
         {
             // Only a VisualControlModel whose orientation is known is checked; any other value
             // passes unchanged.
-            if (parent is not Editors.Graphic.VisualControlModel model)
+            if (parent is not LibraryGraphDisplay.Editors.Graphic.VisualControlModel model)
                 return;
 
             var propValue = parent.GetProperty(nameof(ControlOrientation))?.Value;

@@ -15,7 +15,7 @@ namespace Jalmenex.LibraryGraphDisplay.ControlsProperties.Validators
         }
         protected override void CheckValue(ref object newWidth, IControl parent)
         {
-            if (parent is not Editors.Graphic.VisualControlModel model)
+            if (parent is not LibraryGraphDisplay.Editors.Graphic.VisualControlModel model)
                 return;
 
             var propValue = parent.GetProperty(nameof(ControlOrientation))?.Value;

@@ -16,7 +16,7 @@ namespace Jalmenex.LibraryGraphDisplay.ControlsProperties.Validators
 
         protected override void CheckValue(ref object newWidth, IControl parent)
         {
-            var control = parent as Editors.Graphic.VisualControlModel;
+            var control = parent as LibraryGraphDisplay.Editors.Graphic.VisualControlModel;
             if (control == null)
                 return;
 

@@ -5,7 +5,7 @@ using Jalmenex.LibraryGraphDisplay.ControlsProperties;
 using Jalmenex.LibraryGraphDisplay.DomainLayer.Interfaces;
 using Jalmenex.LibraryGraphDisplay.Factories;
 
-namespace Jalmenex.LibraryGraphDisplay
+namespace Jalmenex.LibraryGraphDisplay.Editors
 {
     /// <summary>
     /// Элемент управления экрана: тип из библиотеки элементов и набор его свойств.

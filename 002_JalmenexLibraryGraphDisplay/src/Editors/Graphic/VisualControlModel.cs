@@ -2,7 +2,7 @@ using System;
 using Jalmenex.LibraryGraphDisplay.ControlsProperties;
 using Jalmenex.LibraryGraphDisplay.Factories;
 
-namespace Jalmenex.LibraryGraphDisplay
+namespace Jalmenex.LibraryGraphDisplay.Editors.Graphic
 {
     /// <summary>
     /// Элемент управления графического экрана: положение и размер хранятся в его свойствах
