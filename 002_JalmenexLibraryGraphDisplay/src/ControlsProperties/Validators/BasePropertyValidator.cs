@@ -12,6 +12,13 @@ namespace Jalmenex.LibraryGraphDisplay
     [Serializable]
     public abstract class BasePropertyValidator : IPropertyValidator
     {
+        /// <summary>
+        /// Names of the control properties that bound a numeric value.
+        /// </summary>
+        protected const string PrecisionPropertyName = "Precision";
+        protected const string MinValuePropertyName = "MinValue";
+        protected const string MaxValuePropertyName = "MaxValue";
+
         private readonly BasePropertyValidator _next;
 
         protected BasePropertyValidator(BasePropertyValidator next)
