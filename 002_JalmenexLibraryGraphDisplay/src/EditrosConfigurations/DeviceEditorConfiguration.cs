@@ -1,3 +1,5 @@
+using Jalmenex.LibraryGraphDisplay.DomainLayer.Enums;
+
 namespace Jalmenex.LibraryGraphDisplay.EditrosConfigurations
 {
     /// <summary>
@@ -16,12 +18,13 @@ namespace Jalmenex.LibraryGraphDisplay.EditrosConfigurations
     }
 
     /// <summary>
-    /// Кнопка устройства: номер на устройстве, подпись и изображение.
+    /// Кнопка устройства: номер на устройстве, подпись, изображение и роль в симуляции.
     /// </summary>
-    public sealed class DeviceButtonConfiguration(int id, string text, string imagePath)
+    public sealed class DeviceButtonConfiguration(int id, string text, string imagePath, Button button)
     {
         public int Id { get; } = id;
         public string Text { get; } = text;
         public string ImagePath { get; } = imagePath;
+        public Button Button { get; } = button;
     }
 }
