@@ -54,7 +54,7 @@ public sealed class ImageAsset : Entity<string>
     {
         using SHA256 sha256 = SHA256.Create();
         // Gives 64 uppercase hex characters.
-        return Convert.ToHexString(sha256.ComputeHash(dataBytes));
+        return BitConverter.ToString(sha256.ComputeHash(dataBytes)).Replace("-", string.Empty);
     }
 
     internal string ImagePath { get; }

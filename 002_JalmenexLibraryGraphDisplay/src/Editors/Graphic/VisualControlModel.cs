@@ -11,6 +11,38 @@ namespace Jalmenex.LibraryGraphDisplay.Editors.Graphic
     [Serializable]
     public class VisualControlModel : ControlModel
     {
+        /// <summary>
+        /// Names of the properties that the editors and the simulation look up on a control.
+        /// </summary>
+        public const string ActiveToggleButtons = nameof(ActiveToggleButtons);
+        public const string BorderColor = nameof(BorderColor);
+        public const string BorderThickness = nameof(BorderThickness);
+        public const string CellHeight = nameof(CellHeight);
+        public const string CellWidth = nameof(CellWidth);
+        public const string Color = nameof(Color);
+        public const string ColorFalse = nameof(ColorFalse);
+        public const string Colors = nameof(Colors);
+        public const string ControlOrientation = nameof(ControlOrientation);
+        public const string EllipseData = nameof(EllipseData);
+        public const string EllipseType = nameof(EllipseType);
+        public const string FontSize = nameof(FontSize);
+        public const string Foreground = nameof(Foreground);
+        public const string IndicatorType = nameof(IndicatorType);
+        public const string IsFilled = nameof(IsFilled);
+        public const string OutOfListColor = nameof(OutOfListColor);
+        public const string ReadOnlyPropertyName = nameof(ReadOnlyPropertyName);
+        public const string RotateAngle = nameof(RotateAngle);
+        public const string ShapeThickness = nameof(ShapeThickness);
+        public const string Strings = nameof(Strings);
+        public const string ToggleButtonColor = nameof(ToggleButtonColor);
+        public const string ToggleButtonFillColor = nameof(ToggleButtonFillColor);
+        public const string ToggleButtonMarkColor = nameof(ToggleButtonMarkColor);
+        public const string ToggleButtonThickness = nameof(ToggleButtonThickness);
+        public const string ToggleButtonsType = nameof(ToggleButtonsType);
+        public const string TumblerColorFalse = nameof(TumblerColorFalse);
+        public const string TumblerColorTrue = nameof(TumblerColorTrue);
+        public const string Variable = nameof(Variable);
+
         public VisualControlModel(string type, string title, IEnumerable<PropertyElementFactory> properties)
             : base(type, title, properties)
         {
