@@ -2,12 +2,13 @@ using System.Windows;
 
 namespace Jalmenex.LibraryGraphDisplay.ApplicationLayer.Interfaces
 {
+    /// <summary>
+    /// Asks the user or tells him something in a message box.
+    /// </summary>
     public interface IDialogMessageService
     {
-        /// <summary>
-        /// Mirrors the WPF MessageBox.Show overloads, with an optional icon in the second form.
-        /// </summary>
         MessageBoxResult Show(string messageBoxText, string caption, MessageBoxButton buttons);
+
         MessageBoxResult Show(string messageBoxText, string caption, MessageBoxButton buttons, MessageBoxImage image);
     }
 }
