@@ -63,7 +63,7 @@ namespace Jalmenex.ExtendedVersion
             }
             return true;
         }
-        public void OnGoneToNext()
+        public void OnSteppedFromPrevious()
         {
             // Snapshot of the page list so OnGoingToPrevious can put it back.
             pagesPrevious = new List<IWizardPage>(wizard.Pages);
@@ -115,7 +115,7 @@ namespace Jalmenex.ExtendedVersion
         /// <summary>
         /// Restores the page list in place from the snapshot.
         /// </summary>
-        public void OnGoingToPrevious()
+        public void OnSteppingToPrevious()
         {
             var p = wizard.Pages;
             p.Clear();

@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using Jalmenex.ExternalInterfaces;
 
 namespace Jalmenex.ModusSeries
 {

@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.Globalization;
 using System.Windows.Forms;
 using Jalmenex.ExternalInterfaces;
+using Jalmenex.General;
 using MVP;
 namespace Jalmenex.ModusSeries
 {

@@ -6,6 +6,7 @@ using System.Security.Permissions;
 using System.Windows.Forms;
 using Nevron.UI.WinForm.Controls;
 using Jalmenex.ExternalInterfaces;
+using Jalmenex.General;
 using Jalmenex.ModusSeries.Properties;
 using MVP;
 
@@ -217,6 +218,8 @@ namespace Jalmenex.ModusSeries
 
         #region IWizardPage Members
 
+        public bool IsSkip => false;
+
         public string Title
         {
             get
@@ -323,6 +326,7 @@ namespace Jalmenex.ModusSeries
         }
     }
 
+#if MODUS_SERIES_OWN_COPIES // ParameterProperties and 019's ListTypeConverter and ObjectEventArgs are built
     /// <summary>
     /// The converter makes PropertyGrid show each parameter in the list as its own row, instead of
     /// the members of List.
@@ -430,4 +434,5 @@ namespace Jalmenex.ModusSeries
         }
 
     }
+#endif
 }

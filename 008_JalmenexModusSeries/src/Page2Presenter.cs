@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Jalmenex.ExternalInterfaces;
+using Jalmenex.General;
 using MVP;
 namespace Jalmenex.ModusSeries
 {
@@ -50,10 +51,10 @@ namespace Jalmenex.ModusSeries
                 return;
             }
             IModuleDescription module = (View.ListModule.SelectedRows[0]).Tag as IModuleDescription;
-            List<IParameterInfo> list = module.GetListParametersIni();
+            List<IParameterInfoEx> list = module.GetListParametersIni();
 
             // A module with an empty parameter list is also shown as "no parameters".
-            View.ShowParameters(module != null && list.Count > 0 ? new ListProperties(list) : (object)null);
+            View.ShowParameters(module != null && list.Count > 0 ? new ParameterProperties(list) : (object)null);
         }
 
         void AddModuleToList(object module)

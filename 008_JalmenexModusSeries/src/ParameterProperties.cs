@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using Jalmenex.ExternalInterfaces;
 using Jalmenex.General;
+using Jalmenex.ExternalInterfaces.TypeConverters;
 
 namespace Jalmenex.ModusSeries;
 

@@ -25,7 +25,7 @@ namespace Jalmenex.Tests.Host
                 form.Show();
                 var device = (TreeNodeEx)form.deviceTree.Nodes[0];
                 Assert.Equal("Relay-8", device.Text);
-                Assert.Equal(new[] { "М24D16", "М220-16Р" }, device.ContextCommands.Select(command => command.Properties.Text));
+                Assert.Equal(new[] { "М24D16", "М220-16Р", "Модули расширения..." }, device.ContextCommands.Select(command => command.Properties.Text));
                 var screen = (TreeNodeEx)device.Nodes[0];
                 Assert.IsType<SymbolScreenModel>(screen.ParamsContainer.GetModelInfo());
                 var input = (TreeNodeEx)device.Nodes[1];

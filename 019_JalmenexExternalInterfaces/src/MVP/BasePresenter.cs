@@ -25,5 +25,9 @@ namespace MVP
         {
             _view = view;
         }
+
+        protected virtual void Dispose(bool disposing)
+        {
+        }
     }
 }

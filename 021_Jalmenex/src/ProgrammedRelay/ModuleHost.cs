@@ -96,6 +96,8 @@ namespace Jalmenex.ProgrammedRelay
       if (series200 != null)
         foreach (DeviceModuleDescription moduleDescription in series200.DeviceModules)
           addCommands.Add(CreateAddCommand(moduleDescription));
+      if (series200 != null)
+        addCommands.Add(CreateSelectModulesCommand());
       deviceContainer = new DeviceNodeContainer(description, addCommands);
       AddNode(tree.Nodes, deviceContainer);
 
@@ -111,6 +113,8 @@ namespace Jalmenex.ProgrammedRelay
         module.Initialize(this);
         INodeContainer container = module.CreateNodeContainer(((IInOutModelFactory)module).CreateModel(inOut));
         container.GetTreeNode().Text = inOut.Title;
+        if (description.OutputDescriptions.Any(output => ReferenceEquals(output, inOut)))
+          AddOutputElementTypeCommand(inOut, container);
         AddNode(container);
       }
       ContainersVer2System containersVer2 = description.DeviceFamily as ContainersVer2System;
@@ -163,6 +167,7 @@ namespace Jalmenex.ProgrammedRelay
       modules.Initialize(this);
       int hardwareId = int.Parse(moduleDescription.HardwareDev);
       IModule module = modules.GetDeviceModules().Single(item => item is IEquatable<int> && ((IEquatable<int>)item).Equals(hardwareId));
+      extensionModules.Add(module);
       NCommand command = new NCommand(new NCommandProperties { Text = module.GetTypeName() });
       command.Click += delegate { AddModule(module); };
       return command;

@@ -1,0 +1,169 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using Jalmenex.DeviceModules.Models;
+using Jalmenex.ExtendedVersion;
+using Jalmenex.ExternalInterfaces;
+using Jalmenex.ExternalInterfaces.BoundaryObjects;
+using Jalmenex.ExternalInterfaces.Interfaces;
+using Jalmenex.General;
+using Jalmenex.ModusSeries;
+using Jalmenex.ProgrammableRelay;
+using Nevron.UI.WinForm.Controls;
+
+namespace Jalmenex.ProgrammedRelay
+{
+  /// <summary>
+  /// Мастера рабочего места: выбор модулей расширения прибора (страницы серии Modus) и тип выходных элементов (страница расширенного исполнения).
+  /// </summary>
+  internal sealed partial class ModuleHost
+  {
+    /// <summary>
+    /// Модули расширения, которые допускает прибор.
+    /// </summary>
+    private readonly List<IModule> extensionModules = new List<IModule>();
+
+    /// <summary>
+    /// Тип выходного элемента каждого выхода прибора.
+    /// </summary>
+    private readonly List<OutputElementParameter> outputElementTypes = new List<OutputElementParameter>();
+
+    /// <summary>
+    /// Команда узла прибора: мастер выбора модулей расширения {доступные, выбранные, наибольшее число}.
+    /// </summary>
+    private NCommand CreateSelectModulesCommand()
+    {
+      NCommand command = new NCommand(new NCommandProperties { Text = "Модули расширения..." });
+      command.Click += delegate { SelectModules(new Pages().GetPages()); };
+      return command;
+    }
+
+    /// <summary>
+    /// Выбранные модули, которых нет в итоге мастера, удаляются; новые занимают свободные слоты по порядку.
+    /// </summary>
+    internal void SelectModules(IWizardPage[] pages)
+    {
+      Dictionary<IModuleDescription, IModelInfo> selected = deviceModules.OrderBy(pair => pair.Value).ToDictionary(pair => (IModuleDescription)Describe(pair.Key), pair => pair.Key);
+      pages[0].Tag = new object[] { extensionModules.Select(module => Describe(((IModelFactory)module).CreateModel(new DeviceInfo(0)))).ToList(), selected.Keys.ToList(), description.ModulesCount };
+      List<IModuleDescription> chosen = ShowWizard(pages) as List<IModuleDescription>;
+      if (chosen == null)
+        return;
+      foreach (KeyValuePair<IModuleDescription, IModelInfo> pair in selected.Where(pair => !chosen.Contains(pair.Key)))
+        RemoveDeviceModule(pair.Value);
+      foreach (IModuleDescription module in chosen.Where(module => !selected.ContainsKey(module)))
+        AddModule(extensionModules.First(item => item.GetTypeName() == module.Name));
+    }
+
+    private static ModuleDescription Describe(IModelInfo model)
+    {
+      DeviceModuleModel module = (DeviceModuleModel)model;
+      return new ModuleDescription
+      {
+        Name = module.ModuleName,
+        Description = module.Description,
+        InputCount = module.AnalogInputCount + module.DiscreteInputCount,
+        OutputCount = module.AnalogOutputCount + module.DiscreteOutputCount
+      };
+    }
+
+    /// <summary>
+    /// Команда узла выхода: мастер типа выходных элементов всех выходов прибора.
+    /// </summary>
+    private void AddOutputElementTypeCommand(InOutDescription output, INodeContainer container)
+    {
+      OutputElementParameter parameter = new OutputElementParameter(output.Title, container.GetTreeNode());
+      outputElementTypes.Add(parameter);
+      NCommand command = new NCommand(new NCommandProperties { Text = "Тип выходного элемента..." });
+      command.Click += delegate { SelectOutputElementTypes(new ExtendedVersion.ExtendedVersion()); };
+      ((TreeNodeEx)container.GetTreeNode()).ContextCommands.Add(command);
+    }
+
+    /// <summary>
+    /// Страница записывает выбор в параметры выходов, а шаг вперед показывает его в узлах выходов.
+    /// </summary>
+    internal void SelectOutputElementTypes(IExtendedVersion extendedVersion)
+    {
+      IWizardPage page = extendedVersion.GetPageExtended(new MethodInvoker(delegate
+      {
+        foreach (OutputElementParameter parameter in outputElementTypes)
+          parameter.Node.Text = parameter.Name + " (" + Enum.ToObject(parameter.TypeParameter, int.Parse(parameter.Value)) + ")";
+      }));
+      page.Tag = outputElementTypes.Cast<IParameter>().ToList();
+      ShowWizard(new[] { page });
+    }
+
+    /// <summary>
+    /// Итог мастера, или null, если его отменили.
+    /// </summary>
+    private object ShowWizard(IWizardPage[] pages)
+    {
+      using (WizardForm wizard = new WizardForm(pages))
+        return wizard.ShowDialog(tree.FindForm()) == DialogResult.OK ? wizard.Result : null;
+    }
+
+    /// <summary>
+    /// Тип выходного элемента одного выхода.
+    /// </summary>
+    private sealed class OutputElementParameter : IParameter
+    {
+      public OutputElementParameter(string name, NTreeNode node)
+      {
+        Name = name;
+        Node = node;
+      }
+
+      public NTreeNode Node { get; }
+
+      public event EventHandler ValueChanged;
+
+      public ushort HashCode
+      {
+        get { return 0; }
+      }
+
+      public string Name { get; }
+
+      public string Value
+      {
+        get { return value; }
+        set
+        {
+          this.value = value;
+          ValueChanged?.Invoke(this, EventArgs.Empty);
+        }
+      }
+
+      private string value = "0";
+
+      public string DefaultValue { get; set; } = "0";
+
+      public Type TypeParameter
+      {
+        get { return typeof(TypeOutputEnum); }
+      }
+
+      public string Error
+      {
+        get { return null; }
+      }
+
+      public bool HasIndex
+      {
+        get { return false; }
+      }
+
+      public int Index
+      {
+        get { return -1; }
+      }
+
+      public bool ReadOnly
+      {
+        get { return false; }
+      }
+
+      public bool WriteOnly { get; set; }
+    }
+  }
+}
