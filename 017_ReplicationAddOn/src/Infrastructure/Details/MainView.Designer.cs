@@ -2,6 +2,7 @@ namespace ReplicationAddOn.Infrastructure.Details
 {
     using Nevron.UI.WinForm.Controls;
     using Jalmenex.ControlLibrary;
+    using Jalmenex.ExternalInterfaces;
     using System.ComponentModel;
     using System.Drawing;
     using System.Windows.Forms;
