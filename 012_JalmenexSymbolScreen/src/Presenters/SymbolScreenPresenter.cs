@@ -10,6 +10,7 @@ using Jalmenex.SymbolScreen.Properties;
 using Jalmenex.SymbolScreen.Views;
 using Jalmenex.SymbolScreen.Enums;
 using Jalmenex.SymbolScreen.Interfaces;
+using ValidationResult = System.ComponentModel.DataAnnotations.ValidationResult;
 
 namespace Jalmenex.SymbolScreen.Presenters
 {

@@ -92,8 +92,10 @@ namespace Nevron.UI.WinForm.Controls
     }
 
     /// <summary>Frame look of the windows; it changes nothing visible.</summary>
-    public class NUIManagerController : Component
+    public class NUIManagerController : Component, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
         public NMenuOptions MenuOptions { get; } = new NMenuOptions();
         public NPalette Palette { get; } = new NPalette();
         public PredefinedFrame PredefinedFrame { get; set; }
