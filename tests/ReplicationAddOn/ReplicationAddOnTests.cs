@@ -1,4 +1,6 @@
 using System.Collections;
+using System.ComponentModel.Composition;
+using System.ComponentModel.Composition.Hosting;
 using System.Drawing;
 using System.IO;
 using System.Resources;
@@ -39,6 +41,18 @@ namespace Jalmenex.Tests.ReplicationAddOn
             return viewModel;
         }
 
+        [Fact]
+        public void HostCompositionGivesTheAddOnsCommandTitledAsItsDialog()
+        {
+            var container = new CompositionContainer(new TypeCatalog(typeof(ReplicationAddOnModule)));
+            container.ComposeExportedValue<IEventAggregator>(new EventAggregator());
+
+            var command = container.GetExportedValues<IAddOnModule>().Single().GetCommand(Mock.Of<IAddOnHost>());
+
+            Assert.Equal(new MainView().Text, command.Text);
+            Assert.False(string.IsNullOrEmpty(command.Text));
+        }
+
         [Theory]
         [InlineData(OSPlatform.Windows)]
         [InlineData(OSPlatform.Linux)]
@@ -51,7 +65,7 @@ namespace Jalmenex.Tests.ReplicationAddOn
             handler.Handle(new JalmenexParameterIsReadyToWriteEvent(0x1234, "UInt16", false, 0, "7", true, "failed"));
             handler.Handle(new BuildProcessCompletedVer2Event(new byte[] { 9, 8 }, new[] { new AdditionalResourceFile(0x100, new byte[] { 5 }, "modbus.bin") }));
 
-            var resources = ReadResources(Path.Combine(_wizardPath, os.ToString(), WizardCatalogsService.ExternalResourcesFileName));
+            var resources = ReadResources(Path.Combine(_wizardPath, os.ToString(), WizardCatalogsService.ExternalResourcesFileName), viewModel);
             Assert.Equal(new byte[] { 9, 8 }, resources["FramesStream"]);
             Assert.Equal(new byte[] { 1, 2, 3 }, resources["FirmwareStream"]);
             Assert.Equal("PR-1", resources["DeviceName"]);
@@ -70,7 +84,7 @@ namespace Jalmenex.Tests.ReplicationAddOn
                 files = JsonSerializer.Deserialize<List<AdditionalFile>>((string)resources["AdditionalFiles"], options);
                 commands = JsonSerializer.Deserialize<List<BaseCommunicationCommand>>((string)resources["Parameters"], options);
                 // The Linux utility's build needs .NET SDK 6 at its fixed place, which this machine lacks.
-                Assert.True(SpinWait.SpinUntil(() => viewModel.ErrorList.Count > 0, 10000));
+                Assert.True(SpinWait.SpinUntil(() => viewModel.ErrorList.Count > 0, 10000), "no error");
             }
 
             Assert.Equal(("modbus.bin", 0x100u), (files.Single().Name, files.Single().Address));
@@ -120,7 +134,7 @@ namespace Jalmenex.Tests.ReplicationAddOn
         }
 
         /// <summary>The written file, once the writer has closed it.</summary>
-        private static Dictionary<string, object> ReadResources(string path)
+        private static Dictionary<string, object> ReadResources(string path, MainViewModel viewModel)
         {
             Dictionary<string, object> resources = null;
             Assert.True(SpinWait.SpinUntil(() =>
@@ -135,7 +149,7 @@ namespace Jalmenex.Tests.ReplicationAddOn
                 {
                     return false;
                 }
-            }, 10000));
+            }, 10000), string.Join(Environment.NewLine, viewModel.ErrorList));
             return resources;
         }
     }
