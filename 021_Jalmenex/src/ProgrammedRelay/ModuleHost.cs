@@ -90,6 +90,7 @@ namespace Jalmenex.ProgrammedRelay
       Composition.ComposeExportedValue<IModuleHost>(this);
       Composition.ComposeExportedValue<IDeviceModuleHost>(this);
       Composition.ComposeExportedValue(eventAggregator);
+      Composition.ComposeExportedValue<ICommandProcessor>(new LogicCommandProcessor(this));
 
       List<NCommand> addCommands = new List<NCommand>();
       Series200System series200 = description.DeviceFamily as Series200System;
