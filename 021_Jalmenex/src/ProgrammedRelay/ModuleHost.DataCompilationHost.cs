@@ -27,11 +27,6 @@ namespace Jalmenex.ProgrammedRelay
   internal sealed partial class ModuleHost : IDataCompilationHost
   {
     /// <summary>
-    /// Элементы программы, которые собирает проект; логические цепи программа компилирует своим компилятором.
-    /// </summary>
-    private readonly List<IBuildingElement> buildingElements = new List<IBuildingElement>();
-
-    /// <summary>
     /// Образ последней сборки.
     /// </summary>
     internal byte[] Image { get; private set; }
@@ -50,7 +45,8 @@ namespace Jalmenex.ProgrammedRelay
       generator.Initialize();
       BuildCompiler compiler = new BuildCompiler(null);
       ProgramLinker linker = new ProgramLinker(compiler, compiler);
-      linker.CompileProgram(new ProgramItem(generator.CreateProgram(), buildingElements, deviceUniqueId), CancellationToken.None);
+      // Своих элементов сборки у программы нет: логические цепи она компилирует своим компилятором.
+      linker.CompileProgram(new ProgramItem(generator.CreateProgram(), new List<IBuildingElement>(), deviceUniqueId), CancellationToken.None);
       MemoryStream image = new MemoryStream();
       linker.StartBuildingGeneratorToStream(generator, image);
       Image = image.ToArray();

@@ -27,7 +27,7 @@ namespace Jalmenex.ProgrammedRelay
     /// <summary>
     /// Тип выходного элемента каждого выхода прибора.
     /// </summary>
-    private readonly List<OutputElementParameter> outputElementTypes = new List<OutputElementParameter>();
+    private readonly Dictionary<IParameter, NTreeNode> outputElementTypes = new Dictionary<IParameter, NTreeNode>();
 
     /// <summary>
     /// Команда узла прибора: мастер выбора модулей расширения {доступные, выбранные, наибольшее число}.
@@ -72,8 +72,7 @@ namespace Jalmenex.ProgrammedRelay
     /// </summary>
     private void AddOutputElementTypeCommand(InOutDescription output, INodeContainer container)
     {
-      OutputElementParameter parameter = new OutputElementParameter(output.Title, container.GetTreeNode());
-      outputElementTypes.Add(parameter);
+      outputElementTypes.Add(new DeviceParameter(output.Title, typeof(TypeOutputEnum)) { Value = "0" }, container.GetTreeNode());
       NCommand command = new NCommand(new NCommandProperties { Text = "Тип выходного элемента..." });
       command.Click += delegate { SelectOutputElementTypes(new ExtendedVersion.ExtendedVersion()); };
       ((TreeNodeEx)container.GetTreeNode()).ContextCommands.Add(command);
@@ -86,10 +85,10 @@ namespace Jalmenex.ProgrammedRelay
     {
       IWizardPage page = extendedVersion.GetPageExtended(new MethodInvoker(delegate
       {
-        foreach (OutputElementParameter parameter in outputElementTypes)
-          parameter.Node.Text = parameter.Name + " (" + Enum.ToObject(parameter.TypeParameter, int.Parse(parameter.Value)) + ")";
+        foreach (KeyValuePair<IParameter, NTreeNode> output in outputElementTypes)
+          output.Value.Text = output.Key.Name + " (" + Enum.ToObject(output.Key.TypeParameter, int.Parse(output.Key.Value)) + ")";
       }));
-      page.Tag = outputElementTypes.Cast<IParameter>().ToList();
+      page.Tag = outputElementTypes.Keys.ToList();
       ShowWizard(new[] { page });
     }
 
@@ -100,70 +99,6 @@ namespace Jalmenex.ProgrammedRelay
     {
       using (WizardForm wizard = new WizardForm(pages))
         return wizard.ShowDialog(tree.FindForm()) == DialogResult.OK ? wizard.Result : null;
-    }
-
-    /// <summary>
-    /// Тип выходного элемента одного выхода.
-    /// </summary>
-    private sealed class OutputElementParameter : IParameter
-    {
-      public OutputElementParameter(string name, NTreeNode node)
-      {
-        Name = name;
-        Node = node;
-      }
-
-      public NTreeNode Node { get; }
-
-      public event EventHandler ValueChanged;
-
-      public ushort HashCode
-      {
-        get { return 0; }
-      }
-
-      public string Name { get; }
-
-      public string Value
-      {
-        get { return value; }
-        set
-        {
-          this.value = value;
-          ValueChanged?.Invoke(this, EventArgs.Empty);
-        }
-      }
-
-      private string value = "0";
-
-      public string DefaultValue { get; set; } = "0";
-
-      public Type TypeParameter
-      {
-        get { return typeof(TypeOutputEnum); }
-      }
-
-      public string Error
-      {
-        get { return null; }
-      }
-
-      public bool HasIndex
-      {
-        get { return false; }
-      }
-
-      public int Index
-      {
-        get { return -1; }
-      }
-
-      public bool ReadOnly
-      {
-        get { return false; }
-      }
-
-      public bool WriteOnly { get; set; }
     }
   }
 }
