@@ -150,8 +150,9 @@ namespace Jalmenex.ProgrammableRelay
         RETURN_FROM_FB = 85,
 
         /// <summary>
-        /// Names of the older relay generation (021's compiler): IF keeps the network result for the
-        /// next action, LD turns it into a bit, END drops it; TPS, PULSE and CTD are TP, BLINK and CTU.
+        /// Names of the older relay generation (021's compiler), read from how that compiler uses them
+        /// (not from a device document): IF keeps the network result for the next action, LD turns it
+        /// into a bit, END drops it; TPS, PULSE and CTD taken as TP, BLINK and CTU.
         /// </summary>
         IF = DUP,
 
@@ -173,7 +174,8 @@ namespace Jalmenex.ProgrammableRelay
         PIDREG = PID_REG,
         STACKTOSTACK = STACK_TO_STACK,
 
-        // Codes the compiler (010) uses that have no value here yet, after the existing ones.
+        // Codes the compiler (010) uses that have no value here: numbered after the existing ones, so
+        // they are this program's placeholders, not the device's codes.
         F_OUT = 104, CTUD, NOP, RETURN, GOTO, IF_JUMP,
         CMP_JUMP_EQ, CMP_JUMP_NE, CMP_JUMP_LT, CMP_JUMP_LE, CMP_JUMP_GT, CMP_JUMP_GE,
         POP, CMP, NE, LT, LE, GE, FTOI, ITOF, NEG, INC, DEC, RESET,

@@ -3,7 +3,8 @@
 made with socat. It reads lines of hex digits: first the load command (address, 0x4C), then one
 loader frame a line. A frame whose length and Fletcher-32 over loader versions, header and data
 check out is stored at its address and answered with 0x55; any other frame is answered with the
-device and loader versions (two big-endian 16-bit words), as the relay's loader does.
+device and loader versions (two big-endian 16-bit words), which ProgrammingForm reads back.
+The load command's code 0x4C is the program's own choice (021 Device.LoadCommand), not a known device code.
 Given HOST_PORT (the other end of the pair), it lists that port where the program's port dialog
 looks, HKLM\HARDWARE\DEVICEMAP\SERIALCOMM, in Mono's registry under $MONO_REGISTRY_PATH.
 

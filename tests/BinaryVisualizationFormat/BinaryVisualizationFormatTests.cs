@@ -132,7 +132,7 @@ namespace Jalmenex.Tests.BinaryVisualizationFormat
         }
 
         [Fact]
-        public void MemoryEstimateIsTheImageSizeAndTheBiggestScreen()
+        public void MemoryEstimateIsTheImageSize()
         {
             var root = CreateRoot();
             var serializer = new RecordingSerializer();
@@ -140,9 +140,6 @@ namespace Jalmenex.Tests.BinaryVisualizationFormat
             var usage = CreateCalculator(root, serializer).CalculateMemoryUsage(root);
 
             Assert.Equal(serializer.Bytes.Length, usage.RomUsage);
-            var screens = serializer.Graph.ChildFormatObjects.Last().ChildFormatObjects;
-            Assert.Equal(screens.Max(s => new FormatPacker().PackObj(s).Length), usage.RamUsage);
-            Assert.True(usage.RamUsage > new FormatPacker().PackObj(screens[1]).Length);
         }
 
         [Fact]

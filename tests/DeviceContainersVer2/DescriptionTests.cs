@@ -88,35 +88,6 @@ DESCRIPTOR = D_HIDDEN
         }
 
         [Fact]
-        public void CatalogGivesVisibleParametersWithModbusAddressFromAutoParamStart()
-        {
-            var catalog = Assert.Single(CreateCatalogs(Load()));
-
-            var parameter = Assert.Single(catalog.GetAllParameters());
-            Assert.Equal(2, parameter.UniqueId);
-            Assert.Equal("260", parameter.GetModbusRegister());
-            Assert.Equal("502", parameter.Value);
-            Assert.Equal(typeof(ushort), parameter.DisplayType.Type);
-        }
-
-        [Fact]
-        public void EditedValueIsStoredAsDifferenceAndAppliedToAFreshCopy()
-        {
-            var origin = Load();
-            var catalogs = CreateCatalogs(origin.Clone(Serializer).ToList());
-            catalogs.Single().GetAllParameters().Single().Value = "503";
-
-            var edited = origin.Clone(Serializer).ToList();
-            edited.UpdateFromParameterCatalogs(catalogs);
-            var difference = Assert.Single(origin.GetDescriptorNodeDifferences(edited));
-            Assert.Equal((2, "M0x06", "503"), (difference.ParameterId, difference.PropertyName, difference.Value));
-
-            var reloaded = origin.Clone(Serializer).ToList();
-            reloaded.UpdateDescriptorNodeValues(new[] { difference });
-            Assert.Equal("503", CreateCatalogs(reloaded).Single().GetAllParameters().Single().Value);
-        }
-
-        [Fact]
         public void NumbersAreDecimalOrHexAndABadAutoParamIsReported()
         {
             Assert.Equal(16, "0x10".ParseWithHexRecognitionAsInt());

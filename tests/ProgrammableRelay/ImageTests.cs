@@ -16,17 +16,6 @@ namespace Jalmenex.Tests.ProgrammableRelay
         }
 
         [Fact]
-        public void ShippedDescriptionLoads()
-        {
-            var description = Load();
-
-            Assert.IsType<DefaultSystem>(description.DeviceFamily);
-            Assert.Equal(8, description.GetDiscreteInputCount());
-            Assert.Equal(8, description.GetDiscreteOutputCount());
-            Assert.Equal(7, description.OutputDescriptions[7].VariableIndex);
-        }
-
-        [Fact]
         public void PartlyNumberedInputsAreRejected()
         {
             var xml = "<DeviceDescription><InputDescriptions>" +

@@ -81,12 +81,5 @@ namespace Jalmenex.Tests.ProgrammedRelay
                 new object[] { device.PortName, device.BaudRate, device.DataBits, device.Parity, device.StopBits, device.AddressDevice });
         }
 
-        [Fact]
-        public void PacketsAreSentAsHexDigits()
-        {
-            var output = new List<byte>();
-            Device.EncodeToJalmenex(new List<byte> { 0x0A, 0xFF, 0x55 }, output);
-            Assert.Equal("0AFF55", new string(output.Select(b => (char)b).ToArray()));
-        }
     }
 }

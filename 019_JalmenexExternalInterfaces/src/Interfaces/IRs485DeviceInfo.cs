@@ -44,12 +44,5 @@ namespace Jalmenex.ExternalInterfaces.Interfaces
         /// Creates a variable model of the given type without adding it to the device.
         /// </summary>
         IRs485VariableInfo CreateVariableModel(VariableType variableType);
-        /// <summary>
-        /// Finds the next free register and bit for the type in the given storages; false means
-        /// none was found.
-        /// </summary>
-        /// <summary>
-        /// Returns the model of the RS-485 interface this device belongs to.
-        /// </summary>
     }
 }

@@ -15,7 +15,7 @@ namespace UniversalInputOutputModule.Models
 
     public ParameterModel(ParameterDescription parameterDescriptor, object parameterValue)
     {
-      ParameterDescriptor = parameterDescriptor ?? throw new ArgumentNullException(nameof(parameterDescriptor));
+      ParameterDescriptor = parameterDescriptor;
       _parameterValue = parameterValue;
     }
 
