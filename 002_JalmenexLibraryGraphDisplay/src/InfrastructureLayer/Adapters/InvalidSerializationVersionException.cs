@@ -5,7 +5,6 @@ using Jalmenex.LibraryGraphDisplay.ControlsProperties;
 using Jalmenex.LibraryGraphDisplay.ControlsProperties.ViewModels;
 using Jalmenex.LibraryGraphDisplay.ExternalVariables;
 using Jalmenex.LibraryGraphDisplay.Models;
-using Jalmenex.LibraryGraphDisplay.ServiceScope;
 
 namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters
 {

@@ -1,6 +1,3 @@
-using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.Editor.Buttons;
-using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.Editor.ListBox;
-using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.Editor.Sliders;
 using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.Editor.Speedometer;
 
 namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.Serialization

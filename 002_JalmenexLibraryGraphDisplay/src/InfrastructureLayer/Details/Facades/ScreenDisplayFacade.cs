@@ -1,5 +1,5 @@
 using CommunityToolkit.Mvvm.Messaging;
-using DomainTemplates;
+using Jalmenex.General;
 using Jalmenex.BinaryVisualizationFormat;
 using Jalmenex.BinaryVisualizationFormat.Application;
 using Jalmenex.BinaryVisualizationFormat.Application.BoundaryObjects;

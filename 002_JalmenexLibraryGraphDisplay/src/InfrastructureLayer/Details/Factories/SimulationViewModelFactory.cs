@@ -1,5 +1,5 @@
 using System;
-using DomainTemplates;
+using Jalmenex.General;
 using Jalmenex.GraphicInterfaces;
 using Jalmenex.LibraryGraphDisplay.ApplicationLayer;
 using Jalmenex.LibraryGraphDisplay.ApplicationLayer.Images;

@@ -1,5 +1,4 @@
 using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Details.WpfExtensions.Behaviors;
-using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Details.WpfExtensions.Data;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Controls;
 using Jalmenex.LibraryGraphDisplay.ControlsProperties;
 using Jalmenex.LibraryGraphDisplay.DomainLayer.Interfaces;
-using Jalmenex.LibraryGraphDisplay.Editors.Graphic.Parameters;
 using Thickness = System.Windows.Thickness;
 
 namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.Control;

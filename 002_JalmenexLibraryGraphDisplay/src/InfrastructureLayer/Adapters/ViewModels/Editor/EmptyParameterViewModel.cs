@@ -1,4 +1,3 @@
-using Jalmenex.LibraryGraphDisplay.Controls.Editors.ParameterEditors;
 
 namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.Editor;
 

@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.Drawing;
 using CommunityToolkit.Mvvm.Input;
 using Microsoft.Xaml.Behaviors;
-using Jalmenex.BinaryVisualizationFormat.Extensions;
 using Jalmenex.LibraryGraphDisplay.ApplicationLayer.Interfaces;
 using Jalmenex.LibraryGraphDisplay.ControlsProperties;
 using Jalmenex.LibraryGraphDisplay.ControlsProperties.Models;
@@ -11,8 +10,6 @@ using Jalmenex.LibraryGraphDisplay.GraphicStyles;
 using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.Events;
 using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.Interfaces;
 using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.Presenters;
-using Jalmenex.LibraryGraphDisplay.ProgramRelayFbd;
-using Jalmenex.LibraryGraphDisplay.VisualizationContext;
 
 namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.Editor
 {

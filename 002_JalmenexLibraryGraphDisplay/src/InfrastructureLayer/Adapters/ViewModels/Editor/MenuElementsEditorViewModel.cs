@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows.Input;
 using Jalmenex.GraphicInterfaces;
 using Jalmenex.LibraryGraphDisplay.ApplicationLayer.Interfaces;
-using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.Model;
 using Jalmenex.LibraryGraphDisplay.ControlsProperties.Editors.ButtonsActions;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;

@@ -12,7 +12,6 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.E
     using Jalmenex.LibraryGraphDisplay.ApplicationLayer.Interfaces;
     using Jalmenex.LibraryGraphDisplay.ControlsProperties.Editors.DynamicStrings;
     using Jalmenex.LibraryGraphDisplay.DomainLayer.Enums;
-    using Jalmenex.LibraryGraphDisplay.DomainLayer.Extensions;
     using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.Events;
     using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.Validation;
     using Jalmenex.LibraryGraphDisplay.Models;

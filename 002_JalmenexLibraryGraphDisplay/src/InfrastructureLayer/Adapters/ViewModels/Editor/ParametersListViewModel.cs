@@ -9,6 +9,7 @@ using CommunityToolkit.Mvvm.Messaging;
 using Jalmenex.GraphicInterfaces;
 using Jalmenex.LibraryGraphDisplay.ApplicationLayer;
 using Jalmenex.LibraryGraphDisplay.Classes;
+using PropertyValueEventArgs = Jalmenex.LibraryGraphDisplay.ControlsProperties.PropertyValueEventArgs;
 using Jalmenex.LibraryGraphDisplay.ControlsProperties;
 using Jalmenex.LibraryGraphDisplay.ControlsProperties.Models;
 using Jalmenex.LibraryGraphDisplay.ControlsProperties.Validators;

@@ -26,6 +26,7 @@ using System.ComponentModel;
 using Microsoft.Xaml.Behaviors;
 using SystemColors = System.Windows.SystemColors;
 using Jalmenex.LibraryGraphDisplay.Classes;
+using PropertyValueEventArgs = Jalmenex.LibraryGraphDisplay.ControlsProperties.PropertyValueEventArgs;
 using Jalmenex.LibraryGraphDisplay.Converters;
 using SpeedometerTemplate = Jalmenex.LibraryGraphDisplay.DomainLayer.Enums.SpeedometerTemplate;
 using Drawing = System.Windows.Media.Drawing;

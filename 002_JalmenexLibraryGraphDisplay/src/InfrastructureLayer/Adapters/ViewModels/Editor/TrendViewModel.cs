@@ -6,7 +6,6 @@ using Jalmenex.LibraryGraphDisplay.Converters;
 using Jalmenex.LibraryGraphDisplay.DomainLayer;
 using Jalmenex.LibraryGraphDisplay.DomainLayer.Enums;
 using Jalmenex.LibraryGraphDisplay.ExternalVariables;
-using Jalmenex.LibraryGraphDisplay.ExternalVariables.Messages;
 using Jalmenex.LibraryGraphDisplay.Properties;
 using System;
 using System.Collections.Generic;

@@ -135,7 +135,7 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.E
                     return this.ThemeManager.CurrentTheme.HorizontalTextAlignment;
                 }
 
-                return AlignmentConverter.ToHorizontalAlignment((DomainLayer.Enums.HorizontalAlignment)this._horizontalAlignment.Value);
+                return AlignmentConverter.ToHorizontalAlignment((Enums.HorizontalAlignment)this._horizontalAlignment.Value);
             }
         }
 

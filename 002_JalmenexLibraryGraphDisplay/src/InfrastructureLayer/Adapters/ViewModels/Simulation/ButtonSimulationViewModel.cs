@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Windows;
 using CommunityToolkit.Mvvm.Messaging;
-using DomainTemplates;
+using Jalmenex.General;
 using Jalmenex.LibraryGraphDisplay.ControlsProperties.Models;
 using Jalmenex.LibraryGraphDisplay.Converters;
 using Jalmenex.LibraryGraphDisplay.DomainLayer.Enums;

@@ -51,7 +51,7 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.S
             SimulationService.StepExecuted += OnSimulationServiceStepExecuted;
             _calculatePaddingForControlService = calculatePaddingForControlService;
 
-            HorizontalAlignment = AlignmentConverter.ToHorizontalAlignment(GetPropertyValue<DomainLayer.Enums.HorizontalAlignment>("HorizontalAlignment"));
+            HorizontalAlignment = AlignmentConverter.ToHorizontalAlignment(GetPropertyValue<Enums.HorizontalAlignment>("HorizontalAlignment"));
 
             Messenger.Register<FocusBorderThicknessChangedMessage>(this, (_, _) =>
             {

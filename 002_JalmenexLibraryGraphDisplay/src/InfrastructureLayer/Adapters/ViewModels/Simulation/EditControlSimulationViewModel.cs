@@ -2,7 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Input;
 using CommunityToolkit.Mvvm.Input;
-using DomainTemplates;
+using Jalmenex.General;
 using Jalmenex.GraphicInterfaces;
 using Jalmenex.LibraryGraphDisplay.ControlsProperties;
 using Jalmenex.LibraryGraphDisplay.Editors.Graphic;

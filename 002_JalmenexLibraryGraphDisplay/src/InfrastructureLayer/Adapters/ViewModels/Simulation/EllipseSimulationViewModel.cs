@@ -1,13 +1,14 @@
 using System.Linq;
 using System.Windows;
 using System.Windows.Media;
-using DomainTemplates;
+using Jalmenex.General;
 using Jalmenex.GraphicInterfaces;
 using Jalmenex.LibraryGraphDisplay.ApplicationLayer;
 using Jalmenex.LibraryGraphDisplay.ControlsProperties;
 using Jalmenex.LibraryGraphDisplay.ControlsProperties.Models;
 using Jalmenex.LibraryGraphDisplay.Converters;
 using Jalmenex.LibraryGraphDisplay.DomainLayer;
+using Point = System.Windows.Point;
 using Jalmenex.LibraryGraphDisplay.Editors.Graphic;
 using Jalmenex.LibraryGraphDisplay.Models;
 using Jalmenex.LibraryGraphDisplay.Simulation;

@@ -2,7 +2,7 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.S
 {
     using System.Windows;
     using System.Windows.Media;
-    using DomainTemplates;
+    using Jalmenex.General;
     using GraphicInterfaces;
     using Jalmenex.LibraryGraphDisplay.ApplicationLayer.Images;
     using Jalmenex.LibraryGraphDisplay.Converters;

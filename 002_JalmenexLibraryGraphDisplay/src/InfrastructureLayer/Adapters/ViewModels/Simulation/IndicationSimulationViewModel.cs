@@ -7,6 +7,7 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.S
     using GraphicInterfaces;
     using Jalmenex.LibraryGraphDisplay.Converters;
     using Jalmenex.LibraryGraphDisplay.DomainLayer;
+    using Jalmenex.LibraryGraphDisplay.DomainLayer.Enums;
     using Jalmenex.LibraryGraphDisplay.Editors.Graphic;
     using Jalmenex.LibraryGraphDisplay.Simulation;
 

@@ -24,7 +24,7 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.S
             FontSize = GetPropertyValue<int>(nameof(FontSize));
             Text = GetPropertyValue<string>(nameof(Text));
             HorizontalAlignment = AlignmentConverter.ToHorizontalAlignment(
-                GetPropertyValue<DomainLayer.Enums.HorizontalAlignment>(nameof(HorizontalAlignment)));
+                GetPropertyValue<Enums.HorizontalAlignment>(nameof(HorizontalAlignment)));
             // Reads the model property named Foreground; nameof(ForegroundColor) would give a
             // different key.
             ForegroundColor = ColorsConverter.ToMediaColor(GetPropertyValue<long>("Foreground"));

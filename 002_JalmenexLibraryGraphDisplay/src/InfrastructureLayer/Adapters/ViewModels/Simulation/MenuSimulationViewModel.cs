@@ -13,7 +13,7 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.S
     using Jalmenex.LibraryGraphDisplay.Editors.Graphic;
     using Jalmenex.LibraryGraphDisplay.Messages;
     using Jalmenex.LibraryGraphDisplay.Simulation;
-    using Jalmenex.LibraryGraphDisplay.Simulation.ExecutableAction;
+    using static Jalmenex.LibraryGraphDisplay.Simulation.ExecutableAction;
 
     /// <summary>
     /// Данные о меню.

@@ -14,7 +14,7 @@ using Jalmenex.LibraryGraphDisplay.Editors.Graphic;
 using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.CommandArguments;
 using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.Factories;
 using Jalmenex.LibraryGraphDisplay.Simulation;
-using Jalmenex.LibraryGraphDisplay.Simulation.ExecutableAction;
+using static Jalmenex.LibraryGraphDisplay.Simulation.ExecutableAction;
 
 namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.Simulation;
 

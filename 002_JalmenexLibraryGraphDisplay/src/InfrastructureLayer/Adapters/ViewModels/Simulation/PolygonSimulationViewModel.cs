@@ -1,6 +1,6 @@
 using System.Windows;
 using System.Windows.Media;
-using DomainTemplates;
+using Jalmenex.General;
 using Jalmenex.GraphicInterfaces;
 using Jalmenex.LibraryGraphDisplay.ApplicationLayer;
 using Jalmenex.LibraryGraphDisplay.Converters;

@@ -15,7 +15,7 @@ using Jalmenex.LibraryGraphDisplay.Enums;
 using Jalmenex.LibraryGraphDisplay.Messages;
 using Jalmenex.LibraryGraphDisplay.Models;
 using Jalmenex.LibraryGraphDisplay.Simulation;
-using Jalmenex.LibraryGraphDisplay.Simulation.ExecutableAction;
+using static Jalmenex.LibraryGraphDisplay.Simulation.ExecutableAction;
 
 namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.Simulation;
 

@@ -11,7 +11,7 @@ using Jalmenex.LibraryGraphDisplay.DomainLayer.Enums;
 using Jalmenex.LibraryGraphDisplay.Editors.Graphic;
 using Jalmenex.LibraryGraphDisplay.Messages;
 using Jalmenex.LibraryGraphDisplay.Simulation;
-using Jalmenex.LibraryGraphDisplay.Simulation.ExecutableAction;
+using static Jalmenex.LibraryGraphDisplay.Simulation.ExecutableAction;
 
 namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.Simulation;
 

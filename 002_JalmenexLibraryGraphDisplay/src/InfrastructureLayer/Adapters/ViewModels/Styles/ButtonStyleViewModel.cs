@@ -95,13 +95,13 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.S
         /// Возвращает горизонтальное выравнивание кнопки.
         /// </summary>
         public HorizontalAlignment HorizontalAlignment => AlignmentConverter.ToHorizontalAlignment(
-            FindEnumValue(nameof(HorizontalAlignment), DomainLayer.Enums.HorizontalAlignment.Center));
+            FindEnumValue(nameof(HorizontalAlignment), Enums.HorizontalAlignment.Center));
 
         /// <summary>
         /// Возвращает вертикальное выравнивание кнопки.
         /// </summary>
         public VerticalAlignment VerticalAlignment => AlignmentConverter.ToVerticalAlignment(
-            FindEnumValue(nameof(VerticalAlignment), DomainLayer.Enums.VerticalAlignment.Center));
+            FindEnumValue(nameof(VerticalAlignment), Enums.VerticalAlignment.Center));
 
         /// <summary>
         /// Возвращает значение, задающее внутренний отступ в границах кнопки.

@@ -2,8 +2,8 @@ using System;
 using System.Linq;
 using Jalmenex.LibraryGraphDisplay.DomainLayer.Enums;
 using BorderThickness = Jalmenex.LibraryGraphDisplay.DomainLayer.Enums.BorderThickness;
-using HorizontalAlignment = Jalmenex.LibraryGraphDisplay.DomainLayer.Enums.HorizontalAlignment;
-using VerticalAlignment = Jalmenex.LibraryGraphDisplay.DomainLayer.Enums.VerticalAlignment;
+using HorizontalAlignment = Jalmenex.LibraryGraphDisplay.Enums.HorizontalAlignment;
+using VerticalAlignment = Jalmenex.LibraryGraphDisplay.Enums.VerticalAlignment;
 
 namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.Styles
 {

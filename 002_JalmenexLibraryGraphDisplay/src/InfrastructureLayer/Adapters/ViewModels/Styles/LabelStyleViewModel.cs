@@ -33,7 +33,7 @@ internal sealed class LabelStyleViewModel : FontSizeControlStyleViewModel
 	/// <summary>
 	/// The domain alignment is mapped to the WPF enum. It is Center when unset.
 	/// </summary>
-	public System.Windows.HorizontalAlignment HorizontalAlignment => AlignmentConverter.ToHorizontalAlignment(FindEnumValue("HorizontalAlignment", DomainLayer.Enums.HorizontalAlignment.Center));
+	public System.Windows.HorizontalAlignment HorizontalAlignment => AlignmentConverter.ToHorizontalAlignment(FindEnumValue("HorizontalAlignment", Enums.HorizontalAlignment.Center));
 
 	public Color ForegroundColor => ToColor(FindColorValue("Foreground", 4278190080u));
 

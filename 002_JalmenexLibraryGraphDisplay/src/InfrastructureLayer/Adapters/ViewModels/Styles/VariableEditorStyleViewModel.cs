@@ -42,7 +42,7 @@ internal abstract class VariableEditorStyleViewModel : FontSizeControlStyleViewM
         => AlignmentConverter.ToHorizontalAlignment(
             FindEnumValue(
                 "HorizontalAlignment",
-                DomainLayer.Enums.HorizontalAlignment.Center));
+                Enums.HorizontalAlignment.Center));
 
     public Color ForegroundColor
         => ToColor(FindColorValue("Foreground", DefaultForegroundColor));

@@ -2,7 +2,6 @@ using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Details.WpfExtensions.Beh
 using System.Windows;
 using System.Windows.Controls;
 
-using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Details.WpfExtensions.Controls;
 
 namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Details.Views.Simulation
 {

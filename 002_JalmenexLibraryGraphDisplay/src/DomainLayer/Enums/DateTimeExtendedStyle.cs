@@ -1,0 +1,15 @@
+namespace Jalmenex.LibraryGraphDisplay.DomainLayer.Enums;
+
+/// <summary>
+/// The layouts of <see cref="Jalmenex.LibraryGraphDisplay.Enums.DateTimeStyle"/> in the same order, plus the full date and time.
+/// </summary>
+public enum DateTimeExtendedStyle
+{
+    MonthYear,
+    DayMonth,
+    DayMonthYear,
+    HourMinute,
+    MinuteSecond,
+    HourMinuteSecond,
+    DayMonthYearHourMinuteSecond
+}

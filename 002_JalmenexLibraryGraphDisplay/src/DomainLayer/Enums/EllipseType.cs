@@ -1,0 +1,9 @@
+namespace Jalmenex.LibraryGraphDisplay.DomainLayer.Enums;
+
+public enum EllipseType
+{
+    Ellipse,
+    Circle,
+    Sector,
+    Square
+}

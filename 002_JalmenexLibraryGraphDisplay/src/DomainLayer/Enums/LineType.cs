@@ -1,0 +1,7 @@
+namespace Jalmenex.LibraryGraphDisplay.DomainLayer.Enums;
+
+public enum LineType
+{
+    Straight,
+    Broken
+}

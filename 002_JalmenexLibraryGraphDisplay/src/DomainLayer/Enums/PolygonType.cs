@@ -1,0 +1,8 @@
+namespace Jalmenex.LibraryGraphDisplay.DomainLayer.Enums;
+
+public enum PolygonType
+{
+    Rectangle,
+    Triangle,
+    Rhomb
+}
