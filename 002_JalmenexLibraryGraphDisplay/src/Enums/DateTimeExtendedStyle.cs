@@ -1,7 +1,7 @@
-namespace Jalmenex.LibraryGraphDisplay.DomainLayer.Enums;
+namespace Jalmenex.LibraryGraphDisplay.Enums;
 
 /// <summary>
-/// The layouts of <see cref="Jalmenex.LibraryGraphDisplay.Enums.DateTimeStyle"/> in the same order, plus the full date and time.
+/// The layouts of <see cref="DateTimeStyle"/> in the same order, plus the full date and time.
 /// </summary>
 public enum DateTimeExtendedStyle
 {
