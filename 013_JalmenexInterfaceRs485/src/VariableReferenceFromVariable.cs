@@ -1,9 +1,10 @@
 using System;
 using System.Reflection;
-using DomainTemplates;
+using Jalmenex.General;
 using Jalmenex.ExternalInterfaces.Interfaces;
 using Jalmenex.InterfaceRs485.Models;
 using Jalmenex.ProgrammableRelay;
+using IVariableDescriptorContainer = Jalmenex.ProgrammableRelay.IVariableDescriptorContainer;
 
 namespace Jalmenex.InterfaceRs485
 {

@@ -1,7 +1,7 @@
 namespace Jalmenex.LibraryGraphDisplay.Enums;
 
 /// <summary>
-/// The layouts of <see cref="DateTimeStyle"/> in the same order, plus the full date and time.
+/// The DateTimeStyle layouts (same numbers) and the full date with time, for formatting values.
 /// </summary>
 public enum DateTimeExtendedStyle
 {
@@ -11,5 +11,5 @@ public enum DateTimeExtendedStyle
     HourMinute,
     MinuteSecond,
     HourMinuteSecond,
-    DayMonthYearHourMinuteSecond
+    DayMonthYearHourMinuteSecond,
 }
