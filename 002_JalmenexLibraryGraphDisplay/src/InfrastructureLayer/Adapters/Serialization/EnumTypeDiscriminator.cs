@@ -79,5 +79,7 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.Serializatio
         NeedleThickness = 31,
 
         SpeedometerTickThickness = 32,
+
+        InidicationType = 33,
     }
 }

@@ -39,5 +39,7 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.Serializatio
         EllipseData = 12,
 
         ConstantOptionalVariableState = 13,
+
+        DynamicColors = 14,
     }
 }

@@ -30,9 +30,9 @@ internal class VisualizationResourceConverter : JsonConverter<BaseResourceStoreM
             throw new JsonException("Action discriminator is missing");
         }
 
-        var modelType = (ResourceDiscriminator) rawDiscriminator switch
+        var modelType = (ResourceTypeDiscriminator) rawDiscriminator switch
         {
-            ResourceDiscriminator.ImageData => typeof(ImageStoreModel),
+            ResourceTypeDiscriminator.Image => typeof(ImageStoreModel),
             _ => throw new JsonException("Action discriminator is invalid")
         };
 
