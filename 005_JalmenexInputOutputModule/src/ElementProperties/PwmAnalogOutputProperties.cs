@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Text.Json;
 using Jalmenex.ExternalInterfaces;
-using Jalmenex.ExternalInterfaces.Attributes;
 using Jalmenex.ExternalInterfaces.Interfaces;
 using Jalmenex.General;
 using Jalmenex.General.Interfaces;
@@ -275,7 +274,7 @@ namespace Jalmenex.InputOutputModule.ElementProperties
         /// </summary>
         private void SetElementPortType(ModeDiscreteOutput newValue)
         {
-            _dynamicElement.SetPortType(newValue == ModeDiscreteOutput.Discret ? VariableType.BOOLEAN : VariableType.FLOAT);
+            _dynamicElement.SetPortType(newValue == ModeDiscreteOutput.Discret ? VariableType.Boolean : VariableType.Float);
         }
         #endregion
     }

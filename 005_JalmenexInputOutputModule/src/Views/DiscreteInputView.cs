@@ -4,9 +4,8 @@ using System.Windows.Forms;
 using Nevron.UI.WinForm.Controls;
 using Jalmenex.ExternalInterfaces;
 using Jalmenex.ExternalInterfaces.Interfaces;
-using Jalmenex.InputOutputModule.Messages;
+using ValidationResult = System.ComponentModel.DataAnnotations.ValidationResult;
 using Jalmenex.InputOutputModule.Presenters;
-using Jalmenex.MessageBox;
 
 namespace Jalmenex.InputOutputModule.Views
 {
