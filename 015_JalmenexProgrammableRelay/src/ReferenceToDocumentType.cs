@@ -4,6 +4,11 @@ namespace Jalmenex.ProgrammableRelay
     {
         OwnerDocument = 0,
 
-        OtherDocument = 1
+        OtherDocument = 1,
+
+        // Names 016 (screens) uses.
+        ControlElement = 2,
+
+        Own = OwnerDocument
     }
 }

@@ -73,6 +73,44 @@ namespace Jalmenex.ProgrammableRelay
         // Names the compiler (010) uses: Real is written as a Single, like Float.
         Real = Float,
         String = 19,
-        _N = 20
+        _N = 20,
+
+        // Names 016 (screens) uses for its element properties: the sized integers are the
+        // types above under their own names; Non is "no type".
+        [Browsable(false)]
+        Non = None,
+
+        [Browsable(false)]
+        Int8 = Byte,
+
+        [Browsable(false)]
+        Ushort_ = UInt,
+
+        [Browsable(false)]
+        Int = Long,
+
+        [Browsable(false)]
+        Int32 = Long,
+
+        [Browsable(false)]
+        UInt32 = 36,
+
+        [Browsable(false)]
+        Object = 30,
+
+        [Browsable(false)]
+        Composite = 31,
+
+        [Browsable(false)]
+        Str_ = 32,
+
+        [Browsable(false)]
+        Line = 33,
+
+        [Browsable(false)]
+        Font = 34,
+
+        [Browsable(false)]
+        Unknown = 35
     }
 }

@@ -20,6 +20,8 @@ using Jalmenex.Visualization.Factories;
 
 using Jalmenex.ExternalInterfaces;
 using Jalmenex.ExternalInterfaces.Interfaces;
+using Jalmenex.General.Interfaces;
+using Jalmenex.General;
 
 [Serializable]
 public abstract class ControlElement :

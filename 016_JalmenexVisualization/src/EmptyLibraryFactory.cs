@@ -3,6 +3,7 @@ namespace Jalmenex.Visualization;
 using System;
 
 using ExternalInterfaces.Interfaces;
+using Jalmenex.General.Interfaces;
 
 /// <summary>
 /// Library factory that does nothing, for documents without library components.

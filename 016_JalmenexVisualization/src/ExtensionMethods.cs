@@ -8,6 +8,7 @@ using System.ComponentModel;
 using System.Collections.Generic;
 
 using Domain;
+using Jalmenex.General.Interfaces;
 
 static class ExtensionMethods
 {

@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 using System.ComponentModel;
 using System.Collections.Generic;
 
-using Annotations;
+using JetBrains.Annotations;
 
 using Nevron.Dom;
 using Nevron.GraphicsCore;
@@ -15,6 +15,7 @@ using Nevron.Diagram;
 
 using ExternalInterfaces;
 using ExternalInterfaces.Interfaces;
+using Jalmenex.General.Interfaces;
 
 /// <summary>
 /// Базовый класс для классов-наследников фигур, отображаемых в визуализации

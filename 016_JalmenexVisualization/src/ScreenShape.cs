@@ -10,7 +10,6 @@ using Nevron.GraphicsCore;
 using Nevron.Diagram;
 using Nevron.Diagram.WinForm;
 
-using Aspects;
 using Domain.Series200;
 
 using ExternalInterfaces;

@@ -1,4 +1,4 @@
-using DomainTemplates;
+using Jalmenex.General;
 using MVP;
 using Jalmenex.Compiling;
 using Jalmenex.General.Interfaces;

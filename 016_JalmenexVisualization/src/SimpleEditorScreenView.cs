@@ -9,6 +9,7 @@ using Nevron.UI.WinForm.Controls;
 using Jalmenex.ExternalInterfaces;
 using Jalmenex.Visualization.Managers;
 using Jalmenex.Visualization.Presenters.Items;
+using Jalmenex.General.Interfaces;
 using PanelCommands = Jalmenex.ExternalInterfaces.PanelCommands;
 
 namespace Jalmenex.Visualization

@@ -5,6 +5,7 @@ using Jalmenex.ExternalInterfaces;
 using Jalmenex.Visualization.ApplicationLayer;
 using Jalmenex.Visualization.Domain;
 using Jalmenex.Visualization.Presenters;
+using Jalmenex.General.Interfaces;
 
 namespace Jalmenex.Visualization.ApplicationLayer
 {

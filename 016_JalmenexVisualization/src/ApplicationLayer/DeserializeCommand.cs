@@ -1,5 +1,6 @@
 using Jalmenex.Visualization.Domain;
 using System;
+using Jalmenex.General.Interfaces;
 
 namespace Jalmenex.Visualization.ApplicationLayer
 {

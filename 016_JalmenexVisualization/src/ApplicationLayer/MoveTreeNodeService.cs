@@ -1,6 +1,7 @@
 using Nevron.UI.WinForm.Controls;
 using Jalmenex.Visualization.Domain;
 using System;
+using Jalmenex.General.Interfaces;
 
 namespace Jalmenex.Visualization.ApplicationLayer
 {

@@ -50,7 +50,7 @@ namespace Jalmenex.Visualization.Elements
 			{
 				Number = item.Key,
 				Value = item.Value
-			})), controlElement.Display, Convert.ToUInt16(controlElement.GetProperty("ElementLength").Value)))
+			}), controlElement.Display, Convert.ToUInt16(controlElement.GetProperty("ElementLength").Value))))
 			{
 				// This is deferred LINQ over the StringList property. The comparison further down
 				// works only if the setter replaces the dictionary rather than changing it in

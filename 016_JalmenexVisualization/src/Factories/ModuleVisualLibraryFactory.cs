@@ -4,6 +4,7 @@ using Jalmenex.ExternalInterfaces.Interfaces;
 using System;
 using System.Drawing;
 using System.Linq;
+using Jalmenex.General.Interfaces;
 
 namespace Jalmenex.Visualization.Factories
 {

@@ -1,5 +1,6 @@
 using System;
 using Jalmenex.Visualization.Domain;
+using Jalmenex.General.Interfaces;
 
 namespace Jalmenex.Visualization.Helper
 {

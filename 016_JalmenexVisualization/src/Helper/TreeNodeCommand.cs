@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Jalmenex.Visualization.Domain;
 using Jalmenex.Visualization.Presenters;
+using Jalmenex.General.Interfaces;
 
 namespace Jalmenex.Visualization.Helper
 {

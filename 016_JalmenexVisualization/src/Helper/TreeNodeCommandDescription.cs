@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using Jalmenex.Visualization.Domain;
+using Jalmenex.General.Interfaces;
 
 namespace Jalmenex.Visualization.Helper
 {

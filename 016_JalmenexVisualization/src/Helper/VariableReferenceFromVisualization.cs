@@ -4,6 +4,7 @@ using System.Reflection;
 using Nevron.Diagram;
 using Jalmenex.ExternalInterfaces.Interfaces;
 using Jalmenex.ProgrammableRelay;
+using IVariableDescriptorContainer = Jalmenex.ProgrammableRelay.IVariableDescriptorContainer;
 using Jalmenex.Visualization.Domain;
 using Jalmenex.Visualization.Presenters;
 

@@ -11,6 +11,7 @@ using Jalmenex.Visualization.Infrastructure.Adapters.ContainersVer2;
 using Jalmenex.Visualization.Presenters;
 using Jalmenex.Visualization.Proxies;
 using Jalmenex.Visualization.Views;
+using Jalmenex.General.Interfaces;
 
 namespace Jalmenex.Visualization.Infrastructure
 {

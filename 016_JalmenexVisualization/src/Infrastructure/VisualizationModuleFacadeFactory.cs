@@ -9,6 +9,7 @@ using Jalmenex.Visualization.Infrastructure.ContainersVer2;
 using Jalmenex.Visualization.Infrastructure.Details.Series200;
 using Jalmenex.Visualization.Proxies;
 using Jalmenex.Visualization.Views;
+using Jalmenex.General.Interfaces;
 
 namespace Jalmenex.Visualization.Infrastructure
 {

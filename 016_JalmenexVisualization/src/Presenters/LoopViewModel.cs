@@ -1,5 +1,3 @@
-using MyGeneralCodeStorage.ExpressionHelper;
-using MyGeneralCodeStorage.TypeMemberInfoHelper;
 using Nevron.Diagram;
 using Nevron.Diagram.WinForm;
 using Nevron.GraphicsCore;
@@ -12,11 +10,10 @@ using Jalmenex.Visualization.Domain;
 using Jalmenex.Visualization.Entities;
 using Jalmenex.Visualization.Helper;
 using Jalmenex.Visualization.Infrastructure.Details.Serialization.StoreModels.LoopAggregate;
-using Jalmenex.Visualization.Presenters.Commands;
-using Jalmenex.Visualization.Prism;
 using Jalmenex.Visualization.Properties;
 using System.ComponentModel;
 using System.Linq.Expressions;
+using Jalmenex.General.Interfaces;
 namespace Jalmenex.Visualization.Presenters
 {
     /// <summary>
@@ -190,7 +187,7 @@ namespace Jalmenex.Visualization.Presenters
             // ListChanging fires before an item is removed and ListChanged after it is added.
             // Removal cleanup must run while the screen is still in the list.
             _children.ListChanged += OnChildrenListChanged;
-            _children.ListChanging += OnChildrenListChanging;
+            _children.OriginalListChanging += OnChildrenListChanging;
 
             // Screens already on the diagram when the group is loaded need the same event hooks as
             // screens added later; otherwise their content and transition changes are missed.

@@ -4,6 +4,8 @@ using Jalmenex.ExternalInterfaces.Interfaces;
 using Jalmenex.Visualization.Infrastructure.Adapters;
 using Jalmenex.Visualization.Properties;
 using System.Drawing;
+using Jalmenex.General.Interfaces;
+using Jalmenex.General;
 
 namespace Jalmenex.Visualization.Presenters
 {

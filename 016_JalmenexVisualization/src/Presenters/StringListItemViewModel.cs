@@ -3,6 +3,7 @@ using System;
 using System.ComponentModel;
 using Jalmenex.Visualization.Properties;
 using MVP;
+using Jalmenex.ProgrammableRelay;
 
 namespace Jalmenex.Visualization.Presenters
 {
@@ -100,7 +101,7 @@ namespace Jalmenex.Visualization.Presenters
             {
                 return new ValidationResult(false, Resources.IllegalSymbols);
             }
-            return ValidationResult.Success;
+            return ValidationResult.SuccessResult;
         }
         /// <summary>
         /// Проверяет длину элемента
@@ -110,7 +111,7 @@ namespace Jalmenex.Visualization.Presenters
         private ValidationResult ValidateSize(object o)
         {
             // The maximum is inclusive: with a maximum of 16, a length of 16 passes and 17 fails.
-            return (int)o <= this._maxLength ? ValidationResult.Success : new ValidationResult(false, Resources.String71);
+            return (int)o <= this._maxLength ? ValidationResult.SuccessResult : new ValidationResult(false, Resources.String71);
         }
     }
 }

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using Jalmenex.Visualization.Elements.ElementProperties;
-using Jalmenex.Visualization.Model;
 using Jalmenex.Visualization.Presenters;
 using Jalmenex.Visualization.Properties;
 

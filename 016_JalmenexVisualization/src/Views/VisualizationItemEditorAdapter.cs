@@ -11,6 +11,7 @@ using Jalmenex.Visualization.Domain.Tree;
 using Jalmenex.Visualization.Infrastructure.Adapters.ContainersVer2;
 using VisualizationContext.Messages.Commands;
 using VisualizationContext.Messages.CommandResults;
+using Jalmenex.General;
 
 namespace Jalmenex.Visualization.Views
 {

@@ -68,6 +68,7 @@ namespace Nevron.Diagram
 
         [field: NonSerialized] public event NNodeCancelEventHandler NodeRemoving;
         [field: NonSerialized] public event NNodeViewEventHandler NodeDoubleClick;
+        [field: NonSerialized] public event NNodeEventHandler NodeInserted;
 
         private bool Raising => Status == ServiceStatus.Started;
         internal bool OnNodeRemoving(INNode node)
@@ -77,6 +78,7 @@ namespace Nevron.Diagram
             return !args.Cancel;
         }
         internal void OnNodeDoubleClick(INNode node, object view) { if (Raising) NodeDoubleClick?.Invoke(new NNodeViewEventArgs(node, view)); }
+        internal void OnNodeInserted(INNode node) { if (Raising) NodeInserted?.Invoke(new NNodeEventArgs(node)); }
     }
 
     /// <summary>The document's services; they are not saved with it.</summary>
@@ -153,7 +155,11 @@ namespace Nevron.Diagram
             SmartRefreshAllViews();
         }
 
-        internal void OnNodeInserted(INNode node) => OnModified(node);
+        internal void OnNodeInserted(INNode node)
+        {
+            EventSinkService.OnNodeInserted(node);
+            OnModified(node);
+        }
 
         internal bool OnNodeRemoving(INNode node) => EventSinkService.OnNodeRemoving(node);
     }

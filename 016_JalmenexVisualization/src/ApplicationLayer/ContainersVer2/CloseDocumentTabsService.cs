@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Nevron.UI.WinForm.Controls;
 using Jalmenex.ExternalInterfaces;
 using Jalmenex.Visualization.Domain;
+using Jalmenex.General.Interfaces;
 
 
 namespace Jalmenex.Visualization.ApplicationLayer.ContainersVer2

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using CommandProcessor;
 using Jalmenex.Visualization.Domain;
 using Jalmenex.Visualization.Domain.ContainersVer2;
+using Jalmenex.General.Interfaces;
 
 
 namespace Jalmenex.Visualization.ApplicationLayer.ContainersVer2

@@ -16,7 +16,7 @@ using System.Linq.Expressions;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using System;
-using DomainTemplates;
+using Jalmenex.General;
 using Nevron.Diagram;
 using Nevron.Diagram.Batches;
 using Nevron.Diagram.WinForm;
@@ -29,12 +29,11 @@ using Jalmenex.ProgrammableRelay;
 using Jalmenex.Visualization.ApplicationLayer.Exceptions;
 using Jalmenex.Visualization.Domain;
 using Jalmenex.Visualization.Domain.Events;
-using Jalmenex.Visualization.Domain.Exceptions;
 using Jalmenex.Visualization.Entities;
 using Jalmenex.Visualization.Presenters;
 using Jalmenex.Visualization.Elements.ElementProperties;
-using Jalmenex.Visualization.Entities.Screens.SymbolsScreen;
 using Jalmenex.Visualization.Domain.Series200;
+using Jalmenex.General.Interfaces;
 
 
 namespace Jalmenex.Visualization.ApplicationLayer.CopyPaste
@@ -308,6 +307,10 @@ namespace Jalmenex.Visualization.ApplicationLayer.CopyPaste
         }
 
         public bool CanPaste() => true;
+
+        void IScreenCopyPasteService.PasteToGroup(ITreeNodeDescription groupNode, IVisualizationTree visualizationTree) => _ = PasteTo(groupNode, visualizationTree);
+
+        ITreeNodeDescription IScreenCopyPasteService.SelectGroupForPaste(IEnumerable<ITreeNodeDescription> selected) => SelectGroupForPaste(selected);
 
         /// <summary>
         /// Returns the group when it is the only selected node, otherwise the common parent group

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing.Design;
 using System.Linq;
-using DomainTemplates;
+using Jalmenex.General;
 using Jalmenex.ProgrammableRelay;
 using Jalmenex.Visualization.Domain;
 using Jalmenex.Visualization.Domain.Events;

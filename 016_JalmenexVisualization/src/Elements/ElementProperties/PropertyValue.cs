@@ -1,6 +1,6 @@
 using System;
 using System.Drawing.Design;
-using DomainTemplates;
+using Jalmenex.General;
 using Jalmenex.ProgrammableRelay;
 using Jalmenex.Visualization.Domain;
 using Jalmenex.Visualization.Domain.Events;

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using DomainTemplates;
+using Jalmenex.General;
 using Jalmenex.ProgrammableRelay;
 
 namespace Jalmenex.Visualization.Elements.ElementProperties

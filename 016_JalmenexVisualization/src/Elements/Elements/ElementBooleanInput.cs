@@ -136,7 +136,7 @@ namespace Jalmenex.Visualization.Elements.Elements
 			// error that points at this element's reference.
 			if (property.Value is IVariableDescriptor variableDescriptor && variableDescriptor.TypeVariable != VariableType.Non)
 			{
-				ReferenceToVariableDescriptor referenceToVariableDescriptor = variableDescriptor.FindReferenceByTarget(this);
+				BaseReferenceToVariableDescriptor referenceToVariableDescriptor = variableDescriptor.FindReferenceByTarget(this);
 				throw new InvalidReferenceException(referenceToVariableDescriptor ?? throw new InvalidOperationException(), variableDescriptor);
 			}
 			// The numbers are the binding ids: 2 is visibility, 3 is Y and 4 is X, and the marker
@@ -166,7 +166,7 @@ namespace Jalmenex.Visualization.Elements.Elements
 			// produced but before the combo box.
 			if (propertyVariable.Value is IVariableDescriptor variableDescriptor && variableDescriptor.TypeVariable != VariableType.Non)
 			{
-				ReferenceToVariableDescriptor referenceToVariableDescriptor = variableDescriptor.FindReferenceByTarget(this);
+				BaseReferenceToVariableDescriptor referenceToVariableDescriptor = variableDescriptor.FindReferenceByTarget(this);
 				throw new InvalidReferenceException(referenceToVariableDescriptor ?? throw new InvalidOperationException(), variableDescriptor);
 			}
 			yield return new ComboBoxVisualObject(new VisualBaseProperty[3]

@@ -119,7 +119,7 @@ namespace Jalmenex.Visualization.Elements.Elements
 				// time.
 				if (property.Value is IVariableDescriptor variableDescriptor && variableDescriptor.TypeVariable != VariableType.Non)
 				{
-					ReferenceToVariableDescriptor referenceToVariableDescriptor = variableDescriptor.FindReferenceByTarget(this);
+					BaseReferenceToVariableDescriptor referenceToVariableDescriptor = variableDescriptor.FindReferenceByTarget(this);
 					throw new InvalidReferenceException(referenceToVariableDescriptor ?? throw new InvalidOperationException(), variableDescriptor);
 				}
 				// The constant 1 at id 1 is always sent, where the boolean input binds Editable

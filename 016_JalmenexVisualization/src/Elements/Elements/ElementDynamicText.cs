@@ -4,7 +4,6 @@ using System.Text;
 using Nevron.Diagram;
 using Nevron.GraphicsCore;
 using Jalmenex.Compiling;
-using Jalmenex.Compiling.References;
 using Jalmenex.ProgrammableRelay;
 using Jalmenex.ProgrammableRelay.Exceptions;
 using Jalmenex.ProgrammableRelay.Interfaces;

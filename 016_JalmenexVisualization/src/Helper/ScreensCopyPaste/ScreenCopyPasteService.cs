@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using Jalmenex.Visualization.Entities;
+using Jalmenex.General.Interfaces;
 using IVariableDescriptor = Jalmenex.ProgrammableRelay.IVariableDescriptor;
 using IHostContract = Jalmenex.ExternalInterfaces.IHostContract;
 

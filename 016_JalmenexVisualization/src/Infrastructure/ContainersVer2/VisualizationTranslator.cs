@@ -9,6 +9,7 @@ using Jalmenex.ProgrammableRelay.ContainersVer2;
 using CommandResults=VisualizationContext.Messages.CommandResults;
 using VisualizationContext.Messages;
 using CommandProcessor;
+using Jalmenex.General.Interfaces;
 
 namespace Jalmenex.Visualization.Infrastructure.ContainersVer2
 {

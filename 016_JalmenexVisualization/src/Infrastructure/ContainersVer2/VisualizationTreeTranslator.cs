@@ -8,6 +8,7 @@ using Jalmenex.ProgrammableRelay;
 using Jalmenex.Visualization.ApplicationLayer.ContainersVer2;
 using Jalmenex.Visualization.Domain.ContainersVer2;
 using Jalmenex.Visualization.Domain;
+using Jalmenex.General.Interfaces;
 
 namespace Jalmenex.Visualization.Infrastructure.ContainersVer2
 {

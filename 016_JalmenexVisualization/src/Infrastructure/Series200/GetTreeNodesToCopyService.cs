@@ -4,6 +4,7 @@ using Jalmenex.Visualization.Presenters;
 using Jalmenex.Visualization.Views;
 using System.Collections.Generic;
 using System.Linq;
+using Jalmenex.General.Interfaces;
 
 namespace Jalmenex.Visualization.Infrastructure.Series200
 {

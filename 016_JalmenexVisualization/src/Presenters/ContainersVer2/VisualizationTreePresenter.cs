@@ -4,6 +4,7 @@ using Jalmenex.ExternalInterfaces;
 using Jalmenex.Visualization.ApplicationLayer;
 using Jalmenex.Visualization.Domain;
 using VisualizationContext.Messages.Commands;
+using Jalmenex.General.Interfaces;
 
 namespace Jalmenex.Visualization.Presenters.ContainersVer2
 {

@@ -3,6 +3,7 @@ using System.Linq;
 using Jalmenex.ExternalInterfaces.Interfaces;
 using Jalmenex.Visualization.Domain.ContainersVer2;
 using VisualizationContext.Messages;
+using Jalmenex.General.Interfaces;
 
 namespace Jalmenex.Visualization.Infrastructure.Adapters.ContainersVer2
 {

@@ -16,6 +16,7 @@ using System.IO;
 using System.Windows.Forms;
 using Jalmenex.Compiling;
 using Jalmenex.General;
+using Jalmenex.General.Interfaces;
 using Environment = System.Environment;
 
 namespace Jalmenex.Visualization.Infrastructure.Adapters.ContainersVer2

@@ -16,6 +16,7 @@ namespace Jalmenex.Visualization.Infrastructure.Adapters.ContainersVer2
   using CommandProcessor;
   using Jalmenex.ExternalInterfaces;
   using ProgramRelayFbd.Messages.CommandResults;
+  using Jalmenex.General.Interfaces;
 
   /// <summary>
   /// Command processor for the screen editor. Commands it has no overload of When for go to the

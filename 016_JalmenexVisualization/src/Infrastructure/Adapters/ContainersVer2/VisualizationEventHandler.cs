@@ -15,6 +15,7 @@ namespace Jalmenex.Visualization.Infrastructure.Adapters.ContainersVer2
   using Editor = Domain.ContainersVer2.Editor;
   using Jalmenex.Visualization.Infrastructure.ContainersVer2;
   using ApplicationLayer;
+  using Jalmenex.General.Interfaces;
 
   /// <summary>
   /// Applies visualization events to the project tree, open documents and host. Events with no

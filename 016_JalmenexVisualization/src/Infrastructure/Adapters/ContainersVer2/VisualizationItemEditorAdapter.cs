@@ -13,6 +13,7 @@ namespace Jalmenex.Visualization.Infrastructure.Adapters.ContainersVer2
   using Jalmenex.Visualization.ApplicationLayer.ContainersVer2;
   using Jalmenex.ExternalInterfaces;
   using Jalmenex.Visualization.Domain.ContainersVer2.Editor;
+  using Jalmenex.General;
 
   /// <summary>
   /// WPF ElementHost holding one screen editor. It forwards zoom, grid and library requests to the

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Text.Json;
-using DomainTemplates;
+using Jalmenex.General;
 using Jalmenex.General;
 using Jalmenex.Visualization.ApplicationLayer;
 using Jalmenex.Visualization.Domain;
@@ -12,6 +12,7 @@ using Jalmenex.Visualization.Entities;
 using Jalmenex.Visualization.Helper;
 using Jalmenex.Visualization.Infrastructure.Details.Serialization.StoreModels.LoopAggregate;
 using Jalmenex.Visualization.Presenters;
+using Jalmenex.General.Interfaces;
 
 namespace Jalmenex.Visualization.Infrastructure.Details.Serialization;
 

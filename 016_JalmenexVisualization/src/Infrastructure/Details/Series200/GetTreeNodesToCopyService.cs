@@ -3,6 +3,7 @@ using Nevron.UI.WinForm.Controls;
 using Jalmenex.Visualization.Domain;
 using Jalmenex.Visualization.Presenters;
 using Jalmenex.Visualization.Views;
+using Jalmenex.General.Interfaces;
 
 namespace Jalmenex.Visualization.Infrastructure.Details.Series200;
 

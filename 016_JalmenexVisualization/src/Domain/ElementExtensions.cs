@@ -1,0 +1,52 @@
+using System.ComponentModel;
+
+namespace Jalmenex.Visualization;
+
+/// <summary>
+/// Adding to a tree's list without telling its listeners: the items are already in their
+/// documents (loading, pasting).
+/// </summary>
+internal static class BindingListExtensions
+{
+    internal static void Add<T>(this BindingList<T> list, T item, bool silent)
+        => list.AddRange(new[] { item }, silent);
+
+    internal static void AddRange<T>(this BindingList<T> list, IEnumerable<T> items, bool silent)
+    {
+        var raise = list.RaiseListChangedEvents;
+        list.RaiseListChangedEvents = !silent && raise;
+        foreach (var item in items)
+            list.Add(item);
+        list.RaiseListChangedEvents = raise;
+        if (silent && raise)
+            list.ResetBindings();
+    }
+}
+
+internal static class VersionExtensions
+{
+    /// <summary>
+    /// Whether this version is older than the other one, by major and minor number.
+    /// </summary>
+    internal static bool IsLessByMajorMinor(this Version version, string other)
+    {
+        var otherVersion = Version.Parse(other);
+        return version.Major < otherVersion.Major || version.Major == otherVersion.Major && version.Minor < otherVersion.Minor;
+    }
+}
+
+internal static class ServiceExtensions
+{
+    /// <summary>
+    /// Pauses a working service and returns Running for it, so the caller knows to resume it
+    /// after; a service that was not working is left as it was.
+    /// </summary>
+    internal static Nevron.Dom.ServiceStatus PauseEx(this Nevron.Dom.INService service)
+    {
+        var status = service.Status;
+        if (status is not (Nevron.Dom.ServiceStatus.Running or Nevron.Dom.ServiceStatus.Started))
+            return status;
+        service.Pause();
+        return Nevron.Dom.ServiceStatus.Running;
+    }
+}
