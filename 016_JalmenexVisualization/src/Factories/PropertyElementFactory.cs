@@ -66,13 +66,14 @@ namespace Jalmenex.Visualization.Factories
             set => _typeName = value;
         }
         /// <summary>
-        /// _typeName must resolve to a type with a constructor taking (name, VariableType).
+        /// _typeName must resolve to a type with a constructor taking (name, VariableType); an
+        /// assembly name in it or in a validator's name is read as this program's one assembly.
         /// Category, Description and DisplayName are resource keys and must exist, or Create
         /// throws.
         /// </summary>
         internal BasePropertyElement Create()
         {
-            Type createType = Type.GetType(_typeName, true)
+            Type createType = typeof(PropertyElementFactory).Assembly.GetType(_typeName.Split(',')[0].Trim(), true)
                 ?? throw new NotSupportedException(String.Format(Properties.Resources.TypeNotSupported, _typeName));
             var pe = (BasePropertyElement)Activator.CreateInstance(createType, _name, _typeProperty)
                 ?? throw new InvalidOperationException();
@@ -92,7 +93,7 @@ namespace Jalmenex.Visualization.Factories
                 BasePropertyValidator validator = null;
                 foreach (string validatorTypeName in _validatorTypes)
                 {
-                    Type createValidatorType = Type.GetType(validatorTypeName)
+                    Type createValidatorType = typeof(PropertyElementFactory).Assembly.GetType(validatorTypeName.Split(',')[0].Trim())
                         ?? throw new NotSupportedException(string.Format(Properties.Resources.TypeNotSupported, validatorTypeName));
                     validator = (BasePropertyValidator)Activator.CreateInstance(createValidatorType, validator);
                 }

@@ -38,12 +38,12 @@ namespace Jalmenex.Visualization.Factories
 
 		/// <summary>
 		/// TypeNameElement must resolve through Type.GetType, which throws on failure because
-		/// throwOnError is set. The type needs a constructor that takes the display and the factory
-		/// list.
+		/// throwOnError is set; an assembly name in it is read as this program's one assembly. The
+		/// type needs a constructor that takes the display and the factory list.
 		/// </summary>
 		public BaseElement CreateElement(DisplayBaseRendering display)
 		{
-			Type type = Type.GetType(_typeNameElement, throwOnError: true);
+			Type type = typeof(VisualElementFactory).Assembly.GetType(_typeNameElement.Split(',')[0].Trim(), throwOnError: true);
 			// Because of throwOnError, this branch is not reached for an unknown name.
 			if (type == null)
 			{

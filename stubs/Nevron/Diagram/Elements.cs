@@ -509,7 +509,27 @@ namespace Nevron.Diagram
     [Serializable]
     public class NStepConnector : NPathShape
     {
-        public float MiddleControlPointOffset { get; set; }
+        private float middleControlPointOffset;
+
+        /// <summary>How far from the start point the middle segment runs; a connected connector is laid out again.</summary>
+        public float MiddleControlPointOffset
+        {
+            get => middleControlPointOffset;
+            set
+            {
+                middleControlPointOffset = value;
+                if (StartPlug.InwardPort != null && EndPlug.InwardPort != null) Reflex();
+            }
+        }
+
+        public override void Reflex()
+        {
+            if (middleControlPointOffset == 0) { base.Reflex(); return; }
+            var start = StartPlug.InwardPort?.Location ?? StartPoint;
+            var end = EndPlug.InwardPort?.Location ?? EndPoint;
+            float middle = start.X + middleControlPointOffset;
+            Points = new[] { start, new NPointF(middle, start.Y), new NPointF(middle, end.Y), end };
+        }
     }
 
     [Serializable]

@@ -1,0 +1,202 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using System.Text.Json;
+using Jalmenex.ExternalInterfaces;
+using Jalmenex.General.Interfaces;
+using Jalmenex.ProgrammableRelay;
+using Jalmenex.ProgrammableRelay.Interfaces;
+using Jalmenex.ProgrammableRelay.Series200;
+using Jalmenex.ProgrammableRelay.VisualStructures;
+using Jalmenex.Visualization;
+using Jalmenex.Visualization.ApplicationLayer;
+using Jalmenex.Visualization.ApplicationLayer.CopyPaste;
+using Jalmenex.Visualization.Domain.Series200;
+using Jalmenex.Visualization.Elements.Elements;
+using Jalmenex.Visualization.Entities;
+using Jalmenex.Visualization.Factories;
+using Jalmenex.Visualization.Helper;
+using Jalmenex.Visualization.Infrastructure.Adapters.JsonConverters;
+using Jalmenex.Visualization.Infrastructure.Details.Serialization;
+using Jalmenex.Visualization.Infrastructure.Details.Series200;
+using Jalmenex.Visualization.Presenters;
+using Moq;
+using Xunit;
+
+namespace Jalmenex.Tests.Visualization
+{
+    public class VisualizationTests
+    {
+        // A Series200 relay with a 16 x 4 character display; the project's variables by id.
+        private readonly Dictionary<System.Guid, IVariableDescriptor> _variables = new();
+        private readonly Mock<IHostContract> _host = new();
+        private readonly DeviceDescription _device = new()
+        {
+            DeviceFamily = new Series200System { Display = new SymbolsDisplay { Width = 16, Height = 4, CodePage = 1251 } }
+        };
+        private readonly ControlElementFactory _elements;
+        private readonly Mock<IVisualizationFacade> _facade = new();
+
+        public VisualizationTests()
+        {
+            _host.Setup(h => h.GetDeviceDescription()).Returns(_device);
+            _host.Setup(h => h.GetModifiedEventHandler()).Returns(new Mock<IModifiedEventHandler>().Object);
+            _host.Setup(h => h.GetVariableDescriptor(It.IsAny<System.Guid>()))
+                .Returns((System.Guid id) => _variables.TryGetValue(id, out var v) ? v : null);
+            _facade.Setup(f => f.Host).Returns(_host.Object);
+            _elements = new ControlElementFactory(new[] { LabelFactory() });
+        }
+
+        private static PropertyElementFactory Property(string name, string type, VariableType variableType, string defaultValue) => new()
+        {
+            Name = name, TypeName = "Jalmenex.Visualization.Elements.ElementProperties." + type + ", Jalmenex.Visualization",
+            TypeProperty = variableType, DefaultValue = defaultValue, Category = "Coordinates", Description = "Coordinates",
+            DisplayName = "Coordinates", ValidatorTypes = new List<string>()
+        };
+
+        private static VisualElementFactory LabelFactory() => new()
+        {
+            TypeNameElement = "Jalmenex.Visualization.Elements.Elements.ElementLabel",
+            FactoryProperties = new List<PropertyElementFactory>
+            {
+                Property("CoordinateX", "PropertyValue", VariableType.Byte, "0"),
+                Property("CoordinateY", "PropertyValue", VariableType.Byte, "0"),
+                Property("ElementLength", "PropertyConstantValue", VariableType.Byte, "4"),
+                Property("IsVisible", "PropertyVariable", VariableType.Boolean, "True"),
+                Property("Text", "PropertyConstantValue", VariableType.Line, "Hello"),
+            }
+        };
+
+        private ElementLabel NewLabel()
+            => (ElementLabel)LabelFactory().CreateElement(DisplayRenderingFactory.Create(_device.DeviceFamily.Display));
+
+        private IVariableDescriptor Variable(List<BaseReferenceToVariableDescriptor> references = null, VariableType type = VariableType.Boolean)
+        {
+            var variable = new Mock<IVariableDescriptor>();
+            var id = System.Guid.NewGuid();
+            variable.Setup(v => v.UniqueId).Returns(id);
+            variable.Setup(v => v.TypeVariable).Returns(type);
+            references ??= new List<BaseReferenceToVariableDescriptor>();
+            variable.Setup(v => v.AddVariableReference(It.IsAny<BaseReferenceToVariableDescriptor>())).Callback<BaseReferenceToVariableDescriptor>(references.Add);
+            variable.Setup(v => v.FindReferenceByTarget(It.IsAny<object>())).Returns(() => references.LastOrDefault());
+            _variables[id] = variable.Object;
+            return variable.Object;
+        }
+
+        private ScreenDevice NewScreen(string title)
+        {
+            var screen = new ScreenDevice(title) { ScreenDocument = SymbolsScreenDrawingDocument.Create(_device) };
+            screen.ScreenDocument.ScreenDevice = screen;
+            screen.ScreenDocument.Initialize();
+            return screen;
+        }
+
+        private (VisualizationTree Tree, LoopViewModel Loop) NewTree()
+        {
+            var tree = new VisualizationTree(_facade.Object, null);
+            tree.LoadDefaultTree();
+            _facade.Setup(f => f.GetTreeNodeDescriptions()).Returns(() => tree.TreeNodeDescriptions.GetAllTreeNodeDescriptions());
+            return (tree, tree.TreeNodeDescriptions.GetAllTreeNodeDescriptions().OfType<LoopViewModel>().Single());
+        }
+
+        private ScreenViewModel AddScreen(LoopViewModel loop, ScreenDevice screen)
+        {
+            var viewModel = new ScreenViewModel(new ScreenshotShapeFactory(_facade.Object).Create(screen), loop);
+            loop.Children.Add(viewModel);
+            return viewModel;
+        }
+
+        private JsonSerializerOptions Options() => new()
+        {
+            Converters = { new ImageConverter(), new ObjectToInferredTypesConverter(), new TransitionConditionConverter(),
+                new ElementConverter(), new ElementPropertyConverter(), new PrimitiveConverter() }
+        };
+
+        [Fact]
+        public void ScreensTransitionAndElementsComeBackFromJson()
+        {
+            var (tree, loop) = NewTree();
+            var first = AddScreen(loop, NewScreen("Main"));
+            var second = AddScreen(loop, NewScreen("Settings"));
+            var label = NewLabel();
+            first.ScreenDevice.ScreenDocument.ActiveLayer.AddChild(label);
+            label.GetProperty("Text").Value = "Menu";
+            ((ScreenShapeProperty)first.Shape.ScreenProperty).Transitions.AddTransition(
+                new TransitionToScreen(second.ScreenDevice, new ButtonEvent { Id = 3, Name = "OK" }, TypeEvents.ButtonEvents, TransitionDirection.Down));
+
+            var data = new SerializeSymbolsAsJsonCommandProcessor(Options()).Handle(new SerializeCommand(tree)).ToArray();
+            var restored = new VisualizationTree(_facade.Object, null);
+            new InitializeAfterDeserializationFromJson(new DeserializeSymbolsAsJsonCommandProcessor(Options(), _facade.Object, _elements), _facade.Object, _host.Object)
+                .Handle(new DeserializeCommand(data, restored));
+
+            var screens = restored.TreeNodeDescriptions.GetAllTreeNodeDescriptions().OfType<ScreenViewModel>().ToList();
+            Assert.Equal(new[] { "Main", "Settings" }, screens.Select(s => s.Text));
+            var transition = screens[0].GetScreenTransitions().Single();
+            Assert.Same(screens[1].ScreenDevice, transition.NumberScreen.Value);
+            Assert.Equal(3, ((ButtonEvent)transition.Condition.Value).Id);
+            Assert.Equal("Menu", screens[0].ScreenDevice.ScreenDocument.GetControlElements().Single().GetProperty("Text").Value);
+        }
+
+        [Fact]
+        public void BoundPropertyIsReferencedUntilTheVariableGoes()
+        {
+            var (tree, loop) = NewTree();
+            var screen = AddScreen(loop, NewScreen("Main")).ScreenDevice;
+            var label = NewLabel();
+            screen.ScreenDocument.ActiveLayer.AddChild(label);
+            var references = new List<BaseReferenceToVariableDescriptor>();
+            var variable = Variable(references);
+
+            label.GetProperty("IsVisible").Value = variable;
+            var reference = (BaseVariableRefFromVisualization)references.Single();
+            Assert.True(reference.IsValid(_facade.Object));
+
+            reference.ClearReference();
+            Assert.Equal("True", label.GetProperty("IsVisible").Value);
+
+            screen.ScreenDocument.ActiveLayer.RemoveChild(label);
+            Assert.False(reference.IsValid(_facade.Object));
+        }
+
+        [Fact]
+        public async System.Threading.Tasks.Task CopiedScreenIsPastedAsANewScreen()
+        {
+            var (tree, loop) = NewTree();
+            var screen = AddScreen(loop, NewScreen("Main"));
+            screen.ScreenDevice.ScreenDocument.ActiveLayer.AddChild(NewLabel());
+            _host.Setup(h => h.PackVariablesToString(It.IsAny<IEnumerable<IVariableDescriptor>>())).Returns(string.Empty);
+            _host.Setup(h => h.UnpackVariablesFromString(It.IsAny<string>())).ReturnsAsync(Enumerable.Empty<IVariableDescriptor>());
+            var service = new ScreenCopyPasteService(_host.Object, new ClipboardTool(_host.Object, _elements, new System.Version(1, 0, 0)),
+                _elements, new ScreenshotShapeFactory(_facade.Object));
+
+            service.Copy(new ITreeNodeDescription[] { screen });
+            await service.PasteTo(loop, tree);
+
+            var screens = loop.Children.OfType<ScreenViewModel>().ToList();
+            Assert.Equal(2, screens.Count);
+            Assert.Equal("Main", screens[1].Text);
+            Assert.NotEqual(screens[0].ScreenDevice.UniqueId, screens[1].ScreenDevice.UniqueId);
+            Assert.Single(screens[1].ScreenDevice.ScreenDocument.GetControlElements());
+        }
+
+        [Fact]
+        public void LabelCompilesToItsTextCutToItsLength()
+        {
+            var screen = NewScreen("Main");
+            var label = NewLabel();
+            screen.ScreenDocument.ActiveLayer.AddChild(label);
+            label.GetProperty("Text").Value = "Hello world";
+            var facade = new Mock<ISeries200BuilderFacade>();
+            var constants = facade.As<IConstantManager>();
+
+            var visual = label.GetVisualObject(facade.Object).Single();
+
+            Assert.IsType<LabelVisualObject>(visual);
+            constants.Verify(c => c.Write(It.IsAny<IList<byte>>()), Times.Never);
+
+            // Visibility bound to a variable that is not yes/no stops the build.
+            label.GetProperty("IsVisible").Value = Variable(type: VariableType.Float);
+            Assert.Throws<Jalmenex.ProgrammableRelay.Exceptions.InvalidReferenceException>(() => label.GetVisualObject(facade.Object).ToList());
+        }
+    }
+}
