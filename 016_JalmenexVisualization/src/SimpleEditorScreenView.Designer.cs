@@ -1,5 +1,5 @@
 using Nevron.UI.WinForm.Controls;
-using Jalmenex.Visualization.Managers;
+using Managers;
 using Jalmenex.Visualization.Properties;
 using Nevron.UI;
 using Jalmenex.ExternalInterfaces;

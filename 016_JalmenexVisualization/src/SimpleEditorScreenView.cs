@@ -3,12 +3,10 @@ using System.Linq;
 using System.Windows.Forms;
 using JetBrains.Annotations;
 using Jalmenex.ExternalInterfaces.Interfaces;
-using Jalmenex.Visualization.Interfaces;
 using Nevron.UI;
 using Nevron.UI.WinForm.Controls;
 using Jalmenex.ExternalInterfaces;
-using Jalmenex.Visualization.Managers;
-using Jalmenex.Visualization.Presenters.Items;
+using Managers;
 using Jalmenex.General.Interfaces;
 using PanelCommands = Jalmenex.ExternalInterfaces.PanelCommands;
 

@@ -177,11 +177,6 @@ namespace Jalmenex.Visualization
             var deviceDescription = _host.GetDeviceDescription();
             var versionContainers = deviceDescription.DeviceFamily.VersionContainers;
 
-            _visualizationModuleFacade =
-                factory.Create(versionContainers, _visualizationTreeView, _visualizationModuleProxy, eventAggregator);
-
-            var factoryPresenter = new ScreensManagerPresenterFactory(host, this, copyPasteService,
-                _visualizationModuleFacade);
             _visualizationTreeView = new VisualizationTreeView(
                 CreateTreePresenter(new ExtractDropInfoService()))
             {
@@ -195,6 +190,12 @@ namespace Jalmenex.Visualization
                 Dock = DockStyle.Fill,
                 SelectionMode = ItemSelectionMode.Many,
             };
+
+            _visualizationModuleFacade =
+                factory.Create(versionContainers, _visualizationTreeView, _visualizationModuleProxy, eventAggregator);
+
+            var factoryPresenter = new ScreensManagerPresenterFactory(host, this, copyPasteService,
+                _visualizationModuleFacade);
 
             // The callback collects every event registration the presenter makes, so Dispose can
             // release them all.

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Nevron.Diagram.WinForm;
+using Jalmenex.General.Interfaces;
 
 namespace Jalmenex.ExternalInterfaces
 {
@@ -11,8 +11,8 @@ namespace Jalmenex.ExternalInterfaces
         /// <summary>
         /// Returns the view that has the focus.
         /// </summary>
-        NDrawingView GetFocusedView();
-        IEnumerable<NDrawingView> GetAllViews();
-        NDrawingView GetMainView();
+        IDocumentContainer GetFocusedView();
+        IEnumerable<IDocumentContainer> GetAllViews();
+        IDocumentContainer GetMainView();
     }
 }

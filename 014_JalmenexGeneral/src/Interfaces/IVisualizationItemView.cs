@@ -13,6 +13,11 @@ namespace Jalmenex.General.Interfaces
         float Scale { get; }
 
         /// <summary>
+        /// The scale as the screen editor shows it (1 is 100%).
+        /// </summary>
+        float ScaleValue { get; }
+
+        /// <summary>
         /// Zoom methods return whether the scale was applied.
         /// </summary>
         bool Zoom(float value);

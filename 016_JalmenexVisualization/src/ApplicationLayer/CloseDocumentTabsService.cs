@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Nevron.Diagram;
 using Jalmenex.ExternalInterfaces;
 using Jalmenex.Visualization.ApplicationLayer;
+using Jalmenex.Visualization.ApplicationLayer.ContainersVer2;
 using Jalmenex.Visualization.Domain;
 using Jalmenex.Visualization.Presenters;
 using Jalmenex.General.Interfaces;

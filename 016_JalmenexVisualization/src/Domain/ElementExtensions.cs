@@ -50,3 +50,34 @@ internal static class ServiceExtensions
         return Nevron.Dom.ServiceStatus.Running;
     }
 }
+
+internal static class HostExtensions
+{
+    /// <summary>
+    /// A message with only the text and picture given; the buttons are OK.
+    /// </summary>
+    internal static System.Windows.Forms.DialogResult ShowMessage(this ExternalInterfaces.IShowingMessage host, string message,
+        System.Windows.Forms.MessageBoxButtons buttons = System.Windows.Forms.MessageBoxButtons.OK, System.Drawing.Image image = null)
+        => host.ShowMessage(message, buttons, image);
+
+    /// <summary>
+    /// The message with an owner window, caption and details; the host shows text, buttons and picture.
+    /// </summary>
+    internal static System.Windows.Forms.DialogResult ShowMessage(this ExternalInterfaces.IShowingMessage host, string message,
+        System.Windows.Forms.MessageBoxButtons buttons, System.Drawing.Image image, System.Windows.Forms.IWin32Window owner, string caption, string details)
+        => host.ShowMessage(message, buttons, image);
+
+    /// <summary>
+    /// The open document tab whose editor shows the document of this id.
+    /// </summary>
+    internal static Nevron.UI.WinForm.Controls.NUIDocument FindAmongOpenedDocuments(this IEnumerable<Nevron.UI.WinForm.Controls.NUIDocument> tabs, Guid documentUniqueId)
+        => tabs.FirstOrDefault(tab => tab.Client is ExternalInterfaces.IViewPanel panel && panel.GetAllViews().Any(view => view?.Document?.UniqueId == documentUniqueId));
+
+    /// <summary>
+    /// Pastes the clipboard's screens into the group the tree's selection names.
+    /// </summary>
+    internal static Task PasteTo(this General.Interfaces.IScreenCopyPasteService service, General.Interfaces.IVisualizationTree visualizationTree)
+        => service is ApplicationLayer.CopyPaste.ScreenCopyPasteService screenCopyPasteService
+            ? screenCopyPasteService.PasteTo(visualizationTree)
+            : Task.Run(() => service.PasteToGroup(service.SelectGroupForPaste(visualizationTree.SelectedNodeDescriptions), visualizationTree));
+}

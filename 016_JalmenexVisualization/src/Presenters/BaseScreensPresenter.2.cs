@@ -8,7 +8,7 @@ namespace Jalmenex.Visualization.Presenters
   /// <summary>
   /// Base presenter that keeps the host contract passed in by its creator.
   /// </summary>
-  public abstract class BaseScreensPresenter<T> : BasePresenter<T>
+  public abstract class BaseScreensPresenter<T> : BasePresenter<T> where T : class
   {
     #region Свойства
 

@@ -158,6 +158,8 @@ namespace Nevron.UI.WinForm.Controls
 
         public NListProperties ListProperties { get; } = new NListProperties();
 
+        public bool Focused => HostedControl.Focused;
+
         protected override Control CreateHostedControl()
         {
             var combo = new ComboBox { Width = 80 };
