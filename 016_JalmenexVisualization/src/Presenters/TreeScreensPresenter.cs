@@ -14,13 +14,14 @@ using Jalmenex.General;
 using Jalmenex.General.Interfaces;
 using Jalmenex.Visualization.Entities;
 using Jalmenex.Visualization.Helper;
-using Jalmenex.Visualization.Helper.ScreensCopyPaste;
-using Jalmenex.Visualization.Managers;
+using Jalmenex.Visualization.ApplicationLayer;
+using Jalmenex.Visualization.Infrastructure.Adapters;
+using Managers;
 using Jalmenex.Visualization.Properties;
 
 namespace Jalmenex.Visualization.Presenters
 {
-    internal sealed class TreeScreensPresenter : BaseViewModel, IScreensManagerPresenter, IShowingMessage
+    internal sealed partial class ScreensManagerPresenter : BaseViewModel, IScreensManagerPresenter, IShowingMessage
     {
         internal const string SystemScreensName = "SystemScreens";
         internal const string LoopsName = "Loops";
@@ -30,7 +31,8 @@ namespace Jalmenex.Visualization.Presenters
         private readonly IVisualizationTree _visualizationTree;
         private readonly VisualizationTreeView _treeView;
         private readonly IHostContract _host;
-        private readonly ScreenCopyPasteService _copyPasteService;
+        private readonly IScreenCopyPasteService _copyPasteService;
+        private readonly ICloseDocumentTabsService _closeDocumentTabsService;
         private readonly List<Action> _updateCommandActions = new List<Action>();
 
         private readonly PropertyGrid _propertyGrid = new PropertyGrid { ToolbarVisible = false, PropertySort = PropertySort.Categorized };
@@ -65,49 +67,24 @@ namespace Jalmenex.Visualization.Presenters
                                                          }
                                                      };
 
-        public TreeScreensPresenter(BaseVisualizationModuleFacade visualizationModuleFacade, IHostContract host, ScreenCopyPasteService copyPasteService)
+        /// <summary>
+        /// The module's tree view sends its mouse, key and drag events to the On* members.
+        /// </summary>
+        public ScreensManagerPresenter(VisualizationTreeView treeView, IVisualizationTree visualizationTree, BaseVisualizationModuleFacade visualizationModuleFacade, IHostContract host, ICloseDocumentTabsService closeDocumentTabsService)
         {
             _visualizationModuleFacade = visualizationModuleFacade;
-            _visualizationTree = visualizationModuleFacade.GetVisualizationTree() ?? throw new InvalidOperationException();
+            _visualizationTree = visualizationTree ?? throw new InvalidOperationException();
             _host = host ?? throw new ArgumentNullException(nameof(host));
-            _copyPasteService = copyPasteService;
-
-            _treeView = new VisualizationTreeView
-                        {
-                            StrokeInfo = { Draw = false },
-                            AllowDrop = true,
-                            ShowDragDropHints = true,
-                            EnableDragDropAutoScroll = true,
-                            ItemDragDropMode = ItemDragDropMode.Move,
-                            Dock = DockStyle.Fill,
-                            SelectionMode = ItemSelectionMode.Multiple
-                        };
-
-            Managers.CommandCollection collection = new Managers.CommandCollection(false);
-            var manager = _host.GetCommandManager();
-            // The refresh callback re-evaluates CanExecuteFunc for every toolbar command added in
-            // GetToolbarCommands.
-            manager.AddCollection(collection, delegate (CommandCollection commandCollection) { _updateCommandActions.ForEach(a => a()); });
-
-            _treeView.Disposed += delegate { manager.RemoveCollection(collection); };
+            _copyPasteService = visualizationModuleFacade.CopyPasteService;
+            _closeDocumentTabsService = closeDocumentTabsService;
+            _treeView = treeView;
 
             _visualizationTree.TreeNodeDescriptions.ListChanged += new WeakEventHandler<ListChangedEventArgs>(OnListChanged).Handler;
 
-            _treeView.MouseDown += OnTreeViewMouseDown;
-            _treeView.ItemNotify += OnTreeViewItemNotify;
-            _treeView.ItemDrag += OnTreeViewItemDrag;
-
-            _treeView.ItemDragDroping += OnTreeViewItemDragDroping;
-
             _propertyGrid.PropertyValueChanged += OnPropertyGridPropertyValueChanged;
-
-            _treeView.Resize += OnTreeViewClientSizeChanged;
-            _treeView.BackColorChanged += OnTreeViewBackColorChanged;
-            _treeView.KeyDown += OnTreeViewKeyDown;
-            _treeView.VScrollBar.VisibleChanged += OnVScrollBarVisibleChanged;
         }
 
-        private void OnTreeViewKeyDown(object sender, KeyEventArgs e)
+        public void OnTreeViewKeyDown(KeyEventArgs e)
         {
             if (e.Control && e.KeyCode == Keys.C)
             {
@@ -186,7 +163,7 @@ namespace Jalmenex.Visualization.Presenters
             CorrectHelpLabelLayout();
         }
 
-        private void OnTreeViewBackColorChanged(object sender, EventArgs eventArgs)
+        public void OnTreeViewBackColorChanged()
         {
             _helpLabel.FillInfo.Color = NUIManager.Palette.Window;
         }
@@ -196,7 +173,7 @@ namespace Jalmenex.Visualization.Presenters
             CorrectHelpLabelLayout();
         }
 
-        private void CorrectHelpLabelLayout()
+        public void CorrectHelpLabelLayout()
         {
             // The label stays 2 pixels inside the top-right corner of the view area, so it moves
             // when the view is resized or the vertical scrollbar appears.
@@ -223,7 +200,7 @@ namespace Jalmenex.Visualization.Presenters
             }
         }
 
-        private void OnTreeViewItemDragDroping(object o, ActionEventArgs<NLightUIItemDragDropEventArgs> e)
+        public void OnTreeViewItemDragDroping(ActionEventArgs<NLightUIItemDragDropEventArgs> e)
         {
             var args = e.Value;
             if (args == null)
@@ -234,7 +211,7 @@ namespace Jalmenex.Visualization.Presenters
             e.Canceled = !CanDropNode(args);
         }
 
-        private void OnTreeViewItemDrag(object sender, NLightUIItemDragDropEventArgs e)
+        public void OnTreeNodeItemDrag(NTreeNode node, NLightUIItemDragDropEventArgs e)
         {
             // Dragging several nodes shows the No cursor; only the single dragged item is checked
             // against the drop target.
@@ -243,7 +220,7 @@ namespace Jalmenex.Visualization.Presenters
                 e.Cursor = Cursors.No;
             }
 
-            e.SetDragOverItem(_treeView.VisibleNodeFromY(e.MousePosition.Y));
+            e.SetDragOverItem(node);
             if (!CanDropNode(e))
             {
                 e.Cursor = Cursors.No;
@@ -284,11 +261,10 @@ namespace Jalmenex.Visualization.Presenters
             return false;
         }
 
-        private void OnTreeViewMouseDown(object sender, MouseEventArgs e)
+        public void OnTreeNodeMouseDown(NTreeNode node, MouseEventArgs e)
         {
             if (e.Button == MouseButtons.Right)
             {
-                var node = _treeView.VisibleNodeFromY(e.Y);
                 if (node == null)
                 {
                     return;
@@ -306,7 +282,7 @@ namespace Jalmenex.Visualization.Presenters
             }
         }
 
-        private void OnTreeViewItemNotify(object sender, NLightUIItemNotifyData data)
+        public void OnTreeViewItemNotify(NLightUIItemNotifyData data)
         {
             switch (data.NotifyCode)
             {
@@ -601,7 +577,7 @@ namespace Jalmenex.Visualization.Presenters
 
         public IVisualObject AnaliseVisualization(IBuilderFacade buildingFacade)
         {
-            return _visualizationModuleFacade.AnalizeVisualization(buildingFacade);
+            return _visualizationModuleFacade.AnalizeVisualization(_visualizationTree, buildingFacade);
         }
 
         #region Implements IShowingMessage
@@ -613,7 +589,7 @@ namespace Jalmenex.Visualization.Presenters
 
         public DialogResult ShowMessage(IWin32Window owner, string text, MessageBoxButtons buttons, Image image)
         {
-            return ((IShowingMessage)_host).ShowMessage(owner, text, buttons, image);
+            return ((IShowingMessage)_host).ShowMessage(text, buttons, image, owner, null, null);
         }
 
         public void ShowNotification(string title, string message, Image image)
