@@ -9,11 +9,8 @@ using Nevron.UI.WinForm.Docking;
 using Nevron.UI.WinForm.Editors;
 using Jalmenex.ExternalInterfaces;
 using Jalmenex.General;
-using Jalmenex.General.Algorithms;
 using Jalmenex.General.Extensions;
-using Jalmenex.General.Helpers;
 using Jalmenex.General.Interfaces;
-using Jalmenex.MessageBox;
 using Jalmenex.ProgrammableRelay;
 using Jalmenex.Visualization.ApplicationLayer;
 using Jalmenex.Visualization.ApplicationLayer.CopyPaste;
@@ -28,11 +25,8 @@ using Jalmenex.Visualization.Infrastructure.Adapters.JsonConverters;
 using Jalmenex.Visualization.Infrastructure.Details.Serialization;
 using Jalmenex.Visualization.Infrastructure.Details.Services;
 using Jalmenex.Visualization.Presenters;
-using Jalmenex.Visualization.Presenters.Constructor;
 using Jalmenex.Visualization.Properties;
 using Jalmenex.Visualization.Proxies;
-using Jalmenex.Visualization.Startup;
-using Jalmenex.Visualization.TemplatesEditor;
 using Jalmenex.Visualization.Views;
 using System;
 using System.Collections.Generic;
@@ -45,14 +39,8 @@ using System.Text.Json;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using Jalmenex.Visualization.Interfaces;
-using ProgramRelayFbd.Messages;
 using VisualizationContext.Messages;
-using Jalmenex.Visualization.Infrastructure.Adapters.ContainersVer1;
 using Jalmenex.Compiling;
-using Jalmenex.Visualization.Domain.ContainersVer1;
-using Jalmenex.Visualization.ApplicationLayer.Factories;
-using Jalmenex.Visualization.Infrastructure.Details.Factories.Presenters.ContainersVer1;
 
 namespace Jalmenex.Visualization
 {

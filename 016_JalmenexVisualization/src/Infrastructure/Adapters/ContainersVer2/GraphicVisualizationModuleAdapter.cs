@@ -7,7 +7,6 @@ using Jalmenex.Visualization.Entities.ContainersVer2;
 using Jalmenex.Visualization.Infrastructure.ContainersVer2;
 using Jalmenex.Visualization.Infrastructure.Details.Serialization.StoreModels;
 using Jalmenex.Visualization.Properties;
-using Jalmenex.Visualization.Interfaces;
 using Jalmenex.ExternalInterfaces;
 using System.Net.Mime;
 using Nevron.UI.WinForm.Controls;
