@@ -138,6 +138,26 @@ namespace Jalmenex.Tests.Visualization
         }
 
         [Fact]
+        public void ScreensComeBackFromTheBinaryProject()
+        {
+            var (tree, loop) = NewTree();
+            var first = AddScreen(loop, NewScreen("Main"));
+            AddScreen(loop, NewScreen("Settings"));
+            var label = NewLabel();
+            first.ScreenDevice.ScreenDocument.ActiveLayer.AddChild(label);
+            label.GetProperty("Text").Value = "Menu";
+
+            var data = new SerializeSymbolsAsBinaryCommandProcessor().Handle(new SerializeCommand(tree)).ToArray();
+            var restored = new VisualizationTree(_facade.Object, null);
+            new InitializeAfterDeserializationFromBinary(new DeserializeSymbolsAsBinaryCommandProcessor(), _facade.Object)
+                .Handle(new DeserializeCommand(data, restored));
+
+            var screens = restored.TreeNodeDescriptions.GetAllTreeNodeDescriptions().OfType<ScreenViewModel>().ToList();
+            Assert.Equal(new[] { "Main", "Settings" }, screens.Select(s => s.Text));
+            Assert.Equal("Menu", screens[0].ScreenDevice.ScreenDocument.GetControlElements().Single().GetProperty("Text").Value);
+        }
+
+        [Fact]
         public void BoundPropertyIsReferencedUntilTheVariableGoes()
         {
             var (tree, loop) = NewTree();

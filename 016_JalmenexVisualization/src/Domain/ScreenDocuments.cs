@@ -22,8 +22,12 @@ public abstract class ScreenDrawingDocument : NDrawingDocument, IDocument, IScre
 {
     [NonSerialized] private HistoryManager _historyService;
 
-    private DeviceDescription _deviceDescription;
+    [NonSerialized] private DeviceDescription _deviceDescription;
 
+    /// <summary>
+    /// Not kept with the document: the screen keeps the document, and sets this when it loads it.
+    /// </summary>
+    [field: NonSerialized]
     public ScreenDevice ScreenDevice { get; set; }
 
     public DeviceDescription DeviceDescription => _deviceDescription;

@@ -30,7 +30,12 @@ public sealed class ScreenDevice : IModifiedEventHandler
 
     private string _title;
     private string _description;
-    private ScreenDrawingDocument _screenDocument;
+    [NonSerialized] private ScreenDrawingDocument _screenDocument;
+
+    /// <summary>
+    /// The document as binary projects keep it; ScreenDeviceFactory reads it back after loading.
+    /// </summary>
+    private byte[] _screenDocumentData;
 
     /// <summary>
     /// "No screen": the target of a transition that leads nowhere.
@@ -87,10 +92,11 @@ public sealed class ScreenDevice : IModifiedEventHandler
         _screenDocument.ScreenDevice = this;
     }
 
-    /// <summary>
-    /// Binary projects keep the document with the screen, so there is no separate data to read.
-    /// </summary>
-    internal byte[] GetScreenDocumentData() => null;
+    internal byte[] GetScreenDocumentData() => _screenDocumentData;
+
+    [System.Runtime.Serialization.OnSerializing]
+    private void OnSerializing(System.Runtime.Serialization.StreamingContext context)
+        => _screenDocumentData = _screenDocument is null ? _screenDocumentData : new ScreenSerializator().Serialize(_screenDocument);
 
     public ScreenDeviceSnapshot CreateSnapshot() => CreateScreenDeviceSnapshot();
 
@@ -108,6 +114,40 @@ public sealed class ScreenDevice : IModifiedEventHandler
     }
 
     public override string ToString() => Title;
+}
+
+/// <summary>
+/// A screen's document as bytes, the form binary projects keep it in.
+/// </summary>
+internal sealed class ScreenSerializator
+{
+    internal byte[] Serialize(ScreenDrawingDocument document)
+    {
+        using var stream = new MemoryStream();
+        new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(stream, document);
+        return stream.ToArray();
+    }
+
+    /// <summary>
+    /// The elements' bound variables are the host's again (InitializeAfterDeserialized).
+    /// </summary>
+    internal ScreenDrawingDocument Deserialize(byte[] data, IHostContract host)
+    {
+        using var stream = new MemoryStream(data);
+        var document = (ScreenDrawingDocument)new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Deserialize(stream);
+        foreach (var element in document.GetControlElements())
+            element.InitializeAfterDeserialized(host);
+        return document;
+    }
+}
+
+/// <summary>
+/// A new screen's document, for the device's display.
+/// </summary>
+internal static class ScreenDocumentFactory
+{
+    internal static ScreenDrawingDocument CreateDocument(DeviceDescription deviceDescription)
+        => SymbolsScreenDrawingDocument.Create(deviceDescription);
 }
 
 /// <summary>

@@ -92,6 +92,16 @@ public sealed class TransitionToScreen : IVariableDescriptorContainer
 
     public override string ToString() => Convert.ToString(NumberScreen.Value);
 
+    /// <summary>
+    /// "No screen" comes back from a binary project as a copy; it is the one Empty again.
+    /// </summary>
+    [System.Runtime.Serialization.OnDeserialized]
+    private void OnDeserialized(System.Runtime.Serialization.StreamingContext context)
+    {
+        if (_numberScreen.Value is ScreenDevice { UniqueId: var id } && id == Guid.Empty)
+            _numberScreen._value = ScreenDevice.Empty;
+    }
+
     public IEnumerable<IVariableDescriptor> GetVariableDescriptors()
         => new[] { NumberScreen.Value, Condition.Value }.OfType<IVariableDescriptor>();
 
