@@ -11,6 +11,14 @@ namespace Jalmenex.ProgrammableRelay
         [Description("")]
         None = -1,
 
+        // Names the RS-485 interface (013) uses for the types below, hidden and described alike so
+        // a name lookup by value finds the same text; Time is a type of its own.
+        [Browsable(false), MyDescription("String3")] Logic = Boolean, [Browsable(false), MyDescription("String3")] Char = Boolean,
+        [Browsable(false)] Short = UInt, [Browsable(false)] Int = UInt, [Browsable(false)] AnalogInput = UInt,
+        [Browsable(false), MyDescription("String4")] Lng32 = Long, [Browsable(false), MyDescription("String4")] Int32 = Long,
+        [Browsable(false), MyDescription("String4")] UserType3 = Long, [Browsable(false), MyDescription("String4")] AnalogOutput = Long,
+        [Browsable(false), MyDescription("String5")] PhysicalFloat = Float, [Browsable(false), Description("")] Invalid = None, [Browsable(false)] Time = 21,
+
         [MyDescription("String3")]
         Boolean = 0,
 
@@ -44,7 +52,7 @@ namespace Jalmenex.ProgrammableRelay
 
         // Names the RS-485 validators (019) use.
         [Browsable(false)]
-        Bool = 10,
+        Bool = Boolean,
 
         [Browsable(false)]
         Bit = 11,
@@ -56,10 +64,10 @@ namespace Jalmenex.ProgrammableRelay
         Coil = 13,
 
         [Browsable(false)]
-        Dint = 14,
+        Dint = Long,
 
         [Browsable(false)]
-        Udint = 15,
+        Udint = UInt,
 
         [Browsable(false)]
         DiscreteInput = 16,
@@ -75,8 +83,8 @@ namespace Jalmenex.ProgrammableRelay
         String = 19,
         _N = 20,
 
-        // Names 016 (screens) uses for its element properties: the sized integers are the
-        // types above under their own names; Non is "no type".
+        // Names 016 (screens) uses for its element properties: Int8 and Ushort_ are the types
+        // above under their own names; Non is "no type".
         [Browsable(false)]
         Non = None,
 
@@ -85,12 +93,6 @@ namespace Jalmenex.ProgrammableRelay
 
         [Browsable(false)]
         Ushort_ = UInt,
-
-        [Browsable(false)]
-        Int = Long,
-
-        [Browsable(false)]
-        Int32 = Long,
 
         [Browsable(false)]
         UInt32 = 36,

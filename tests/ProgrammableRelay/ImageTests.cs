@@ -1,8 +1,7 @@
 using System;
 using System.IO;
 using Jalmenex.ProgrammableRelay;
-using Jalmenex.ProgrammableRelay.Factories;
-using Jalmenex.ProgrammableRelay.Helper;
+using Jalmenex.ProgrammedRelay;
 
 namespace Jalmenex.Tests.ProgrammableRelay
 {
@@ -42,31 +41,33 @@ namespace Jalmenex.Tests.ProgrammableRelay
         public void ImageCarriesLengthAndChecksumAndFramesCoverIt()
         {
             var description = Load();
-            var generator = new GeneratorDefault(new DefaultGeneratorParametersFactory(description), new GeneratorFacade(description),
-                new Jalmenex.ProgrammableRelay.Series200.DetermineVariableStorageByReferences(), new InstanceMapBuilder());
-            generator.Initialize();
-            var program = generator.CreateProgram();
-            program.AddVariableBlockToCode(program.GetInput(0), FB.LOAD);
-            program.AddVariableBlockToCode(program.GetInput(1), FB.LOAD);
-            program.AddFunctionalBlockToCode(FB.AND);
-            program.AddVariableBlockToCode(program.GetOutput(0), FB.STORE);
-            program.AddEndOfProgram();
+            var network = new Network { Name = "A", IsVisible = true };
+            network.AddCondition(StorageType.Input, 0, false, ConnectionType.And);
+            network.AddCondition(StorageType.Input, 1, false, ConnectionType.None);
+            network.AddAction(StorageType.Output, 0, ActionType.Store, new[] { 0, 0 });
             var image = new MemoryStream();
-            generator.BuildAll(image);
+            new Compiler(description, description.Architecture).Compile(new List<Network> { network }, image);
             var bytes = image.ToArray();
 
-            // The image starts with its own length and ends with a Fletcher-16 of all bytes before it.
-            Assert.Equal(bytes.Length, BitConverter.ToInt32(bytes, 0));
+            Assert.Equal(bytes.Length, AssertLengthAndChecksum(bytes));
+            AssertFrames(description, bytes);
+        }
+
+        /// <summary>
+        /// The image starts with its own length and ends with a Fletcher-16 of all bytes before it.
+        /// </summary>
+        internal static int AssertLengthAndChecksum(byte[] bytes)
+        {
+            var length = BitConverter.ToInt32(bytes, 0);
             byte sum1 = 0, sum2 = 0;
-            for (var i = 0; i < bytes.Length - 2; i++)
+            for (var i = 0; i < length - 2; i++)
             {
                 sum1 += bytes[i];
                 sum2 += sum1;
             }
-            Assert.Equal(sum1, bytes[bytes.Length - 2]);
-            Assert.Equal(sum2, bytes[bytes.Length - 1]);
-
-            AssertFrames(description, bytes);
+            Assert.Equal(sum1, bytes[length - 2]);
+            Assert.Equal(sum2, bytes[length - 1]);
+            return length;
         }
 
         /// <summary>

@@ -1,6 +1,6 @@
 using System;
 
-namespace Jalmenex.ExternalInterfaces.Interfaces {
+namespace Jalmenex.ExternalInterfaces.BoundaryObjects {
     /// <summary>
     /// Where a model is created: the slot of the module or interface.
     /// </summary>

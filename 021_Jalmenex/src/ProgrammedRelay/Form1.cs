@@ -5,7 +5,10 @@ using System.IO;
 using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
+using System.Xml.Serialization;
+using Jalmenex.ProgrammableRelay;
 using Jalmenex.ProgrammedRelay.Properties;
+using Nevron.UI.WinForm.Controls;
 
 namespace Jalmenex.ProgrammedRelay
 {
@@ -24,6 +27,9 @@ namespace Jalmenex.ProgrammedRelay
     private TabControl tabControl;
     private DataGridView gridLogic;
     internal FlowLayoutPanel flowPanel;
+    private TabPage devicePage;
+    internal NTreeViewEx deviceTree;
+    internal Panel devicePanel;
 
     //=== Члены класса ==========================================================
 
@@ -46,6 +52,11 @@ namespace Jalmenex.ProgrammedRelay
     /// Программируемый прибор.
     /// </summary>
     private Device device = new Device();
+
+    /// <summary>
+    /// Рабочее место модулей прибора.
+    /// </summary>
+    internal ModuleHost moduleHost;
 
     /// <summary>
     /// Признак несохраненных изменений.
@@ -83,6 +94,10 @@ namespace Jalmenex.ProgrammedRelay
       this.tabControl = new TabControl();
       this.gridLogic = new DataGridView();
       this.flowPanel = new FlowLayoutPanel();
+      this.devicePage = new TabPage("Прибор");
+      this.deviceTree = new NTreeViewEx();
+      this.devicePanel = new Panel();
+      this.moduleHost = new ModuleHost(this.deviceTree, this.devicePanel, this.toolStrip);
       // 
       // bindingSource
       // 
@@ -103,6 +118,7 @@ namespace Jalmenex.ProgrammedRelay
       this.splitContainer.Dock = DockStyle.Fill;
       this.splitContainer.Panel1.Controls.Add(this.tabControl);
       this.splitContainer.Panel2.Controls.Add(this.flowPanel);
+      this.splitContainer.Panel2.Controls.Add(this.devicePanel);
       // 
       // tabControl
       // 
@@ -112,6 +128,16 @@ namespace Jalmenex.ProgrammedRelay
       this.AddTab("Выходы", new DataGridView(), this.bindingOutput);
       this.AddTab("Переменные", new DataGridView(), this.bindingVariable);
       this.gridLogic.CellEndEdit += new DataGridViewCellEventHandler(this.OnCellEndEdit);
+      this.tabControl.TabPages.Add(this.devicePage);
+      this.tabControl.SelectedIndexChanged += new EventHandler(this.OnTabChanged);
+      // 
+      // deviceTree, devicePanel: дерево прибора на вкладке, представление выбранного узла на месте цепей
+      // 
+      this.deviceTree.Dock = DockStyle.Fill;
+      this.devicePage.Controls.Add(this.deviceTree);
+      this.devicePanel.AutoScroll = true;
+      this.devicePanel.Dock = DockStyle.Fill;
+      this.devicePanel.Visible = false;
       // 
       // flowPanel
       // 
@@ -153,6 +179,7 @@ namespace Jalmenex.ProgrammedRelay
     private void OnLoad(object sender, EventArgs e)
     {
       this.splitContainer.SplitterDistance = 300;
+      this.moduleHost.Load();
       HelloForm hello = new HelloForm();
       this.components.Add(hello);
       hello.Show(this);
@@ -160,6 +187,15 @@ namespace Jalmenex.ProgrammedRelay
       timer.Interval = 2000;
       timer.Tick += delegate { timer.Stop(); hello.Close(); };
       timer.Start();
+    }
+
+    /// <summary>
+    /// Вкладка прибора показывает справа представление выбранного узла, остальные вкладки — цепи.
+    /// </summary>
+    private void OnTabChanged(object sender, EventArgs e)
+    {
+      this.devicePanel.Visible = this.tabControl.SelectedTab == this.devicePage;
+      this.flowPanel.Visible = !this.devicePanel.Visible;
     }
 
     private void OnFormClosing(object sender, FormClosingEventArgs e)
@@ -307,7 +343,38 @@ namespace Jalmenex.ProgrammedRelay
     private void OnProgram(object sender, EventArgs e)
     {
       List<Network> networks = BuildNetworks();
-      // Compiler → Frames.MakeFrames → ProgrammingForm(description, device, stream) come with part 015.
+      try
+      {
+        DeviceDescription description = MakeProgramFile(networks);
+        using (Stream stream = File.OpenRead(Settings.Default.ProgramFile))
+        using (ProgrammingForm form = new ProgrammingForm(description, device, stream))
+          form.ShowDialog(this);
+      }
+      catch (Exception ex)
+      {
+        MessageBox.Show(ex.Message, Resources.TitleFrame, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+      }
+    }
+
+    /// <summary>
+    /// Компиляция цепей для прибора и архитектуры из настроек и запись кадров загрузчика в файл программы.
+    /// </summary>
+    internal DeviceDescription MakeProgramFile(List<Network> networks)
+    {
+      DeviceDescription description;
+      using (Stream stream = File.OpenRead(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Settings.Default.DeviceDescription)))
+        description = DeviceDescription.LoadDescription(stream, DeviceDescriptionSerializer.CreateInstance());
+      List<Jalmenex.ProgrammableRelay.Architecture> architectures;
+      using (Stream stream = File.OpenRead(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Settings.Default.ArchitectureDescriptions)))
+        architectures = (List<Jalmenex.ProgrammableRelay.Architecture>)new XmlSerializer(typeof(List<Jalmenex.ProgrammableRelay.Architecture>)).Deserialize(stream);
+      MemoryStream image = new MemoryStream();
+      new Compiler(description, architectures[Settings.Default.Architecture]).Compile(networks, image);
+      // Кадры копируют образ целыми блоками по 8 байт.
+      byte[] program = new byte[(image.Length + 7) / 8 * 8];
+      Array.Copy(image.ToArray(), program, image.Length);
+      using (BinaryWriter writer = new BinaryWriter(File.Create(Settings.Default.ProgramFile)))
+        new Frames().MakeFrames(description, program, (int)image.Length, writer);
+      return description;
     }
   }
 }
