@@ -158,6 +158,30 @@ namespace Jalmenex.Tests.Visualization
         }
 
         [Fact]
+        public void ScreensManagerAddsAScreenAndOpensItsEditor()
+        {
+            _host.Setup(h => h.GetCommandManager()).Returns(new Managers.CommandManager());
+            _host.Setup(h => h.GetDocumentTabs()).Returns(new Nevron.UI.WinForm.Controls.NUIDocument[0]);
+            var opened = new List<System.Windows.Forms.Control>();
+            _host.Setup(h => h.AddContainer(It.IsAny<System.Windows.Forms.Control>(), It.IsAny<string>())).Callback<System.Windows.Forms.Control, string>((c, t) => opened.Add(c));
+            var tree = new VisualizationTree(_facade.Object, null);
+            _facade.Setup(f => f.GetTreeNodeDescriptions()).Returns(() => tree.TreeNodeDescriptions.GetAllTreeNodeDescriptions());
+            var treeView = new VisualizationTreeView();
+            var facade = new Jalmenex.Visualization.Infrastructure.Adapters.Series200.DefaultVisualizationModuleFacade(_facade.Object,
+                new Mock<IScreenCopyPasteService>().Object, new GetTreeNodesToCopyService(treeView));
+            var presenter = new ScreensManagerPresenter(treeView, tree, facade, _host.Object, new CloseDocumentTabsService(new FindDocumentTabService(_host.Object), _host.Object));
+
+            presenter.ResetData();
+            tree.GetToolbarCommands().First().Command.Execute(() => tree.SelectedNodeDescriptions);
+
+            var screen = tree.TreeNodeDescriptions.GetAllTreeNodeDescriptions().OfType<ScreenViewModel>().Single();
+            Assert.Contains(treeView.Nodes.GetAllTreeNodes(), node => node.Tag == screen);
+            screen.GetDefaultCommand().Execute(() => new ITreeNodeDescription[] { screen });
+            var editor = Assert.IsType<SimpleEditorScreenView>(Assert.Single(opened));
+            Assert.Same(screen.ScreenDevice.ScreenDocument, editor.Presenter.Document);
+        }
+
+        [Fact]
         public void BoundPropertyIsReferencedUntilTheVariableGoes()
         {
             var (tree, loop) = NewTree();

@@ -95,7 +95,61 @@ namespace Jalmenex.Visualization.Entities
         internal IEnumerable<ScreenDevice> ScreenDevices
             => TreeNodeDescriptions.GetAllTreeNodeDescriptions().OfType<ScreenViewModel>().Select(item => item.ScreenDevice);
 
-        public IEnumerable<ICommandDescription> GetToolbarCommands() => Enumerable.Empty<ICommandDescription>();
+        /// <summary>
+        /// Adding a screen to the selected loop (or the selected screen's loop), and deleting the
+        /// selected screens.
+        /// </summary>
+        public IEnumerable<ICommandDescription> GetToolbarCommands()
+        {
+            yield return new TreeCommand(Resources.NoName, Resources.ScreenAdd_16, AddScreen, () => SelectedLoop() != null);
+            yield return new TreeCommand(string.Empty, Resources.ScreenDel_16, DeleteScreens,
+                () => SelectedNodeDescriptions.Count > 0 && SelectedNodeDescriptions.All(item => item is ScreenViewModel));
+        }
+
+        private LoopViewModel SelectedLoop()
+            => SelectedNodeDescriptions.Select(item => item as LoopViewModel ?? item.Parent as LoopViewModel).FirstOrDefault(item => item != null)
+               ?? TreeNodeDescriptions.GetAllTreeNodeDescriptions().OfType<LoopViewModel>().FirstOrDefault();
+
+        private void AddScreen(IEnumerable<ITreeNodeDescription> targets)
+        {
+            var loop = SelectedLoop();
+            if (loop == null) return;
+            var screen = new Factories.ScreenDeviceFactory(_visualizationFacade.Host).CreateNewDevice(Resources.NoName);
+            var shape = new ScreenshotShapeFactory(_visualizationFacade).Create(screen);
+            loop.Children.Add(CreateScreenViewModel(screen, shape, loop));
+            _visualizationFacade.Host.SetModifiedProject();
+        }
+
+        private void DeleteScreens(IEnumerable<ITreeNodeDescription> targets)
+        {
+            foreach (var screen in targets.OfType<ScreenViewModel>().ToList())
+                ((LoopViewModel)screen.Parent).RemoveScreenViewModel(screen);
+            _visualizationFacade.Host.SetModifiedProject();
+        }
+
+        /// <summary>
+        /// A toolbar command of the tree: it acts on the selected nodes.
+        /// </summary>
+        private sealed class TreeCommand : ICommandDescription, ITreeNodeCommand
+        {
+            private readonly Action<IEnumerable<ITreeNodeDescription>> _action;
+
+            public TreeCommand(string text, System.Drawing.Image image, Action<IEnumerable<ITreeNodeDescription>> action, Func<bool> canExecute)
+            {
+                Text = text;
+                Image = image;
+                _action = action;
+                CanExecuteFunc = canExecute;
+            }
+
+            public string Text { get; }
+            public string Description => Text;
+            public System.Drawing.Image Image { get; }
+            public ITreeNodeCommand Command => this;
+            public Func<bool> CanExecuteFunc { get; }
+
+            public void Execute(Func<IEnumerable<ITreeNodeDescription>> getTargets) => _action(getTargets());
+        }
 
         /// <summary>
         /// A new project: one loop, empty.
@@ -132,7 +186,7 @@ namespace Jalmenex.Visualization.Entities
         internal LoopViewModel CreateLoopViewModel(Loop loop, ITreeNodeDescription parent) => new(loop, parent);
 
         internal ScreenViewModel CreateScreenViewModel(ScreenDevice screen, ScreenBaseShape shape, LoopViewModel loopViewModel)
-            => new(shape, loopViewModel);
+            => new(shape, loopViewModel, new OpenScreenEditorCommand(_visualizationFacade.Host));
 
         /// <summary>
         /// Adds the screens to the loop's diagram and tree, then draws their transitions.
