@@ -17,6 +17,9 @@ namespace Jalmenex.ProgrammableRelay
         /// </summary>
         PreventDisplacement = 4,
 
-        PreventDeletion = 8
+        PreventDeletion = 8,
+
+        // Name 016 uses for a transition's reference.
+        Writing = 16
     }
 }
