@@ -6,6 +6,11 @@ namespace Jalmenex.ProgrammableRelay
 
         ProgrammableRelay = OwnerDocument, LocalDocument = OwnerDocument, // names 013 uses
 
-        OtherDocument = 1
+        OtherDocument = 1,
+
+        // Names 016 (screens) uses.
+        ControlElement = 2,
+
+        Own = OwnerDocument
     }
 }
