@@ -126,6 +126,14 @@ namespace Jalmenex.ExternalInterfaces
 		}
 
 		/// <summary>
+		/// Shows a notification with its title through the host's own message box.
+		/// </summary>
+		public static void ShowNotification(this IShowingMessage showingMessage, string title, string message, System.Drawing.Image image)
+		{
+			showingMessage.ShowMessage(title + Environment.NewLine + message, MessageBoxButtons.OK, image);
+		}
+
+		/// <summary>
 		/// Each distinct value of the enum with its description.
 		/// </summary>
 		public static System.Collections.Generic.IEnumerable<Tuple<string, TEnum>> GetValuesFromEnum<TEnum>()

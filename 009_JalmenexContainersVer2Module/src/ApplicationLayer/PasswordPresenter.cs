@@ -83,8 +83,8 @@ namespace Jalmenex.ContainersVer2Module.ApplicationLayer
         // Rebuilding the control reflects the new state: any non-empty new password means the
         // device is now protected.
         UpdateControl(!string.IsNullOrEmpty(newPassword));
-        showingMessage.ShowMessage(string.Concat(Resources.WritePasswordTitle, Environment.NewLine, successMessage),
-          MessageBoxButtons.OK, (Image)JalmenexSystemImages.Information);
+        showingMessage.ShowNotification(Resources.WritePasswordTitle, successMessage,
+          (Image)JalmenexSystemImages.Information);
       }
       catch (ObjectDisposedException)
       {
