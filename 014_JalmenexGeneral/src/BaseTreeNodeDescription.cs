@@ -13,6 +13,8 @@ namespace Jalmenex.General
 		/// subclass-specific properties show.
 		/// </summary>
 		[Browsable(false)]
+		public System.Guid UniqueId { get; } = System.Guid.NewGuid();
+
 		public abstract string Text { get; }
 
 		[Browsable(false)]

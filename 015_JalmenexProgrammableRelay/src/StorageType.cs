@@ -71,6 +71,11 @@ namespace Jalmenex.ProgrammableRelay
         RamUserProgram = Temporal,
         Retain2 = Constant,
         RamProgramMemory = Constant,
-        Storage_0 = 15
+        Storage_0 = 15,
+
+        // Names 016 uses for graphic displays: their resources' storage and the two RAM pools of their slots.
+        ScreenResources = 16,
+        DFblSlots = 17,
+        DRelaySlots = 18
     }
 }

@@ -13,6 +13,20 @@ namespace Jalmenex.Visualization
             get { return VScroll; }
         }
         public event Action<object, ActionEventArgs<NLightUIItemDragDropEventArgs>>? ItemDragDroping;
+        private readonly IVisualizationTreePresenter? _presenter;
+
+        public VisualizationTreeView()
+        {
+        }
+
+        /// <summary>
+        /// The presenter of the device line moves the dropped nodes (and their models).
+        /// </summary>
+        public VisualizationTreeView(IVisualizationTreePresenter presenter)
+        {
+            _presenter = presenter;
+        }
+
         protected override void ApplyDragDrop(NLightUIItemDragDropEventArgs e)
         {
             // Only tree-node drags onto tree nodes are handled; anything else is ignored.
@@ -30,6 +44,11 @@ namespace Jalmenex.Visualization
                 if (eventArgs.Canceled) {
                     return;
                 }
+            }
+
+            if (_presenter != null) {
+                _presenter.OnDragDrop(e);
+                return;
             }
 
             Suspend();

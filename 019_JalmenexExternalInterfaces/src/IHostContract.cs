@@ -108,7 +108,13 @@ namespace Jalmenex.ExternalInterfaces
 
 		CommandProcessor.IEventHandler GetVariableEventHandler();
 
-		CommandProcessor.ICommandProcessor CreateLogicCommandProcessor(CommandProcessor.ICommandProcessor visualizationContext);
+		CommandProcessor.BaseCommandProcessor CreateLogicCommandProcessor(CommandProcessor.ICommandProcessor visualizationContext);
+
+		/// <summary>
+		/// Where the description's visual data (ResourceVisualObjects, ResourceButtonEvents) lives, as
+		/// manifest resources (016's VisualDataProxy).
+		/// </summary>
+		System.Reflection.Assembly GetVisualizationResources();
 		#endregion
 	}
 }

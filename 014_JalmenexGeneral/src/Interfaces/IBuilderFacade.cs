@@ -14,5 +14,12 @@ namespace Jalmenex.General.Interfaces
 
         void ReserveVisualizationRamMemoryBlock(int size);
 
+        /// <summary>
+        /// ROM for a graphic display's screens and for its resources (016); a builder without them throws NotSupportedException.
+        /// </summary>
+        void ReserveRomMemoryBlock(int size);
+
+        void ReserveVisualizationResourcesRomMemoryBlock(int size);
+
     }
 }

@@ -9,6 +9,11 @@ namespace Jalmenex.General.Interfaces
     /// </summary>
     public interface ITreeNodeDescription : INotifyPropertyChanged
     {
+        /// <summary>
+        /// The node's id (the graphic module's tree addresses nodes by it).
+        /// </summary>
+        System.Guid UniqueId { get; }
+
         string Text { get; }
 
         Image Image { get; }

@@ -12,6 +12,11 @@ namespace Jalmenex.General.Interfaces
         ICollection<ITreeNodeDescription> SelectedNodeDescriptions { get; set; }
         BindingList<ITreeNodeDescription> TreeNodeDescriptions { get; }
         IEnumerable<ICommandDescription> GetToolbarCommands();
+
+        /// <summary>
+        /// The toolbar commands a module hands the tree (the graphic displays' module).
+        /// </summary>
+        List<ICommandDescription> ToolbarCommands { get; }
         void LoadDefaultTree();        
         IEnumerable<byte> Serialize();
         /// <summary>

@@ -65,6 +65,16 @@ namespace Jalmenex.ProgrammableRelay.Helper
             _generatorSeries200.ReserveMemoryBlock(StorageType.VisualizationRam, size);
         }
 
+        public void ReserveRomMemoryBlock(int size)
+        {
+            _generatorSeries200.ReserveMemoryBlock(StorageType.VisualizationRom, size);
+        }
+
+        public void ReserveVisualizationResourcesRomMemoryBlock(int size)
+        {
+            _generatorSeries200.ReserveMemoryBlock(StorageType.VisualizationResourcesRom, size);
+        }
+
         public void Write(IList<byte> data)
         {
             _generatorSeries200.ManagerConstantMemory.Write(data);

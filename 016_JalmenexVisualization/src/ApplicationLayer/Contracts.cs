@@ -47,7 +47,7 @@ namespace Jalmenex.Visualization.ApplicationLayer
 
 namespace Jalmenex.Visualization.Infrastructure
 {
-    internal interface ICheckFileExistenceService
+    public interface ICheckFileExistenceService
     {
         bool IsFileExist(string filePath);
     }

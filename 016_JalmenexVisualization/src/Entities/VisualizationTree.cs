@@ -92,6 +92,8 @@ namespace Jalmenex.Visualization.Entities
 
         public BindingList<ITreeNodeDescription> TreeNodeDescriptions { get; } = new();
 
+        public List<ICommandDescription> ToolbarCommands { get; } = new();
+
         internal IEnumerable<ScreenDevice> ScreenDevices
             => TreeNodeDescriptions.GetAllTreeNodeDescriptions().OfType<ScreenViewModel>().Select(item => item.ScreenDevice);
 

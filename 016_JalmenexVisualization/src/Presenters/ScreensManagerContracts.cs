@@ -77,6 +77,7 @@ namespace Jalmenex.Visualization
     internal interface IEditorController
     {
         Guid TreeNodeUniqueId { get; }
+        float ScaleValue { get; set; }
     }
 
     /// <summary>

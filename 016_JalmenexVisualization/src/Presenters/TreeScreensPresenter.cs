@@ -554,7 +554,7 @@ namespace Jalmenex.Visualization.Presenters
             // try to mirror every individual change; InitializeTree then rebuilds the nodes once.
             // If LoadDefaultTree throws, events stay disabled.
             descriptions.RaiseListChangedEvents = false;
-            _visualizationTree.LoadDefaultTree();
+            _visualizationModuleFacade.LoadDefaultTree(_visualizationTree);
             descriptions.RaiseListChangedEvents = true;
             InitializeTree();
         }

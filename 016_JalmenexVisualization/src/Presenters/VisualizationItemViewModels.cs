@@ -17,6 +17,11 @@ namespace Jalmenex.Visualization.Presenters
     {
         public event PropertyChangedEventHandler PropertyChanged;
 
+        /// <summary>
+        /// The node is known by its diagram document.
+        /// </summary>
+        public virtual Guid UniqueId => GetDocument()?.UniqueId ?? Guid.Empty;
+
         public abstract string Text { get; set; }
         public abstract Image Image { get; }
         public abstract string Description { get; }
@@ -60,6 +65,8 @@ namespace Jalmenex.Visualization.Presenters
 
         [Browsable(false)]
         public ScreenDevice ScreenDevice => Shape.ScreenProperty.Screen;
+
+        public override Guid UniqueId => ScreenDevice.UniqueId;
 
         public override string Text
         {
@@ -131,6 +138,7 @@ namespace Jalmenex.Visualization.Presenters
             _defaultCommand = defaultCommand;
         }
 
+        public Guid UniqueId { get; } = Guid.NewGuid();
         public string Text => Resources.String23;
         public Image Image => Resources.Screens_16;
         public string Description => string.Empty;

@@ -14,6 +14,11 @@ namespace Jalmenex.Visualization.ApplicationLayer.ContainersVer2
         public string Description { get; }
         public System.Drawing.Image Image { get; }
         public ITreeNodeCommand Command => _command;
+
+        /// <summary>
+        /// The toolbar asks without a selection.
+        /// </summary>
+        public System.Func<bool> CanExecuteFunc => () => GetEnabledStateByTreeNodes(System.Linq.Enumerable.Empty<ITreeNodeDescription>());
         public CommandViewModel(TreeNodeCommand command, string text, string description, System.Drawing.Image image)
         {
             Text = text;

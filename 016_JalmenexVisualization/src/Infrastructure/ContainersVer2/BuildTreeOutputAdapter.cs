@@ -1,5 +1,6 @@
 using CommandProcessor;
 using Jalmenex.Visualization.Domain.ContainersVer2;
+using Jalmenex.Visualization.Entities.ContainersVer2;
 using Jalmenex.ExternalInterfaces;
 using Jalmenex.ExternalInterfaces.Interfaces;
 using Jalmenex.ProgrammableRelay;

@@ -13,6 +13,8 @@ using Jalmenex.General.Interfaces;
 
 namespace Jalmenex.Visualization.Infrastructure.ContainersVer2
 {
+    using DisplayDescriptor = VisualizationContext.Messages.DisplayDescriptor;
+
     /// <summary>
     /// Converts tree nodes, commands, library groups and display settings from the visualization
     /// module into host types.
@@ -59,7 +61,7 @@ namespace Jalmenex.Visualization.Infrastructure.ContainersVer2
                     string visuResourcesAddress = deviceFamily.VisuResourcesAddress;
                     // Screen displays need a storage of type ScreenResources; without it the call
                     // throws instead of using a default address.
-                    uint screenStorageResourcesAddress = (deviceDescription.Architecture.StorageDescriptions
+                    uint screenStorageResourcesAddress = (uint)(deviceDescription.Architecture.StorageDescriptions
                             .FirstOrDefault(item => item.StorageType == StorageType.ScreenResources) ??
                         throw new NotSupportedException(nameof(deviceFamily))).Address;
                     return new ScreenDisplayDescriptor(containersDisplay.Height, containersDisplay.Width,
@@ -67,7 +69,7 @@ namespace Jalmenex.Visualization.Infrastructure.ContainersVer2
                         deviceFamily.ResourceVisualObjects, containersDisplay.AdditionalConfigurationFile,
                         ushort.Parse(visuConfigAddress), ushort.Parse(visuResourcesAddress), screenStorageResourcesAddress);
                 // Slot displays need only the config address, not the resources address.
-                case GraphicsDisplay.GraphicsType.Slot:
+                case GraphicsDisplay.GraphicsType.Slots:
                     return new SlotsDisplayDescriptor(containersDisplay.Height, containersDisplay.Width,
                         containersDisplay.CodePage,
                         deviceFamily.ResourceVisualObjects, containersDisplay.AdditionalConfigurationFile,

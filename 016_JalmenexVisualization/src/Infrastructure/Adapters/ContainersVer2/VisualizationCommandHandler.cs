@@ -5,6 +5,7 @@ using Nevron.Diagram;
 using ProgramRelayFbd.Messages.Commands;
 
 using Jalmenex.Visualization.ApplicationLayer;
+using Jalmenex.Visualization.ApplicationLayer.ContainersVer2;
 using Jalmenex.Visualization.Domain;
 using Jalmenex.Visualization.Domain.ContainersVer2.Editor;
 using Jalmenex.Visualization.Factories;
@@ -28,12 +29,12 @@ namespace Jalmenex.Visualization.Infrastructure.Adapters.ContainersVer2
     private readonly IHostContract _host;
     private readonly IFindDocumentTabService _findDocumentEditorService;
     private readonly ICommandProcessor _visualizationModule;
-    private readonly Jalmenex.ExternalInterfaces.Interfaces.ILibraryFactory _libraryFactory;
+    private readonly Jalmenex.General.Interfaces.ILibraryFactory _libraryFactory;
 
     private VisualizationCommandHandler(
       IVisualizationTree visualizationTree,
       ICommandProcessor visualizationModule,
-      Jalmenex.ExternalInterfaces.Interfaces.ILibraryFactory libraryFactory,
+      Jalmenex.General.Interfaces.ILibraryFactory libraryFactory,
       IHostContract host,
       IFindDocumentTabService findDocumentEditorService = null,
       BaseCommandProcessor nextProcessor = null
@@ -45,7 +46,7 @@ namespace Jalmenex.Visualization.Infrastructure.Adapters.ContainersVer2
       // With no tab service given, one is built over the host. So the host must be set even though
       // it is not null-checked here.
       _findDocumentEditorService = findDocumentEditorService ?? 
-        new FindDocumentTabService(host);
+        new ApplicationLayer.ContainersVer2.FindDocumentTabService(host);
       _visualizationModule = visualizationModule;
       _libraryFactory = libraryFactory;
     }

@@ -28,7 +28,7 @@ namespace Jalmenex.Visualization.Infrastructure.Adapters.ContainersVer2
     private readonly IHostContract _host;
     private readonly IFindDocumentTabService _findDocumentEditorService;
     private readonly Domain.ContainersVer2.Editor.IFindDocumentService _findDocumentService;
-    private readonly CloseDocumentTabsService _closeDocumentTabsService;
+    private readonly ApplicationLayer.ContainersVer2.CloseDocumentTabsService _closeDocumentTabsService;
 
     public VisualizationEventHandler(
       IVisualizationTree visualizationTree,
@@ -45,7 +45,7 @@ namespace Jalmenex.Visualization.Infrastructure.Adapters.ContainersVer2
       _visualizationTranslator = new VisualizationTranslator(
         visualizationModule);
       _closeDocumentTabsService =
-        new CloseDocumentTabsService(_findDocumentEditorService, host);
+        new ApplicationLayer.ContainersVer2.CloseDocumentTabsService(_findDocumentEditorService, host);
     }
 
     public void Handle(Event @event)

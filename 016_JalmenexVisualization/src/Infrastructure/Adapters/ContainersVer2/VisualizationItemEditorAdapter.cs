@@ -65,6 +65,16 @@ namespace Jalmenex.Visualization.Infrastructure.Adapters.ContainersVer2
 
     public event EventHandler SelectionChanged;
 
+    public event EventHandler DocumentModified;
+
+    float IVisualizationItemView.Scale => ScaleValue;
+
+    public IEnumerable<ISelectableElement> GetSelectedElements()
+    {
+      if (_editorDocument.SelectedElementProperty != null)
+        yield return _editorDocument.SelectedElementProperty;
+    }
+
     public float ScaleValue
     {
       get => _scaleValue;
