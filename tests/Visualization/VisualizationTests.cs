@@ -182,6 +182,27 @@ namespace Jalmenex.Tests.Visualization
         }
 
         [Fact]
+        public void ModuleDocksTheScreensManagerAndKeepsItsScreensInTheProject()
+        {
+            _device.DeviceFamily.VersionContainers = 1;
+            _host.Setup(h => h.GetVisualizationResources()).Returns(typeof(VisualizationAdapter).Assembly);
+            _host.Setup(h => h.GetCommandManager()).Returns(new Managers.CommandManager());
+            var mainFrame = new Mock<IMainFrameFacade>();
+            var module = new VisualizationAdapter();
+
+            module.Initialize(mainFrame.Object, _host.Object, new global::CommandProcessor.EventAggregator());
+            module.InitializeScreensManager();
+            var tree = module.GetTreeNodeDescriptions().GetAllTreeNodeDescriptions().ToList();
+            var loop = tree.OfType<LoopViewModel>().Single();
+            AddScreen(loop, NewScreen("Main"));
+            var data = module.Serialize().ToArray();
+            module.Deserialize(data);
+
+            mainFrame.Verify(m => m.AddDockPanel(It.IsAny<Nevron.UI.WinForm.Docking.INDockingPanel>(), System.Windows.Forms.DockStyle.Left));
+            Assert.Equal("Main", module.GetTreeNodeDescriptions().GetAllTreeNodeDescriptions().OfType<ScreenViewModel>().Single().Text);
+        }
+
+        [Fact]
         public void BoundPropertyIsReferencedUntilTheVariableGoes()
         {
             var (tree, loop) = NewTree();
