@@ -245,6 +245,25 @@ namespace Jalmenex.Tests.Visualization
         }
 
         [Fact]
+        public void ShippedElementsArePlacedOnAScreenAndCompiled()
+        {
+            _device.DeviceFamily.ResourceVisualObjects = "Jalmenex.Visualization.VisualObjects200.xml";
+            var factories = new VisualDataProxy(_device, typeof(VisualizationAdapter).Assembly).GetVisualElements().ToList();
+            var display = DisplayRenderingFactory.Create(_device.DeviceFamily.Display);
+            var screen = NewScreen("Main");
+            var facade = new Mock<ISeries200BuilderFacade>();
+            facade.As<IConstantManager>();
+
+            foreach (var element in factories.Select(f => (ControlElement)f.CreateElement(display)))
+            {
+                Assert.NotNull(element.CreateMaster());
+                screen.ScreenDocument.ActiveLayer.AddChild(element);
+                Assert.NotEmpty(element.GetVisualObject(facade.Object));
+            }
+            Assert.Equal(5, screen.ScreenDocument.GetControlElements().Count());
+        }
+
+        [Fact]
         public void LabelCompilesToItsTextCutToItsLength()
         {
             var screen = NewScreen("Main");
