@@ -172,7 +172,7 @@ namespace Jalmenex.Tests.Visualization
             var presenter = new ScreensManagerPresenter(treeView, tree, facade, _host.Object, new CloseDocumentTabsService(new FindDocumentTabService(_host.Object), _host.Object));
 
             presenter.ResetData();
-            tree.GetToolbarCommands().First().Command.Execute(() => tree.SelectedNodeDescriptions);
+            tree.GetToolbarCommands().ElementAt(1).Command.Execute(() => tree.SelectedNodeDescriptions);
 
             var screen = tree.TreeNodeDescriptions.GetAllTreeNodeDescriptions().OfType<ScreenViewModel>().Single();
             Assert.Contains(treeView.Nodes.GetAllTreeNodes(), node => node.Tag == screen);

@@ -98,11 +98,12 @@ namespace Jalmenex.Visualization.Entities
             => TreeNodeDescriptions.GetAllTreeNodeDescriptions().OfType<ScreenViewModel>().Select(item => item.ScreenDevice);
 
         /// <summary>
-        /// Adding a screen to the selected loop (or the selected screen's loop), and deleting the
-        /// selected screens.
+        /// Adding a loop, adding a screen to the selected loop (or the selected screen's loop), and
+        /// deleting the selected screens.
         /// </summary>
         public IEnumerable<ICommandDescription> GetToolbarCommands()
         {
+            yield return new TreeCommand(Resources.AddLoop, Resources.Group_16, AddLoop, () => TreeNodeDescriptions.OfType<LoopsViewModel>().Any());
             yield return new TreeCommand(Resources.NoName, Resources.ScreenAdd_16, AddScreen, () => SelectedLoop() != null);
             yield return new TreeCommand(string.Empty, Resources.ScreenDel_16, DeleteScreens,
                 () => SelectedNodeDescriptions.Count > 0 && SelectedNodeDescriptions.All(item => item is ScreenViewModel));
@@ -111,6 +112,13 @@ namespace Jalmenex.Visualization.Entities
         private LoopViewModel SelectedLoop()
             => SelectedNodeDescriptions.Select(item => item as LoopViewModel ?? item.Parent as LoopViewModel).FirstOrDefault(item => item != null)
                ?? TreeNodeDescriptions.GetAllTreeNodeDescriptions().OfType<LoopViewModel>().FirstOrDefault();
+
+        private void AddLoop(IEnumerable<ITreeNodeDescription> targets)
+        {
+            var loops = TreeNodeDescriptions.OfType<LoopsViewModel>().First();
+            loops.Children.Add(CreateLoopViewModel(new Loop(Resources.AddNewLoop, new NDrawingDocument()), loops));
+            _visualizationFacade.Host.SetModifiedProject();
+        }
 
         private void AddScreen(IEnumerable<ITreeNodeDescription> targets)
         {
