@@ -172,13 +172,34 @@ namespace Jalmenex.Tests.Visualization
             var presenter = new ScreensManagerPresenter(treeView, tree, facade, _host.Object, new CloseDocumentTabsService(new FindDocumentTabService(_host.Object), _host.Object));
 
             presenter.ResetData();
-            tree.GetToolbarCommands().First().Command.Execute(() => tree.SelectedNodeDescriptions);
+            tree.GetToolbarCommands().ElementAt(1).Command.Execute(() => tree.SelectedNodeDescriptions);
 
             var screen = tree.TreeNodeDescriptions.GetAllTreeNodeDescriptions().OfType<ScreenViewModel>().Single();
             Assert.Contains(treeView.Nodes.GetAllTreeNodes(), node => node.Tag == screen);
             screen.GetDefaultCommand().Execute(() => new ITreeNodeDescription[] { screen });
             var editor = Assert.IsType<SimpleEditorScreenView>(Assert.Single(opened));
             Assert.Same(screen.ScreenDevice.ScreenDocument, editor.Presenter.Document);
+        }
+
+        [Fact]
+        public void ModuleDocksTheScreensManagerAndKeepsItsScreensInTheProject()
+        {
+            _device.DeviceFamily.VersionContainers = 1;
+            _host.Setup(h => h.GetVisualizationResources()).Returns(typeof(VisualizationAdapter).Assembly);
+            _host.Setup(h => h.GetCommandManager()).Returns(new Managers.CommandManager());
+            var mainFrame = new Mock<IMainFrameFacade>();
+            var module = new VisualizationAdapter();
+
+            module.Initialize(mainFrame.Object, _host.Object, new global::CommandProcessor.EventAggregator());
+            module.InitializeScreensManager();
+            var tree = module.GetTreeNodeDescriptions().GetAllTreeNodeDescriptions().ToList();
+            var loop = tree.OfType<LoopViewModel>().Single();
+            AddScreen(loop, NewScreen("Main"));
+            var data = module.Serialize().ToArray();
+            module.Deserialize(data);
+
+            mainFrame.Verify(m => m.AddDockPanel(It.IsAny<Nevron.UI.WinForm.Docking.INDockingPanel>(), System.Windows.Forms.DockStyle.Left));
+            Assert.Equal("Main", module.GetTreeNodeDescriptions().GetAllTreeNodeDescriptions().OfType<ScreenViewModel>().Single().Text);
         }
 
         [Fact]
@@ -221,6 +242,25 @@ namespace Jalmenex.Tests.Visualization
             Assert.Equal("Main", screens[1].Text);
             Assert.NotEqual(screens[0].ScreenDevice.UniqueId, screens[1].ScreenDevice.UniqueId);
             Assert.Single(screens[1].ScreenDevice.ScreenDocument.GetControlElements());
+        }
+
+        [Fact]
+        public void ShippedElementsArePlacedOnAScreenAndCompiled()
+        {
+            _device.DeviceFamily.ResourceVisualObjects = "Jalmenex.Visualization.VisualObjects200.xml";
+            var factories = new VisualDataProxy(_device, typeof(VisualizationAdapter).Assembly).GetVisualElements().ToList();
+            var display = DisplayRenderingFactory.Create(_device.DeviceFamily.Display);
+            var screen = NewScreen("Main");
+            var facade = new Mock<ISeries200BuilderFacade>();
+            facade.As<IConstantManager>();
+
+            foreach (var element in factories.Select(f => (ControlElement)f.CreateElement(display)))
+            {
+                Assert.NotNull(element.CreateMaster());
+                screen.ScreenDocument.ActiveLayer.AddChild(element);
+                Assert.NotEmpty(element.GetVisualObject(facade.Object));
+            }
+            Assert.Equal(5, screen.ScreenDocument.GetControlElements().Count());
         }
 
         [Fact]
