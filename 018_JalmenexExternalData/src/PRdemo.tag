@@ -87,12 +87,21 @@
     </InOutDescription>
   </OutputDescriptions>
   <Series200System>
+    <ResourceVisualObjects>Jalmenex.Visualization.VisualObjects200.xml</ResourceVisualObjects>
+    <VersionContainers>1</VersionContainers>
     <DeviceScreens>
       <DeviceScreenDescription>
         <Library>Jalmenex</Library>
         <ClassName>Jalmenex.SymbolScreen.SymbolScreenModule</ClassName>
       </DeviceScreenDescription>
     </DeviceScreens>
+    <SymbolsDisplay>
+      <VisualizationModuleLibrary>Jalmenex.dll</VisualizationModuleLibrary>
+      <VisualizationModuleClass>Jalmenex.Visualization.VisualizationAdapter</VisualizationModuleClass>
+      <Height>2</Height>
+      <Width>16</Width>
+      <SpecSymbolsAsList />
+    </SymbolsDisplay>
     <DeviceModules>
       <DeviceModuleDescription>
         <Library>Jalmenex</Library>

@@ -198,8 +198,17 @@ public sealed class ScreenDrawingView : NDrawingView, IVisualizationItemView, IG
 
     bool IVisualizationItemView.ZoomOut() { ZoomOut(); return true; }
 
+    /// <summary>
+    /// The host's library gets the masters of the description's screen elements, to drag onto the screen.
+    /// </summary>
     public void InitializeLibrary(Type typeLibraryDocument)
     {
+        var description = Host.GetDeviceDescription();
+        var display = DisplayRenderingFactory.Create(description.DeviceFamily.Display);
+        var library = (NLibraryDocument)Activator.CreateInstance(typeLibraryDocument);
+        foreach (var element in new VisualDataProxy(description, Host.GetVisualizationResources()).GetVisualElements())
+            library.AddChild(element.CreateElement(display).CreateMaster());
+        new AddLibraryComponentTabService(((ILibraryController)Host).LibraryBrowser).AddTabFromDocument(library, Document.Title, null, null);
     }
 
     public IEnumerable<ISelectableElement> GetSelectedElements() => Selection.Nodes.OfType<ISelectableElement>();

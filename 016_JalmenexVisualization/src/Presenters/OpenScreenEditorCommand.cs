@@ -28,7 +28,7 @@ namespace Jalmenex.Visualization.Presenters
                     continue;
                 }
 
-                var view = new SimpleEditorScreenView(new ModuleScreenEditorPresenter(new ScreenDrawingView(_host, document), _host))
+                var view = new SimpleEditorScreenView(new ModuleScreenEditorPresenter(new ScreenDrawingView(_host, document) { Dock = System.Windows.Forms.DockStyle.Fill }, _host))
                 {
                     Dock = System.Windows.Forms.DockStyle.Fill
                 };

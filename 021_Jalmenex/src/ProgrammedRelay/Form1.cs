@@ -9,6 +9,7 @@ using System.Xml.Serialization;
 using Jalmenex.ProgrammableRelay;
 using Jalmenex.ProgrammedRelay.Properties;
 using Nevron.UI.WinForm.Controls;
+using Nevron.UI.WinForm.Docking;
 
 namespace Jalmenex.ProgrammedRelay
 {
@@ -149,7 +150,8 @@ namespace Jalmenex.ProgrammedRelay
       // Form1
       // 
       this.ClientSize = new Size(1100, 650);
-      this.Controls.Add(this.splitContainer);
+      this.moduleHost.DockManager = new NDockManager(this);
+      this.moduleHost.DockManager.AddDocument(new NUIDocument(Resources.TitleFrame, this.splitContainer));
       this.Controls.Add(this.toolStrip);
       this.StartPosition = FormStartPosition.CenterScreen;
       this.Text = Resources.TitleFrame;
@@ -305,6 +307,7 @@ namespace Jalmenex.ProgrammedRelay
         formatter.Serialize(stream, bindingInput);
         formatter.Serialize(stream, bindingOutput);
         formatter.Serialize(stream, bindingVariable);
+        formatter.Serialize(stream, moduleHost.SerializeVisualization());
       }
       IsModified = false;
     }
@@ -321,6 +324,7 @@ namespace Jalmenex.ProgrammedRelay
         Array.Copy((Array)formatter.Deserialize(stream), bindingInput, bindingInput.Length);
         Array.Copy((Array)formatter.Deserialize(stream), bindingOutput, bindingOutput.Length);
         Array.Copy((Array)formatter.Deserialize(stream), bindingVariable, bindingVariable.Length);
+        moduleHost.DeserializeVisualization(stream.Position < stream.Length ? (byte[])formatter.Deserialize(stream) : new byte[0]);
         foreach (Logic logic in bindingSource)
           logic.FormLogic.Dispose();
         bindingSource.Clear();

@@ -128,6 +128,7 @@ namespace Jalmenex.ProgrammedRelay
       deviceContainer.GetTreeNode().Expand();
       foreach (IAddOnModule addOn in Composition.GetExportedValues<IAddOnModule>())
         AddCommand(addOn.GetCommand(this));
+      LoadVisualization();
     }
 
     /// <summary>

@@ -317,7 +317,7 @@ namespace Nevron.Diagram
         private NPortCollection ports;
         private NLabelCollection labels;
 
-        public NPrimitiveModelCollection Primitives { get; } = new NPrimitiveModelCollection();
+        public NPrimitiveModelCollection Primitives { get; private set; } = new NPrimitiveModelCollection();
 
         public NPortCollection Ports => ports;
 
@@ -332,6 +332,16 @@ namespace Nevron.Diagram
         {
             Primitives.ParentNode = this;
             CreateShapeElements(ShapeElementsMask.All);
+        }
+
+        /// <summary>A copy draws its own copies of the primitives.</summary>
+        public override object Clone()
+        {
+            var clone = (NShape)base.Clone();
+            clone.Primitives = new NPrimitiveModelCollection { ParentNode = clone };
+            foreach (var primitive in Primitives.Nodes.OfType<NModel>())
+                clone.Primitives.AddChild((NModel)primitive.Clone());
+            return clone;
         }
 
         public void CreateShapeElements(ShapeElementsMask mask)
