@@ -1,6 +1,7 @@
 <?xml version="1.0" encoding="utf-8"?>
 <!-- The program's device in full: the relay that 021's settings name (DeviceDescription.xml, equal by loader
-     versions and Dev), with the input/output, screen and extension modules that the module host creates. -->
+     versions and Dev), with the input/output, screen and extension modules, the RS-485 interface and the
+     display (screen designer) that the module host creates. -->
 <DeviceDescription>
   <InputDescriptions>
     <InOutDescription>
@@ -93,6 +94,13 @@
         <ClassName>Jalmenex.SymbolScreen.SymbolScreenModule</ClassName>
       </DeviceScreenDescription>
     </DeviceScreens>
+    <SymbolsDisplay>
+      <VisualizationModuleLibrary>Jalmenex.dll</VisualizationModuleLibrary>
+      <VisualizationModuleClass>Jalmenex.Visualization.VisualizationAdapter</VisualizationModuleClass>
+      <Height>2</Height>
+      <Width>16</Width>
+      <SpecSymbolsAsList />
+    </SymbolsDisplay>
     <DeviceModules>
       <DeviceModuleDescription>
         <Library>Jalmenex</Library>
@@ -105,6 +113,18 @@
         <HardwareDev>100501</HardwareDev>
       </DeviceModuleDescription>
     </DeviceModules>
+    <DeviceInterfaces>
+      <Rs485InterfaceDescription>
+        <Library>Jalmenex.dll</Library>
+        <ClassName>Jalmenex.InterfaceRs485.Factories.Rs485InterfaceModuleFactory</ClassName>
+        <FixedSlotNumber>1</FixedSlotNumber>
+        <HasFixedSlotNumber>true</HasFixedSlotNumber>
+        <InterfaceType>RS485</InterfaceType>
+        <Speed>4</Speed>
+        <DataBits>8</DataBits>
+        <Timeout>1000</Timeout>
+      </Rs485InterfaceDescription>
+    </DeviceInterfaces>
   </Series200System>
   <CanFilterInput>true</CanFilterInput>
   <ModulesCount>2</ModulesCount>

@@ -1,6 +1,9 @@
 using System.ComponentModel;
 using System.Reflection;
 using System.Windows.Forms;
+using Jalmenex.ContainersVer2Module.ApplicationLayer;
+using ParameterViewModel = Jalmenex.ContainersVer2Module.Infrastructure.Adapters.ParameterViewModel;
+using Jalmenex.ContainersVer2Module.Infrastructure.Details.Views;
 using Jalmenex.DeviceModules;
 using Jalmenex.DeviceModules.Models;
 using Jalmenex.DeviceModules.Views;
@@ -36,6 +39,27 @@ namespace Jalmenex.Tests.Host
                 Assert.Same(screen.ParamsContainer.Content, form.devicePanel.Controls[0]);
             }
         }
+
+        [Fact]
+        public void StartShowsTheInstalledContainersVer2RelayWithItsParameterPasswordAndEthernetPages()
+        {
+            using (var form = new Form1())
+            {
+                form.Show();
+                var pages = ((TreeNodeEx)form.deviceTree.Nodes[1]).Nodes.Cast<TreeNodeEx>().Select(node => node.ParamsContainer).ToList();
+                Assert.Equal(3, pages.Count);
+                Assert.Equal("Settings", pages[0].GetTreeNode().Text);
+                Assert.IsType<PasswordPresenter>(pages[1]);
+                Assert.IsType<EthernetSettingsView>(pages[2]);
+
+                // A value typed in the parameter grid goes through the host and modifies the project.
+                ((IEnumerable<ParameterViewModel>)FindGrid((Control)pages[0]).DataSource).First().Value = "42";
+                Assert.True(form.IsModified);
+            }
+        }
+
+        static DataGridView FindGrid(Control control) =>
+            control as DataGridView ?? control.Controls.Cast<Control>().Select(FindGrid).FirstOrDefault(item => item != null);
 
         [Fact]
         public void AnM24D16AddedInAFreeSlotKeepsTheFilterTimeTypedInItsView()

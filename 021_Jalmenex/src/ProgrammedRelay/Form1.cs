@@ -296,6 +296,7 @@ namespace Jalmenex.ProgrammedRelay
     /// </summary>
     internal void Save(string fileName)
     {
+      moduleHost.Commit();
       using (Stream stream = File.Create(fileName))
       {
         BinaryFormatter formatter = new BinaryFormatter();

@@ -66,30 +66,10 @@ namespace Jalmenex.ProgrammedRelay
     {
       using (Stream stream = File.OpenRead(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Settings.Default.DeviceDescription)))
         description = DeviceDescription.LoadDescription(stream, DeviceDescriptionSerializer.CreateInstance());
-      foreach (Stream stream in sourceData.GetTargets().Where(item => item != null))
-      {
-        DeviceDescription target = DeviceDescription.LoadDescription(stream, DeviceDescriptionSerializer.CreateInstance());
-        if (target.Equals(description))
-        {
-          description = target;
-          break;
-        }
-      }
-      Type[] types;
-      try
-      {
-        types = typeof(ModuleHost).Assembly.GetTypes();
-      }
-      catch (ReflectionTypeLoadException e)
-      {
-        // Под Mono нет WPF: типы на его основе не загружаются.
-        types = e.Types.Where(type => type != null).ToArray();
-      }
-      // Только классы с [Export]: члены прочих классов могут ссылаться на WPF, которого под Mono нет.
-      Composition = new CompositionContainer(new TypeCatalog(types.Where(type => type.IsDefined(typeof(ExportAttribute), false))));
-      Composition.ComposeExportedValue<IModuleHost>(this);
-      Composition.ComposeExportedValue<IDeviceModuleHost>(this);
-      Composition.ComposeExportedValue(eventAggregator);
+      List<DeviceDescription> targets = sourceData.GetTargets().Where(item => item != null)
+        .Select(stream => DeviceDescription.LoadDescription(stream, DeviceDescriptionSerializer.CreateInstance())).ToList();
+      description = targets.FirstOrDefault(target => target.Equals(description)) ?? description;
+      Compose();
 
       List<NCommand> addCommands = new List<NCommand>();
       Series200System series200 = description.DeviceFamily as Series200System;
@@ -113,16 +93,35 @@ namespace Jalmenex.ProgrammedRelay
         container.GetTreeNode().Text = inOut.Title;
         AddNode(container);
       }
-      ContainersVer2System containersVer2 = description.DeviceFamily as ContainersVer2System;
-      if (containersVer2 != null && !string.IsNullOrEmpty(containersVer2.ContainerParametersModuleName))
-      {
-        IModule module = GetExport<IModule>(containersVer2.ContainerParametersModuleName);
-        module.Initialize(this);
-        AddNode(module.CreateNodeContainer(((IModelFactory)module).CreateModel(new DeviceInstanceInfo(0, deviceUniqueId))));
-      }
+      AddContainersVer2Device(deviceContainer.GetTreeNode().Nodes);
+      foreach (DeviceDescription target in targets.Where(target => !target.Equals(description)))
+        new ModuleHost(this, target).AddContainersVer2Device(tree.Nodes);
       deviceContainer.GetTreeNode().Expand();
       foreach (IAddOnModule addOn in Composition.GetExportedValues<IAddOnModule>())
         AddCommand(addOn.GetCommand(this));
+    }
+
+    /// <summary>
+    /// Экспорты MEF сборки программы с этим рабочим местом и шиной событий.
+    /// </summary>
+    private void Compose()
+    {
+      Type[] types;
+      try
+      {
+        types = typeof(ModuleHost).Assembly.GetTypes();
+      }
+      catch (ReflectionTypeLoadException e)
+      {
+        // Под Mono нет WPF: типы на его основе не загружаются.
+        types = e.Types.Where(type => type != null).ToArray();
+      }
+      // Только классы с [Export]: члены прочих классов могут ссылаться на WPF, которого под Mono нет.
+      Composition = new CompositionContainer(new TypeCatalog(types.Where(type => type.IsDefined(typeof(ExportAttribute), false))));
+      Composition.ComposeExportedValue<IModuleHost>(this);
+      Composition.ComposeExportedValue<IDeviceModuleHost>(this);
+      Composition.ComposeExportedValue<IParametersContainerModuleHost>(this);
+      Composition.ComposeExportedValue(eventAggregator);
     }
 
     /// <summary>
