@@ -4,6 +4,13 @@ namespace Jalmenex.ProgrammableRelay
     {
         OwnerDocument = 0,
 
-        OtherDocument = 1
+        ProgrammableRelay = OwnerDocument, LocalDocument = OwnerDocument, // names 013 uses
+
+        OtherDocument = 1,
+
+        // Names 016 (screens) uses.
+        ControlElement = 2,
+
+        Own = OwnerDocument
     }
 }

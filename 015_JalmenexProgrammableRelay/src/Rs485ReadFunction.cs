@@ -8,6 +8,8 @@ namespace Jalmenex.ProgrammableRelay
         [MyDescription("No")]
         No = 0,
 
+        Coil = OxO1, Discrete = OxO2, // names 013 uses
+
         [MyDescription("ReadFunc_OxO1")]
         OxO1 = 1,
 

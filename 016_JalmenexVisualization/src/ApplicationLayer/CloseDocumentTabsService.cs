@@ -3,8 +3,10 @@ using System.Collections.Generic;
 using Nevron.Diagram;
 using Jalmenex.ExternalInterfaces;
 using Jalmenex.Visualization.ApplicationLayer;
+using Jalmenex.Visualization.ApplicationLayer.ContainersVer2;
 using Jalmenex.Visualization.Domain;
 using Jalmenex.Visualization.Presenters;
+using Jalmenex.General.Interfaces;
 
 namespace Jalmenex.Visualization.ApplicationLayer
 {
