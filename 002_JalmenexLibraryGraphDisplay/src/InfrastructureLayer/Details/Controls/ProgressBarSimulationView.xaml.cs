@@ -204,7 +204,7 @@ public class ProgressBarSimulationView : UserControl, IComponentConnector
         }
 
         this._contentLoaded = true;
-        var resourceLocator = new Uri("/Jalmenex.LibraryGraphDisplay;component/infrastructurelayer/details/controls/progressbarsimulationview.xaml", UriKind.Relative);
+        var resourceLocator = new Uri("/Jalmenex;component/infrastructurelayer/details/controls/progressbarsimulationview.xaml", UriKind.Relative);
         Application.LoadComponent(this, resourceLocator);
     }
 

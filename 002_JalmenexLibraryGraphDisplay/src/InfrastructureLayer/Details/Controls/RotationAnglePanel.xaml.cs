@@ -24,7 +24,7 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Details.Controls
             }
 
             this._contentLoaded = true;
-            var resourceLocator = new Uri("/Jalmenex.LibraryGraphDisplay;component/infrastructurelayer/details/controls/rotationanglepanel.xaml", UriKind.Relative);
+            var resourceLocator = new Uri("/Jalmenex;component/infrastructurelayer/details/controls/rotationanglepanel.xaml", UriKind.Relative);
             Application.LoadComponent(this, resourceLocator);
         }
 
