@@ -7,6 +7,7 @@ using Jalmenex.LibraryGraphDisplay.Editors.Slot;
 using Jalmenex.LibraryGraphDisplay.ExternalVariables;
 using Jalmenex.LibraryGraphDisplay.GraphicStyles;
 using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters;
+using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.Clipboard;
 using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.Interfaces;
 using Jalmenex.LibraryGraphDisplay.Persistency;
 using Jalmenex.LibraryGraphDisplay.ScreensTransitions;

@@ -7,11 +7,11 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.Serializatio
     /// </summary>
     internal interface IControlStoreModelTranslator
     {
-        StoreModels.ControlStoreModel ToStoreModel(Jalmenex.LibraryGraphDisplay.ControlModel control);
+        StoreModels.ControlStoreModel ToStoreModel(Jalmenex.LibraryGraphDisplay.Editors.ControlModel control);
 
         /// <summary>
         /// Needs the visualization root to rebind pasted data to the current project.
         /// </summary>
-        Jalmenex.LibraryGraphDisplay.ControlModel ToControlModel(StoreModels.ControlStoreModel control, IVisualizationRoot visualizationRoot);
+        Jalmenex.LibraryGraphDisplay.Editors.ControlModel ToControlModel(StoreModels.ControlStoreModel control, IVisualizationRoot visualizationRoot);
     }
 }

@@ -14,7 +14,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using static Jalmenex.LibraryGraphDisplay.Converters.ColorsConverter;
-using BasePropertyElement = Jalmenex.LibraryGraphDisplay.ControlsProperties.BasePropertyElement;
+using BasePropertyElement = Jalmenex.LibraryGraphDisplay.BasePropertyElement;
 using Messages = Jalmenex.LibraryGraphDisplay.Messages;
 using VariableType = Jalmenex.GraphicInterfaces.VariableType;
 
