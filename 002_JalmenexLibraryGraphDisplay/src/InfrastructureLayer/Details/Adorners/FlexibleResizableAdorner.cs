@@ -7,6 +7,7 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media;
 using Editor = Jalmenex.LibraryGraphDisplay.Editors.Graphic;
+using Jalmenex.LibraryGraphDisplay.Elements.Interfaces;
 using Jalmenex.LibraryGraphDisplay.Controls;
 using Jalmenex.LibraryGraphDisplay.ApplicationLayer;
 using Jalmenex.LibraryGraphDisplay.ApplicationLayer.BoundaryObjects;

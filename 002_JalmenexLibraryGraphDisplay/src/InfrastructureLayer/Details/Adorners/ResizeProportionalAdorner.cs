@@ -5,6 +5,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media;
+using Jalmenex.LibraryGraphDisplay.Elements.Interfaces;
 using Jalmenex.LibraryGraphDisplay.ApplicationLayer;
 using Jalmenex.LibraryGraphDisplay.ApplicationLayer.BoundaryObjects;
 using Jalmenex.LibraryGraphDisplay.Controls;

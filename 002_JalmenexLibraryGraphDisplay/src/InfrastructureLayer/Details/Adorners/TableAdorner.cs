@@ -7,6 +7,7 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Media;
+using Jalmenex.LibraryGraphDisplay.Elements.Interfaces;
 using Jalmenex.LibraryGraphDisplay.ApplicationLayer;
 using Jalmenex.LibraryGraphDisplay.Editors.Graphic;
 using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.Interfaces;

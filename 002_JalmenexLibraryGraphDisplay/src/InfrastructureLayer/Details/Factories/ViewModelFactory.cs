@@ -1,4 +1,5 @@
 using CommunityToolkit.Mvvm.Messaging;
+using Jalmenex.LibraryGraphDisplay.Elements.Interfaces;
 using Jalmenex.GraphicInterfaces;
 using Jalmenex.LibraryGraphDisplay.ApplicationLayer;
 using Jalmenex.LibraryGraphDisplay.ApplicationLayer.ChangePropertiesServices;

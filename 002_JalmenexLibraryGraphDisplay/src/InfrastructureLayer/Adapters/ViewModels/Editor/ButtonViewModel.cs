@@ -1,6 +1,7 @@
 using System;
 using CommunityToolkit.Mvvm.Input;
 using CommunityToolkit.Mvvm.Messaging;
+using Jalmenex.LibraryGraphDisplay.Elements.Interfaces;
 using Jalmenex.GraphicInterfaces;
 using Jalmenex.LibraryGraphDisplay.ControlsProperties;
 using Jalmenex.LibraryGraphDisplay.Converters;
