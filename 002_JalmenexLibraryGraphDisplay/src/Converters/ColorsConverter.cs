@@ -6,14 +6,14 @@ namespace Jalmenex.LibraryGraphDisplay.Converters
     /// </summary>
     public static class ColorsConverter
     {
-        public static System.Drawing.Color ToDrawingColor(long color) => System.Drawing.Color.FromArgb(unchecked((int)(uint)color));
+        public static System.Drawing.Color ToDrawingColor(this long color) => System.Drawing.Color.FromArgb(unchecked((int)(uint)color));
 
-        public static System.Windows.Media.Color ToMediaColor(long color) =>
+        public static System.Windows.Media.Color ToMediaColor(this long color) =>
             System.Windows.Media.Color.FromArgb((byte)(color >> 24), (byte)(color >> 16), (byte)(color >> 8), (byte)color);
 
-        public static long ToLong(System.Drawing.Color color) => (uint)color.ToArgb();
+        public static long ToLong(this System.Drawing.Color color) => (uint)color.ToArgb();
 
-        public static long ToLong(System.Windows.Media.Color color) =>
+        public static long ToLong(this System.Windows.Media.Color color) =>
             ((long)color.A << 24) | ((long)color.R << 16) | ((long)color.G << 8) | color.B;
     }
 }
