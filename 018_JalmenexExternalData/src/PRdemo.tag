@@ -1,6 +1,7 @@
 <?xml version="1.0" encoding="utf-8"?>
 <!-- The program's device in full: the relay that 021's settings name (DeviceDescription.xml, equal by loader
-     versions and Dev), with the input/output, screen and extension modules that the module host creates. -->
+     versions and Dev), with the input/output, screen and extension modules, the RS-485 interface and the
+     display (screen designer) that the module host creates. -->
 <DeviceDescription>
   <InputDescriptions>
     <InOutDescription>
@@ -114,6 +115,18 @@
         <HardwareDev>100501</HardwareDev>
       </DeviceModuleDescription>
     </DeviceModules>
+    <DeviceInterfaces>
+      <Rs485InterfaceDescription>
+        <Library>Jalmenex.dll</Library>
+        <ClassName>Jalmenex.InterfaceRs485.Factories.Rs485InterfaceModuleFactory</ClassName>
+        <FixedSlotNumber>1</FixedSlotNumber>
+        <HasFixedSlotNumber>true</HasFixedSlotNumber>
+        <InterfaceType>RS485</InterfaceType>
+        <Speed>4</Speed>
+        <DataBits>8</DataBits>
+        <Timeout>1000</Timeout>
+      </Rs485InterfaceDescription>
+    </DeviceInterfaces>
   </Series200System>
   <CanFilterInput>true</CanFilterInput>
   <ModulesCount>2</ModulesCount>

@@ -1,11 +1,12 @@
-namespace Jalmenex.LibraryGraphDisplay.DomainLayer.Enums;
-
-/// <summary>
-/// The device's keys that the simulator passes to a control.
-/// </summary>
-public enum Button
+namespace Jalmenex.LibraryGraphDisplay.DomainLayer.Enums
 {
-    Up,
-    Down,
-    Ok
+    /// <summary>
+    /// The role of a device button in the simulation: confirm, or move the focus up or down.
+    /// </summary>
+    public enum Button
+    {
+        Ok,
+        Up,
+        Down
+    }
 }
