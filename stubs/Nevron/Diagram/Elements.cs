@@ -317,7 +317,7 @@ namespace Nevron.Diagram
         private NPortCollection ports;
         private NLabelCollection labels;
 
-        public NPrimitiveModelCollection Primitives { get; } = new NPrimitiveModelCollection();
+        public NPrimitiveModelCollection Primitives { get; private set; } = new NPrimitiveModelCollection();
 
         public NPortCollection Ports => ports;
 
@@ -332,6 +332,16 @@ namespace Nevron.Diagram
         {
             Primitives.ParentNode = this;
             CreateShapeElements(ShapeElementsMask.All);
+        }
+
+        /// <summary>A copy draws its own copies of the primitives.</summary>
+        public override object Clone()
+        {
+            var clone = (NShape)base.Clone();
+            clone.Primitives = new NPrimitiveModelCollection { ParentNode = clone };
+            foreach (var primitive in Primitives.Nodes.OfType<NModel>())
+                clone.Primitives.AddChild((NModel)primitive.Clone());
+            return clone;
         }
 
         public void CreateShapeElements(ShapeElementsMask mask)
@@ -509,7 +519,27 @@ namespace Nevron.Diagram
     [Serializable]
     public class NStepConnector : NPathShape
     {
-        public float MiddleControlPointOffset { get; set; }
+        private float middleControlPointOffset;
+
+        /// <summary>How far from the start point the middle segment runs; a connected connector is laid out again.</summary>
+        public float MiddleControlPointOffset
+        {
+            get => middleControlPointOffset;
+            set
+            {
+                middleControlPointOffset = value;
+                if (StartPlug.InwardPort != null && EndPlug.InwardPort != null) Reflex();
+            }
+        }
+
+        public override void Reflex()
+        {
+            if (middleControlPointOffset == 0) { base.Reflex(); return; }
+            var start = StartPlug.InwardPort?.Location ?? StartPoint;
+            var end = EndPlug.InwardPort?.Location ?? EndPoint;
+            float middle = start.X + middleControlPointOffset;
+            Points = new[] { start, new NPointF(middle, start.Y), new NPointF(middle, end.Y), end };
+        }
     }
 
     [Serializable]

@@ -13,6 +13,7 @@ namespace Jalmenex.Visualization.Infrastructure.Adapters.ContainersVer2
   using Jalmenex.Visualization.ApplicationLayer.ContainersVer2;
   using Jalmenex.ExternalInterfaces;
   using Jalmenex.Visualization.Domain.ContainersVer2.Editor;
+  using Jalmenex.General;
 
   /// <summary>
   /// WPF ElementHost holding one screen editor. It forwards zoom, grid and library requests to the
@@ -63,6 +64,16 @@ namespace Jalmenex.Visualization.Infrastructure.Adapters.ContainersVer2
     public event EventHandler ScaleChanged;
 
     public event EventHandler SelectionChanged;
+
+    public event EventHandler DocumentModified;
+
+    float IVisualizationItemView.Scale => ScaleValue;
+
+    public IEnumerable<ISelectableElement> GetSelectedElements()
+    {
+      if (_editorDocument.SelectedElementProperty != null)
+        yield return _editorDocument.SelectedElementProperty;
+    }
 
     public float ScaleValue
     {

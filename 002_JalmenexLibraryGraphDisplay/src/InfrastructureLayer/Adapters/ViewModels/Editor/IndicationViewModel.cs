@@ -7,14 +7,14 @@ using Jalmenex.LibraryGraphDisplay.Controls.Adorners;
 using Jalmenex.LibraryGraphDisplay.ControlsProperties;
 using Jalmenex.LibraryGraphDisplay.DomainLayer;
 using Jalmenex.LibraryGraphDisplay.DomainLayer.Events.EventArgs;
+using Jalmenex.LibraryGraphDisplay.DomainLayer.Enums;
 using Jalmenex.LibraryGraphDisplay.Editors.Graphic;
-using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.Gradients;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using static Jalmenex.LibraryGraphDisplay.Converters.ColorsConverter;
-using BasePropertyElement = Jalmenex.LibraryGraphDisplay.ControlsProperties.BasePropertyElement;
+using BasePropertyElement = Jalmenex.LibraryGraphDisplay.BasePropertyElement;
 using Messages = Jalmenex.LibraryGraphDisplay.Messages;
 using VariableType = Jalmenex.GraphicInterfaces.VariableType;
 
