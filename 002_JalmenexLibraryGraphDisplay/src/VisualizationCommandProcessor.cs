@@ -24,6 +24,7 @@ using Jalmenex.LibraryGraphDisplay.DomainLayer.Styles;
 using Jalmenex.LibraryGraphDisplay.Classes;
 
 using GraphicScreenEditorConfiguration = Jalmenex.LibraryGraphDisplay.EditrosConfigurations.GraphicScreenEditorConfiguration;
+using RearrangeControlsService = Jalmenex.LibraryGraphDisplay.ApplicationLayer.Simulation.RearrangeControlsService;
 
 namespace Jalmenex.LibraryGraphDisplay
 {
