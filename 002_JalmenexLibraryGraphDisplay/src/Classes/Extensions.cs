@@ -1,4 +1,3 @@
-using Jalmenex.BinaryVisualizationFormat.Enums;
 using Jalmenex.DeviceContainersVer2;
 using Jalmenex.GraphicInterfaces;
 using Jalmenex.LibraryGraphDisplay.ApplicationLayer.Interfaces;
@@ -8,7 +7,6 @@ using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters;
 using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.Interfaces;
 using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Details.Facades;
 using Jalmenex.LibraryGraphDisplay.Properties;
-using Jalmenex.VisualizationContext.Messages;
 using System.Windows.Media;
 using Color = System.Windows.Media.Color;
 using Point = System.Windows.Point;
