@@ -57,6 +57,8 @@ namespace Jalmenex.ProgrammedRelay
       this.viewPanel = viewPanel;
       this.toolStrip = toolStrip;
       tree.AfterSelect += this.OnAfterSelect;
+      propertyGrid.PropertyValueChanged += (sender, e) => ShowDataError(e.ChangedItem);
+      propertyGrid.SelectedGridItemChanged += (sender, e) => ShowDataError(e.OldSelection);
     }
 
     /// <summary>
@@ -95,6 +97,7 @@ namespace Jalmenex.ProgrammedRelay
         container.GetTreeNode().Text = inOut.Title;
         if (description.OutputDescriptions.Any(output => ReferenceEquals(output, inOut)))
           AddOutputElementTypeCommand(inOut, container);
+        AddPin(module, inOut, container);
         AddNode(container);
       }
       AddContainersVer2Device(deviceContainer.GetTreeNode().Nodes);
@@ -210,6 +213,7 @@ namespace Jalmenex.ProgrammedRelay
     private void OnAfterSelect(object sender, TreeViewEventArgs e)
     {
       viewPanel.Controls.Clear();
+      SelectPin(e.Node);
       TreeNodeEx node = e.Node as TreeNodeEx;
       if (node == null || node.ParamsContainer == null)
         return;

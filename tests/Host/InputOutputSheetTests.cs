@@ -1,0 +1,56 @@
+using System.ComponentModel;
+using System.Globalization;
+using System.Windows.Forms;
+using Jalmenex.ExternalInterfaces;
+using Jalmenex.ProgrammedRelay;
+using Nevron.UI.WinForm.Controls;
+
+namespace Jalmenex.Tests.Host
+{
+    [Collection("Forms")]
+    public class InputOutputSheetTests
+    {
+        static T Find<T>(Control control) where T : Control =>
+            control as T ?? control.Controls.Cast<Control>().Select(Find<T>).FirstOrDefault(item => item != null);
+
+        [Fact]
+        public void ASelectedInputShowsItsSheetWhichRejectsAFilterOutOfRange()
+        {
+            using (var form = new Form1())
+            {
+                form.Show();
+                var input = (TreeNodeEx)((TreeNodeEx)form.deviceTree.Nodes[0]).Nodes[1];
+                form.deviceTree.SelectedNode = input;
+                var grid = Find<PropertyGrid>(form);
+                var sheet = (IDynamicElementProperties)grid.SelectedObject;
+                Assert.Same(input.ParamsContainer.GetModelInfo(), sheet.Model);
+
+                // The grid commits what the row's converter gives (the old value for 300); when the row is left, the host shows why.
+                var root = grid.SelectedGridItem;
+                while (root.Parent != null)
+                    root = root.Parent;
+                var rows = root.GridItems.Cast<GridItem>().SelectMany(category => category.GridItems.Cast<GridItem>()).ToList();
+                var filter = rows.Single(row => row.PropertyDescriptor.Name == "Filter");
+                grid.SelectedGridItem = filter;
+                filter.PropertyDescriptor.SetValue(sheet, filter.PropertyDescriptor.Converter.ConvertFrom((ITypeDescriptorContext)filter, CultureInfo.CurrentCulture, "300"));
+                string message = null;
+                var timer = new Timer { Interval = 50 };
+                timer.Tick += delegate
+                {
+                    var box = Application.OpenForms.Cast<Form>().FirstOrDefault(open => open.Modal);
+                    if (box == null)
+                        return;
+                    timer.Stop();
+                    message = Find<Label>(box).Text;
+                    box.Close();
+                };
+                timer.Start();
+                grid.SelectedGridItem = rows.First(row => row != filter);
+                timer.Dispose();
+
+                Assert.Equal(0, TypeDescriptor.GetProperties(sheet)["Filter"].GetValue(sheet));
+                Assert.Contains("255", message);
+            }
+        }
+    }
+}
