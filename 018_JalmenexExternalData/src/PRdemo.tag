@@ -162,7 +162,7 @@
   </Architecture>
   <Name>Relay-8</Name>
   <Description>Programmable relay, 8 inputs, 8 outputs, 2 extension slots</Description>
-  <LoaderDeviceVersion>257</LoaderDeviceVersion>
+  <LoaderDeviceVersion>18</LoaderDeviceVersion>
   <LoaderVersion>1</LoaderVersion>
   <StartingAddress>16384</StartingAddress>
   <FrameBlocks>16</FrameBlocks>

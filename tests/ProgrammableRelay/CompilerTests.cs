@@ -74,7 +74,7 @@ namespace Jalmenex.Tests.ProgrammableRelay
                 for (var i = 0; i < 50 && !File.Exists(Path.Combine(dir, "host")); i++)
                     Thread.Sleep(100);
                 var script = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/RelayDevice/relay_device.py");
-                relay = Start("python3", $"{script} {dir}/relay 257 1 {received}");
+                relay = Start("python3", $"{script} {dir}/relay 18 1 {received}");
                 using (var form = new Form1())
                 {
                     var description = form.MakeProgramFile(TwoChains());

@@ -11,8 +11,10 @@ using System.Windows.Forms;
 using CommandProcessor;
 using Expressions;
 using Jalmenex.ExternalInterfaces;
+using Jalmenex.ExternalData;
 using Jalmenex.ExternalInterfaces.Interfaces;
 using Jalmenex.ProgrammableRelay;
+using Jalmenex.ProgrammedRelay;
 using Moq;
 using ProgramRelayFbd.Messages;
 using ProgramRelayFbd.Messages.Events;
@@ -91,6 +93,27 @@ namespace Jalmenex.Tests.ReplicationAddOn
             Assert.Equal(new byte[] { 5 }, files.Single().Data);
             var command = Assert.IsType<global::Expressions.Commands.WriteParameterCommand>(commands.Single());
             Assert.Equal((0x1234, (ushort)7, "failed"), (command.Parameter.Hash, Convert.ToUInt16(command.Parameter.Value), command.FailureMessage));
+        }
+
+        [Fact]
+        public void BuildFromTheProgramsStartWritesTheResourcesWithTheDevicesFirmware()
+        {
+            using (var form = new Form1())
+            {
+                form.Show();
+                var host = form.moduleHost;
+                var viewModel = host.Composition.GetExportedValues<IAddOnModule>().OfType<ReplicationAddOnModule>().Single().Compose(host, out var handler);
+                viewModel.ReplicationWizardPath = _wizardPath;
+                Directory.CreateDirectory(Path.Combine(_wizardPath, "Windows"));
+                using (host.Composition.GetExportedValue<IEventAggregator>().RegisterHandler(handler))
+                    viewModel.BuildProject();
+
+                var resources = ReadResources(Path.Combine(_wizardPath, "Windows", WizardCatalogsService.ExternalResourcesFileName), viewModel);
+                var firmware = new MemoryStream();
+                new SourceData().GetFileFirmware(host.GetLoaderDeviceVersion()).CopyTo(firmware);
+                Assert.NotEmpty(firmware.ToArray());
+                Assert.Equal(firmware.ToArray(), resources["FirmwareStream"]);
+            }
         }
 
         [Fact]
