@@ -2,6 +2,7 @@ using System;
 using System.Windows.Controls;
 using Jalmenex.LibraryGraphDisplay.ControlsProperties;
 using Jalmenex.LibraryGraphDisplay.DomainLayer.Interfaces;
+using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.Editor;
 using Thickness = System.Windows.Thickness;
 
 namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.Control;

@@ -2,6 +2,7 @@ using System.ComponentModel;
 using System.Drawing;
 using CommunityToolkit.Mvvm.Input;
 using Microsoft.Xaml.Behaviors;
+using Jalmenex.GraphicInterfaces;
 using Jalmenex.LibraryGraphDisplay.Elements.Interfaces;
 using Jalmenex.LibraryGraphDisplay.ApplicationLayer.Interfaces;
 using Jalmenex.LibraryGraphDisplay.ControlsProperties;
