@@ -243,8 +243,8 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Details.Facades
         /// </summary>
         public void DisposeResources()
         {
-            Native.FreeLib(_visualizationLibraryHandle.GetHandle());
-            Native.FreeLib(_visualizationResourcesLibraryHandle.GetHandle());
+            BinaryVisualizationFormat.Native.FreeLib(_visualizationLibraryHandle.GetHandle());
+            BinaryVisualizationFormat.Native.FreeLib(_visualizationResourcesLibraryHandle.GetHandle());
         }
 
         /// <summary>
@@ -254,8 +254,8 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Details.Facades
         /// </summary>
         public void ReloadResourcesFrom(string path)
         {
-            _visualizationLibraryHandle.UpdateHandle(Native.LoadVisualizationLib(path));
-            _visualizationResourcesLibraryHandle.UpdateHandle(Native.LoadVisuResourcesLib(path));
+            _visualizationLibraryHandle.UpdateHandle(BinaryVisualizationFormat.Native.LoadVisualizationLib(path));
+            _visualizationResourcesLibraryHandle.UpdateHandle(BinaryVisualizationFormat.Native.LoadVisuResourcesLib(path));
         }
 
         /// <summary>

@@ -157,7 +157,7 @@ internal class SlotDisplayFacade : IDisplayFacade
     /// </summary>
     public void DisposeResources()
     {
-        Native.FreeLib(_visualizationLibraryHandle.GetHandle());
+        BinaryVisualizationFormat.Native.FreeLib(_visualizationLibraryHandle.GetHandle());
     }
 
     /// <summary>
@@ -166,7 +166,7 @@ internal class SlotDisplayFacade : IDisplayFacade
     /// </summary>
     public void ReloadResourcesFrom(string path)
     {
-        _visualizationLibraryHandle.UpdateHandle(Native.LoadVisualizationLib(path));
+        _visualizationLibraryHandle.UpdateHandle(BinaryVisualizationFormat.Native.LoadVisualizationLib(path));
     }
 
     /// <summary>

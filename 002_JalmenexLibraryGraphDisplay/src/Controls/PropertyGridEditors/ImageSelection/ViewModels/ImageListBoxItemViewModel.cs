@@ -24,7 +24,7 @@ namespace Jalmenex.LibraryGraphDisplay.Controls.PropertyGridEditors.ImageSelecti
         /// </summary>
         public ImageListBoxItemViewModel()
         {
-            _imageInfo = new ImageInfo(new Bitmap(ImagePreviewWidth, ImagePreviewHeight), Resources.Absent, string.Empty, Stretch.None);
+            _imageInfo = new ImageInfo(new Bitmap(ImagePreviewWidth, ImagePreviewHeight), Properties.Resources.Absent, string.Empty, Stretch.None);
             _deleteButtonVisibility = Visibility.Collapsed;
             DoubleClickCommand = new RelayCommand(OnApply);
         }
