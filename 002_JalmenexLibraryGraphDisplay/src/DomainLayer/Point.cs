@@ -1,11 +1,13 @@
+using Jalmenex.GraphicInterfaces;
+
 namespace Jalmenex.LibraryGraphDisplay.DomainLayer;
 
 /// <summary>
 /// A point of a line or polygon whose coordinates the editor and the property grid change in place;
-/// subscribers hear of each change.
+/// subscribers hear of each change. The device build writes them as <see cref="ICoordinate"/>.
 /// </summary>
 [Serializable]
-public class Point
+public class Point : ICoordinate
 {
     private double _x;
     private double _y;
