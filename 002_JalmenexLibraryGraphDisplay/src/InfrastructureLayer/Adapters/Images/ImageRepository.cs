@@ -17,12 +17,12 @@ internal sealed class ImageRepository : IImageRepository
     {
         // A repeated hash throws instead of replacing the stored asset. Callers check
         // ContainsImageByHash first.
-        var added = _imageAssets.TryAdd(image.Hash, image);
-
-        if (!added)
+        if (_imageAssets.ContainsKey(image.Hash))
         {
             throw new InvalidOperationException("Image with the same hash already exists");
         }
+
+        _imageAssets.Add(image.Hash, image);
     }
 
     public ImageAsset LoadImageByHash(string hash)

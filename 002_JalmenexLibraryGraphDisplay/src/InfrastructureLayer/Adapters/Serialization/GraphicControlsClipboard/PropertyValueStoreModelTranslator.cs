@@ -11,6 +11,7 @@ using Jalmenex.LibraryGraphDisplay.Models;
 using Jalmenex.LibraryGraphDisplay.DeviceActions;
 using Jalmenex.LibraryGraphDisplay.ExternalVariables;
 using Jalmenex.LibraryGraphDisplay.ScreensTransitions;
+using DeviceAction = Jalmenex.LibraryGraphDisplay.DeviceActions.DeviceAction;
 
 namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.Serialization.GraphicControlsClipboard;
 

@@ -229,7 +229,7 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.S
         /// <param name="propertyName">Имя свойства представления управляющего элемента.</param>
         /// <param name="defaultValue">Значение по умолчанию.</param>
         /// <returns>Значение свойства.</returns>
-        protected long FindLongValue(string propertyName, long defaultValue)
+        protected long FindLongValue(string propertyName, long defaultValue = 0)
         {
             var property = FindPropertyViewModel<LongStylePropertyViewModel>(propertyName);
 
@@ -243,7 +243,7 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.S
         /// <param name="propertyName">Имя свойства представления управляющего элемента.</param>
         /// <param name="defaultValue">Значение по умолчанию.</param>
         /// <returns>Значение свойства.</returns>
-        protected bool FindBooleanValue(string propertyName, bool defaultValue)
+        protected bool FindBooleanValue(string propertyName, bool defaultValue = false)
         {
             var property = FindPropertyViewModel<BooleanStylePropertyViewModel>(propertyName);
 

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Media;
+using Jalmenex.LibraryGraphDisplay.Converters;
 using Jalmenex.LibraryGraphDisplay.DomainLayer.Enums;
 using Jalmenex.LibraryGraphDisplay.Properties;
 

@@ -1,3 +1,4 @@
+using Jalmenex.LibraryGraphDisplay.Converters;
 using Jalmenex.LibraryGraphDisplay.DomainLayer.Enums;
 using Jalmenex.LibraryGraphDisplay.Properties;
 using System.Collections.Generic;
