@@ -11,6 +11,10 @@ namespace Jalmenex.LibraryGraphDisplay.Converters
         public static System.Windows.Media.Color ToMediaColor(this long color) =>
             System.Windows.Media.Color.FromArgb((byte)(color >> 24), (byte)(color >> 16), (byte)(color >> 8), (byte)color);
 
+        public static System.Drawing.Color ToDrawingColor(this System.Windows.Media.Color color) => color.ToLong().ToDrawingColor();
+
+        public static System.Windows.Media.Color ToMediaColor(this System.Drawing.Color color) => color.ToLong().ToMediaColor();
+
         public static long ToLong(this System.Drawing.Color color) => (uint)color.ToArgb();
 
         public static long ToLong(this System.Windows.Media.Color color) =>

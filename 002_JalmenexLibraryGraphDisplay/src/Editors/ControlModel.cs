@@ -21,6 +21,7 @@ namespace Jalmenex.LibraryGraphDisplay.Editors
         protected readonly string _type;
         protected readonly string _title;
         protected readonly PropertyCollection _propList;
+        private readonly HashSet<string> _collapsedProperties = new HashSet<string>();
 
         protected ControlModel(string type, string title, IEnumerable<PropertyElementFactory> properties)
             : this(type, title, new PropertyCollection(properties.Select(item => item.Create())))
@@ -62,6 +63,29 @@ namespace Jalmenex.LibraryGraphDisplay.Editors
         public BasePropertyElement GetProperty(string name) => _propList.FirstOrDefault(property => property.Name == name);
 
         public BasePropertyElement TryGetProperty(string name) => GetProperty(name);
+
+        public T GetProperty<T>(string name) where T : BasePropertyElement => (T)GetProperty(name);
+
+        /// <summary>
+        /// Hides a property of the control from the property grid until ShowProperty.
+        /// </summary>
+        public void CollapseProperty(BasePropertyElement property)
+        {
+            if (property != null && _collapsedProperties.Add(property.Name))
+            {
+                OnPropertyChanged(property.Name);
+            }
+        }
+
+        public void ShowProperty(BasePropertyElement property)
+        {
+            if (property != null && _collapsedProperties.Remove(property.Name))
+            {
+                OnPropertyChanged(property.Name);
+            }
+        }
+
+        public bool IsPropertyCollapsed(string name) => _collapsedProperties.Contains(name);
 
         public void VerifyValue(ref object value, IPropertyValidator validator)
         {

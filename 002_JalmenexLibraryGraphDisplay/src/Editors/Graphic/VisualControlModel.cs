@@ -53,6 +53,20 @@ namespace Jalmenex.LibraryGraphDisplay.Editors.Graphic
         {
         }
 
+        public string UserName
+        {
+            get => Title;
+            set => GetProperty(UserNameProperty).Value = value;
+        }
+
+        public void Resize(double x, double y, double width, double height)
+        {
+            CoordinateX = x;
+            CoordinateY = y;
+            Width = (uint)width;
+            Height = (uint)height;
+        }
+
         public double CoordinateX
         {
             get => Convert.ToDouble(GetProperty(nameof(CoordinateX))?.Value ?? 0);

@@ -13,4 +13,6 @@ public class ScreenToTransitionViewModel
     }
 
     public IScreenTreeNodeModel Screen { get; }
+
+    public string Name => Screen?.Title ?? string.Empty;
 }

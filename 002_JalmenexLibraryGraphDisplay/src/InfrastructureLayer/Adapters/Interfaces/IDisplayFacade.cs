@@ -5,6 +5,8 @@ using Jalmenex.LibraryGraphDisplay.Compilation;
 using Jalmenex.LibraryGraphDisplay.Editors;
 using Jalmenex.LibraryGraphDisplay.ExternalVariables;
 using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.Clipboard;
+using Jalmenex.LibraryGraphDisplay.Classes;
+using Jalmenex.LibraryGraphDisplay.Interfaces;
 using Jalmenex.LibraryGraphDisplay.Persistency;
 using Jalmenex.LibraryGraphDisplay.ScreensTransitions;
 

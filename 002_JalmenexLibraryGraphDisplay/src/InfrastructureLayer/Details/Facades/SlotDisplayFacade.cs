@@ -14,6 +14,8 @@ using Jalmenex.LibraryGraphDisplay.Factories;
 using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.Clipboard;
 using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.Interfaces;
 using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Details.Factories;
+using Jalmenex.LibraryGraphDisplay.Classes;
+using Jalmenex.LibraryGraphDisplay.Interfaces;
 using Jalmenex.LibraryGraphDisplay.Persistency;
 using Jalmenex.LibraryGraphDisplay.ScreensTransitions;
 using Jalmenex.GraphicInterfaces;

@@ -9,6 +9,8 @@ using Jalmenex.LibraryGraphDisplay.GraphicStyles;
 using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters;
 using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.Clipboard;
 using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.Interfaces;
+using Jalmenex.LibraryGraphDisplay.Classes;
+using Jalmenex.LibraryGraphDisplay.Interfaces;
 using Jalmenex.LibraryGraphDisplay.Persistency;
 using Jalmenex.LibraryGraphDisplay.ScreensTransitions;
 

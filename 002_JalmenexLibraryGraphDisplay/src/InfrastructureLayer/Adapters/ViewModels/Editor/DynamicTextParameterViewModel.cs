@@ -47,7 +47,7 @@ internal sealed class DynamicTextParameterViewModel : BaseParameterViewModel
     /// </summary>
     public double ArrowScale => this.FontSize / this.DefaultFontSize;
 
-    private double DefaultFontSize => (int) Enum.GetValues<DefaultFontsSizes>().First();
+    private double DefaultFontSize => (int) Enum.GetValues(typeof(DefaultFontsSizes)).Cast<DefaultFontsSizes>().First();
     
     /// <summary>
     /// The cast throws unless the property holds a bool. The arrow shows only when the element is
