@@ -117,7 +117,8 @@
       <Rs485InterfaceDescription>
         <Library>Jalmenex.dll</Library>
         <ClassName>Jalmenex.InterfaceRs485.Factories.Rs485InterfaceModuleFactory</ClassName>
-        <FixedSlotNumber>1</FixedSlotNumber>
+        <ModelFactory>Jalmenex.InterfaceRs485.Factories.InterfaceRs485ModelFactory</ModelFactory>
+        <FixedSlotNumber>0</FixedSlotNumber>
         <HasFixedSlotNumber>true</HasFixedSlotNumber>
         <InterfaceType>RS485</InterfaceType>
         <Speed>4</Speed>
@@ -128,6 +129,7 @@
   </Series200System>
   <CanFilterInput>true</CanFilterInput>
   <ModulesCount>2</ModulesCount>
+  <SlotCount>1</SlotCount>
   <Architecture>
     <Id>ARM</Id>
     <Alignment>4</Alignment>

@@ -9,6 +9,7 @@ using Jalmenex.DeviceModules.Models;
 using Jalmenex.DeviceModules.Views;
 using Jalmenex.ExternalInterfaces;
 using Jalmenex.InputOutputModule.Models;
+using Jalmenex.InterfaceRs485.Models;
 using Jalmenex.ProgrammedRelay;
 using Jalmenex.SymbolScreen.Enums;
 using Jalmenex.SymbolScreen.Models;
@@ -34,6 +35,10 @@ namespace Jalmenex.Tests.Host
                 var input = (TreeNodeEx)device.Nodes[1];
                 Assert.Equal("I1", input.Text);
                 Assert.IsType<DiscreteInputModel>(input.ParamsContainer.GetModelInfo());
+                // The RS-485 interface the description names, with the relay itself as its device.
+                var rs485 = (TreeNodeEx)device.Nodes[17];
+                Assert.IsType<InterfaceRs485Model>(rs485.ParamsContainer.GetModelInfo());
+                Assert.Single(rs485.Nodes);
 
                 form.deviceTree.SelectedNode = screen;
                 Assert.Same(screen.ParamsContainer.Content, form.devicePanel.Controls[0]);
@@ -72,8 +77,8 @@ namespace Jalmenex.Tests.Host
                 device.ContextCommands[0].PerformClick();
                 device.ContextCommands[1].PerformClick();
                 // The description allows two modules; the second M24D16 takes slot 2.
-                Assert.Equal(19, device.Nodes.Count);
-                var node = (TreeNodeEx)device.Nodes[18];
+                Assert.Equal(20, device.Nodes.Count);
+                var node = (TreeNodeEx)device.Nodes[19];
                 var model = (M24D16Model)node.ParamsContainer.GetModelInfo();
                 Assert.Equal(2u, model.SlotNumber);
 
@@ -84,7 +89,7 @@ namespace Jalmenex.Tests.Host
 
                 // The module's toolbar removes it, and its slot is free again.
                 ((M24D16View)node.ParamsContainer.Content).ToolBarCommands[0].PerformClick();
-                Assert.Equal(18, device.Nodes.Count);
+                Assert.Equal(19, device.Nodes.Count);
                 Assert.Equal(2u, form.moduleHost.GetFreeSlotNumber());
             }
         }

@@ -97,6 +97,7 @@ namespace Jalmenex.ProgrammedRelay
           AddOutputElementTypeCommand(inOut, container);
         AddNode(container);
       }
+      AddInterfaces();
       AddContainersVer2Device(deviceContainer.GetTreeNode().Nodes);
       foreach (DeviceDescription target in targets.Where(target => !target.Equals(description)))
         new ModuleHost(this, target).AddContainersVer2Device(tree.Nodes);
