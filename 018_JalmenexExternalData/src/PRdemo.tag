@@ -154,6 +154,28 @@
         <StorageType>Temporal</StorageType>
       </StorageDescription>
       <StorageDescription>
+        <Address>1024</Address>
+        <Size>64</Size>
+        <StorageType>NetInput</StorageType>
+        <ModbusValues>
+          <AddressOutside>
+            <AddressRegister>512</AddressRegister>
+            <Count>32</Count>
+          </AddressOutside>
+        </ModbusValues>
+      </StorageDescription>
+      <StorageDescription>
+        <Address>1088</Address>
+        <Size>64</Size>
+        <StorageType>NetOutput</StorageType>
+        <ModbusValues>
+          <AddressOutside>
+            <AddressRegister>544</AddressRegister>
+            <Count>32</Count>
+          </AddressOutside>
+        </ModbusValues>
+      </StorageDescription>
+      <StorageDescription>
         <Address>16384</Address>
         <Size>16384</Size>
         <StorageType>Constant</StorageType>

@@ -10,6 +10,7 @@ using Jalmenex.DeviceModules.Views;
 using Jalmenex.ExternalInterfaces;
 using Jalmenex.InputOutputModule.Models;
 using Jalmenex.InterfaceRs485.Models;
+using Jalmenex.InterfaceRs485.Views;
 using Jalmenex.ProgrammedRelay;
 using Jalmenex.SymbolScreen.Enums;
 using Jalmenex.SymbolScreen.Models;
@@ -42,6 +43,20 @@ namespace Jalmenex.Tests.Host
 
                 form.deviceTree.SelectedNode = screen;
                 Assert.Same(screen.ParamsContainer.Content, form.devicePanel.Controls[0]);
+            }
+        }
+
+        [Fact]
+        public void AVariableOfTheRelayOnItsInterfaceTakesTheFirstRegisterItsOtherVariablesLeaveFree()
+        {
+            using (var form = new Form1())
+            {
+                form.Show();
+                var rs485 = (TreeNodeEx)((TreeNodeEx)form.deviceTree.Nodes[0]).Nodes[17];
+                var relay = ((Rs485BaseDeviceView)((TreeNodeEx)rs485.Nodes[0]).ParamsContainer).Presenter;
+                var first = relay.AddVariable();
+                var second = relay.AddVariable();
+                Assert.Equal(new uint[] { 0, (uint)first.GetRegisterCount() }, new[] { first.Register, second.Register });
             }
         }
 
