@@ -88,6 +88,8 @@
     </InOutDescription>
   </OutputDescriptions>
   <Series200System>
+    <ResourceVisualObjects>Jalmenex.Visualization.VisualObjects200.xml</ResourceVisualObjects>
+    <VersionContainers>1</VersionContainers>
     <DeviceScreens>
       <DeviceScreenDescription>
         <Library>Jalmenex</Library>
