@@ -16,7 +16,6 @@ namespace Jalmenex.ProgrammedRelay
   /// </summary>
   internal sealed partial class ModuleHost : IModuleInterfaceHost, IVariableCollectionController
   {
-    private readonly Managers.CommandManager commandManager = new Managers.CommandManager();
     private readonly List<IModelInfo> interfaceModels = new List<IModelInfo>();
 
     /// <summary>
@@ -71,11 +70,6 @@ namespace Jalmenex.ProgrammedRelay
     public IVariableCollectionController GetVariableCollectionController()
     {
       return this;
-    }
-
-    public Managers.CommandManager GetCommandManager()
-    {
-      return commandManager;
     }
 
     /// <summary>
