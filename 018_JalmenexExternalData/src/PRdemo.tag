@@ -119,7 +119,8 @@
       <Rs485InterfaceDescription>
         <Library>Jalmenex.dll</Library>
         <ClassName>Jalmenex.InterfaceRs485.Factories.Rs485InterfaceModuleFactory</ClassName>
-        <FixedSlotNumber>1</FixedSlotNumber>
+        <ModelFactory>Jalmenex.InterfaceRs485.Factories.InterfaceRs485ModelFactory</ModelFactory>
+        <FixedSlotNumber>0</FixedSlotNumber>
         <HasFixedSlotNumber>true</HasFixedSlotNumber>
         <InterfaceType>RS485</InterfaceType>
         <Speed>4</Speed>
@@ -130,6 +131,7 @@
   </Series200System>
   <CanFilterInput>true</CanFilterInput>
   <ModulesCount>2</ModulesCount>
+  <SlotCount>1</SlotCount>
   <Architecture>
     <Id>ARM</Id>
     <Alignment>4</Alignment>
@@ -152,6 +154,28 @@
         <Address>512</Address>
         <Size>512</Size>
         <StorageType>Temporal</StorageType>
+      </StorageDescription>
+      <StorageDescription>
+        <Address>1024</Address>
+        <Size>64</Size>
+        <StorageType>NetInput</StorageType>
+        <ModbusValues>
+          <AddressOutside>
+            <AddressRegister>512</AddressRegister>
+            <Count>32</Count>
+          </AddressOutside>
+        </ModbusValues>
+      </StorageDescription>
+      <StorageDescription>
+        <Address>1088</Address>
+        <Size>64</Size>
+        <StorageType>NetOutput</StorageType>
+        <ModbusValues>
+          <AddressOutside>
+            <AddressRegister>544</AddressRegister>
+            <Count>32</Count>
+          </AddressOutside>
+        </ModbusValues>
       </StorageDescription>
       <StorageDescription>
         <Address>16384</Address>

@@ -100,6 +100,7 @@ namespace Jalmenex.ProgrammedRelay
         AddPin(module, inOut, container);
         AddNode(container);
       }
+      AddInterfaces();
       AddContainersVer2Device(deviceContainer.GetTreeNode().Nodes);
       foreach (DeviceDescription target in targets.Where(target => !target.Equals(description)))
         new ModuleHost(this, target).AddContainersVer2Device(tree.Nodes);
