@@ -55,5 +55,27 @@ namespace Jalmenex.GraphicInterfaces
         /// Уменьшение переменной.
         /// </summary>
         Minus = 0x40,
+
+        /// <summary>
+        /// Имена тех же действий в модуле отображения (002).
+        /// </summary>
+        UserScreen = ScreenTransition, ShowScreen = ScreenTransition, OpenScreen = ScreenTransition,
+        GoToScreen = ScreenTransition, InvokeTransition = ScreenTransition,
+        VariableSetTrue = SetToTrue, ActivatePositive = SetToTrue, ShortPressed = SetToTrue, ChangeValue = SetToTrue,
+        VariableSetFalse = SetToFalse, ActivateNegative = SetToFalse, ShortPressedNegative = SetToFalse, ConditionalChange = SetToFalse,
+        VariableInvert = InvertValue, SetIndicatedValueToOpposite = InvertValue, ShortPressedContrary = InvertValue,
+        ToggleValue = InvertValue, VariableBooleanChange = InvertValue, EditVariable = InvertValue,
+        HoldTrueWhenActive = KeepTrueWhenActive, KeepPositiveWhileKeyIsPressed = KeepTrueWhenActive,
+        LongPressed = KeepTrueWhenActive, Pressing = KeepTrueWhenActive,
+        VariableActions = VariableManipulation, WriteVariable = VariableManipulation, ReadVariable = VariableManipulation,
+        WriteAction = VariableManipulation,
+
+        /// <summary>
+        /// Нет действия; управление процессом, перенапряжение, искробезопасность.
+        /// </summary>
+        Default = 0,
+        ProcessControlAction = 0x80,
+        OverVoltage = 0x100,
+        IntrinsicSafety = 0x200,
     }
 }

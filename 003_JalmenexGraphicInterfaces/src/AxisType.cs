@@ -25,5 +25,11 @@ namespace Jalmenex.GraphicInterfaces
         /// Ось с диапазоном значений (ось Y).
         /// </summary>
         Stepped = Y,
+
+        /// <summary>
+        /// Имена тех же осей в модуле отображения (002).
+        /// </summary>
+        Horizontal = X, XAxis = X,
+        Vertical = Y, YAxis = Y,
     }
 }

@@ -3,12 +3,15 @@ namespace Jalmenex.GraphicInterfaces
     /// <summary>
     /// Названия типов устройств.
     /// </summary>
-    public static class DisplayTypes
+    public enum DisplayTypes
     {
         /// <summary>
-        /// Values are compiled into calling code, so changing one needs dependents rebuilt.
+        /// The names are the device type names (nameof gives the text); Graphic and Slot are the
+        /// names the display module (002) uses.
         /// </summary>
-        public const string SlotDisplay = "SlotDisplay";
-        public const string GraphicDisplayLowResources = "GraphicDisplayLowResources";
+        SlotDisplay,
+        GraphicDisplayLowResources,
+        Slot = SlotDisplay,
+        Graphic = GraphicDisplayLowResources,
     }
 }

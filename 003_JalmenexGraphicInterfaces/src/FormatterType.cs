@@ -42,6 +42,12 @@ namespace Jalmenex.GraphicInterfaces {
         /// <summary>
         /// Формат Pkhmi.
         /// </summary>
-        Pkhmi = 7
+        Pkhmi = 7,
+
+        /// <summary>
+        /// Тип переменной; ссылка на переменную.
+        /// </summary>
+        Float = 8,
+        Variable = 9
     }
 }

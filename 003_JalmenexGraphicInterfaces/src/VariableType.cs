@@ -37,17 +37,17 @@ namespace Jalmenex.GraphicInterfaces
         /// Names of the same types used by the visualization format (011), and the property value
         /// types it writes.
         /// </summary>
-        [System.ComponentModel.Browsable(false)]
+        [System.ComponentModel.Browsable(false), LocalizableDescription("BooleanVariableTypeName")]
         Bit = Boolean,
         [System.ComponentModel.Browsable(false)]
         Int16 = Short,
         [System.ComponentModel.Browsable(false)]
         I16 = Short,
-        [System.ComponentModel.Browsable(false)]
+        [System.ComponentModel.Browsable(false), LocalizableDescription("LongVariableTypeName")]
         Int32 = Integer,
-        [System.ComponentModel.Browsable(false)]
+        [System.ComponentModel.Browsable(false), LocalizableDescription("LongVariableTypeName")]
         I32 = Integer,
-        [System.ComponentModel.Browsable(false)]
+        [System.ComponentModel.Browsable(false), LocalizableDescription("FloatVariableTypeName")]
         Real = Float,
         [System.ComponentModel.Browsable(false)]
         Uint8 = Byte,
@@ -65,5 +65,42 @@ namespace Jalmenex.GraphicInterfaces
         Text = String,
         [System.ComponentModel.Browsable(false)]
         Composite = 0x400,
+
+        /// <summary>
+        /// Names of the same types in the display module (002) and the program's variables.
+        /// </summary>
+        [System.ComponentModel.Browsable(false), LocalizableDescription("BooleanVariableTypeName")] Logic = Boolean,
+        [System.ComponentModel.Browsable(false), LocalizableDescription("BooleanVariableTypeName")] Logical = Boolean,
+        [System.ComponentModel.Browsable(false), LocalizableDescription("BooleanVariableTypeName")] B = Boolean,
+        [System.ComponentModel.Browsable(false), LocalizableDescription("BooleanVariableTypeName")] ExternalBool = Boolean,
+        [System.ComponentModel.Browsable(false), LocalizableDescription("LongVariableTypeName")] Int = Integer,
+        [System.ComponentModel.Browsable(false), LocalizableDescription("LongVariableTypeName")] INT = Integer,
+        [System.ComponentModel.Browsable(false), LocalizableDescription("LongVariableTypeName")] TypeInt32 = Integer,
+        [System.ComponentModel.Browsable(false), LocalizableDescription("LongVariableTypeName")] Integer32 = Integer,
+        [System.ComponentModel.Browsable(false), LocalizableDescription("LongVariableTypeName")] BaseInteger = Integer,
+        [System.ComponentModel.Browsable(false), LocalizableDescription("LongVariableTypeName")] ExternalDInt = Integer,
+        [System.ComponentModel.Browsable(false), LocalizableDescription("LongVariableTypeName")] Long = Integer,
+        [System.ComponentModel.Browsable(false), LocalizableDescription("LongVariableTypeName")] Word = Integer,
+        [System.ComponentModel.Browsable(false), LocalizableDescription("FloatVariableTypeName")] RealSingle = Float,
+        [System.ComponentModel.Browsable(false), LocalizableDescription("FloatVariableTypeName")] TypeDouble = Float,
+        [System.ComponentModel.Browsable(false), LocalizableDescription("FloatVariableTypeName")] FloatingPoint = Float,
+        [System.ComponentModel.Browsable(false), LocalizableDescription("FloatVariableTypeName")] Single = Float,
+        [System.ComponentModel.Browsable(false), LocalizableDescription("FloatVariableTypeName")] SqlInt64 = Float,
+        [System.ComponentModel.Browsable(false), LocalizableDescription("FloatVariableTypeName")] MachineDependentType = Float,
+        [System.ComponentModel.Browsable(false)] Uint = UInt16,
+        [System.ComponentModel.Browsable(false)] ULong = UInt32,
+        [System.ComponentModel.Browsable(false)] Analog = Numerical,
+
+        /// <summary>
+        /// Constant, text label, device button, image, user page variable, parameter string list,
+        /// and a type that the element's variable determines.
+        /// </summary>
+        [System.ComponentModel.Browsable(false)] Constant = 0x800,
+        [System.ComponentModel.Browsable(false)] Label = 0x1000,
+        [System.ComponentModel.Browsable(false)] HardwareButton = 0x2000,
+        [System.ComponentModel.Browsable(false)] Image = 0x4000,
+        [System.ComponentModel.Browsable(false)] UserPageVariable = 0x8000,
+        [System.ComponentModel.Browsable(false)] ParamType_4 = 0x10000,
+        [System.ComponentModel.Browsable(false)] SelfDetermined = 0x20000,
     }
 }

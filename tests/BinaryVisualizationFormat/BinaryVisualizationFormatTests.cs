@@ -23,7 +23,7 @@ namespace Jalmenex.Tests.BinaryVisualizationFormat
         }
 
         static readonly string LibraryPath = AppDomain.CurrentDomain.BaseDirectory;
-        static readonly VisualizationTypesRepository Types = new VisualizationTypesRepository(DisplayTypes.GraphicDisplayLowResources, new ReadObjectIdsService());
+        static readonly VisualizationTypesRepository Types = new VisualizationTypesRepository(nameof(DisplayTypes.GraphicDisplayLowResources), new ReadObjectIdsService());
 
         // Two screens; the first shows a label bound to one variable.
         static Root CreateRoot()

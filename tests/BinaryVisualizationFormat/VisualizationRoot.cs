@@ -84,7 +84,7 @@ namespace Jalmenex.Tests.BinaryVisualizationFormat
         public string VisualizationContainerPath => "Container.exp";
         public System.Text.Encoding Encoding => System.Text.Encoding.UTF8;
         public int Version => 2;
-        public string DisplayType => DisplayTypes.GraphicDisplayLowResources;
+        public string DisplayType => nameof(DisplayTypes.GraphicDisplayLowResources);
     }
 
     class Theme : IReadOnlyTheme
