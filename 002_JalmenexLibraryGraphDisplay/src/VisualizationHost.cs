@@ -52,33 +52,33 @@ namespace Jalmenex.LibraryGraphDisplay
 
             // Handlers receive the recipient as r instead of capturing this. All registrations
             // share this recipient, so each message type may be registered only once here.
-            messenger.Register<ControlUserNameChangedMessage>(this, (r, m) => r.OnControlNameChanged(m));
-            messenger.Register<ScreenNameChangeMessage>(this, (r, m) => r.OnScreenNameChanged(m));
-            messenger.Register<GroupNameChangeMessage>(this, (r, m) => r.OnGroupNameChanged(m));
+            messenger.Register<VisualizationHost, ControlUserNameChangedMessage>(this, (r, m) => r.OnControlNameChanged(m));
+            messenger.Register<VisualizationHost, ScreenNameChangeMessage>(this, (r, m) => r.OnScreenNameChanged(m));
+            messenger.Register<VisualizationHost, GroupNameChangeMessage>(this, (r, m) => r.OnGroupNameChanged(m));
 
             // These messages only mark the visualization as modified, with the default
             // affectsProgram of true.
-            messenger.Register<PointCollectionChangedMessage>(this, (r, m) => r.NotifyOnVisualizationChanges());
-            messenger.Register<DynamicStringCollectionChangedMessage>(this, (r, m) => r.NotifyOnVisualizationChanges());
-            messenger.Register<ColorGroupCollectionChangedMessage>(this, (r, m) => r.NotifyOnVisualizationChanges());
-            messenger.Register<TextChangedMessage>(this, (r, m) => r.NotifyOnVisualizationChanges());
+            messenger.Register<VisualizationHost, PointCollectionChangedMessage>(this, (r, m) => r.NotifyOnVisualizationChanges());
+            messenger.Register<VisualizationHost, DynamicStringCollectionChangedMessage>(this, (r, m) => r.NotifyOnVisualizationChanges());
+            messenger.Register<VisualizationHost, ColorGroupCollectionChangedMessage>(this, (r, m) => r.NotifyOnVisualizationChanges());
+            messenger.Register<VisualizationHost, TextChangedMessage>(this, (r, m) => r.NotifyOnVisualizationChanges());
 
-            messenger.Register<MenuElementsCollectionChangedMessage>(this, (r, m) => r.NotifyOnVisualizationChanges());
-            messenger.Register<ParameterCollectionChangedMessage>(this, (r, m) => r.NotifyOnVisualizationChanges());
+            messenger.Register<VisualizationHost, MenuElementsCollectionChangedMessage>(this, (r, m) => r.NotifyOnVisualizationChanges());
+            messenger.Register<VisualizationHost, ParameterCollectionChangedMessage>(this, (r, m) => r.NotifyOnVisualizationChanges());
 
-            messenger.Register<BackgroundWorkModeChangedMessage>(this, (r, m) => r.NotifyOnVisualizationChanges());
-            messenger.Register<PollingParametersChangedMessage>(this, (r, m) => r.NotifyOnVisualizationChanges());
+            messenger.Register<VisualizationHost, BackgroundWorkModeChangedMessage>(this, (r, m) => r.NotifyOnVisualizationChanges());
+            messenger.Register<VisualizationHost, PollingParametersChangedMessage>(this, (r, m) => r.NotifyOnVisualizationChanges());
 
             // Focus border, screen background and tree description changes pass affectsProgram
             // false, unlike the registrations above.
-            messenger.Register<FocusBorderThicknessChangedMessage>(this, (r, m) => r.NotifyOnVisualizationChanges(false));
-            messenger.Register<FocusBorderColorChangedMessage>(this, (r, m) => r.NotifyOnVisualizationChanges(false));
+            messenger.Register<VisualizationHost, FocusBorderThicknessChangedMessage>(this, (r, m) => r.NotifyOnVisualizationChanges(false));
+            messenger.Register<VisualizationHost, FocusBorderColorChangedMessage>(this, (r, m) => r.NotifyOnVisualizationChanges(false));
 
-            messenger.Register<ScreenBackgroundColorChangedMessage>(this, (r, m) => r.NotifyOnVisualizationChanges(false));
+            messenger.Register<VisualizationHost, ScreenBackgroundColorChangedMessage>(this, (r, m) => r.NotifyOnVisualizationChanges(false));
 
-            messenger.Register<TreeNodeDescriptionChangedMessage>(this, (r,m) => r.NotifyOnVisualizationChanges(false));
+            messenger.Register<VisualizationHost, TreeNodeDescriptionChangedMessage>(this, (r, m) => r.NotifyOnVisualizationChanges(false));
 
-            messenger.Register<StyleModifiedMessage>(this, (r, m) => r.NotifyOnVisualizationChanges());
+            messenger.Register<VisualizationHost, StyleModifiedMessage>(this, (r, m) => r.NotifyOnVisualizationChanges());
 
             DevicePackageLocation = devicePackageLocation;
         }

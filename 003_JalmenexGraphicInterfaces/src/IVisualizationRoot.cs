@@ -23,6 +23,8 @@ namespace Jalmenex.GraphicInterfaces
         /// </summary>
         IEnumerable<IScreenTreeNodeModel> UserScreenNodes { get; }
 
+        IEnumerable<IEditableTreeNodeModel> ScreenNodes { get; }
+
         /// <summary>
         /// Группы экранов.
         /// </summary>

@@ -66,6 +66,7 @@ namespace Jalmenex.Tests.BinaryVisualizationFormat
         public IEnumerable<IUserGraphicScreen> UserScreens { get; }
         public IEnumerable<IGraphicScreen> SystemScreens => new IGraphicScreen[0];
         public IEnumerable<IScreenTreeNodeModel> UserScreenNodes => null;
+        public IEnumerable<IEditableTreeNodeModel> ScreenNodes => null;
         public IEnumerable<ITreeNode> ScreenGroups => null;
         public IEnumerable<int> ColorEditorCustomColors { get; set; }
         public IScreenTreeNodeModel GetScreenWithControl(Guid controlId) => null;

@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 using Jalmenex.General.Interfaces;
-using Jalmenex.ProgrammableRelayGeneral.Interfaces;
 
 namespace Jalmenex.LibraryGraphDisplay.Interfaces
 {

@@ -6,7 +6,6 @@ using Jalmenex.LibraryGraphDisplay.Editors.Graphic;
 using Jalmenex.LibraryGraphDisplay.ExternalVariables;
 using Jalmenex.LibraryGraphDisplay.GraphicStyles;
 using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Details;
-using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Persistency;
 using Jalmenex.LibraryGraphDisplay.Persistency;
 using Jalmenex.LibraryGraphDisplay.ScreensTransitions;
 using Jalmenex.LibraryGraphDisplay.Tree.Commands;

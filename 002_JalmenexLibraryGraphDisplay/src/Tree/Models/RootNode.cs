@@ -12,6 +12,7 @@ using Jalmenex.LibraryGraphDisplay.DomainLayer.Enums;
 using Jalmenex.LibraryGraphDisplay.GraphicStyles;
 using Jalmenex.LibraryGraphDisplay.Messages;
 using Jalmenex.LibraryGraphDisplay.Properties;
+using ITheme = Jalmenex.LibraryGraphDisplay.GraphicStyles.ITheme;
 
 namespace Jalmenex.LibraryGraphDisplay.Tree.Models;
 
