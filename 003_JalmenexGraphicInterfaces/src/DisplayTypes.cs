@@ -3,15 +3,12 @@ namespace Jalmenex.GraphicInterfaces
     /// <summary>
     /// Названия типов устройств.
     /// </summary>
-    public enum DisplayTypes
+    public static class DisplayTypes
     {
         /// <summary>
-        /// The names are the device type names (nameof gives the text); Graphic and Slot are the
-        /// names the display module (002) uses.
+        /// Values are compiled into calling code, so changing one needs dependents rebuilt.
         /// </summary>
-        SlotDisplay,
-        GraphicDisplayLowResources,
-        Slot = SlotDisplay,
-        Graphic = GraphicDisplayLowResources,
+        public const string SlotDisplay = "SlotDisplay";
+        public const string GraphicDisplayLowResources = "GraphicDisplayLowResources";
     }
 }
