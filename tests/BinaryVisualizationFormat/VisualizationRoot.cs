@@ -66,6 +66,7 @@ namespace Jalmenex.Tests.BinaryVisualizationFormat
         public IEnumerable<IUserGraphicScreen> UserScreens { get; }
         public IEnumerable<IGraphicScreen> SystemScreens => new IGraphicScreen[0];
         public IEnumerable<IScreenTreeNodeModel> UserScreenNodes => null;
+        public IEnumerable<IEditableTreeNodeModel> ScreenNodes => null;
         public IEnumerable<ITreeNode> ScreenGroups => null;
         public IEnumerable<int> ColorEditorCustomColors { get; set; }
         public IScreenTreeNodeModel GetScreenWithControl(Guid controlId) => null;
@@ -84,7 +85,7 @@ namespace Jalmenex.Tests.BinaryVisualizationFormat
         public string VisualizationContainerPath => "Container.exp";
         public System.Text.Encoding Encoding => System.Text.Encoding.UTF8;
         public int Version => 2;
-        public string DisplayType => DisplayTypes.GraphicDisplayLowResources;
+        public string DisplayType => nameof(DisplayTypes.GraphicDisplayLowResources);
     }
 
     class Theme : IReadOnlyTheme
