@@ -25,7 +25,7 @@ public sealed class Rs485VariablesView : UserControl
     {
         _presenter = presenter;
         _variableSettingsView = variableSettingsView;
-        PanelCommands = new PanelCommands { Dock = DockStyle.Top };
+        PanelCommands = new PanelCommands { Dock = DockStyle.Fill };
         _grid = new DataGridView
         {
             Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false, MultiSelect = false,
@@ -33,7 +33,8 @@ public sealed class Rs485VariablesView : UserControl
             DataSource = presenter.VariableViewModels
         };
         variableSettingsView.Dock = DockStyle.Bottom;
-        Controls.AddRange(new Control[] { _grid, variableSettingsView, PanelCommands });
+        PanelCommands.Content = _grid;
+        Controls.AddRange(new Control[] { PanelCommands, variableSettingsView });
 
         _grid.SelectionChanged += (sender, args) => SelectVariable(_grid.CurrentRow?.DataBoundItem as VariableViewModelOfTable);
         presenter.PropertyChanged += (sender, args) =>
