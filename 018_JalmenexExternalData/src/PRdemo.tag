@@ -1,6 +1,6 @@
 <?xml version="1.0" encoding="utf-8"?>
 <!-- The program's device in full: the relay that 021's settings name (DeviceDescription.xml, equal by loader
-     versions and Dev), with the input/output, screen and extension modules, the RS-485 interface and the
+     versions and Dev), with the input/output, screen and extension modules, the RS-485 interface (master mode: MasterModbus) and the
      display (screen designer) that the module host creates. -->
 <DeviceDescription>
   <InputDescriptions>
@@ -132,6 +132,10 @@
   <CanFilterInput>true</CanFilterInput>
   <ModulesCount>2</ModulesCount>
   <SlotCount>1</SlotCount>
+  <MasterModbus>
+    <ReadFunctions><Rs485ReadFunction>OxO3</Rs485ReadFunction></ReadFunctions>
+    <WriteFunctions><Rs485WriteFunction>OxO6</Rs485WriteFunction></WriteFunctions>
+  </MasterModbus>
   <Architecture>
     <Id>ARM</Id>
     <Alignment>4</Alignment>

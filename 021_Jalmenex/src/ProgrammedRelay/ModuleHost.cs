@@ -57,6 +57,7 @@ namespace Jalmenex.ProgrammedRelay
       this.viewPanel = viewPanel;
       this.toolStrip = toolStrip;
       tree.AfterSelect += this.OnAfterSelect;
+      tree.NodeMouseClick += this.OnNodeMouseClick;
       propertyGrid.PropertyValueChanged += (sender, e) => ShowDataError(e.ChangedItem);
       propertyGrid.SelectedGridItemChanged += (sender, e) => ShowDataError(e.OldSelection);
     }
@@ -196,19 +197,23 @@ namespace Jalmenex.ProgrammedRelay
       AddNode(deviceContainer.GetTreeNode().Nodes, container);
     }
 
-    /// <summary>
-    /// Узел контейнера в дереве; команды, которые передал модуль, — в его контекстном меню.
-    /// </summary>
     private static void AddNode(NTreeNodeCollection nodes, INodeContainer container)
     {
-      NTreeNode node = container.GetTreeNode();
-      TreeNodeEx nodeEx = node as TreeNodeEx;
-      if (nodeEx != null && nodeEx.ContextCommands.Count > 0)
-      {
-        node.ContextMenu = new NContextMenu();
-        node.ContextMenu.Commands.AddRange(nodeEx.ContextCommands);
-      }
-      nodes.Add(node);
+      nodes.Add(container.GetTreeNode());
+    }
+
+    /// <summary>
+    /// Контекстное меню узла — команды, которые модуль держит у узла в момент щелчка: модуль их меняет (интерфейс при смене режима)
+    /// и сам добавляет узлы (приборы интерфейса).
+    /// </summary>
+    private void OnNodeMouseClick(object sender, TreeNodeMouseClickEventArgs e)
+    {
+      TreeNodeEx node = e.Node as TreeNodeEx;
+      if (e.Button != MouseButtons.Right || node == null || node.ContextCommands.Count == 0)
+        return;
+      NContextMenu menu = new NContextMenu();
+      menu.Commands.AddRange(node.ContextCommands);
+      menu.Show(tree, e.Location);
     }
 
     private void OnAfterSelect(object sender, TreeViewEventArgs e)
