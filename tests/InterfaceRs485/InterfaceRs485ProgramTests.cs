@@ -1,0 +1,35 @@
+using System.Windows.Forms;
+using InterfaceRs485.Views;
+using Jalmenex.ExternalInterfaces;
+using Jalmenex.InterfaceRs485.Models;
+using Jalmenex.InterfaceRs485.Views;
+using Jalmenex.ProgrammedRelay;
+
+namespace Jalmenex.Tests.InterfaceRs485
+{
+    [Collection("Forms")]
+    public class InterfaceRs485ProgramTests
+    {
+        static IEnumerable<Control> All(Control control) =>
+            control.Controls.Cast<Control>().SelectMany(child => new[] { child }.Concat(All(child)));
+
+        [Fact]
+        public void TheRelaysInterfaceSwitchedToMasterAddsASlaveDeviceWhosePageLaysOutItsBoxes()
+        {
+            using (var form = new Form1())
+            {
+                form.Show();
+                var rs485 = (TreeNodeEx)((TreeNodeEx)form.deviceTree.Nodes[0]).Nodes[17];
+                ((Interface485View)rs485.ParamsContainer.Content).Mode = Rs485Mode.Master;
+
+                rs485.ContextCommands[0].PerformClick();
+
+                var device = (TreeNodeEx)rs485.Nodes.Cast<TreeNode>().Single();
+                Assert.Equal(Rs485Mode.Slave, ((BaseRs485DeviceModel)device.ParamsContainer.GetModelInfo()).Mode);
+                form.deviceTree.SelectedNode = device;
+                var boxes = All(Assert.IsType<Rs485MasterDeviceView>(device.ParamsContainer)).OfType<TextBox>().ToList();
+                Assert.Equal(boxes.Count, boxes.Select(box => box.Location).Distinct().Count());
+            }
+        }
+    }
+}
