@@ -1,4 +1,4 @@
-namespace Jalmenex.LibraryGraphDisplay.Classes
+namespace Jalmenex.LibraryGraphDisplay.Editors
 {
     /// <summary>
     /// FormatData names the drag-and-drop data format this adapter handles.

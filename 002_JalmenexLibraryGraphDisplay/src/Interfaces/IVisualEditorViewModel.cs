@@ -1,7 +1,7 @@
 using System.Windows.Controls;
 using Jalmenex.General.Interfaces;
 
-namespace Jalmenex.LibraryGraphDisplay.Interfaces
+namespace Jalmenex.LibraryGraphDisplay.Editors
 {
     /// <summary>
     /// Represents view model. All user interface components have access to this object.

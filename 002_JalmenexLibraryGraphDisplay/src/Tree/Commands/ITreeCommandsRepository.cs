@@ -15,10 +15,14 @@ namespace Jalmenex.LibraryGraphDisplay.Tree.Commands
 
         ITreeNodeCommand AddScreenCommand { get; }
 
+        ITreeNodeCommand AddGroupCommand { get; }
+
         ITreeNodeCommand DeleteNodeCommand { get; }
 
         ITreeNodeCommand OpenEditorCommand { get; }
 
         ITreeNodeCommand OpenScreensTransitionsEditorCommand { get; }
+
+        ITreeNodeCommand OpenVisualizationStylesEditorCommand { get; }
     }
 }
