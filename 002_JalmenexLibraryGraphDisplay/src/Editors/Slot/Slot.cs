@@ -1,3 +1,5 @@
+using Jalmenex.LibraryGraphDisplay.Interfaces;
+
 namespace Jalmenex.LibraryGraphDisplay.Editors.Slot;
 
 [Serializable]
