@@ -3,6 +3,7 @@ using Jalmenex.GraphicInterfaces;
 using Jalmenex.LibraryGraphDisplay.Editors;
 using Jalmenex.LibraryGraphDisplay.Editors.Graphic;
 using Jalmenex.LibraryGraphDisplay.Editors.Slot;
+using Jalmenex.LibraryGraphDisplay.Interfaces;
 using Jalmenex.LibraryGraphDisplay.EditrosConfigurations;
 using Jalmenex.LibraryGraphDisplay.ExternalVariables;
 using Jalmenex.LibraryGraphDisplay.Messages;
