@@ -204,6 +204,13 @@ namespace Jalmenex.ProgrammedRelay
 			}
 		}
 
+		// Adds a row's control at the next position in flowPanel.Controls
+		protected void AddControl(Control control, ref int position)
+		{
+			flowPanel.Controls.Add(control);
+			flowPanel.Controls.SetChildIndex(control, ++position);
+		}
+
 		// position returns the position in flowPanel.Controls collection
 		protected void EndAddRow(ref int position, Boolean isDeleteButton)
 		{

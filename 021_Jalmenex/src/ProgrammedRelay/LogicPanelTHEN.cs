@@ -65,12 +65,6 @@ namespace Jalmenex.ProgrammedRelay
 			base.AddRow(firstControl, isDeleteButton);
 		}
 
-		void AddControl(Control control, ref int position)
-		{
-			flowPanel.Controls.Add(control);
-			flowPanel.Controls.SetChildIndex(control, ++position);
-		}
-
 		void OnSelectedVariable(Object sender, EventArgs e)
 		{
 			Logic.listOutput[sender] = ((ComboBox)sender).SelectedItem;
