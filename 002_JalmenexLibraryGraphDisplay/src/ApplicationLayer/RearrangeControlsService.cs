@@ -48,7 +48,7 @@ namespace Jalmenex.LibraryGraphDisplay.ApplicationLayer
         private static void ScaleControlsAndUpdateScreenDimensions(BaseScreenEditorModel screen, uint screenWidth, uint screenHeight)
         {
             double scalingFactor = GetScalingFactor(screen, screenWidth, screenHeight);
-            ScaleControls(screen, scalingFactor);
+            ScaleControls((IGraphicScreen)screen, scalingFactor);
             UpdateScreenDimensions(screen, (int)screenWidth, (int)screenHeight);
         }
 

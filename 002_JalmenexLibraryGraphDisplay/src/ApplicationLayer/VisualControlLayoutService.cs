@@ -68,7 +68,7 @@ namespace Jalmenex.LibraryGraphDisplay.ApplicationLayer
 
         private static bool IsPolygon(ControlModel control)
         {
-            return string.Equals(control.Type, nameof(PolygonModel), StringComparison.InvariantCulture);
+            return string.Equals(control.Type, "PolygonModel", StringComparison.InvariantCulture);
         }
 
         private static ControlBoundsData CreateDefaultBounds(VisualControlModel control)
@@ -82,7 +82,7 @@ namespace Jalmenex.LibraryGraphDisplay.ApplicationLayer
 
         private static ControlBoundsData CreatePolygonBounds(VisualControlModel control)
         {
-            var polygonPointsProperty = control.GetProperty<PropertyPointsCoordinates>(nameof(PolygonModel.PointsCoordinates));
+            var polygonPointsProperty = control.GetProperty<PropertyPointsCoordinates>("PointsCoordinates");
             var points = polygonPointsProperty.Points;
             // Min and Max throw on an empty sequence, so a polygon without points falls back to
             // its rectangle.
@@ -99,7 +99,7 @@ namespace Jalmenex.LibraryGraphDisplay.ApplicationLayer
 
         private static PropertyPointsCoordinates GetPolygonPointsProperty(VisualControlModel control)
         {
-            return control.TryGetProperty(nameof(PolygonModel.PointsCoordinates)) as PropertyPointsCoordinates;
+            return control.TryGetProperty("PointsCoordinates") as PropertyPointsCoordinates;
         }
     }
 }

@@ -11,7 +11,7 @@ namespace Jalmenex.LibraryGraphDisplay.Editors
     /// Элемент управления экрана: тип из библиотеки элементов и набор его свойств.
     /// </summary>
     [Serializable]
-    public abstract class ControlModel : IControl, IPropertyProvider, INotifyPropertyChanged, ICloneable
+    public abstract class ControlModel : IControl, IPropertyProvider, INotifyPropertyChanged, ICloneable, ICustomTypeDescriptor
     {
         /// <summary>
         /// Свойство с именем, которое пользователь дал элементу.
@@ -98,5 +98,22 @@ namespace Jalmenex.LibraryGraphDisplay.Editors
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
         }
+
+        /// <summary>
+        /// The plain type description of the control, which the property grid's decorators read
+        /// (class and component name, converter, editors); its rows come from the properties.
+        /// </summary>
+        AttributeCollection ICustomTypeDescriptor.GetAttributes() => TypeDescriptor.GetAttributes(this, true);
+        string ICustomTypeDescriptor.GetClassName() => TypeDescriptor.GetClassName(this, true);
+        string ICustomTypeDescriptor.GetComponentName() => TypeDescriptor.GetComponentName(this, true);
+        TypeConverter ICustomTypeDescriptor.GetConverter() => TypeDescriptor.GetConverter(this, true);
+        EventDescriptor ICustomTypeDescriptor.GetDefaultEvent() => TypeDescriptor.GetDefaultEvent(this, true);
+        PropertyDescriptor ICustomTypeDescriptor.GetDefaultProperty() => TypeDescriptor.GetDefaultProperty(this, true);
+        object ICustomTypeDescriptor.GetEditor(Type editorBaseType) => TypeDescriptor.GetEditor(this, editorBaseType, true);
+        EventDescriptorCollection ICustomTypeDescriptor.GetEvents() => TypeDescriptor.GetEvents(this, true);
+        EventDescriptorCollection ICustomTypeDescriptor.GetEvents(Attribute[] attributes) => TypeDescriptor.GetEvents(this, attributes, true);
+        PropertyDescriptorCollection ICustomTypeDescriptor.GetProperties() => TypeDescriptor.GetProperties(this, true);
+        PropertyDescriptorCollection ICustomTypeDescriptor.GetProperties(Attribute[] attributes) => TypeDescriptor.GetProperties(this, attributes, true);
+        object ICustomTypeDescriptor.GetPropertyOwner(PropertyDescriptor pd) => this;
     }
 }

@@ -1,3 +1,7 @@
+using Jalmenex.LibraryGraphDisplay.Editors;
+using Jalmenex.LibraryGraphDisplay.Editors.Graphic;
+using Jalmenex.LibraryGraphDisplay.Properties;
+
 namespace Jalmenex.LibraryGraphDisplay.Factories;
 
 /// <summary>
@@ -6,6 +10,10 @@ namespace Jalmenex.LibraryGraphDisplay.Factories;
 /// </summary>
 public interface ISpecialViusalControlsBuilder
 {
+    /// <summary>
+    /// A label that shows a device button's help text on the screen.
+    /// </summary>
+    VisualControlModel CreateHelpLabel(string text, string? buttonTitle);
 }
 
 public class SpecialControlsBuilder : ISpecialViusalControlsBuilder
@@ -20,4 +28,14 @@ public class SpecialControlsBuilder : ISpecialViusalControlsBuilder
     private readonly IEnumerable<VisualElementFactory> _elementFactories;
     private readonly IDisplayDescriptor _descriptor;
     private readonly DisplayTypes _displayType;
+
+    public VisualControlModel CreateHelpLabel(string text, string? buttonTitle)
+    {
+        var factory = _elementFactories.FirstOrDefault(f => f.TypeNameElement == "LabelModel")
+                      ?? throw new InvalidOperationException(Resources.LabelModelMissingError);
+        var label = (VisualControlModel)factory.CreateElement(_displayType);
+        label.GetProperty("Text").Value = text;
+        label.GetProperty(ControlModel.UserNameProperty).Value = string.Format(Resources.PressButtonHelpLabelName, buttonTitle);
+        return label;
+    }
 }

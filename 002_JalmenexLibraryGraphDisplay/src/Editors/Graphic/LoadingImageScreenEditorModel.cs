@@ -1,14 +1,10 @@
 namespace Jalmenex.LibraryGraphDisplay.Editors.Graphic;
 
-using Jalmenex.Debug;
-using Jalmenex.DeviceContainer;
 using Jalmenex.GraphicInterfaces;
 using Jalmenex.LibraryGraphDisplay.ApplicationLayer.Images;
 using Jalmenex.LibraryGraphDisplay.ExternalVariables;
 using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters;
-using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Details.Images;
 using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Details.WpfExtensions;
-using Jalmenex.VisualDiagrams;
 
 /// <summary>
 /// Screen model for the loading picture; it holds at most the one image control, and the control
@@ -72,7 +68,7 @@ public class LoadingImageScreenEditorModel : BaseScreenEditorModel, IGraphicScre
     /// </summary>
     private void InitializeLoadingImageModel(VisualControlModel model)
     {
-        _ = model.GetProperty("Image").SetValue(new ImageData(), raisePropertyChangedEvent: true, raiseValueChangingEvent: true);
+        _ = model.GetProperty("Image").SetValue(new ImageData(), true, true);
 
         LoadingImageModel = model;
     }

@@ -3,7 +3,6 @@ namespace Jalmenex.LibraryGraphDisplay.Editors.Graphic;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using CommunityToolkit.Mvvm.Messaging;
-using Jalmenex.Debug;
 using Jalmenex.GraphicInterfaces;
 using Jalmenex.LibraryGraphDisplay.ApplicationLayer.Images;
 using Jalmenex.LibraryGraphDisplay.ControlsProperties;
@@ -12,11 +11,9 @@ using Jalmenex.LibraryGraphDisplay.ExternalVariables;
 using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters;
 using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels;
 using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.Editor;
-using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Details.Images;
 using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Details.Views;
 using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Details.WpfExtensions;
 using Jalmenex.LibraryGraphDisplay.Messages;
-using Jalmenex.VisualDiagrams;
 using System.ComponentModel;
 using System.Windows.Controls;
 
@@ -93,7 +90,7 @@ public class LoadingImageScreenEditorViewModel : VisualEditorViewModel
         _model.UpdateDefaultImage(message.BinTemporaryPath);
 
         var loadingImageTypeProperty = _model.LoadingImageModel.GetProperty("LoadingImageType").Value;
-        if (loadingImageTypeProperty is LoadingImageType t && t == LoadingImageType.Default)
+        if (loadingImageTypeProperty is LoadingImageType t && t == LoadingImageType.DefaultImage)
         {
             LoadDefaultImage();
         }
@@ -158,14 +155,14 @@ public class LoadingImageScreenEditorViewModel : VisualEditorViewModel
             ImageHash = _model.DefaultLoadingImageHash,
             ImageWidth = _model.Width,
             ImageHeight = _model.Height
-        }, raisePropertyChangedEvent: true, raiseValueChangingEvent: false);
+        }, true, false);
 
         // Width is written again after the message so property listeners refresh even if the value
         // did not change.
         _ = Messenger.Send(new InitializeLoadingImageMessage());
 
         //Force call OnPropertyChange to ensure that width property is updated
-        _ = _model.LoadingImageModel.GetProperty("Width").SetValue(_model.Width, raisePropertyChangedEvent: true, raiseValueChangingEvent: false);
+        _ = _model.LoadingImageModel.GetProperty("Width").SetValue(_model.Width, true, false);
     }
 
     private BasePropertyGridViewModel CreatePropertiesPanel()

@@ -37,10 +37,9 @@ using Jalmenex.LibraryGraphDisplay.Messages;
 using Jalmenex.LibraryGraphDisplay.Models;
 using Jalmenex.LibraryGraphDisplay.ScreensTransitions;
 using Jalmenex.LibraryGraphDisplay.UndoRedo;
-using Jalmenex.LibraryGraphDisplay.UndoRedo.GraphicEditor;
+using IHistoryCommand = Jalmenex.LibraryGraphDisplay.UndoRedo.IHistoryCommand;
 using Jalmenex.LibraryGraphDisplay.ApplicationLayer.BoundaryObjects.Clipboard;
 using Jalmenex.LibraryGraphDisplay.ApplicationLayer.Images;
-using Jalmenex.LibraryGraphDisplay.Editors.Graphic.DeviceButtons.UserDialogsManager;
 using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.Exceptions;
 using Jalmenex.LibraryGraphDisplay.Properties;
 

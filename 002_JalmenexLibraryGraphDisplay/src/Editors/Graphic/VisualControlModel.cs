@@ -63,8 +63,8 @@ namespace Jalmenex.LibraryGraphDisplay.Editors.Graphic
         {
             CoordinateX = x;
             CoordinateY = y;
-            Width = (uint)width;
-            Height = (uint)height;
+            Width = width;
+            Height = height;
         }
 
         public double CoordinateX
@@ -79,15 +79,15 @@ namespace Jalmenex.LibraryGraphDisplay.Editors.Graphic
             set => GetProperty(nameof(CoordinateY)).Value = (ushort)value;
         }
 
-        public uint Width
+        public double Width
         {
-            get => Convert.ToUInt32(GetProperty(nameof(Width))?.Value ?? 0);
+            get => Convert.ToDouble(GetProperty(nameof(Width))?.Value ?? 0);
             set => GetProperty(nameof(Width)).Value = (ushort)value;
         }
 
-        public uint Height
+        public double Height
         {
-            get => Convert.ToUInt32(GetProperty(nameof(Height))?.Value ?? 0);
+            get => Convert.ToDouble(GetProperty(nameof(Height))?.Value ?? 0);
             set => GetProperty(nameof(Height)).Value = (ushort)value;
         }
 

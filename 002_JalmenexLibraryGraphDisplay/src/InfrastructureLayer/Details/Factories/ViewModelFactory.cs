@@ -17,6 +17,7 @@ using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.Presenters;
 using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.TextFormatters;
 using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.Editor;
 using Jalmenex.LibraryGraphDisplay.ScreensTransitions;
+using ChangePropertiesServices = Jalmenex.LibraryGraphDisplay.ApplicationLayer.ChangePropertiesServices;
 
 namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Details.Factories;
 

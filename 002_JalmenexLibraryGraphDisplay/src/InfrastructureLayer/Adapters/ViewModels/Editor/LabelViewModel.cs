@@ -79,7 +79,7 @@ public class LabelViewModel : VisualTextControlViewModel, IDataErrorInfo
 			// Validate takes the value by ref and may replace it. The replacement is discarded;
 			// only whether it throws matters here.
 			object value = text;
-			_text.PropertyValidator?.Validate(ref value, Model);
+			_text.Validator?.Validate(ref value, Model);
 			return string.Empty;
 		}
 		catch (Exception e)
