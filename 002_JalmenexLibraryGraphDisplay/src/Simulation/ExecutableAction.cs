@@ -85,7 +85,7 @@ namespace Jalmenex.LibraryGraphDisplay.Simulation
 
             public Guid? TransitionToScreen { get; }
 
-            public IEnumerable<(Guid Target, Func<object, object> Function)> VariablesChanges { get; }
+            public IEnumerable<(Guid variableId, Func<object, object> change)> VariablesChanges { get; }
 
             public static ActionResult EmptyResult { get; } =
                 new(null, Enumerable.Empty<(Guid, Func<object, object>)>());

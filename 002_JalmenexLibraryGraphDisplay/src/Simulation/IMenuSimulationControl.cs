@@ -1,5 +1,3 @@
-using Jalmenex.LibraryGraphDisplay.Persistency.MVVM.Multicast;
-
 namespace Jalmenex.LibraryGraphDisplay.Simulation
 {
     /// <summary>

@@ -64,7 +64,7 @@ namespace Jalmenex.LibraryGraphDisplay.Simulation
             // The messenger registrations last until Dispose calls UnregisterAll.
             _messenger.Register<SimulationManager, HostToolbarCommandExecutedMessage>(this, (r, m) => { r.OnHostToolbarCommandExecuted(m); });
 
-            _ = _messenger.Register<SimulationManager, UpdateDeviceButtonsMessage>(this,
+            _messenger.Register<SimulationManager, UpdateDeviceButtonsMessage>(this,
                 (recipient, message) => recipient.OnUpdateDeviceButtons(message));
 
             _host.AddSimulationWindowViewCommand(

@@ -1,8 +1,10 @@
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Windows.Media;
 using CommunityToolkit.Mvvm.ComponentModel;
 using Jalmenex.GraphicInterfaces;
+using Jalmenex.LibraryGraphDisplay.Converters;
 using Jalmenex.LibraryGraphDisplay.Editors.Graphic;
 using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.Interfaces;
 using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.Simulation;
@@ -27,6 +29,11 @@ namespace Jalmenex.LibraryGraphDisplay.Simulation
         public ObservableCollection<ControlSimulationViewModel> Controls { get; }
 
         public Guid Id => _screen.Id;
+
+        /// <summary>
+        /// The screen's background colour; a screen that is not graphical has none and shows white.
+        /// </summary>
+        public Color Background => ((_screen as IGraphicalUserScreen)?.BackgroundColor ?? 0xFFFFFFFF).ToMediaColor();
 
         /// <summary>
         /// Forwards a value only to controls that list the variable among their bound variables; an

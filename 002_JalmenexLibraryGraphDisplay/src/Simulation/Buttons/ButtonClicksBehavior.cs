@@ -1,4 +1,5 @@
 using Jalmenex.LibraryGraphDisplay.WpfExtensions;
+using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Details.WpfExtensions;
 using System.Timers;
 using System.Windows;
 using System.Windows.Controls;

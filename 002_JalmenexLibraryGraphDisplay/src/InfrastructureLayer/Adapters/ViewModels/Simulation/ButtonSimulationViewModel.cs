@@ -62,9 +62,9 @@ public class ButtonSimulationViewModel : ControlSimulationViewModel,
         FontSize = GetPropertyValue<int>("FontSize");
         CornerRadius = GetPropertyValue<long>("CornerRadius");
         HorizontalAlignment = AlignmentConverter.ToHorizontalAlignment(
-            GetPropertyValue<DomainLayer.Enums.HorizontalAlignment>("HorizontalAlignment"));
+            GetPropertyValue<Enums.HorizontalAlignment>("HorizontalAlignment"));
         VerticalAlignment = AlignmentConverter.ToVerticalAlignment(
-            GetPropertyValue<DomainLayer.Enums.VerticalAlignment>("VerticalAlignment"));
+            GetPropertyValue<Enums.VerticalAlignment>("VerticalAlignment"));
         _calculatePaddingForControlService = calculatePaddingForControlService;
         CanBeSelected = canBeSelectedSpecification.IsSatisfied(control);
 

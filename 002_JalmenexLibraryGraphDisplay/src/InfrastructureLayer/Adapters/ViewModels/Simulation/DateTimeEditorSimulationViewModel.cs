@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Windows;
 using Jalmenex.GraphicInterfaces;
 using Jalmenex.LibraryGraphDisplay.Classes;
+using Jalmenex.LibraryGraphDisplay.Converters;
 using Jalmenex.LibraryGraphDisplay.DomainLayer.Enums;
 using Jalmenex.LibraryGraphDisplay.Editors.Graphic;
 using Jalmenex.LibraryGraphDisplay.Enums;

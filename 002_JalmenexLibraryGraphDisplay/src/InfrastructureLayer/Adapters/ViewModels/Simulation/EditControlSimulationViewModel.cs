@@ -5,6 +5,7 @@ using CommunityToolkit.Mvvm.Input;
 using Jalmenex.General;
 using Jalmenex.GraphicInterfaces;
 using Jalmenex.LibraryGraphDisplay.ControlsProperties;
+using Jalmenex.LibraryGraphDisplay.Converters;
 using Jalmenex.LibraryGraphDisplay.Editors.Graphic;
 using Jalmenex.LibraryGraphDisplay.Simulation;
 
@@ -31,7 +32,7 @@ public abstract class EditControlSimulationViewModel : VariableBindedControlSimu
         BasePropertyElement? horizontalAlignmentProp = control.TryGetProperty("HorizontalAlignment");
         // A control-level alignment wins; without the property the theme's text alignment is used.
         HorizontalAlignment = horizontalAlignmentProp is not null
-            ? AlignmentConverter.ToHorizontalAlignment((Jalmenex.LibraryGraphDisplay.DomainLayer.Enums.HorizontalAlignment)horizontalAlignmentProp.Value)
+            ? AlignmentConverter.ToHorizontalAlignment((Jalmenex.LibraryGraphDisplay.Enums.HorizontalAlignment)horizontalAlignmentProp.Value)
             : ThemeManager.CurrentTheme.HorizontalTextAlignment;
 
         BeginEditCommand = new RelayCommand(() => IsInEditMode = true);

@@ -178,7 +178,7 @@ internal class ToggleButtonsSimulationViewModel : VariableBindedControlSimulatio
         UpdateValueFromControl(toggleButton);
         // Only the keypad-driven device display tracks a focused button; a touch screen has no
         // focus cursor to move.
-        if (_simulationDisplayType == SimulationDisplayType.DeviceDisplay)
+        if (_simulationDisplayType == SimulationDisplayType.PushButtonDisplay)
         {
             UpdateFocusedToggleButton(toggleButton);
         }
