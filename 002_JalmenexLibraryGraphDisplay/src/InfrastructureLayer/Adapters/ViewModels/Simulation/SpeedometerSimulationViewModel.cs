@@ -11,6 +11,7 @@ using Jalmenex.LibraryGraphDisplay.Editors.Graphic;
 using Jalmenex.LibraryGraphDisplay.ControlsProperties.Models;
 using Jalmenex.LibraryGraphDisplay.DomainLayer.Enums;
 using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.Calculators;
+using SpeedometerCalculationProperties = Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.Calculators.SpeedometerCalculationProperties;
 using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.Editor.Speedometer;
 using Jalmenex.LibraryGraphDisplay.Simulation;
 
@@ -335,7 +336,7 @@ public class SpeedometerSimulationViewModel : VariableBindedControlSimulationVie
         };
 
         return new SpeedometerCalculationProperties.SpeedometerProperties(
-            component: componentProperties,
+            circle: componentProperties,
             ticks: ticksProperties,
             labels: labelsProperties,
             needle: needleProperties,
@@ -396,8 +397,8 @@ public class SpeedometerSimulationViewModel : VariableBindedControlSimulationVie
     private bool EnsureActive()
     {
         var newIsActiveValue = BeginScale < EndScale
-                               && double.IsFinite(BeginScale)
-                               && double.IsFinite(EndScale)
+                               && !double.IsNaN(BeginScale) && !double.IsInfinity(BeginScale)
+                               && !double.IsNaN(EndScale) && !double.IsInfinity(EndScale)
                                && !double.IsNaN(_value);
 
         var currentIsActiveValue = _isActive;

@@ -7,6 +7,7 @@ using CommunityToolkit.Mvvm.Input;
 using CommunityToolkit.Mvvm.Messaging;
 using Jalmenex.General;
 using Jalmenex.GraphicInterfaces;
+using Jalmenex.LibraryGraphDisplay.Classes;
 using Jalmenex.LibraryGraphDisplay.Converters;
 using Jalmenex.LibraryGraphDisplay.DomainLayer;
 using Jalmenex.LibraryGraphDisplay.DomainLayer.Enums;
