@@ -60,7 +60,12 @@ namespace Jalmenex.InputOutputModule
         
         public IModelInfo CreateModel(IInputOutputDescription inOutDescription)
         {
-            // Accepts only InputOutputDescription, and the host must implement
+            // A pin whose description names its parameter and parameter-type files is a module of those
+            // descriptions (022), shown by the universal property sheet.
+            if (!string.IsNullOrEmpty(inOutDescription.ParametersFileSource))
+                return UniversalInputOutputModule.Models.InputOutputModel.Load(inOutDescription);
+
+            // Otherwise accepts only InputOutputDescription, and the host must implement
             // IInputOutputParameterHost; otherwise InvalidOperationException.
             if (inOutDescription is not InputOutputDescription description)
                 throw new InvalidOperationException();

@@ -1,6 +1,6 @@
 <?xml version="1.0" encoding="utf-8"?>
 <!-- The program's device in full: the relay that 021's settings name (DeviceDescription.xml, equal by loader
-     versions and Dev), with the input/output, screen and extension modules, the RS-485 interface (master mode: MasterModbus) and the
+     versions and Dev), with the input/output (U1: a universal input that its parameter files describe, 022), screen and extension modules, the RS-485 interface (master mode: MasterModbus) and the
      display (screen designer) that the module host creates. -->
 <DeviceDescription>
   <InputDescriptions>
@@ -43,6 +43,13 @@
       <PinType>Boolean</PinType>
       <Title>I8</Title>
       <ModuleName>DiscreteInputModule</ModuleName>
+    </InOutDescription>
+    <InOutDescription>
+      <PinType>Boolean</PinType>
+      <Title>U1</Title>
+      <ModuleName>DynamicInputOutputModule</ModuleName>
+      <ParametersFileSource>UniversalInputOutputModule/Parameters.xml</ParametersFileSource>
+      <ParameterTypesFileSource>UniversalInputOutputModule/ParameterTypes.xml</ParameterTypesFileSource>
     </InOutDescription>
   </InputDescriptions>
   <OutputDescriptions>

@@ -37,7 +37,7 @@ namespace Jalmenex.Tests.Host
                 Assert.Equal("I1", input.Text);
                 Assert.IsType<DiscreteInputModel>(input.ParamsContainer.GetModelInfo());
                 // The RS-485 interface the description names, with the relay itself as its device.
-                var rs485 = (TreeNodeEx)device.Nodes[17];
+                var rs485 = (TreeNodeEx)device.Nodes[18];
                 Assert.IsType<InterfaceRs485Model>(rs485.ParamsContainer.GetModelInfo());
                 Assert.Single(rs485.Nodes);
 
@@ -52,7 +52,7 @@ namespace Jalmenex.Tests.Host
             using (var form = new Form1())
             {
                 form.Show();
-                var rs485 = (TreeNodeEx)((TreeNodeEx)form.deviceTree.Nodes[0]).Nodes[17];
+                var rs485 = (TreeNodeEx)((TreeNodeEx)form.deviceTree.Nodes[0]).Nodes[18];
                 var relay = ((Rs485BaseDeviceView)((TreeNodeEx)rs485.Nodes[0]).ParamsContainer).Presenter;
                 var first = relay.AddVariable();
                 var second = relay.AddVariable();
@@ -92,8 +92,8 @@ namespace Jalmenex.Tests.Host
                 device.ContextCommands[0].PerformClick();
                 device.ContextCommands[1].PerformClick();
                 // The description allows two modules; the second M24D16 takes slot 2.
-                Assert.Equal(20, device.Nodes.Count);
-                var node = (TreeNodeEx)device.Nodes[19];
+                Assert.Equal(21, device.Nodes.Count);
+                var node = (TreeNodeEx)device.Nodes[20];
                 var model = (M24D16Model)node.ParamsContainer.GetModelInfo();
                 Assert.Equal(2u, model.SlotNumber);
 
@@ -104,7 +104,7 @@ namespace Jalmenex.Tests.Host
 
                 // The module's toolbar removes it, and its slot is free again.
                 ((M24D16View)node.ParamsContainer.Content).ToolBarCommands[0].PerformClick();
-                Assert.Equal(19, device.Nodes.Count);
+                Assert.Equal(20, device.Nodes.Count);
                 Assert.Equal(2u, form.moduleHost.GetFreeSlotNumber());
             }
         }

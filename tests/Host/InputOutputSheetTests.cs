@@ -52,5 +52,19 @@ namespace Jalmenex.Tests.Host
                 Assert.Contains("255", message);
             }
         }
+
+        [Fact]
+        public void TheUniversalInputShowsTheParametersAndDefaultsThatItsDescriptionFilesGive()
+        {
+            using (var form = new Form1())
+            {
+                form.Show();
+                form.deviceTree.SelectedNode = ((TreeNodeEx)form.deviceTree.Nodes[0]).Nodes.Cast<TreeNode>().Single(node => node.Text == "U1");
+                var sheet = (IDynamicElementProperties)Find<PropertyGrid>(form).SelectedObject;
+
+                Assert.Equal(new[] { "Mode", "Filter", "Comment" }, TypeDescriptor.GetProperties(sheet).Cast<PropertyDescriptor>().Select(pd => pd.Name));
+                Assert.Equal("{\"Comment\":null,\"ParameterValues\":{\"Mode\":0,\"Filter\":10}}", ((IModelSerializable)sheet).Serialize());
+            }
+        }
     }
 }

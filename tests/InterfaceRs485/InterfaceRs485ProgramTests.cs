@@ -19,7 +19,7 @@ namespace Jalmenex.Tests.InterfaceRs485
             using (var form = new Form1())
             {
                 form.Show();
-                var rs485 = (TreeNodeEx)((TreeNodeEx)form.deviceTree.Nodes[0]).Nodes[17];
+                var rs485 = (TreeNodeEx)((TreeNodeEx)form.deviceTree.Nodes[0]).Nodes[18];
                 ((Interface485View)rs485.ParamsContainer.Content).Mode = Rs485Mode.Master;
 
                 rs485.ContextCommands[0].PerformClick();

@@ -63,7 +63,7 @@ namespace Jalmenex.Tests.Wizards
                 Assert.Equal(2, picked);
                 Assert.Equal(new[] { "1 М24D16", "2 М24D16" }, parametersPage);
                 Assert.Equal(nodes + 2, device.Nodes.Count);
-                Assert.All(device.Nodes.Cast<TreeNodeEx>().Skip(nodes), node => Assert.IsType<M24D16Model>(node.ParamsContainer.GetModelInfo()));
+                Assert.All(device.Nodes.Cast<TreeNode>().Skip(nodes).Cast<TreeNodeEx>(), node => Assert.IsType<M24D16Model>(node.ParamsContainer.GetModelInfo()));
             }
         }
 
@@ -74,7 +74,7 @@ namespace Jalmenex.Tests.Wizards
             {
                 form.Show();
                 var device = (TreeNodeEx)form.deviceTree.Nodes[0];
-                var q3 = device.Nodes.Cast<TreeNodeEx>().Single(node => node.Text == "Q3");
+                var q3 = device.Nodes.OfType<TreeNodeEx>().Single(node => node.Text == "Q3");
                 RunWizard(q3.ContextCommands.Last(), wizard =>
                 {
                     var combos = ((Control)wizard.Pages[0]).Controls[0].Controls.OfType<NComboBox>().ToList();
@@ -84,7 +84,7 @@ namespace Jalmenex.Tests.Wizards
                 });
 
                 Assert.Equal("Q3 (AnalogueCurrent)", q3.Text);
-                Assert.Equal("Q1 (Discret)", device.Nodes.Cast<TreeNodeEx>().Single(node => node.Text.StartsWith("Q1")).Text);
+                Assert.Equal("Q1 (Discret)", device.Nodes.OfType<TreeNodeEx>().Single(node => node.Text.StartsWith("Q1")).Text);
             }
         }
     }

@@ -22,11 +22,11 @@ namespace Jalmenex.ProgrammedRelay
     /// <summary>
     /// Пин входа или выхода с листом свойств, который создает его модуль.
     /// </summary>
-    private void AddPin(IInputOutputModule module, InOutDescription inOut, INodeContainer container)
+    private void AddPin(IInputOutputModule module, InOutDescription inOut, IModelInfo model, TreeNode node)
     {
       Pin pin = new Pin(inOut, pins.Count);
-      pin.Properties = module.CreateElementProperties(pin, container.GetModelInfo());
-      pins[container.GetTreeNode()] = pin;
+      pin.Properties = module.CreateElementProperties(pin, model);
+      pins[node] = pin;
       IDataErrorPublisher publisher = pin.Properties as IDataErrorPublisher;
       if (publisher != null)
         publisher.DataError += (sender, message) => ShowWarningToUser(message);

@@ -94,12 +94,15 @@ namespace Jalmenex.ProgrammedRelay
       {
         IInputOutputModule module = GetExport<IInputOutputModule>(inOut.ModuleName);
         module.Initialize(this);
-        INodeContainer container = module.CreateNodeContainer(((IInOutModelFactory)module).CreateModel(inOut));
-        container.GetTreeNode().Text = inOut.Title;
+        IModelInfo model = ((IInOutModelFactory)module).CreateModel(inOut);
+        INodeContainer container = module.CreateNodeContainer(model);
+        // Модуль без панели (вход или выход, описанный параметрами): узел только с листом свойств.
+        NTreeNode node = container == null ? new NTreeNode() : container.GetTreeNode();
+        node.Text = inOut.Title;
         if (description.OutputDescriptions.Any(output => ReferenceEquals(output, inOut)))
           AddOutputElementTypeCommand(inOut, container);
-        AddPin(module, inOut, container);
-        AddNode(container);
+        AddPin(module, inOut, model, node);
+        deviceContainer.GetTreeNode().Nodes.Add(node);
       }
       AddInterfaces();
       AddContainersVer2Device(deviceContainer.GetTreeNode().Nodes);

@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
+using System.IO;
 using System.Linq;
+using System.Xml.Serialization;
 using Jalmenex.ExternalInterfaces;
 using Jalmenex.ProgrammableRelay;
 using UniversalInputOutputModule.Helper;
@@ -24,6 +26,27 @@ namespace UniversalInputOutputModule.Models
       _parameterModels = parameterModels.ToList();
       _parameterTypes = parameterTypes.ToList();
       _typeProxy = new ParameterTypeProxy(_parameterTypes);
+    }
+
+    /// <summary>
+    /// The module that the description's parameter and parameter-type files describe (xml lists, paths from the program's folder):
+    /// a parameter's index is its place in the list, its value starts at its default.
+    /// </summary>
+    public static InputOutputModel Load(IInputOutputDescription description)
+    {
+      var parameters = Read<List<ParameterDescription>>(description.ParametersFileSource);
+      for (var index = 0; index < parameters.Count; index++)
+        parameters[index].Index = index;
+      var model = new InputOutputModel(parameters.Select(item => new ParameterModel(item, null)), Read<List<ParameterTypeDescription>>(description.ParameterTypesFileSource));
+      foreach (var item in model._parameterModels.Where(item => item.ParameterDescriptor.DefaultValue != null))
+        item.ParameterValue = model.GetTypeConverter(item.ParameterDescriptor.TypeName).ConvertFromInvariantString(item.ParameterDescriptor.DefaultValue);
+      return model;
+    }
+
+    private static T Read<T>(string fileName)
+    {
+      using var stream = File.OpenRead(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, fileName));
+      return (T)new XmlSerializer(typeof(T)).Deserialize(stream);
     }
 
     public string Comment { get; set; }
