@@ -200,9 +200,13 @@ namespace Jalmenex.ProgrammedRelay
       return null;
     }
 
+    /// <summary>
+    /// Переменная в переменных программы; если переменная с ее идентификатором уже есть, то она.
+    /// </summary>
     public IVariableDescriptor AddVariable(IVariableDescriptor variableDescriptor)
     {
-      return variableDescriptor;
+      IVariableDescriptor existing;
+      return variables.TryGetValue(variableDescriptor.UniqueId, out existing) ? existing : variables[variableDescriptor.UniqueId] = variableDescriptor;
     }
 
     public void ShowWarningToUser(string message)

@@ -72,12 +72,9 @@ namespace Jalmenex.ProgrammedRelay
       return this;
     }
 
-    /// <summary>
-    /// Переменных проекта у этого рабочего места нет: выбор не состоялся.
-    /// </summary>
     public IVariableDescriptor SelectVariableDescriptor(IEnumerable<VariableType> variableTypes, IVariableDescriptor variableDescriptor = null)
     {
-      return null;
+      return ShowVariables(GetVariables(variableTypes), variableDescriptor);
     }
 
     /// <summary>
@@ -132,16 +129,18 @@ namespace Jalmenex.ProgrammedRelay
     public Result<bool> RemoveVariable(IRs485VariableInfo variableModel)
     {
       variableModel.DeviceModelInfo.RemoveVariableModel(variableModel);
+      variables.Remove(variableModel.VariableId);
       return Result<bool>.Success(true);
     }
 
     /// <summary>
-    /// Переменная попадает в свой прибор; таблицы переменных проекта, где она получила бы описатель, у программы нет.
+    /// Переменная попадает в свой прибор, ее описатель с новым идентификатором — в переменные программы.
     /// </summary>
     public IVariableDescriptor AddVariableDescriptorFromModel(IModbusDevice deviceInfo, IModbusDeviceVariable variableModel)
     {
       deviceInfo.AddVariableModel(variableModel);
-      return null;
+      variableModel.VariableId = Guid.NewGuid();
+      return variables[variableModel.VariableId] = new NetworkVariable(variableModel, deviceUniqueId);
     }
 
     /// <summary>
@@ -171,11 +170,11 @@ namespace Jalmenex.ProgrammedRelay
     }
 
     /// <summary>
-    /// Переменные сети нигде больше в программе не используются.
+    /// Тип переменной, связанной с параметром прибора, не меняется.
     /// </summary>
     public bool CanChangeTypeVariable(Guid variableId, VariableType newType)
     {
-      return true;
+      return !links.Values.Any(variable => variable.UniqueId == variableId);
     }
 
     public IEnumerable<IModelInfo> GetDeviceSettingModels()

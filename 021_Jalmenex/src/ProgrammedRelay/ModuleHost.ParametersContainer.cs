@@ -36,6 +36,8 @@ namespace Jalmenex.ProgrammedRelay
       this.viewPanel = owner.viewPanel;
       this.toolStrip = owner.toolStrip;
       this.description = description;
+      this.variables = owner.variables;
+      this.links = owner.links;
       Compose();
     }
 
@@ -123,42 +125,53 @@ namespace Jalmenex.ProgrammedRelay
     }
 
     /// <summary>
-    /// Переменных, которые можно выбрать для параметра, у этого рабочего места нет: выбор отменен.
+    /// Переменные программы, которые могут принять значение параметра: вещественные для FLOAT, целые для прочих типов;
+    /// первой в списке — пустая переменная (связь снимается). Отмена выбора — OperationCanceledException.
     /// </summary>
     public IVariableDescriptor SelectVariableForOutputParameter(string parameterType, string typeSize, IVariableDescriptor currentVariable)
     {
-      throw new OperationCanceledException();
+      VariableType[] types = string.Equals(parameterType, "FLOAT", StringComparison.OrdinalIgnoreCase) ? new[] { VariableType.Float }
+        : new[] { VariableType.Byte, VariableType.UInt, VariableType.Long, VariableType.UInt32 };
+      return ShowVariables(new[] { EmptyVariableDescriptor }.Concat(GetVariables(types)), currentVariable) ?? throw new OperationCanceledException();
     }
 
     public IVariableDescriptor SelectVariableForInputParameter(string parameterType, string typeSize, IVariableDescriptor currentVariable)
     {
-      throw new OperationCanceledException();
+      return SelectVariableForOutputParameter(parameterType, typeSize, currentVariable);
     }
 
     /// <summary>
-    /// Связей параметров с переменными нет: переменную выбрать нельзя.
+    /// Связь параметра прибора с переменной программы; имя, путь и границы параметра показывает его страница.
     /// </summary>
     public void AddReadingReferenceToVariable(Guid variableDescriptorUniqueId, string containerName, string pathFromCatalogNames, int parameterUniqueId,
       string parameterDisplayName, string minimumValue, string maximumValue, string parameterType, int parameterTypeSize, Guid deviceInstanceUId)
     {
+      links[Tuple.Create(deviceInstanceUId, parameterUniqueId)] = variables[variableDescriptorUniqueId];
     }
 
     public void AddWritingReferenceToVariable(Guid variableDescriptorUniqueId, string containerName, string pathFromCatalogNames, int parameterUniqueId,
       string parameterDisplayName, string parameterType, int parameterTypeSize, Guid deviceInstanceUId)
     {
+      links[Tuple.Create(deviceInstanceUId, parameterUniqueId)] = variables[variableDescriptorUniqueId];
     }
 
     public void RemoveVariableReference(Guid variableDescriptorUniqueId, int parameterUniqueId)
     {
+      foreach (Tuple<Guid, int> key in links.Keys.Where(key => key.Item2 == parameterUniqueId && links[key].UniqueId == variableDescriptorUniqueId).ToList())
+        links.Remove(key);
     }
 
+    /// <summary>
+    /// Имени параметра связь не хранит.
+    /// </summary>
     public void ChangeLinkedParameterName(string parameterName, Guid variableUniqueId, int parameterUniqueId)
     {
     }
 
     public IVariableDescriptor GetLinkedVariableByParameterId(Guid deviceInstanceUId, int parameterId)
     {
-      return null;
+      IVariableDescriptor variable;
+      return links.TryGetValue(Tuple.Create(deviceInstanceUId, parameterId), out variable) ? variable : null;
     }
 
     /// <summary>

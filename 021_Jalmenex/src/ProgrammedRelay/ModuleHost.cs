@@ -280,11 +280,12 @@ namespace Jalmenex.ProgrammedRelay
     }
 
     /// <summary>
-    /// Элементов проекта (переменных, документов) у этого рабочего места нет.
+    /// Элемент проекта — переменная программы.
     /// </summary>
     public T GetElement<T>(Guid elementId)
     {
-      return default(T);
+      IVariableDescriptor variable;
+      return variables.TryGetValue(elementId, out variable) && variable is T ? (T)variable : default(T);
     }
 
     public void Sort(NTreeNodeCollection nodeCollection)
@@ -295,12 +296,11 @@ namespace Jalmenex.ProgrammedRelay
       nodeCollection.AddRange(nodes);
     }
 
-    /// <summary>
-    /// Списка переменных у этого рабочего места нет: выбор не состоялся.
-    /// </summary>
     public bool SelectVariableDescriptor(VariableType variableType, ref IVariableDescriptor variableDescriptor)
     {
-      return false;
+      IVariableDescriptor selected = ShowVariables(GetVariables(new[] { variableType }), variableDescriptor);
+      variableDescriptor = selected ?? variableDescriptor;
+      return selected != null;
     }
 
     #endregion
