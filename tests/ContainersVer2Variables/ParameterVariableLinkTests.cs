@@ -21,13 +21,12 @@ namespace Jalmenex.Tests.ContainersVer2Variables
         static List<ParameterViewModel> Rows(DataGridView grid) => ((IEnumerable<ParameterViewModel>)grid.DataSource).ToList();
 
         /// <summary>
-        /// The first row's variable cell selects through the presenter its column gives; choose picks from the offered
-        /// names (null cancels). (Under Mono the text cell's base replaces the grid's editing control, so no edit begins.)
+        /// The "..." button of the first row's variable cell; choose picks from the offered names (null cancels).
         /// </summary>
         static List<string> SelectVariable(DataGridView grid, Func<List<string>, string> choose)
         {
-            var editor = new LabelButtonEditingControl();
-            ((VariableDescriptorColumn)grid.Columns[nameof(ParameterViewModel.BindingVariable)]).InitializeEditingControl(editor, grid.Rows[0].DataBoundItem);
+            grid.CurrentCell = grid.Rows[0].Cells[nameof(ParameterViewModel.BindingVariable)];
+            grid.BeginEdit(true);
             List<string> offered = null;
             var timer = new Timer { Interval = 50 };
             timer.Tick += delegate
@@ -43,9 +42,9 @@ namespace Jalmenex.Tests.ContainersVer2Variables
                 dialog.DialogResult = name == null ? DialogResult.Cancel : DialogResult.OK;
             };
             timer.Start();
-            editor.Presenter.SelectNewValue();
+            Find<NButton>(grid.EditingControl).PerformClick();
             timer.Dispose();
-            editor.Dispose();
+            grid.EndEdit();
             return offered;
         }
 

@@ -14,7 +14,10 @@ namespace Jalmenex.ContainersVer2Module.Infrastructure.Details
     {
         public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle)
         {
-            base.InitializeEditingControl(rowIndex, initialFormattedValue,dataGridViewCellStyle);
+            // Under Mono the text cell's base puts a text box of its own in place of the control the grid created for
+            // EditType (and the grid itself places that control).
+            if (Type.GetType("Mono.Runtime") == null)
+                base.InitializeEditingControl(rowIndex, initialFormattedValue,dataGridViewCellStyle);
             
             // Only valid under a VariableDescriptorColumn; any other owning column throws.
             var column = OwningColumn as VariableDescriptorColumn;
