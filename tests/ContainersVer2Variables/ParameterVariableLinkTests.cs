@@ -75,13 +75,15 @@ namespace Jalmenex.Tests.ContainersVer2Variables
         }
 
         [Fact]
-        public void ACancelledSelectionKeepsTheLinkAndTheEmptyVariableRemovesIt()
+        public void ACancelledSelectionKeepsTheLinkTheEmptyVariableOrTheVariablesRemovalRemovesIt()
         {
             using (var form = new Form1())
             {
                 form.Show();
                 var rs485 = (TreeNodeEx)((TreeNodeEx)form.deviceTree.Nodes[0]).Nodes[17];
-                ((Rs485BaseDeviceView)((TreeNodeEx)rs485.Nodes[0]).ParamsContainer).Presenter.AddVariable().Name = "Level";
+                var relay = ((Rs485BaseDeviceView)((TreeNodeEx)rs485.Nodes[0]).ParamsContainer).Presenter;
+                var variable = relay.AddVariable();
+                variable.Name = "Level";
                 var settings = (TreeNodeEx)((TreeNodeEx)form.deviceTree.Nodes[1]).Nodes[0];
                 form.deviceTree.SelectedNode = settings;
                 form.devicePanel.Visible = true;
@@ -95,6 +97,12 @@ namespace Jalmenex.Tests.ContainersVer2Variables
                 Assert.True(Rows(grid)[0].BindingVariable.IsEmpty);
                 using (var view = (Control)settings.ParamsContainer.GetModelInfo().CreateNodeContainer(form.moduleHost))
                     Assert.True(Rows(Find<DataGridView>(view))[0].BindingVariable.IsEmpty);
+
+                SelectVariable(grid, names => "Level");
+                relay.RemoveVariable(variable);
+                using (var view = (Control)settings.ParamsContainer.GetModelInfo().CreateNodeContainer(form.moduleHost))
+                    Assert.True(Rows(Find<DataGridView>(view))[0].BindingVariable.IsEmpty);
+                Assert.Equal(new[] { Jalmenex.ExternalInterfaces.Properties.Resources.EmptyVariable }, SelectVariable(grid, names => null));
             }
         }
     }

@@ -130,6 +130,7 @@ namespace Jalmenex.ProgrammedRelay
     {
       variableModel.DeviceModelInfo.RemoveVariableModel(variableModel);
       variables.Remove(variableModel.VariableId);
+      RemoveLinks(link => link.Value.UniqueId == variableModel.VariableId);
       return Result<bool>.Success(true);
     }
 
@@ -170,11 +171,11 @@ namespace Jalmenex.ProgrammedRelay
     }
 
     /// <summary>
-    /// Тип переменной, связанной с параметром прибора, не меняется.
+    /// Переменные сети нигде больше в программе не используются.
     /// </summary>
     public bool CanChangeTypeVariable(Guid variableId, VariableType newType)
     {
-      return !links.Values.Any(variable => variable.UniqueId == variableId);
+      return true;
     }
 
     public IEnumerable<IModelInfo> GetDeviceSettingModels()

@@ -157,8 +157,7 @@ namespace Jalmenex.ProgrammedRelay
 
     public void RemoveVariableReference(Guid variableDescriptorUniqueId, int parameterUniqueId)
     {
-      foreach (Tuple<Guid, int> key in links.Keys.Where(key => key.Item2 == parameterUniqueId && links[key].UniqueId == variableDescriptorUniqueId).ToList())
-        links.Remove(key);
+      RemoveLinks(link => link.Key.Item2 == parameterUniqueId && link.Value.UniqueId == variableDescriptorUniqueId);
     }
 
     /// <summary>

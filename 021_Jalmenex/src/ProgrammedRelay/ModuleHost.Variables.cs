@@ -44,6 +44,12 @@ namespace Jalmenex.ProgrammedRelay
       }
     }
 
+    private void RemoveLinks(Func<KeyValuePair<Tuple<Guid, int>, IVariableDescriptor>, bool> match)
+    {
+      foreach (Tuple<Guid, int> key in links.Where(match).Select(link => link.Key).ToList())
+        links.Remove(key);
+    }
+
     private IEnumerable<IVariableDescriptor> GetVariables(IEnumerable<VariableType> variableTypes)
     {
       return variables.Values.Where(variable => variableTypes.Contains(variable.TypeVariable)).ToList();
