@@ -26,7 +26,7 @@ namespace Jalmenex.ProgrammedRelay
     private readonly Dictionary<Tuple<Guid, int>, IVariableDescriptor> links = new Dictionary<Tuple<Guid, int>, IVariableDescriptor>();
 
     /// <summary>
-    /// Список переменных программы указанных типов; выбранная переменная или null, если выбор отменен.
+    /// Диалог со списком предложенных переменных; выбранная переменная или null, если выбор отменен.
     /// </summary>
     private IVariableDescriptor ShowVariables(IEnumerable<IVariableDescriptor> offered, IVariableDescriptor current)
     {
