@@ -94,12 +94,15 @@ namespace Jalmenex.ProgrammedRelay
       {
         IInputOutputModule module = GetExport<IInputOutputModule>(inOut.ModuleName);
         module.Initialize(this);
-        INodeContainer container = module.CreateNodeContainer(((IInOutModelFactory)module).CreateModel(inOut));
-        container.GetTreeNode().Text = inOut.Title;
+        IModelInfo model = ((IInOutModelFactory)module).CreateModel(inOut);
+        INodeContainer container = module.CreateNodeContainer(model);
+        // Модуль без панели (вход или выход, описанный параметрами): узел только с листом свойств.
+        NTreeNode node = container == null ? new NTreeNode() : container.GetTreeNode();
+        node.Text = inOut.Title;
         if (description.OutputDescriptions.Any(output => ReferenceEquals(output, inOut)))
           AddOutputElementTypeCommand(inOut, container);
-        AddPin(module, inOut, container);
-        AddNode(container);
+        AddPin(module, inOut, model, node);
+        deviceContainer.GetTreeNode().Nodes.Add(node);
       }
       AddInterfaces();
       AddContainersVer2Device(deviceContainer.GetTreeNode().Nodes);
@@ -280,11 +283,12 @@ namespace Jalmenex.ProgrammedRelay
     }
 
     /// <summary>
-    /// Элементов проекта (переменных, документов) у этого рабочего места нет.
+    /// Элемент проекта — переменная программы.
     /// </summary>
     public T GetElement<T>(Guid elementId)
     {
-      return default(T);
+      IVariableDescriptor variable;
+      return variables.TryGetValue(elementId, out variable) && variable is T ? (T)variable : default(T);
     }
 
     public void Sort(NTreeNodeCollection nodeCollection)
@@ -295,12 +299,11 @@ namespace Jalmenex.ProgrammedRelay
       nodeCollection.AddRange(nodes);
     }
 
-    /// <summary>
-    /// Списка переменных у этого рабочего места нет: выбор не состоялся.
-    /// </summary>
     public bool SelectVariableDescriptor(VariableType variableType, ref IVariableDescriptor variableDescriptor)
     {
-      return false;
+      IVariableDescriptor selected = ShowVariables(GetVariables(new[] { variableType }), variableDescriptor);
+      variableDescriptor = selected ?? variableDescriptor;
+      return selected != null;
     }
 
     #endregion
