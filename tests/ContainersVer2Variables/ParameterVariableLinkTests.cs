@@ -54,7 +54,7 @@ namespace Jalmenex.Tests.ContainersVer2Variables
             using (var form = new Form1())
             {
                 form.Show();
-                var rs485 = (TreeNodeEx)((TreeNodeEx)form.deviceTree.Nodes[0]).Nodes[17];
+                var rs485 = (TreeNodeEx)((TreeNodeEx)form.deviceTree.Nodes[0]).Nodes[18];
                 var relay = ((Rs485BaseDeviceView)((TreeNodeEx)rs485.Nodes[0]).ParamsContainer).Presenter;
                 var variable = relay.AddVariable();
                 variable.Name = "Level";
@@ -80,7 +80,7 @@ namespace Jalmenex.Tests.ContainersVer2Variables
             using (var form = new Form1())
             {
                 form.Show();
-                var rs485 = (TreeNodeEx)((TreeNodeEx)form.deviceTree.Nodes[0]).Nodes[17];
+                var rs485 = (TreeNodeEx)((TreeNodeEx)form.deviceTree.Nodes[0]).Nodes[18];
                 var relay = ((Rs485BaseDeviceView)((TreeNodeEx)rs485.Nodes[0]).ParamsContainer).Presenter;
                 var variable = relay.AddVariable();
                 variable.Name = "Level";
