@@ -47,7 +47,7 @@ namespace Jalmenex.LibraryGraphDisplay
         protected static int ToInt32(object value, int minValue, int maxValue) =>
             Read(() => Convert.ToInt32(value, CultureInfo.CurrentCulture), minValue, maxValue);
 
-        protected static ushort ToUInt16(object value, ushort minValue, ushort maxValue = ushort.MaxValue) =>
+        protected static ushort ToUInt16(object value, ushort minValue = 0, ushort maxValue = ushort.MaxValue) =>
             Read(() => Convert.ToUInt16(value, CultureInfo.CurrentCulture), minValue, maxValue);
 
         protected static uint ToUInt32(object value, uint minValue, uint maxValue) =>

@@ -2,8 +2,6 @@ using System;
 using Jalmenex.GraphicInterfaces;
 using Jalmenex.LibraryGraphDisplay.DomainLayer.Interfaces;
 using Jalmenex.LibraryGraphDisplay.Editors.Graphic;
-using Jalmenex.LibraryGraphDisplay.Editors.Graphic.Controls;
-using Jalmenex.LibraryGraphDisplay.Editors.Graphic.Shapes;
 
 namespace Jalmenex.LibraryGraphDisplay.ControlsProperties.Validators
 {

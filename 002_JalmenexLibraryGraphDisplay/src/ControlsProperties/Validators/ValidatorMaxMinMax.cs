@@ -1,5 +1,6 @@
 using System;
-using Jalmenex.LibraryGraphDisplay.Editors;
+using Jalmenex.GraphicInterfaces;
+using Jalmenex.LibraryGraphDisplay.ControlsProperties.ViewModels;
 using Jalmenex.LibraryGraphDisplay.Properties;
 
 namespace Jalmenex.LibraryGraphDisplay.ControlsProperties.Validators
@@ -14,7 +15,7 @@ namespace Jalmenex.LibraryGraphDisplay.ControlsProperties.Validators
         /// Rejects a new maximum that does not exceed the current MinValue; with no MinValue
         /// property any value in range passes.
         /// </summary>
-        protected override void CheckValue(ref object newMax, ControlModel parent)
+        protected override void CheckValue(ref object newMax, IControl parent)
         {
             // The new maximum is converted with a lower bound of 1.
             ushort maximum = ToUInt16(newMax, 1);

@@ -1,5 +1,6 @@
 using System;
-using Jalmenex.LibraryGraphDisplay.Editors;
+using Jalmenex.GraphicInterfaces;
+using Jalmenex.LibraryGraphDisplay.ControlsProperties.ViewModels;
 using Jalmenex.LibraryGraphDisplay.Properties;
 
 namespace Jalmenex.LibraryGraphDisplay.ControlsProperties.Validators
@@ -14,7 +15,7 @@ namespace Jalmenex.LibraryGraphDisplay.ControlsProperties.Validators
         /// Rejects a new minimum that is not below the current MaxValue, skipping the check when
         /// the element has no MaxValue.
         /// </summary>
-        protected override void CheckValue(ref object newMin, ControlModel parent)
+        protected override void CheckValue(ref object newMin, IControl parent)
         {
             // Capped at 65534 so at least one larger ushort remains for the maximum.
             var minimum = ToUInt16(newMin, 0, 65534);

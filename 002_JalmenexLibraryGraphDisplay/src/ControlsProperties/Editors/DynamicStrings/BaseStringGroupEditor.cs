@@ -1,7 +1,6 @@
 using Jalmenex.GraphicInterfaces;
 using Jalmenex.LibraryGraphDisplay.ApplicationLayer.EventHandlers;
 using Jalmenex.LibraryGraphDisplay.ApplicationLayer.Interfaces;
-using Jalmenex.LibraryGraphDisplay.ApplicationLayer.Services;
 using Jalmenex.LibraryGraphDisplay.ControlsProperties.ViewModels;
 using Jalmenex.LibraryGraphDisplay.DomainLayer.Events;
 using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters;

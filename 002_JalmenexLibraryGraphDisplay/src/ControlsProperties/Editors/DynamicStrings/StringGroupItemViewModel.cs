@@ -76,7 +76,7 @@ public class StringGroupItemViewModel : INotifyPropertyChanged, IDataErrorInfo
     {
         get
         {
-            if (!UniqueValueValidator.IsValid(this))
+            if (UniqueValueValidator.IsValid(this))
             {
                 return _error;
             }
