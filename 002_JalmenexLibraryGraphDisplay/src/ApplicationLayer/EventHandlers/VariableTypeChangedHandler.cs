@@ -4,7 +4,6 @@ using System.Windows;
 namespace Jalmenex.LibraryGraphDisplay.ApplicationLayer.EventHandlers
 {
     using Jalmenex.GraphicInterfaces;
-    using Jalmenex.LibraryGraphDisplay.ApplicationLayer.Interfaces;
     using Jalmenex.LibraryGraphDisplay.ControlsProperties;
     using Jalmenex.LibraryGraphDisplay.ControlsProperties.ViewModels;
     using Jalmenex.LibraryGraphDisplay.ExternalVariables;
