@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Xml;
+using XmlElement = Jalmenex.LibraryGraphDisplay.Classes.XMLClassesForFilter.XmlElement;
 
 namespace Jalmenex.LibraryGraphDisplay.Factories
 {

@@ -58,7 +58,7 @@ namespace Jalmenex.LibraryGraphDisplay.ApplicationLayer.PropertiesReplacement
                 // Styles missing from the table keep their enum value.
                 if (_colorStyles.TryGetValue(outdatedValue, out var value))
                 {
-                    property.SetValue(value, valueSet: true, svgUpdateRequired: true);
+                    property.SetValue(value, true, true);
                 }
             }
 
@@ -67,7 +67,7 @@ namespace Jalmenex.LibraryGraphDisplay.ApplicationLayer.PropertiesReplacement
                 var falseProperty = model.TryGetProperty("ColorFalse");
                 if (falseProperty is not null && _colorFalseStyles.TryGetValue(outdatedValue, out var falseValue))
                 {
-                    falseProperty.SetValue(falseValue, valueSet: true, svgUpdateRequired: true);
+                    falseProperty.SetValue(falseValue, true, true);
                 }
             }
         }

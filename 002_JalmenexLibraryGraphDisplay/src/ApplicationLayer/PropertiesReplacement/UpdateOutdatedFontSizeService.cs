@@ -29,7 +29,7 @@ namespace Jalmenex.LibraryGraphDisplay.ApplicationLayer.PropertiesReplacement
             if (property?.Value is DefaultFontsSizes outdatedValue &&
                 _fonts.TryGetValue((OutdatedFontsSizes)outdatedValue, out var value))
             {
-                property.SetValue(value, valueSet: true, svgUpdateRequired: true);
+                property.SetValue(value, true, true);
             }
         }
     }

@@ -169,7 +169,7 @@ internal sealed class GroupStyleApplicationService : IGroupStyleApplicationServi
 
             // Only accepted sets are recorded. The stored new value is the property's value after
             // the set, which may differ from the value requested.
-            if (property.SetValue(value, notify: true, saveOnOldSchema: false))
+            if (property.SetValue(value, true, false))
             {
                 changed.Add((property, oldValue, property.Value));
             }

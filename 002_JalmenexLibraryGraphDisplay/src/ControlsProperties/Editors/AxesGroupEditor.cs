@@ -45,7 +45,7 @@ namespace Jalmenex.LibraryGraphDisplay.ControlsProperties.Editors
 			// a string.
 			var nameProperty = control.GetProperty("Name") ?? throw new ArgumentNullException(nameof(control));
 
-			var validLineThickness = Enum.GetValues(typeof(Enums.AxisThickness)).Cast<Enums.AxisThickness>().ToList();
+			var validLineThickness = Enum.GetValues(typeof(DomainLayer.Enums.AxisThickness)).Cast<DomainLayer.Enums.AxisThickness>().ToList();
 			var validFontSizes = Enum.GetValues(typeof(Fonts.DefaultFontsSizes)).Cast<Fonts.DefaultFontsSizes>()
 				.ToList();
 

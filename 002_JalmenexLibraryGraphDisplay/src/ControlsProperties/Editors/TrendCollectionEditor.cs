@@ -2,6 +2,7 @@ namespace Jalmenex.LibraryGraphDisplay.ControlsProperties.Editors;
 
 using ApplicationLayer.Interfaces;
 using Converters;
+using ColorsConverter = global::Jalmenex.LibraryGraphDisplay.Converters.ColorsConverter;
 using DomainLayer;
 using DomainLayer.Enums;
 using GraphicInterfaces;

@@ -52,24 +52,24 @@ internal sealed class PropertyAxes : BasePropertyElement
     private AxesGroup CreateDefaultAxisGroup()
     {
         return new AxesGroup(
-            xAxis: new Axis(
-                entity: AxisType.X, 
+            axisX: new Axis(
+                axisType: AxisType.X, 
                 fontSize: DefaultFontsSizes.Size16, 
                 color: AxesColors.Black, 
-                axisThickness: AxisThickness.Thickness1, 
-                visible: true, 
-                labelsVisible: true, 
-                maximum: 0d, 
-                minimum: 20d), 
-            yAxis: new Axis(
-                entity: AxisType.Y, 
+                thickness: AxisThickness.Thickness1, 
+                isVisible: true, 
+                areMinorTicksVisible: true, 
+                maxValue: 0d, 
+                minValue: 20d), 
+            axisY: new Axis(
+                axisType: AxisType.Y, 
                 fontSize: DefaultFontsSizes.Size16, 
                 color: AxesColors.Black, 
-                axisThickness: AxisThickness.Thickness1, 
-                visible: true, 
-                labelsVisible: true, 
-                maximum: -12d, 
-                minimum: 12d)
+                thickness: AxisThickness.Thickness1, 
+                isVisible: true, 
+                areMinorTicksVisible: true, 
+                maxValue: -12d, 
+                minValue: 12d)
             );
     }
 }

@@ -1,6 +1,7 @@
 using Jalmenex.GraphicInterfaces;
 using Jalmenex.LibraryGraphDisplay.ControlsProperties.Converters;
 using Jalmenex.LibraryGraphDisplay.ControlsProperties.Editors;
+using Jalmenex.InputOutputModule.ElementProperties.Editors;
 using System;
 using System.ComponentModel;
 using System.Drawing.Design;

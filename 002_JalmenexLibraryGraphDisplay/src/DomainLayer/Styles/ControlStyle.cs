@@ -23,6 +23,11 @@ public sealed class ControlStyle : ValueObject<ControlStyle>
         IsApplied = isApplied;
     }
 
+    public ControlStyle(string controlType, params StyleProperty[] properties)
+        : this(controlType, properties, true)
+    {
+    }
+
     /// <summary>
     /// Each property is cloned as well, so the copy does not share property instances.
     /// </summary>

@@ -538,11 +538,11 @@ public sealed class PolygonEditorPresenter
     {
         // Restores the last accepted values. Each write fires change events, and handlers that
         // compare against the _current fields return early once a value matches them.
-        _polygonTypeProperty.SetValue(_currentPolygonType, markAsPropertyWasChanged: true, fireChangeValueEvent: true);
-        _rotationAngleProperty.SetValue(_currentRotationAngle, markAsPropertyWasChanged: true, fireChangeValueEvent: true); 
-        _coordinateXProperty.SetValue(_currentX, markAsPropertyWasChanged: true, fireChangeValueEvent: true);
-        _coordinateYProperty.SetValue(_currentY, markAsPropertyWasChanged: true, fireChangeValueEvent: true);
-        _widthProperty.SetValue(_currentWidth, markAsPropertyWasChanged: true, fireChangeValueEvent: true);
-        _heightProperty.SetValue(_currentHeight, markAsPropertyWasChanged: true, fireChangeValueEvent: true);
+        _polygonTypeProperty.SetValue(_currentPolygonType, true, true);
+        _rotationAngleProperty.SetValue(_currentRotationAngle, true, true); 
+        _coordinateXProperty.SetValue(_currentX, true, true);
+        _coordinateYProperty.SetValue(_currentY, true, true);
+        _widthProperty.SetValue(_currentWidth, true, true);
+        _heightProperty.SetValue(_currentHeight, true, true);
     }
 }

@@ -74,7 +74,7 @@ internal sealed class ImportStyleService : IImportStyleService
 
         _styleRepository.AddStyle(style);
         // The host is told about the change but does not save immediately.
-        _host.NotifyOnVisualizationChanges(saveNow: false);
+        _host.NotifyOnVisualizationChanges(false);
         return style;
     }
 

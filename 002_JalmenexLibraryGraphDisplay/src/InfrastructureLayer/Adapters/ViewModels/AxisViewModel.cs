@@ -6,6 +6,7 @@ using CommunityToolkit.Mvvm.ComponentModel;
 using Jalmenex.LibraryGraphDisplay.Converters;
 using Jalmenex.LibraryGraphDisplay.ControlsProperties.Models;
 using Jalmenex.LibraryGraphDisplay.DomainLayer;
+using Point = System.Windows.Point;
 using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.Converters;
 
 namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels;
