@@ -74,7 +74,7 @@ namespace Jalmenex.LibraryGraphDisplay.ControlsProperties.ViewModels
 
                 var propertyAttributes = new Attribute[]
                 {
-                    new CategoryAttribute(property.Category), new DisplayNameAttribute(property.DisplayName), new DescriptionAttribute(property.Description)
+                    new CategoryAttribute(property.Category), new DisplayNameAttribute(property.DisplayName ?? property.Name), new DescriptionAttribute(property.Description)
                 };
                 foreach (var member in property.GetType().GetProperties().Where(member => member.CanWrite && member.GetCustomAttribute<BrowsableAttribute>()?.Browsable != false))
                 {
