@@ -1,6 +1,4 @@
-using Jalmenex.LibraryGraphDisplay.Display.Models;
 using Jalmenex.LibraryGraphDisplay.DomainLayer;
-using Jalmenex.LibraryGraphDisplay.ModBusVisualizationFormatSupport;
 using System;
 using VisualizationContext.Messages;
 

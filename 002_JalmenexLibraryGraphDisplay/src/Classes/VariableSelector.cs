@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Jalmenex.GraphicInterfaces;
-using Jalmenex.ProgrammableRelay;
-using Jalmenex.ProgrammableRelayGeneral.Interfaces;
+using Jalmenex.LibraryGraphDisplay.ExternalVariables;
 
 namespace Jalmenex.LibraryGraphDisplay.Classes
 {
@@ -12,9 +11,9 @@ namespace Jalmenex.LibraryGraphDisplay.Classes
     /// </summary>
     internal class VariableSelector : IVariableSelector
     {
-        private readonly IVisualizationEditorHost _host;
+        private readonly IHostVariableManager _host;
 
-        public VariableSelector(IVisualizationEditorHost host)
+        public VariableSelector(IHostVariableManager host)
         {
             if (host == null)
             {
@@ -24,19 +23,23 @@ namespace Jalmenex.LibraryGraphDisplay.Classes
             _host = host;
         }
 
-        public IVariableDescriptor GetVariableDescriptor(Guid idVariableDescriptor)
+        public IVariable GetVariableById(Guid variableId)
         {
-            return _host.GetVariableDescriptor(idVariableDescriptor);
+            return _host.GetVariable(variableId);
         }
 
         /// <summary>
         /// The host decides how the user picks; variableTypes limits the choice and current is the
         /// present selection.
         /// </summary>
-        public IVariableDescriptor SelectVariableDescriptor(IEnumerable<VariableType> variableTypes,
-            IVariableDescriptor current)
+        public IVariable SelectVariable(IEnumerable<VariableType> variableTypes, IVariable current)
         {
-            return _host.SelectVariableDescriptor(variableTypes, current);
+            return _host.SelectVariable(variableTypes, current);
+        }
+
+        public IEnumerable<IVariable> SelectVariables(IEnumerable<VariableType> variableTypes, IVariable current)
+        {
+            return _host.SelectVariables(variableTypes, current);
         }
     }
 
