@@ -182,7 +182,7 @@ namespace Jalmenex.LibraryGraphDisplay
                     new GraphicControlsLegacyClipboardCompatibilitySerializer(descriptor, version), loadImageDataService,
                     new ImageResourceProvider(imageRepository), imageBindingManager);
 
-            var propertySerializer = new DecoratorConverter(new IPropertySerializer[]
+            var propertySerializer = new Persistency.Converters.DecoratorConverter(new IPropertySerializer[]
             {
                 new Persistency.Converters.VariableDescriptorConverter(host), new ConstantOptionalVariableStateConverter(host), new ColorGroupConverter(),
                 new DynamicStringsGroupConverter(), new Persistency.Converters.ActionGroupsConverter(variableSelector, transitionsRepository),

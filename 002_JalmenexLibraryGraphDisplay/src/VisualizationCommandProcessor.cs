@@ -261,7 +261,7 @@ namespace Jalmenex.LibraryGraphDisplay
         {
             if (_importStyleToProjectService.Import(command.StyleFileData))
             {
-                ((IHostProject)_adapter.VisualizationHost)?.NotifyOnVisualizationChanges(silent: false);
+                ((IHostProject)_adapter.VisualizationHost)?.NotifyOnVisualizationChanges(affectsProgram: false);
                 return SuccessfulResult.Instance;
             }
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Xml.Serialization;
 using Jalmenex.General;
+using Jalmenex.General.Extensions;
 using Jalmenex.General.Interfaces;
 using Jalmenex.LibraryGraphDisplay.Factories;
 
