@@ -156,8 +156,8 @@ namespace Jalmenex.LibraryGraphDisplay
             var referencesManager = _referencesManager = new VariablesReferencesManager(new VariableReferencePathResolver(this), host, _messenger);
             var templates = new VisualDataProxy(string.Empty, descriptor).GetVisualElements().ToList();
             var configuration = new LoadDeviceEditorConfigurationService().LoadFromFile(Path.Combine(DevicePackageLocation, descriptor.AdditionalConfigurationFile));
-            var formatterFactory = new FormatterFactory(configuration as IDeviceFormattingConfiguration, variableSelector, themeManager);
-            var containerFileService = new VisualizationContainerFileService(configuration as IDeviceFormattingConfiguration, DevicePackageLocation);
+            var formatterFactory = new FormatterFactory(configuration, variableSelector, themeManager);
+            var containerFileService = new VisualizationContainerFileService(configuration, DevicePackageLocation);
             var imageRepository = new InfrastructureLayer.Adapters.Images.ImageRepository();
             var outOfScreen = new ControlOutOfScreenSpecification();
             var version = typeof(VisualizationAdapter).Assembly.GetName().Version;
@@ -168,7 +168,7 @@ namespace Jalmenex.LibraryGraphDisplay
             var loadImageDataService = new LoadImageDataService(imageRepository);
 
             _displayFacade = isSlots
-                ? new SlotDisplayFacade((SlotsConfiguration)(object)configuration, host, variableSelector, themeManager, referencesManager, descriptor,
+                ? new SlotDisplayFacade((SlotsConfiguration)configuration, host, variableSelector, themeManager, referencesManager, descriptor,
                     templates, transitionsRepository, _dialogMessageService, new VisualizationLibraryHandleWrapper(IntPtr.Zero), formatterFactory,
                     containerFileService, new DescriptionItemSerializer())
                 : new ScreenDisplayFacade(descriptor, host, referencesManager, outOfScreen, (GraphicScreenEditorConfiguration)configuration, templates,

@@ -5,7 +5,7 @@ using Jalmenex.LibraryGraphDisplay.Editors.Slot;
 namespace Jalmenex.LibraryGraphDisplay.Classes
 {
     [Serializable]
-    public class SlotsConfiguration
+    public class SlotsConfiguration : EditrosConfigurations.DeviceEditorConfiguration
     {
         public List<Slot> Slots { get; set; }
     }
