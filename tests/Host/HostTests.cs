@@ -66,7 +66,7 @@ namespace Jalmenex.Tests.Host
             using (var form = new Form1())
             {
                 form.Show();
-                var pages = ((TreeNodeEx)form.deviceTree.Nodes[1]).Nodes.Cast<TreeNodeEx>().Select(node => node.ParamsContainer).ToList();
+                var pages = ((TreeNodeEx)form.deviceTree.Nodes[1]).Nodes.OfType<TreeNodeEx>().Select(node => node.ParamsContainer).ToList();
                 Assert.Equal(3, pages.Count);
                 Assert.Equal("Settings", pages[0].GetTreeNode().Text);
                 Assert.IsType<PasswordPresenter>(pages[1]);

@@ -2,6 +2,7 @@ using System.ComponentModel;
 using System.Globalization;
 using System.Windows.Forms;
 using Jalmenex.ExternalInterfaces;
+using Jalmenex.InputOutputModule.Models;
 using Jalmenex.ProgrammedRelay;
 using Nevron.UI.WinForm.Controls;
 
@@ -64,6 +65,21 @@ namespace Jalmenex.Tests.Host
 
                 Assert.Equal(new[] { "Mode", "Filter", "Comment" }, TypeDescriptor.GetProperties(sheet).Cast<PropertyDescriptor>().Select(pd => pd.Name));
                 Assert.Equal("{\"Comment\":null,\"ParameterValues\":{\"Mode\":0,\"Filter\":10}}", ((IModelSerializable)sheet).Serialize());
+            }
+        }
+
+        [Fact]
+        public void TheContainersVer2RelaysInputShowsTheParametersOfItsConfigurationCatalog()
+        {
+            using (var form = new Form1())
+            {
+                form.Show();
+                form.deviceTree.SelectedNode = form.deviceTree.Nodes[1].Nodes.Cast<TreeNode>().Single(node => node.Text == "DI1");
+                var sheet = (IDynamicElementProperties)Find<PropertyGrid>(form).SelectedObject;
+
+                var filter = ((ParameterModel)((DynamicInputOutputModel)sheet.Model).ParameterModels.Single()).ParameterDescriptor;
+                Assert.Equal(("Filter", 6, "PARAMS", "M0x06"), (filter.Name, filter.UniqueId, filter.ContainerName, filter.PropertyName));
+                Assert.Equal(("10", "0", "255"), (filter.DefaultValue, filter.MinValue, filter.MaxValue));
             }
         }
     }

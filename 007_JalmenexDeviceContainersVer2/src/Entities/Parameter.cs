@@ -1,5 +1,6 @@
 using System;
 using Jalmenex.DeviceContainersVer2.ValueObjects;
+using Jalmenex.ExternalInterfaces.Interfaces;
 
 namespace Jalmenex.DeviceContainersVer2.Entities
 {
@@ -7,7 +8,7 @@ namespace Jalmenex.DeviceContainersVer2.Entities
   /// A parameter built from its type, property and descriptor; equality and hash use only the
   /// unique id.
   /// </summary>
-  public class Parameter
+  public class Parameter : IContainerInputOutputParameterDescription
   {
     readonly int _uniqueId;
     string _displayName;
@@ -56,6 +57,25 @@ namespace Jalmenex.DeviceContainersVer2.Entities
         _value = value;
       }
     }
+
+    /// <summary>
+    /// Container the parameter is given from as a parameter of an input or output.
+    /// </summary>
+    public string ContainerName { get; set; }
+
+    /// <summary>
+    /// The display name without the description's string quotes, as the parameter page shows it.
+    /// </summary>
+    string IContainerInputOutputParameterDescription.Name => _displayName?.Trim('"');
+
+    string IContainerInputOutputParameterDescription.MinValue => GetMinimumValue();
+    string IContainerInputOutputParameterDescription.MaxValue => GetMaximumValue();
+    string IContainerInputOutputParameterDescription.DefaultValue => GetDefaultValue();
+
+    /// <summary>
+    /// The descriptor property that holds the value.
+    /// </summary>
+    string IContainerInputOutputParameterDescription.PropertyName => DescriptorSection.ValuePropertyName;
 
     public DataType DisplayType => _parameterType.DisplayType;
     public DataType ValueType => _parameterType.ValueType;

@@ -1,10 +1,12 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using Jalmenex.ExternalInterfaces;
 using Jalmenex.ExternalInterfaces.Interfaces;
 using Jalmenex.General.Interfaces;
 using Jalmenex.ProgrammableRelay;
 using Nevron.Diagram;
+using Nevron.UI.WinForm.Controls;
 
 namespace Jalmenex.ProgrammedRelay
 {
@@ -18,6 +20,27 @@ namespace Jalmenex.ProgrammedRelay
     /// Пины прибора по их узлам в дереве.
     /// </summary>
     private readonly Dictionary<TreeNode, IDynamicElement> pins = new Dictionary<TreeNode, IDynamicElement>();
+
+    /// <summary>
+    /// Узлы входов и выходов прибора, которым описание называет модуль, с их пинами.
+    /// </summary>
+    private void AddPins(NTreeNodeCollection nodes)
+    {
+      foreach (InOutDescription inOut in description.InputDescriptions.Concat(description.OutputDescriptions).Where(item => !string.IsNullOrEmpty(item.ModuleName)))
+      {
+        IInputOutputModule module = GetExport<IInputOutputModule>(inOut.ModuleName);
+        module.Initialize(this);
+        IModelInfo model = ((IInOutModelFactory)module).CreateModel(inOut);
+        INodeContainer container = module.CreateNodeContainer(model);
+        // Модуль без панели (вход или выход, описанный параметрами): узел только с листом свойств.
+        NTreeNode node = container == null ? new NTreeNode() : container.GetTreeNode();
+        node.Text = inOut.Title;
+        if (description.OutputDescriptions.Any(output => ReferenceEquals(output, inOut)))
+          AddOutputElementTypeCommand(inOut, container);
+        AddPin(module, inOut, model, node);
+        nodes.Add(node);
+      }
+    }
 
     /// <summary>
     /// Пин входа или выхода с листом свойств, который создает его модуль.

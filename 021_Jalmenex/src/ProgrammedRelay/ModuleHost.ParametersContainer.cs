@@ -35,6 +35,7 @@ namespace Jalmenex.ProgrammedRelay
       this.tree = owner.tree;
       this.viewPanel = owner.viewPanel;
       this.toolStrip = owner.toolStrip;
+      this.pins = owner.pins;
       this.description = description;
       Compose();
     }
@@ -55,6 +56,9 @@ namespace Jalmenex.ProgrammedRelay
       AddChildren(root, model.GetModelChildren());
       if (family.DeviceInterfaces != null && family.DeviceInterfaces.OfType<EthernetInterfaceDescription>().Any())
         AddChildren(root, new[] { ((IModelFactory)GetExport<IModule>("EthernetView")).CreateModel(new DeviceInstanceInfo(0, deviceUniqueId)) });
+      // Входы и выходы еще одного прибора программы (своего узла прибора у него нет) — в узле его параметров.
+      if (deviceContainer == null)
+        AddPins(root.GetTreeNode().Nodes);
       root.GetTreeNode().Expand();
     }
 

@@ -90,20 +90,7 @@ namespace Jalmenex.ProgrammedRelay
         module.Initialize(this);
         AddNode(((IModelFactory)module).CreateModel(new DeviceInfo(0)).CreateNodeContainer(this));
       }
-      foreach (InOutDescription inOut in description.InputDescriptions.Concat(description.OutputDescriptions).Where(item => !string.IsNullOrEmpty(item.ModuleName)))
-      {
-        IInputOutputModule module = GetExport<IInputOutputModule>(inOut.ModuleName);
-        module.Initialize(this);
-        IModelInfo model = ((IInOutModelFactory)module).CreateModel(inOut);
-        INodeContainer container = module.CreateNodeContainer(model);
-        // Модуль без панели (вход или выход, описанный параметрами): узел только с листом свойств.
-        NTreeNode node = container == null ? new NTreeNode() : container.GetTreeNode();
-        node.Text = inOut.Title;
-        if (description.OutputDescriptions.Any(output => ReferenceEquals(output, inOut)))
-          AddOutputElementTypeCommand(inOut, container);
-        AddPin(module, inOut, model, node);
-        deviceContainer.GetTreeNode().Nodes.Add(node);
-      }
+      AddPins(deviceContainer.GetTreeNode().Nodes);
       AddInterfaces();
       AddContainersVer2Device(deviceContainer.GetTreeNode().Nodes);
       foreach (DeviceDescription target in targets.Where(target => !target.Equals(description)))
