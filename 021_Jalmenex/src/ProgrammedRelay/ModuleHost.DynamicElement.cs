@@ -1,10 +1,12 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using Jalmenex.ExternalInterfaces;
 using Jalmenex.ExternalInterfaces.Interfaces;
 using Jalmenex.General.Interfaces;
 using Jalmenex.ProgrammableRelay;
 using Nevron.Diagram;
+using Nevron.UI.WinForm.Controls;
 
 namespace Jalmenex.ProgrammedRelay
 {
@@ -20,13 +22,34 @@ namespace Jalmenex.ProgrammedRelay
     private readonly Dictionary<TreeNode, IDynamicElement> pins = new Dictionary<TreeNode, IDynamicElement>();
 
     /// <summary>
+    /// Узлы входов и выходов прибора, которым описание называет модуль, с их пинами.
+    /// </summary>
+    private void AddPins(NTreeNodeCollection nodes)
+    {
+      foreach (InOutDescription inOut in description.InputDescriptions.Concat(description.OutputDescriptions).Where(item => !string.IsNullOrEmpty(item.ModuleName)))
+      {
+        IInputOutputModule module = GetExport<IInputOutputModule>(inOut.ModuleName);
+        module.Initialize(this);
+        IModelInfo model = ((IInOutModelFactory)module).CreateModel(inOut);
+        INodeContainer container = module.CreateNodeContainer(model);
+        // Модуль без панели (вход или выход, описанный параметрами): узел только с листом свойств.
+        NTreeNode node = container == null ? new NTreeNode() : container.GetTreeNode();
+        node.Text = inOut.Title;
+        if (description.OutputDescriptions.Any(output => ReferenceEquals(output, inOut)))
+          AddOutputElementTypeCommand(inOut, container);
+        AddPin(module, inOut, model, node);
+        nodes.Add(node);
+      }
+    }
+
+    /// <summary>
     /// Пин входа или выхода с листом свойств, который создает его модуль.
     /// </summary>
-    private void AddPin(IInputOutputModule module, InOutDescription inOut, INodeContainer container)
+    private void AddPin(IInputOutputModule module, InOutDescription inOut, IModelInfo model, TreeNode node)
     {
       Pin pin = new Pin(inOut, pins.Count);
-      pin.Properties = module.CreateElementProperties(pin, container.GetModelInfo());
-      pins[container.GetTreeNode()] = pin;
+      pin.Properties = module.CreateElementProperties(pin, model);
+      pins[node] = pin;
       IDataErrorPublisher publisher = pin.Properties as IDataErrorPublisher;
       if (publisher != null)
         publisher.DataError += (sender, message) => ShowWarningToUser(message);
