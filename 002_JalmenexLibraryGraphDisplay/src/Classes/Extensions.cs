@@ -20,14 +20,14 @@ namespace Jalmenex.LibraryGraphDisplay.Classes
         /// Flattens the interactive elements of every screen and pairs each variable property with
         /// a flag that is true when its binding must be treated as read-only.
         /// </summary>
-        public static IEnumerable<(IVariableProperty, bool)> SelectPropertiesWithVariables(this IEnumerable<IScreenTreeNodeModel> screens)
+        public static IEnumerable<(IVariableProperty property, bool)> SelectPropertiesWithVariables(this IEnumerable<IScreenTreeNodeModel> screens)
             => screens.SelectMany(m => m.ScreenModel.InteractiveElements).SelectPropertiesWithVariables();
 
         /// <summary>
         /// The flag is true when the control forces read-only bindings or the property itself is
         /// not a read-write binding.
         /// </summary>
-        public static IEnumerable<(IVariableProperty, bool)> SelectPropertiesWithVariables(this IEnumerable<IControl> controls)
+        public static IEnumerable<(IVariableProperty property, bool)> SelectPropertiesWithVariables(this IEnumerable<IControl> controls)
             => controls
                 .Select(c => ((IEnumerable<IVariableProperty>)c.Properties.OfType<IVariableProperty>(), c.IsSetsVariableBindingToReadonly))
                 .SelectMany(pair => pair.Item1.Select(p => (p, pair.Item2 || !p.IsReadWriteBinding)));

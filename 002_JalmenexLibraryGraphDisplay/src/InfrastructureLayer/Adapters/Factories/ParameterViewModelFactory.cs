@@ -2,6 +2,7 @@ using Jalmenex.GraphicInterfaces;
 using Jalmenex.LibraryGraphDisplay.DomainLayer;
 using Jalmenex.LibraryGraphDisplay.DomainLayer.Enums;
 using Jalmenex.LibraryGraphDisplay.DomainLayer.Interfaces;
+using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.Control;
 using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.Editor;
 using System.Linq;
 using System.Text;

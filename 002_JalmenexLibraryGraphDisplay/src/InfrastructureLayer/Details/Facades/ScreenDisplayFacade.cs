@@ -112,7 +112,7 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Details.Facades
 
             ImageExtensionProvider imageExtensions = new ImageExtensionProvider();
 
-            CheckImageFilePathService checkImageFilePathService = new CheckImageFilePathService(imageExtensions);
+            Services.CheckImageFilePathService checkImageFilePathService = new Services.CheckImageFilePathService(imageExtensions);
 
             ScreenEditorImageSelectionService screenEditorImageSelectionService = new ScreenEditorImageSelectionService(displayDescriptor.ImagePackagePath,imageExtensions);
 

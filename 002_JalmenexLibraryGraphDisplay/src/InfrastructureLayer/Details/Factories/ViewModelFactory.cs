@@ -202,7 +202,7 @@ public class ViewModelFactory : IViewModelFactory
 
             case "IndicationModel":
                 viewModel = new IndicationViewModel(model, _themeManager, _variableSelector,
-                    _changeAlphaChannelService, _calculateHeightForControlWithTextService, _calculatePaddingForControlService);
+                    _changeAlphaChannelService, _calculateHeightForControlWithTextService, _calculatePaddingForControlService, ChangeVariableTypeService);
                 break;
 
             case "BarModel":

@@ -37,7 +37,7 @@ public abstract class BaseImageControlViewModel : VisualControlViewModel, IPropo
     protected readonly BasePropertyElement HeightProperty;
     protected readonly PropertyImageData ImageDataProperty;
     protected readonly BasePropertyElement ImageScaleProperty;
-    protected readonly PropertyPointsCoordinates CenterPointProperty;
+    private protected readonly PropertyPointsCoordinates CenterPointProperty;
     protected readonly ImageBindingManager ImageSourceManager;
     private readonly Jalmenex.LibraryGraphDisplay.ApplicationLayer.Images.ILoadImageDataService _loadImageDataService;
     private readonly IDialogMessageService _showMessageBoxService;

@@ -75,10 +75,10 @@ public sealed class ButtonViewModel : VisualControlViewModel, IFlexibleResizeCon
     public long CornerRadius { get; set; }
 
     public System.Windows.VerticalAlignment VerticalAlignment =>
-        AlignmentConverter.ToVerticalAlignment((VerticalAlignment) _verticalAlignmentProperty.Value);
+        AlignmentConverter.ToVerticalAlignment((Enums.VerticalAlignment) _verticalAlignmentProperty.Value);
 
     public System.Windows.HorizontalAlignment HorizontalAlignment =>
-        AlignmentConverter.ToHorizontalAlignment((HorizontalAlignment) _horizontalAlignmentProperty.Value);
+        AlignmentConverter.ToHorizontalAlignment((Enums.HorizontalAlignment) _horizontalAlignmentProperty.Value);
 
     public int FontSize => Convert.ToInt32(_fontSize.Value);
     public System.Windows.Media.Color BorderBrush => ColorsConverter.ToMediaColor((long) _lineColorFalseProperty.Value);

@@ -48,7 +48,7 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.E
 		protected readonly BasePropertyElement ColorFalseProperty;
 		protected readonly BasePropertyElement EllipseTypeProperty;
 		protected readonly BasePropertyElement ShapeThicknessProperty;
-		protected readonly PropertyEllipse EllipseDataProperty;
+		private protected readonly PropertyEllipse EllipseDataProperty;
 
 		public EllipseData Ellipse => EllipseDataProperty.Ellipse;
 
@@ -247,7 +247,7 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.E
 		/// The active colour comes from ColorFalse, not from Color.
 		/// </summary>
 		public override System.Windows.Media.Color ActiveColor 
-			=> ToMediaColor((long) ColorFalseProperty.Value!);
+			=> ((long) ColorFalseProperty.Value!).ToMediaColor();
 
 		public int ShapeThickness => Convert.ToInt32(ShapeThicknessProperty.Value);
 

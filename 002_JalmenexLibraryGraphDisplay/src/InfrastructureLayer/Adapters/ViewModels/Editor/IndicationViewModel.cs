@@ -42,9 +42,9 @@ public class IndicationViewModel : VariableEditorViewModel
 			if (GetCurrentIndicatorType() == IndicatorType.MultiColored)
 				if (_colorsProperty.Value is ColorGroup colorOptions)
 					if (colorOptions.DynamicColors.FirstOrDefault() is { } option)
-						return ToMediaColor(option.Color);
+						return option.Color.ToMediaColor();
 
-			return ToMediaColor((long)_colorProperty.Value!);
+			return ((long)_colorProperty.Value!).ToMediaColor();
 		}
 	}
 

@@ -28,7 +28,7 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.E
         protected readonly BasePropertyElement HeightProperty;
         protected readonly BasePropertyElement LineTypeProperty;
         protected readonly BasePropertyElement LineThicknessProperty;
-        protected readonly PropertyPointsCoordinates PointCollectionProperty;
+        private protected readonly PropertyPointsCoordinates PointCollectionProperty;
 
         /// <summary>
         /// Tolerance for comparing heights stored as doubles, since exact equality is unreliable.

@@ -160,7 +160,7 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.E
 		{
 			foreach (var property in columnWidthProperties)
 			{
-				if (property.PropertyValidator is not TableColumnWidthValidator validator)
+				if (property.Validator is not TableColumnWidthValidator validator)
 				{
 					throw new InvalidOperationException();
 				}

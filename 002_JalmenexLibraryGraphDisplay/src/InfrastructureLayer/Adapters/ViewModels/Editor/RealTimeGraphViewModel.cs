@@ -69,17 +69,17 @@ internal sealed class RealTimeGraphViewModel : VisualControlViewModel
         _validateTrendsService = validateTrendsService;
         _calculatePollingParametersService = calculatePollingParametersService;
 
-        _backgroundColor = GetProperty(nameof(RealTimeGraphModel.BackgroundColor));
-        _backgroundVisibility = GetProperty(nameof(RealTimeGraphModel.IsBackgroundVisible));
-        _gridColor = GetProperty(nameof(RealTimeGraphModel.GridColor));
-        _gridVisibility = GetProperty(nameof(RealTimeGraphModel.GridVisibility));
-        _trendsProperty = model.GetProperty<PropertyTrends>(nameof(RealTimeGraphModel.Trends));
-        _axesProperty = model.GetProperty<PropertyAxes>(nameof(RealTimeGraphModel.Axes));
-        _sectionsCount = GetProperty(nameof(RealTimeGraphModel.SectionsCount));
-        _pollingInterval = GetProperty(nameof(RealTimeGraphModel.PollingPeriod));
+        _backgroundColor = GetProperty("BackgroundColor");
+        _backgroundVisibility = GetProperty("IsBackgroundVisible");
+        _gridColor = GetProperty("GridColor");
+        _gridVisibility = GetProperty("GridVisibility");
+        _trendsProperty = model.GetProperty<PropertyTrends>("Trends");
+        _axesProperty = model.GetProperty<PropertyAxes>("Axes");
+        _sectionsCount = GetProperty("SectionsCount");
+        _pollingInterval = GetProperty("PollingPeriod");
         _widthProperty = GetProperty("Width");
-        _borderThicknessProperty = GetProperty(nameof(RealTimeGraphModel.BorderThickness));
-        _backgroundMode = GetProperty(nameof(RealTimeGraphModel.BackgroundWork));
+        _borderThicknessProperty = GetProperty("BorderThickness");
+        _backgroundMode = GetProperty("BackgroundWork");
 
         // The X axis gets the same padding constant that is passed into the polling calculation.
         AxisX = new AxisXViewModel(_axesProperty, timeConverter, GraphPadding);

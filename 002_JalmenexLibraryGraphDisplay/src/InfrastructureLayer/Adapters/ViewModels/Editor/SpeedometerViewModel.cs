@@ -719,7 +719,7 @@ public partial class SpeedometerViewModel : EllipseViewModel
     public void SwitchToDialMode()
     {
         Ellipse.SectorBeginAngle = Ellipse.SectorEndAngle;
-        SpeedometerTemplateProperty.SetValue(SpeedometerTemplate.Dial, affectsHistory: true, affectsView: true);
+        SpeedometerTemplateProperty.SetValue(SpeedometerTemplate.Dial, isRaisingEvents: true, affectsHistory: true);
     }
 
     /// <summary>

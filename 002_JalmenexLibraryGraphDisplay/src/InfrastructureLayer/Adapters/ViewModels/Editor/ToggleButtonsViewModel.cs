@@ -238,7 +238,7 @@ public class ToggleButtonsViewModel : VisualTextControlViewModel
     {
         // Only a switch to CheckBox needs checking, because only check boxes limit values to bit
         // numbers.
-        if (e.NewValue is not ToggleButtonsType || (ToggleButtonsType) e.NewValue != ToggleButtonsType.CheckBox)
+        if (e.NewValue is not DomainLayer.Enums.ToggleButtonsType || (ToggleButtonsType) e.NewValue != ToggleButtonsType.CheckBox)
         {
             return;
         }
