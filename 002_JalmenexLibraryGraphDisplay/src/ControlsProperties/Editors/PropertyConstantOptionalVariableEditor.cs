@@ -1,6 +1,7 @@
 using System;
 using Microsoft.Extensions.DependencyInjection;
 using Jalmenex.GraphicInterfaces;
+using Jalmenex.LibraryGraphDisplay.Classes;
 using Jalmenex.LibraryGraphDisplay.ControlsProperties.Editors.PropertyConstantOptionalVariables;
 using Jalmenex.LibraryGraphDisplay.ControlsProperties.Models;
 

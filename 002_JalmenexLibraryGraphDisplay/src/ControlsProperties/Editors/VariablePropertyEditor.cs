@@ -43,11 +43,11 @@ namespace Jalmenex.LibraryGraphDisplay.ControlsProperties.Editors
             Jalmenex.GraphicInterfaces.IVariable? currentVariable, BasePropertyElement property,
             Jalmenex.GraphicInterfaces.IControl control, Jalmenex.GraphicInterfaces.IVariableSelector variableSelector)
         {
-            var result = variableSelector.SelectVariable(property.TypeProperty.GetUniqueFlags<Jalmenex.GraphicInterfaces.VariableType>(), currentVariable);
+            object result = variableSelector.SelectVariable(property.TypeProperty.GetUniqueFlags<Jalmenex.GraphicInterfaces.VariableType>(), currentVariable);
             
             // The validator may replace the selected variable through the ref argument before it
             // reaches the grid.
-            property.PropertyValidator?.Validate(ref result, control);
+            property.Validator?.Validate(ref result, control);
 
             return (Jalmenex.GraphicInterfaces.IVariable?)result;
         }
