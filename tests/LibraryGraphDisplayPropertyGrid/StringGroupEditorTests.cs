@@ -1,0 +1,29 @@
+using Jalmenex.GraphicInterfaces;
+using Jalmenex.LibraryGraphDisplay.ControlsProperties.Editors.DynamicStrings;
+using Jalmenex.LibraryGraphDisplay.Models;
+using Moq;
+
+namespace Jalmenex.Tests.LibraryGraphDisplayPropertyGrid
+{
+    public class StringGroupEditorTests
+    {
+        [Fact]
+        public void EditedGroupKeepsOneTextPerValueAndDropsTextsTheDeviceCannotShow()
+        {
+            var range = Mock.Of<IBindedVariableRangeValueValidator>(validator => validator.IsValid(It.IsAny<uint>()) == string.Empty);
+            var editor = new StringGroupEditorViewModel(new[]
+            {
+                new StringGroupItem("Стоп", 0),
+                new StringGroupItem("Stop", 0),
+                new StringGroupItem("Пуск", 1),
+                new StringGroupItem("\u2603", 2)
+            }, VariableType.ExternalDInt, range, "Value", "Text");
+
+            var rows = editor.DynamicStrings.ToList();
+            Assert.False(rows[0].UniqueValueValidator.IsValid(rows[0]));
+            Assert.True(rows[2].UniqueValueValidator.IsValid(rows[2]));
+
+            Assert.Equal(new[] { "Стоп", "Пуск" }, editor.StringsWithUniqueVariable.Select(item => item.StringValue));
+        }
+    }
+}
