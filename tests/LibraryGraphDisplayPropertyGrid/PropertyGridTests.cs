@@ -20,7 +20,6 @@ namespace Jalmenex.Tests.LibraryGraphDisplayPropertyGrid
                 new PropertyElementFactory
                 {
                     Name = "Text",
-                    DisplayName = "Text",
                     TypeName = "Jalmenex.LibraryGraphDisplay.ControlsProperties.Models.PropertyValue",
                     TypeProperty = VariableType.String,
                     DefaultValue = "text",
@@ -30,7 +29,8 @@ namespace Jalmenex.Tests.LibraryGraphDisplayPropertyGrid
             var host = new Mock<IHostProject>();
             var history = new ScreenHistoryManager();
             var panel = PropertyGridViewModelFactory.CreateViewModel(control, host.Object, history, Mock.Of<IHostVariableManager>());
-            var row = panel.GetPropertyDescriptorCollection().Cast<PropertyDescriptor>().Single(descriptor => descriptor.DisplayName == "Text");
+            // The panel (and Mono's PropertyGrid) tells rows apart by name.
+            var row = panel.GetPropertyDescriptorCollection().Find("Text", false);
 
             Assert.Throws<ArgumentException>(() => row.SetValue(panel, "  "));
             Assert.Equal("text", row.GetValue(panel));

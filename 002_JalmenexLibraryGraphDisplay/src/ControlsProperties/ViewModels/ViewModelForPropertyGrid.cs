@@ -148,6 +148,12 @@ namespace Jalmenex.LibraryGraphDisplay.ControlsProperties.ViewModels
                 _owner = owner;
             }
 
+            /// <summary>
+            /// Every property shows its Value, so the row is named after the property (and the member
+            /// where a property shows another one); the panel tells its rows apart by name.
+            /// </summary>
+            public override string Name => base.Name == nameof(BasePropertyElement.Value) ? PropertyElement.Name : $"{PropertyElement.Name}.{base.Name}";
+
             public override void SetValue(object component, object value)
             {
                 _owner.VerifyValue(ref value, PropertyElement.Validator);
