@@ -90,20 +90,7 @@ namespace Jalmenex.ProgrammedRelay
         module.Initialize(this);
         AddNode(((IModelFactory)module).CreateModel(new DeviceInfo(0)).CreateNodeContainer(this));
       }
-      foreach (InOutDescription inOut in description.InputDescriptions.Concat(description.OutputDescriptions).Where(item => !string.IsNullOrEmpty(item.ModuleName)))
-      {
-        IInputOutputModule module = GetExport<IInputOutputModule>(inOut.ModuleName);
-        module.Initialize(this);
-        IModelInfo model = ((IInOutModelFactory)module).CreateModel(inOut);
-        INodeContainer container = module.CreateNodeContainer(model);
-        // Модуль без панели (вход или выход, описанный параметрами): узел только с листом свойств.
-        NTreeNode node = container == null ? new NTreeNode() : container.GetTreeNode();
-        node.Text = inOut.Title;
-        if (description.OutputDescriptions.Any(output => ReferenceEquals(output, inOut)))
-          AddOutputElementTypeCommand(inOut, container);
-        AddPin(module, inOut, model, node);
-        deviceContainer.GetTreeNode().Nodes.Add(node);
-      }
+      AddPins(deviceContainer.GetTreeNode().Nodes);
       AddInterfaces();
       AddContainersVer2Device(deviceContainer.GetTreeNode().Nodes);
       foreach (DeviceDescription target in targets.Where(target => !target.Equals(description)))
@@ -283,11 +270,12 @@ namespace Jalmenex.ProgrammedRelay
     }
 
     /// <summary>
-    /// Элементов проекта (переменных, документов) у этого рабочего места нет.
+    /// Элемент проекта — переменная программы.
     /// </summary>
     public T GetElement<T>(Guid elementId)
     {
-      return default(T);
+      IVariableDescriptor variable;
+      return variables.TryGetValue(elementId, out variable) && variable is T ? (T)variable : default(T);
     }
 
     public void Sort(NTreeNodeCollection nodeCollection)
@@ -298,12 +286,11 @@ namespace Jalmenex.ProgrammedRelay
       nodeCollection.AddRange(nodes);
     }
 
-    /// <summary>
-    /// Списка переменных у этого рабочего места нет: выбор не состоялся.
-    /// </summary>
     public bool SelectVariableDescriptor(VariableType variableType, ref IVariableDescriptor variableDescriptor)
     {
-      return false;
+      IVariableDescriptor selected = ShowVariables(GetVariables(new[] { variableType }), variableDescriptor);
+      variableDescriptor = selected ?? variableDescriptor;
+      return selected != null;
     }
 
     #endregion
