@@ -72,12 +72,9 @@ namespace Jalmenex.ProgrammedRelay
       return this;
     }
 
-    /// <summary>
-    /// Переменных проекта у этого рабочего места нет: выбор не состоялся.
-    /// </summary>
     public IVariableDescriptor SelectVariableDescriptor(IEnumerable<VariableType> variableTypes, IVariableDescriptor variableDescriptor = null)
     {
-      return null;
+      return ShowVariables(GetVariables(variableTypes), variableDescriptor);
     }
 
     /// <summary>
@@ -132,16 +129,19 @@ namespace Jalmenex.ProgrammedRelay
     public Result<bool> RemoveVariable(IRs485VariableInfo variableModel)
     {
       variableModel.DeviceModelInfo.RemoveVariableModel(variableModel);
+      variables.Remove(variableModel.VariableId);
+      RemoveLinks(link => link.Value.UniqueId == variableModel.VariableId);
       return Result<bool>.Success(true);
     }
 
     /// <summary>
-    /// Переменная попадает в свой прибор; таблицы переменных проекта, где она получила бы описатель, у программы нет.
+    /// Переменная попадает в свой прибор, ее описатель с новым идентификатором — в переменные программы.
     /// </summary>
     public IVariableDescriptor AddVariableDescriptorFromModel(IModbusDevice deviceInfo, IModbusDeviceVariable variableModel)
     {
       deviceInfo.AddVariableModel(variableModel);
-      return null;
+      variableModel.VariableId = Guid.NewGuid();
+      return variables[variableModel.VariableId] = new NetworkVariable(variableModel, deviceUniqueId);
     }
 
     /// <summary>

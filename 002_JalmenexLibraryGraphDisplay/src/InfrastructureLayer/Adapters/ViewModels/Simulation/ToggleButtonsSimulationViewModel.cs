@@ -7,6 +7,7 @@ using CommunityToolkit.Mvvm.Input;
 using CommunityToolkit.Mvvm.Messaging;
 using Jalmenex.General;
 using Jalmenex.GraphicInterfaces;
+using Jalmenex.LibraryGraphDisplay.Classes;
 using Jalmenex.LibraryGraphDisplay.Converters;
 using Jalmenex.LibraryGraphDisplay.DomainLayer;
 using Jalmenex.LibraryGraphDisplay.DomainLayer.Enums;
@@ -178,7 +179,7 @@ internal class ToggleButtonsSimulationViewModel : VariableBindedControlSimulatio
         UpdateValueFromControl(toggleButton);
         // Only the keypad-driven device display tracks a focused button; a touch screen has no
         // focus cursor to move.
-        if (_simulationDisplayType == SimulationDisplayType.DeviceDisplay)
+        if (_simulationDisplayType == SimulationDisplayType.PushButtonDisplay)
         {
             UpdateFocusedToggleButton(toggleButton);
         }
