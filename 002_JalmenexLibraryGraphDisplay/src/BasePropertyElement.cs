@@ -94,6 +94,12 @@ namespace Jalmenex.LibraryGraphDisplay
 
         public virtual bool IsValueDefault() => Equals(Value, DefaultValue);
 
+        /// <summary>
+        /// Puts the default value back (the loading picture's coordinates when it returns to the
+        /// stock picture).
+        /// </summary>
+        internal void InitializeByDefaultValue(bool affectsHistory) => SetValue(DefaultValue, true, affectsHistory);
+
         public virtual bool ShouldSerializeValue() => !IsValueDefault();
 
         /// <summary>

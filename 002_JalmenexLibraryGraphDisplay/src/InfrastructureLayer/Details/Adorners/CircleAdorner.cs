@@ -256,7 +256,7 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Details.Adorners
             factory.SetValue(Shape.FillProperty, Brushes.LightGray);
             factory.SetValue(Shape.StrokeProperty, Brushes.DarkGray);
             template.VisualTree = factory;
-            style.Setters.Add(new Setter(TemplateProperty, template));
+            style.Setters.Add(new Setter(Control.TemplateProperty, template));
 
             // Sector thumbs are visible only for a sector; OnEllipseTypeChanged keeps this in step
             // later.

@@ -173,7 +173,7 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Details.Adorners
             {
                 // The cursor is made from the stream right away, so disposing the stream at the
                 // end of each loop pass is fine.
-                using var columnBoardStream = new MemoryStream(Resources.vsplit);
+                using var columnBoardStream = new MemoryStream(Properties.Resources.vsplit);
 
                 var thumb = new Thumb()
                 {
