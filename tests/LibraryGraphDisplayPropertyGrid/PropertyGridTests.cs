@@ -1,7 +1,11 @@
 using System.ComponentModel;
+using CommunityToolkit.Mvvm.Messaging;
 using Jalmenex.GraphicInterfaces;
 using Jalmenex.LibraryGraphDisplay;
 using Jalmenex.LibraryGraphDisplay.ControlsProperties;
+using Jalmenex.LibraryGraphDisplay.ControlsProperties.Models;
+using Jalmenex.LibraryGraphDisplay.DomainLayer;
+using Jalmenex.LibraryGraphDisplay.DomainLayer.Enums;
 using Jalmenex.LibraryGraphDisplay.Editors.Graphic;
 using Jalmenex.LibraryGraphDisplay.ExternalVariables;
 using Jalmenex.LibraryGraphDisplay.Factories;
@@ -41,6 +45,41 @@ namespace Jalmenex.Tests.LibraryGraphDisplayPropertyGrid
 
             history.Undo();
             Assert.Equal("text", control.GetProperty("Text").Value);
+        }
+
+        [Fact]
+        public void ReboundVariableIsReportedAsOneLinkRemovedAndOneAdded()
+        {
+            var control = new VisualControlModel("Graph", "Graph", new[]
+            {
+                new PropertyElementFactory
+                {
+                    Name = "Trends",
+                    TypeName = "Jalmenex.LibraryGraphDisplay.ControlsProperties.Models.PropertyTrends",
+                    TypeProperty = VariableType.Integer,
+                    ValidatorTypes = new List<string>()
+                }
+            });
+            var trends = control.GetProperty<PropertyTrends>("Trends");
+            IVariable Variable() => Mock.Of<IVariable>(variable => variable.Id == Guid.NewGuid());
+            IVariable first = Variable(), second = Variable();
+            trends.Value = new TrendCollection(new Trend(first, 0, TrendThickness.Thickness1, null));
+            var panel = PropertyGridViewModelFactory.CreateViewModel(control, Mock.Of<IHostProject>(), new ScreenHistoryManager(), Mock.Of<IHostVariableManager>());
+            var links = new List<string>();
+            var recipient = new object();
+            WeakReferenceMessenger.Default.Register<object, ReferenceToVariableAddedMessage>(recipient, (_, message) =>
+            {
+                if (message.PropertyId == trends.Id) links.Add("+" + (message.Variable == second));
+            });
+            WeakReferenceMessenger.Default.Register<object, ReferenceToVariableRemovedMessage>(recipient, (_, message) =>
+            {
+                if (message.PropertyUniqueId == trends.Id) links.Add("-" + (message.VariableUniqueId == first.Id));
+            });
+
+            trends.Value = new TrendCollection(new Trend(second, 0, TrendThickness.Thickness1, null));
+
+            Assert.Equal(new[] { "-True", "+True" }, links);
+            WeakReferenceMessenger.Default.UnregisterAll(recipient);
         }
     }
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Reflection;
+using CommunityToolkit.Mvvm.Messaging;
 using Jalmenex.GraphicInterfaces;
 using Jalmenex.LibraryGraphDisplay.Classes;
 using Jalmenex.LibraryGraphDisplay.Editors;
@@ -15,7 +16,7 @@ namespace Jalmenex.LibraryGraphDisplay.ControlsProperties.ViewModels
     /// <summary>
     /// The property panel's view of a control: a row for each property that is neither hidden nor
     /// collapsed. An edit is checked by the property's validators, recorded in the screen history and
-    /// reported to the host, with the variable bindings it adds or removes.
+    /// reported to the host; the variable bindings it adds or removes go out as messages.
     /// </summary>
     public class ViewModelForPropertyGrid : BasePropertyGridViewModel
     {
@@ -114,19 +115,19 @@ namespace Jalmenex.LibraryGraphDisplay.ControlsProperties.ViewModels
                 _screenHistoryManager?.PushNewCommand(new PropertyChangedHistoryCommand(property, e.OldValue, property.Value));
             }
 
-            if (property is IVariableProperty variableProperty && _variableManager != null)
+            // The variables references manager tells the host of each binding, with the property's full path.
+            if (property is IVariableProperty variableProperty)
             {
                 var oldIds = variableProperty.GetVariableIdsFromOldValue(e.OldValue).ToList();
-                var newIds = variableProperty.VariablesIds.ToList();
-                foreach (var variableId in oldIds.Except(newIds))
+                var newVariables = variableProperty.SelectNotEmptyVariables().ToList();
+                foreach (var variableId in oldIds.Except(newVariables.Select(variable => variable.Id)))
                 {
-                    _variableManager.VariableReferenceRemovedFromProperty(variableId, property.Id);
+                    Messenger.Send(new ReferenceToVariableRemovedMessage(variableId, property.Id));
                 }
 
-                foreach (var variableId in newIds.Except(oldIds))
+                foreach (var variable in newVariables.Where(variable => !oldIds.Contains(variable.Id)))
                 {
-                    _variableManager.VariableReferenceAddedToProperty(variableId, property.Id, $"{Title}.{property.Name}",
-                        variableProperty.IsVariableReadOnly(_decoratedControl));
+                    Messenger.Send(new ReferenceToVariableAddedMessage(variable, property.Id, variableProperty.IsVariableReadOnly(_decoratedControl)));
                 }
             }
 
