@@ -1,17 +1,6 @@
 namespace Jalmenex.LibraryGraphDisplay.ExternalVariables;
 
 /// <summary>
-/// A control property and its full path (screen.control.property), as the host names it.
+/// A bound property and its full path (screen.control.property), as the host shows the reference.
 /// </summary>
-internal sealed class PropertyWithFullName
-{
-    public PropertyWithFullName(Guid id, string fullName)
-    {
-        Id = id;
-        FullName = fullName;
-    }
-
-    public Guid Id { get; }
-
-    public string FullName { get; }
-}
+internal sealed record PropertyWithFullName(Guid Id, string FullName);
