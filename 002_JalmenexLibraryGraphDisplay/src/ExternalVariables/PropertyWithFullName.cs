@@ -1,6 +1,17 @@
 namespace Jalmenex.LibraryGraphDisplay.ExternalVariables;
 
 /// <summary>
-/// A bound property and its full path (screen.control.property), as the host shows the reference.
+/// A control property and its full path (screen.control.property), as the host names it.
 /// </summary>
-internal sealed record PropertyWithFullName(Guid Id, string FullName);
+internal sealed class PropertyWithFullName
+{
+    public PropertyWithFullName(Guid id, string fullName)
+    {
+        Id = id;
+        FullName = fullName;
+    }
+
+    public Guid Id { get; }
+
+    public string FullName { get; }
+}
