@@ -89,8 +89,10 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.E
             _canEditStringGroup = _displayFormat == ParameterDisplayFormat.List;
             // Saved items are kept. An empty sequence is replaced by default items in
             // CreateStringGroupViewModel.
+            // A parameter's strings are dynamic strings, so they take the dynamic strings' capacity
+            // (DynamicStringGroupEditor's).
             StringGroup = new StringGroupEditorPresenter(CreateStringGroupViewModel(stringGroupItems.ToArray()),
-                dialogMessageService, variableRangeValidator: variableRangeValidator);
+                dialogMessageService, maxStrings: 128, rangeValueValidator: variableRangeValidator);
         }
 
         public string CharactersCountValidationMessage { get; set; } = string.Empty;
@@ -486,8 +488,8 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.E
                 items,
                 stringGroupVariableType,
                 new DynamicStringRangeValueValidator(),
-                valueHeaderName: Properties.Resources.DynamicStringValueHeader,
-                newItemName: Properties.Resources.Text);
+                valueHeader: Properties.Resources.DynamicStringValueHeader,
+                nameHeader: Properties.Resources.Text);
         }
 
         /// <summary>
