@@ -15,7 +15,9 @@ using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.Factories;
 using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.Images;
 using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.Presenters;
 using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.TextFormatters;
+using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.Control;
 using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.Editor;
+using Jalmenex.LibraryGraphDisplay.Controls.Bar;
 using Jalmenex.LibraryGraphDisplay.ScreensTransitions;
 using ChangePropertiesServices = Jalmenex.LibraryGraphDisplay.ApplicationLayer.ChangePropertiesServices;
 

@@ -11,6 +11,7 @@ using Jalmenex.LibraryGraphDisplay.DomainLayer;
 using Jalmenex.LibraryGraphDisplay.DomainLayer.Events.EventArgs;
 using Jalmenex.LibraryGraphDisplay.DomainLayer.Interfaces;
 using Jalmenex.LibraryGraphDisplay.Editors.Graphic;
+using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.Editor;
 using Jalmenex.LibraryGraphDisplay.Messages;
 using Jalmenex.LibraryGraphDisplay.ControlsProperties;
 using Jalmenex.LibraryGraphDisplay.ControlsProperties.Models;
