@@ -12,5 +12,7 @@ namespace System.Windows.Media
         public byte B { get; set; }
 
         public static Color FromArgb(byte a, byte r, byte g, byte b) => new Color { A = a, R = r, G = g, B = b };
+
+        public static Color FromRgb(byte r, byte g, byte b) => FromArgb(0xFF, r, g, b);
     }
 }

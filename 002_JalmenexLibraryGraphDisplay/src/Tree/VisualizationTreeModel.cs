@@ -352,7 +352,7 @@ namespace Jalmenex.LibraryGraphDisplay.Tree
             var existingNameNums = node.Children
                 .Select(c => c.Title)
                 .Where(c => c.StartsWith(prefix))
-                .Select(c => c.Replace(prefix, ""))
+                .Select(c => c.Substring(prefix.Length))
                 .Where(s => int.TryParse(s, out _))
                 .Select(int.Parse)
                 .ToHashSet();

@@ -1,0 +1,70 @@
+using System.IO;
+using CommandProcessor;
+using Jalmenex.ProgrammableRelay;
+using Jalmenex.ProgrammableRelay.ContainersVer2;
+using Jalmenex.Visualization.Proxies;
+using VisualizationContext.Messages;
+using VisualizationContext.Messages.CommandResults;
+using VisualizationContext.Messages.Commands;
+
+namespace Jalmenex.Tests.LibraryGraphDisplayRoot
+{
+    /// <summary>
+    /// The graphic display module (002) as 016's ContainersVer2 bridge reaches it: through the module proxy.
+    /// </summary>
+    public class VisualizationModuleTests
+    {
+        // The program's side of the module's own commands (variables, editors, warnings): none in these jobs.
+        class Host : ICommandProcessor
+        {
+            public CommandResult Handle(Command command) => new ErrorResult(new UnhandledCommandException(command));
+        }
+
+        // The device package: the display's editor configuration, read by the module.
+        static string CreatePackage()
+        {
+            var package = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Directory.CreateDirectory(package);
+            File.WriteAllText(Path.Combine(package, "Editor.xml"),
+                "<DeviceEditorConfiguration xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xsi:type=\"GraphicScreenEditorConfiguration\">" +
+                "<VisualizationContainerTemplatePath>VISU.template</VisualizationContainerTemplatePath><VisualizationContainerPath>VISU.exp</VisualizationContainerPath>" +
+                "<Version>2</Version><DisplayType>GraphicDisplayLowResources</DisplayType></DeviceEditorConfiguration>");
+            // The device's visualization container, to which the build adds the visualization's variables.
+            File.WriteAllText(Path.Combine(package, "VISU.exp"), "[GENERAL]\r\nNAME = VISU\r\n[/GENERAL]\r\n[PROPERTIES]\r\n[/PROPERTIES]\r\n[DESCRIPTORS]\r\n[/DESCRIPTORS]\r\n[NODE_KAT]\r\nVALUE = NULL\r\n[/NODE_KAT]\r\n");
+            return package;
+        }
+
+        static readonly ScreenDisplayDescriptor Display = new ScreenDisplayDescriptor(240, 320, 1251, "Jalmenex.LibraryGraphDisplay.GraphicVisualObjects.xml", "Editor.xml", 0x3000, 0x3001, 0x59200);
+
+        static VisualizationModuleProxy CreateModule()
+            => new VisualizationModuleProxy(new DeviceDescription { DeviceFamily = new ContainersVer2System { VersionContainers = 2 } });
+
+        static IEnumerable<string> Titles(IEnumerable<NodeDescription> nodes)
+            => nodes.SelectMany(node => new[] { node.Text }.Concat(Titles(node.Children)));
+
+        [Fact(Skip = "Waits for the screen-editor loop: 016's proxy gets 002's processor once VisualizationAdapter.Root.cs compiles")]
+        public void DefaultTreeIsSavedAndLoadedBack()
+        {
+            var package = CreatePackage();
+            var module = CreateModule();
+            var created = Assert.IsType<LoadDefaultTreeResult>(module.Handle(new LoadDefaultTreeCommand(Display, new Host(), new EventAggregator(), package, "")));
+            // The low-resources display: the system group (loading image screen) before the first user group and its screen.
+            var root = created.TreeDescription.NodeDescriptions.Single();
+            Assert.Equal(2, root.Children.Count());
+            Assert.Single(root.Children.Last().Children);
+
+            var saved = Assert.IsType<SerializeResult>(module.Handle(new SerializeCommand()));
+            var loaded = Assert.IsType<DeserializeResult>(CreateModule().Handle(
+                new DeserializeCommand(saved.SerializedData, Display, package, new Host(), new EventAggregator(), "")));
+
+            Assert.Equal(Titles(created.TreeDescription.NodeDescriptions), Titles(loaded.TreeDescription.NodeDescriptions));
+        }
+
+        [Fact(Skip = "Waits for the screen-editor loop: 016's proxy gets 002's processor once VisualizationAdapter.Root.cs compiles")]
+        public void UnknownCommandIsAnsweredWithError()
+        {
+            var result = Assert.IsType<ErrorResult>(CreateModule().Handle(new ProgramRelayFbd.Messages.Commands.GetRealObjectFromDropDataCommand(new object())));
+            Assert.IsType<UnhandledCommandException>(result.Exception);
+        }
+    }
+}
