@@ -61,6 +61,19 @@ namespace Jalmenex.Tests.LibraryGraphDisplayRoot
         }
 
         [Fact(Skip = "Waits for the screen-editor loop: 016's proxy gets 002's processor once VisualizationAdapter.Root.cs compiles")]
+        public void BuildHandsTheHostTheVisualizationAtItsAddress()
+        {
+            var module = CreateModule();
+            module.Handle(new LoadDefaultTreeCommand(Display, new Host(), new EventAggregator(), CreatePackage(), ""));
+
+            var built = Assert.IsType<BuildResult>(module.Handle(new BuildCommand()));
+
+            var visualization = Assert.Single(built.DeviceResources);
+            Assert.Equal((Display.VisualizationFileModBusAddress, "VisuConfig.bin"), ((ushort)visualization.Address, visualization.Name));
+            Assert.NotEmpty(visualization.Resource);
+        }
+
+        [Fact(Skip = "Waits for the screen-editor loop: 016's proxy gets 002's processor once VisualizationAdapter.Root.cs compiles")]
         public void UnknownCommandIsAnsweredWithError()
         {
             var result = Assert.IsType<ErrorResult>(CreateModule().Handle(new ProgramRelayFbd.Messages.Commands.GetRealObjectFromDropDataCommand(new object())));
