@@ -6,6 +6,7 @@ using Jalmenex.Visualization.Proxies;
 using VisualizationContext.Messages;
 using VisualizationContext.Messages.CommandResults;
 using VisualizationContext.Messages.Commands;
+using VisualizationContext.Messages.Events;
 
 namespace Jalmenex.Tests.LibraryGraphDisplayRoot
 {
@@ -18,6 +19,13 @@ namespace Jalmenex.Tests.LibraryGraphDisplayRoot
         class Host : ICommandProcessor
         {
             public CommandResult Handle(Command command) => new ErrorResult(new UnhandledCommandException(command));
+        }
+
+        // The program's side of the module's events.
+        class Events : IEventHandler
+        {
+            public readonly List<Event> Received = new List<Event>();
+            public void Handle(Event @event) => Received.Add(@event);
         }
 
         // The device package: the display's editor configuration, read by the module.
@@ -71,6 +79,25 @@ namespace Jalmenex.Tests.LibraryGraphDisplayRoot
             var visualization = Assert.Single(built.DeviceResources);
             Assert.Equal((Display.VisualizationFileModBusAddress, "VisuConfig.bin"), ((ushort)visualization.Address, visualization.Name));
             Assert.NotEmpty(visualization.Resource);
+        }
+
+        [Fact(Skip = "Waits for the screen-editor loop: 016's proxy gets 002's processor once VisualizationAdapter.Root.cs compiles")]
+        public void ScreenAddedToAGroupAndDeletedIsToldToTheHost()
+        {
+            var module = CreateModule();
+            var aggregator = new EventAggregator();
+            var events = new Events();
+            aggregator.RegisterHandler(events);
+            var tree = Assert.IsType<LoadDefaultTreeResult>(module.Handle(new LoadDefaultTreeCommand(Display, new Host(), aggregator, CreatePackage(), "")));
+            var group = tree.TreeDescription.NodeDescriptions.Single().Children.Last();
+
+            // A group's context menu: add screen, copy, paste, delete.
+            Assert.IsType<SuccessfulResult>(module.Handle(new ExecuteNodeCommand(group.ContextMenuCommands.First().CommandUniqueid, new[] { group.UniqueId })));
+            var added = Assert.Single(events.Received.OfType<TreeNodeAdded>());
+            Assert.Equal(group.UniqueId, added.ParentUniqueId);
+
+            Assert.IsType<SuccessfulResult>(module.Handle(new RemoveNodeFromTreeCommand(new[] { added.AddingNode.UniqueId })));
+            Assert.Contains(events.Received.OfType<TreeNodeRemoved>(), removed => removed.RemovingTreeNodeUniqueId == added.AddingNode.UniqueId);
         }
 
         [Fact(Skip = "Waits for the screen-editor loop: 016's proxy gets 002's processor once VisualizationAdapter.Root.cs compiles")]
