@@ -48,7 +48,7 @@ namespace Jalmenex.LibraryGraphDisplay
     /// variable bindings, simulator, host bridge and host event handler.
     /// </summary>
     public partial class VisualizationAdapter : IVisualizationAdapter, IManageVisualizationResources, IUpdateScreenDimensions,
-        ISimulationManagerProvider, IScreenNameService
+        ISimulationManagerProvider, IScreenNameService, IDisposable
     {
         private readonly IMessenger _messenger = WeakReferenceMessenger.Default;
         private readonly IDialogMessageService _dialogMessageService = new MessageBoxDialogService();
@@ -57,6 +57,7 @@ namespace Jalmenex.LibraryGraphDisplay
         private IDisplayFacade _displayFacade;
         private IVariablesReferencesManager _referencesManager;
         private ISimulationManager _simulationManager;
+        private TransitionsConsistencyService _transitionsConsistencyService;
         private IDisposable _hostEventsRegistration;
 
         private VisualizationAdapter()
@@ -128,6 +129,18 @@ namespace Jalmenex.LibraryGraphDisplay
         public void ReloadResources() => _displayFacade.ReloadResourcesFrom(Path.Combine(System.Windows.Forms.Application.UserAppDataPath, "Bin",
             System.Diagnostics.Process.GetCurrentProcess().Id.ToString(), "PR"));
 
+        /// <summary>
+        /// The project's host bridge, bindings and transitions stop listening (the messenger is shared), and the
+        /// display's resources are freed.
+        /// </summary>
+        public void Dispose()
+        {
+            _hostEventsRegistration?.Dispose();
+            (_displayFacade as IDisposable)?.Dispose();
+            new object[] { VisualizationHost, _referencesManager, _transitionsConsistencyService }.Where(recipient => recipient != null).ToList()
+                .ForEach(_messenger.UnregisterAll);
+        }
+
         public void UpdateScreenDimensions(uint width, uint height)
         {
             ScreenWidth = width;
@@ -141,8 +154,7 @@ namespace Jalmenex.LibraryGraphDisplay
         private VisualizationTreeModel CreateTree(IEventAggregator eventAggregator, ICommandProcessor externalProcessor, IDisplayDescriptor descriptor,
             out string displayType)
         {
-            _hostEventsRegistration?.Dispose();
-            (_displayFacade as IDisposable)?.Dispose();
+            Dispose();
             UpdateScreenDimensions((uint)descriptor.Width, (uint)descriptor.Height);
             var isSlots = descriptor is SlotDisplayDescriptor;
             var kind = isSlots ? DisplayTypes.Slot : DisplayTypes.Graphic;
@@ -216,9 +228,9 @@ namespace Jalmenex.LibraryGraphDisplay
                     new CanControlBeSelectedSpecification(), alphaService, heightService, paddingService,
                     new ParameterSimulationViewModelFactory(heightService), imageBindingManager, loadImageDataService),
                 simulationDisplayType);
-            _hostEventsRegistration = eventAggregator.RegisterHandler(new HostEventsHandler(tree,
-                new TransitionsConsistencyService(transitionsRepository, tree, _messenger, host), referencesManager, transitionsRepository,
-                _simulationManager));
+            _transitionsConsistencyService = new TransitionsConsistencyService(transitionsRepository, tree, _messenger, host);
+            _hostEventsRegistration = eventAggregator.RegisterHandler(new HostEventsHandler(tree, _transitionsConsistencyService, referencesManager,
+                transitionsRepository, _simulationManager));
             return tree;
         }
 

@@ -34,7 +34,7 @@ namespace Jalmenex.LibraryGraphDisplay
     /// </summary>
     [Serializable]
     [SuppressMessage("ReSharper", "MemberCanBePrivate.Global")]
-    internal sealed class VisualizationCommandProcessor : ICommandProcessor
+    internal sealed class VisualizationCommandProcessor : ICommandProcessor, IDisposable
     {
         private readonly IMessenger _messenger;
         private readonly IDialogMessageService _messageBoxService;
@@ -127,6 +127,11 @@ namespace Jalmenex.LibraryGraphDisplay
                 return new ErrorResult(e);
             }
         }
+
+        /// <summary>
+        /// The module is let go (016's proxy disposes it with the screens manager).
+        /// </summary>
+        public void Dispose() => _adapter.Dispose();
 
         private CommandResult HandleToolbarCommand(ExecuteToolbarCommand toolbarCommand)
         {

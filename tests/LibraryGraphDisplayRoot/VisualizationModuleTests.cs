@@ -18,7 +18,10 @@ namespace Jalmenex.Tests.LibraryGraphDisplayRoot
         // The program's side of the module's own commands (variables, editors, warnings): none in these jobs.
         class Host : ICommandProcessor
         {
-            public CommandResult Handle(Command command) => new ErrorResult(new UnhandledCommandException(command));
+            public CommandResult Handle(Command command) => command is ProgramRelayFbd.Messages.Commands.GetVariableDescriptorCommand lookup
+                ? new ProgramRelayFbd.Messages.CommandResults.GetVariableDescriptorResult(
+                    new ProgramRelayFbd.Messages.VariableData(lookup.VariableUniqueId, "Level", false, ProgramRelayFbd.Messages.VariableType.Logic))
+                : new ErrorResult(new UnhandledCommandException(command));
         }
 
         // The program's side of the module's events.
@@ -54,7 +57,7 @@ namespace Jalmenex.Tests.LibraryGraphDisplayRoot
         public void DefaultTreeIsSavedAndLoadedBack()
         {
             var package = CreatePackage();
-            var module = CreateModule();
+            using var module = CreateModule();
             var created = Assert.IsType<LoadDefaultTreeResult>(module.Handle(new LoadDefaultTreeCommand(Display, new Host(), new EventAggregator(), package, "")));
             // The low-resources display: the system group (loading image screen) before the first user group and its screen.
             var root = created.TreeDescription.NodeDescriptions.Single();
@@ -62,7 +65,8 @@ namespace Jalmenex.Tests.LibraryGraphDisplayRoot
             Assert.Single(root.Children.Last().Children);
 
             var saved = Assert.IsType<SerializeResult>(module.Handle(new SerializeCommand()));
-            var loaded = Assert.IsType<DeserializeResult>(CreateModule().Handle(
+            using var reopened = CreateModule();
+            var loaded = Assert.IsType<DeserializeResult>(reopened.Handle(
                 new DeserializeCommand(saved.SerializedData, Display, package, new Host(), new EventAggregator(), "")));
 
             Assert.Equal(Titles(created.TreeDescription.NodeDescriptions), Titles(loaded.TreeDescription.NodeDescriptions));
@@ -71,7 +75,7 @@ namespace Jalmenex.Tests.LibraryGraphDisplayRoot
         [Fact(Skip = "Waits for the screen-editor loop: 016's proxy gets 002's processor once VisualizationAdapter.Root.cs compiles")]
         public void BuildHandsTheHostTheVisualizationAtItsAddress()
         {
-            var module = CreateModule();
+            using var module = CreateModule();
             module.Handle(new LoadDefaultTreeCommand(Display, new Host(), new EventAggregator(), CreatePackage(), ""));
 
             var built = Assert.IsType<BuildResult>(module.Handle(new BuildCommand()));
@@ -84,7 +88,7 @@ namespace Jalmenex.Tests.LibraryGraphDisplayRoot
         [Fact(Skip = "Waits for the screen-editor loop: 016's proxy gets 002's processor once VisualizationAdapter.Root.cs compiles")]
         public void ScreenAddedToAGroupAndDeletedIsToldToTheHost()
         {
-            var module = CreateModule();
+            using var module = CreateModule();
             var aggregator = new EventAggregator();
             var events = new Events();
             aggregator.RegisterHandler(events);
@@ -101,9 +105,37 @@ namespace Jalmenex.Tests.LibraryGraphDisplayRoot
         }
 
         [Fact(Skip = "Waits for the screen-editor loop: 016's proxy gets 002's processor once VisualizationAdapter.Root.cs compiles")]
+        public void TransitionToADeletedScreenIsUnlinkedFromItsVariable()
+        {
+            var package = CreatePackage();
+            using var module = CreateModule();
+            var tree = Assert.IsType<LoadDefaultTreeResult>(module.Handle(new LoadDefaultTreeCommand(Display, new Host(), new EventAggregator(), package, "")));
+            var group = tree.TreeDescription.NodeDescriptions.Single().Children.Last();
+            module.Handle(new ExecuteNodeCommand(group.ContextMenuCommands.First().CommandUniqueid, new[] { group.UniqueId }));
+            // A project whose first screen goes to the second when the variable is set.
+            var variable = Guid.NewGuid();
+            var project = System.Text.Encoding.UTF8.GetString(Assert.IsType<SerializeResult>(module.Handle(new SerializeCommand())).SerializedData)
+                .Replace("PersistenceTransition[], Jalmenex\",\"$values\":[]", "PersistenceTransition[], Jalmenex\",\"$values\":[{\"$type\":\"Jalmenex.LibraryGraphDisplay.Persistency.Transitions.PersistenceTransitionByVariable, Jalmenex\"," +
+                    "\"SourceScreenFullName\":\" 1. 1\",\"TargetScreenFullName\":\" 1. 2\",\"Variable\":{\"Id\":\"" + variable + "\",\"NameVariable\":\"Level\"}}]");
+            var aggregator = new EventAggregator();
+            var events = new Events();
+            aggregator.RegisterHandler(events);
+            var loaded = Assert.IsType<DeserializeResult>(module.Handle(
+                new DeserializeCommand(System.Text.Encoding.UTF8.GetBytes(project), Display, package, new Host(), aggregator, "")));
+            var link = Assert.Single(Assert.Single(events.Received.OfType<VariableLinksDeserializedEvent>()).VariableLinks);
+            Assert.Equal(variable, link.VariableUniqueId);
+
+            var target = loaded.TreeDescription.NodeDescriptions.Single().Children.Last().Children.Last();
+            module.Handle(new RemoveNodeFromTreeCommand(new[] { target.UniqueId }));
+
+            Assert.Contains(events.Received.OfType<VariableUnlinkedEvent>(), unlinked => unlinked.VariableUniqueId == variable && unlinked.TargetUniqueId == link.TargetUniqueId);
+        }
+
+        [Fact(Skip = "Waits for the screen-editor loop: 016's proxy gets 002's processor once VisualizationAdapter.Root.cs compiles")]
         public void UnknownCommandIsAnsweredWithError()
         {
-            var result = Assert.IsType<ErrorResult>(CreateModule().Handle(new ProgramRelayFbd.Messages.Commands.GetRealObjectFromDropDataCommand(new object())));
+            using var module = CreateModule();
+            var result = Assert.IsType<ErrorResult>(module.Handle(new ProgramRelayFbd.Messages.Commands.GetRealObjectFromDropDataCommand(new object())));
             Assert.IsType<UnhandledCommandException>(result.Exception);
         }
     }
