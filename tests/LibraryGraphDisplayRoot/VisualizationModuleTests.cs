@@ -132,6 +132,25 @@ namespace Jalmenex.Tests.LibraryGraphDisplayRoot
         }
 
         [Fact(Skip = "Waits for the screen-editor loop: 016's proxy gets 002's processor once VisualizationAdapter.Root.cs compiles")]
+        public void MemoryTakenByTheScreensIsReportedOnceTheDisplayLibrariesAreLoaded()
+        {
+            // The host puts the display's native libraries where the module loads them from (for this process).
+            var libraries = Path.Combine(System.Windows.Forms.Application.UserAppDataPath, "Bin", System.Diagnostics.Process.GetCurrentProcess().Id.ToString(), "PR");
+            Directory.CreateDirectory(libraries);
+            foreach (var library in new[] { "VisuMemoryEstimate_x64.dll", "VisuResourcesFunctions_x64.dll" })
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, library), Path.Combine(libraries, library), true);
+            using var module = CreateModule();
+            module.Handle(new LoadDefaultTreeCommand(Display, new Host(), new EventAggregator(), CreatePackage(), ""));
+
+            Assert.IsType<SuccessfulResult>(module.Handle(new ReloadVisualizationResourcesCommand()));
+            var size = Assert.IsType<GetAllocatedMemorySizeResult>(module.Handle(new GetAllocatedMemorySizeCommand()));
+
+            // The screens' largest packed form in ROM, the RAM the screens take, kept in the display's external RAM.
+            Assert.True(size.RomSize > 0 && size.RamSize > 0);
+            Assert.Equal(RamStorageType.External, size.RamStorageType);
+        }
+
+        [Fact(Skip = "Waits for the screen-editor loop: 016's proxy gets 002's processor once VisualizationAdapter.Root.cs compiles")]
         public void UnknownCommandIsAnsweredWithError()
         {
             using var module = CreateModule();
