@@ -15,7 +15,7 @@ namespace Jalmenex.Tests.LibraryGraphDisplayRoot
     /// </summary>
     public class VisualizationModuleTests
     {
-        // The program's side of the module's own commands (variables, editors, warnings): none in these jobs.
+        // The program's side of the module's own commands: each variable asked for is a logic variable "Level"; the rest are unhandled.
         class Host : ICommandProcessor
         {
             public CommandResult Handle(Command command) => command is ProgramRelayFbd.Messages.Commands.GetVariableDescriptorCommand lookup
