@@ -104,31 +104,53 @@ namespace Jalmenex.Tests.LibraryGraphDisplayRoot
             Assert.Contains(events.Received.OfType<TreeNodeRemoved>(), removed => removed.RemovingTreeNodeUniqueId == added.AddingNode.UniqueId);
         }
 
-        [Fact(Skip = "Waits for the screen-editor loop: 016's proxy gets 002's processor once VisualizationAdapter.Root.cs compiles")]
-        public void TransitionToADeletedScreenIsUnlinkedFromItsVariable()
+        // A project whose first screen goes to the second when the variable is set, opened in the module; the link the host is told of.
+        static VariableLink OpenProjectWithTransition(VisualizationModuleProxy module, Guid variable, EventAggregator aggregator, Events events, out DeserializeResult loaded)
         {
             var package = CreatePackage();
-            using var module = CreateModule();
             var tree = Assert.IsType<LoadDefaultTreeResult>(module.Handle(new LoadDefaultTreeCommand(Display, new Host(), new EventAggregator(), package, "")));
             var group = tree.TreeDescription.NodeDescriptions.Single().Children.Last();
             module.Handle(new ExecuteNodeCommand(group.ContextMenuCommands.First().CommandUniqueid, new[] { group.UniqueId }));
-            // A project whose first screen goes to the second when the variable is set.
-            var variable = Guid.NewGuid();
             var project = System.Text.Encoding.UTF8.GetString(Assert.IsType<SerializeResult>(module.Handle(new SerializeCommand())).SerializedData)
                 .Replace("PersistenceTransition[], Jalmenex\",\"$values\":[]", "PersistenceTransition[], Jalmenex\",\"$values\":[{\"$type\":\"Jalmenex.LibraryGraphDisplay.Persistency.Transitions.PersistenceTransitionByVariable, Jalmenex\"," +
                     "\"SourceScreenFullName\":\" 1. 1\",\"TargetScreenFullName\":\" 1. 2\",\"Variable\":{\"Id\":\"" + variable + "\",\"NameVariable\":\"Level\"}}]");
-            var aggregator = new EventAggregator();
-            var events = new Events();
             aggregator.RegisterHandler(events);
-            var loaded = Assert.IsType<DeserializeResult>(module.Handle(
+            loaded = Assert.IsType<DeserializeResult>(module.Handle(
                 new DeserializeCommand(System.Text.Encoding.UTF8.GetBytes(project), Display, package, new Host(), aggregator, "")));
-            var link = Assert.Single(Assert.Single(events.Received.OfType<VariableLinksDeserializedEvent>()).VariableLinks);
+            return Assert.Single(Assert.Single(events.Received.OfType<VariableLinksDeserializedEvent>()).VariableLinks);
+        }
+
+        static string Save(VisualizationModuleProxy module)
+            => System.Text.Encoding.UTF8.GetString(Assert.IsType<SerializeResult>(module.Handle(new SerializeCommand())).SerializedData);
+
+        [Fact(Skip = "Waits for the screen-editor loop: 016's proxy gets 002's processor once VisualizationAdapter.Root.cs compiles")]
+        public void TransitionToADeletedScreenIsUnlinkedFromItsVariable()
+        {
+            using var module = CreateModule();
+            var variable = Guid.NewGuid();
+            var events = new Events();
+            var link = OpenProjectWithTransition(module, variable, new EventAggregator(), events, out var loaded);
             Assert.Equal(variable, link.VariableUniqueId);
 
             var target = loaded.TreeDescription.NodeDescriptions.Single().Children.Last().Children.Last();
             module.Handle(new RemoveNodeFromTreeCommand(new[] { target.UniqueId }));
 
             Assert.Contains(events.Received.OfType<VariableUnlinkedEvent>(), unlinked => unlinked.VariableUniqueId == variable && unlinked.TargetUniqueId == link.TargetUniqueId);
+        }
+
+        [Fact(Skip = "Waits for the screen-editor loop: 016's proxy gets 002's processor once VisualizationAdapter.Root.cs compiles")]
+        public void HostRenamingAndRemovingTheVariableReachTheTransition()
+        {
+            using var module = CreateModule();
+            var variable = Guid.NewGuid();
+            var aggregator = new EventAggregator();
+            var link = OpenProjectWithTransition(module, variable, aggregator, new Events(), out _);
+
+            aggregator.Publish(new ProgramRelayFbd.Messages.Events.VariableNameChangedEvent(variable, "Pressure"));
+            Assert.Contains("\"NameVariable\":\"Pressure\"", Save(module));
+
+            aggregator.Publish(new ProgramRelayFbd.Messages.Events.VariableReferenceRemoved(variable, link.TargetUniqueId));
+            Assert.DoesNotContain("PersistenceTransitionByVariable", Save(module));
         }
 
         [Fact(Skip = "Waits for the screen-editor loop: 016's proxy gets 002's processor once VisualizationAdapter.Root.cs compiles")]
