@@ -173,7 +173,8 @@ namespace Jalmenex.LibraryGraphDisplay
             var imageRepository = new InfrastructureLayer.Adapters.Images.ImageRepository();
             var outOfScreen = new ControlOutOfScreenSpecification();
             var version = typeof(VisualizationAdapter).Assembly.GetName().Version;
-            var updateServices = new UpdatePropertiesServicesFactory().GetServices().ToList();
+            // UpdatePropertiesServicesFactory waits for UpdateHorizontalAlignmentService, which no file holds: its other services.
+            var updateServices = new List<IUpdateOutdatedPropertyService> { new UpdateOutdatedColorService(), new UpdateVariableTypeService(), new UpdateOutdatedFontSizeService() };
             var alphaService = new ChangeAlphaChannelService();
             var paddingService = new CalculatePaddingForControlService(themeManager);
             var imageBindingManager = new ImageBindingManager();

@@ -14,8 +14,10 @@ public static class ViewFactory
     /// Each call creates a new view, and unknown model types fall back to a placeholder showing the
     /// last dot-separated part of the type name.
     /// </summary>
-    public static UserControl CreateView(VisualControlModel model) =>
-        model.Type switch
+    public static UserControl CreateView(VisualControlModel model) => CreateView(model.Type);
+
+    public static UserControl CreateView(string controlType) =>
+        controlType switch
         {
             "LabelModel" => new LabelView(),
             "DynamicTextModel" => new DynamicTextView(),

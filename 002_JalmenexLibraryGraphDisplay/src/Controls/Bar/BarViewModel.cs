@@ -13,6 +13,8 @@ using Jalmenex.LibraryGraphDisplay.DomainLayer;
 using Jalmenex.LibraryGraphDisplay.DomainLayer.Events.EventArgs;
 using Jalmenex.LibraryGraphDisplay.DomainLayer.Interfaces;
 using Jalmenex.LibraryGraphDisplay.Editors.Graphic;
+using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters;
+using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.Editor;
 
 namespace Jalmenex.LibraryGraphDisplay.Controls.Bar
 {

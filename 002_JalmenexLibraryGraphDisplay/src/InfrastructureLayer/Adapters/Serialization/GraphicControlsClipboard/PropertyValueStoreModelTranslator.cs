@@ -194,9 +194,9 @@ internal sealed class PropertyValueStoreModelTranslator : IPropertyValueStoreMod
 
     private static Enum ToEnum(EnumValueStoreModel value)
     {
-        // NotSpecified has no enum type behind it, so it is rejected before
+        // None has no enum type behind it, so it is rejected before
         // EnumTypeTranslator.GetType is called.
-        if (value == null || value.EnumDiscriminator == EnumDiscriminator.NotSpecified)
+        if (value == null || value.EnumDiscriminator == EnumTypeDiscriminator.None)
         {
             throw new InvalidGraphicControlsClipboardFormatException("Clipboard contains unsupported graphic control data");
         }
