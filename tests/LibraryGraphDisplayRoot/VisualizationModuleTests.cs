@@ -53,7 +53,7 @@ namespace Jalmenex.Tests.LibraryGraphDisplayRoot
         static IEnumerable<string> Titles(IEnumerable<NodeDescription> nodes)
             => nodes.SelectMany(node => new[] { node.Text }.Concat(Titles(node.Children)));
 
-        [Fact(Skip = "Waits for the screen-editor loop: 016's proxy gets 002's processor once VisualizationAdapter.Root.cs compiles")]
+        [Fact]
         public void DefaultTreeIsSavedAndLoadedBack()
         {
             var package = CreatePackage();
@@ -72,7 +72,7 @@ namespace Jalmenex.Tests.LibraryGraphDisplayRoot
             Assert.Equal(Titles(created.TreeDescription.NodeDescriptions), Titles(loaded.TreeDescription.NodeDescriptions));
         }
 
-        [Fact(Skip = "Waits for the screen-editor loop: 016's proxy gets 002's processor once VisualizationAdapter.Root.cs compiles")]
+        [Fact]
         public void BuildHandsTheHostTheVisualizationAtItsAddress()
         {
             using var module = CreateModule();
@@ -85,7 +85,7 @@ namespace Jalmenex.Tests.LibraryGraphDisplayRoot
             Assert.NotEmpty(visualization.Resource);
         }
 
-        [Fact(Skip = "Waits for the screen-editor loop: 016's proxy gets 002's processor once VisualizationAdapter.Root.cs compiles")]
+        [Fact]
         public void ScreenAddedToAGroupAndDeletedIsToldToTheHost()
         {
             using var module = CreateModule();
@@ -123,7 +123,7 @@ namespace Jalmenex.Tests.LibraryGraphDisplayRoot
         static string Save(VisualizationModuleProxy module)
             => System.Text.Encoding.UTF8.GetString(Assert.IsType<SerializeResult>(module.Handle(new SerializeCommand())).SerializedData);
 
-        [Fact(Skip = "Waits for the screen-editor loop: 016's proxy gets 002's processor once VisualizationAdapter.Root.cs compiles")]
+        [Fact]
         public void TransitionToADeletedScreenIsUnlinkedFromItsVariable()
         {
             using var module = CreateModule();
@@ -138,7 +138,7 @@ namespace Jalmenex.Tests.LibraryGraphDisplayRoot
             Assert.Contains(events.Received.OfType<VariableUnlinkedEvent>(), unlinked => unlinked.VariableUniqueId == variable && unlinked.TargetUniqueId == link.TargetUniqueId);
         }
 
-        [Fact(Skip = "Waits for the screen-editor loop: 016's proxy gets 002's processor once VisualizationAdapter.Root.cs compiles")]
+        [Fact]
         public void HostRenamingAndRemovingTheVariableReachTheTransition()
         {
             using var module = CreateModule();
@@ -153,7 +153,7 @@ namespace Jalmenex.Tests.LibraryGraphDisplayRoot
             Assert.DoesNotContain("PersistenceTransitionByVariable", Save(module));
         }
 
-        [Fact(Skip = "Waits for the screen-editor loop: 016's proxy gets 002's processor once VisualizationAdapter.Root.cs compiles")]
+        [Fact]
         public void MemoryTakenByTheScreensIsReportedOnceTheDisplayLibrariesAreLoaded()
         {
             // The host puts the display's native libraries where the module loads them from (for this process).
@@ -172,7 +172,7 @@ namespace Jalmenex.Tests.LibraryGraphDisplayRoot
             Assert.Equal(RamStorageType.External, size.RamStorageType);
         }
 
-        [Fact(Skip = "Waits for the screen-editor loop: 016's proxy gets 002's processor once VisualizationAdapter.Root.cs compiles")]
+        [Fact]
         public void UnknownCommandIsAnsweredWithError()
         {
             using var module = CreateModule();

@@ -40,7 +40,7 @@ public static class ViewFactory
             "SpeedometerModel" => new SpeedometerView(),
             _ => new UserControl
             {
-                Content = model.Type.Split('.').LastOrDefault(),
+                Content = controlType.Split('.').LastOrDefault(),
                 HorizontalContentAlignment = HorizontalAlignment.Center,
                 VerticalContentAlignment = VerticalAlignment.Center,
             },

@@ -364,8 +364,8 @@ namespace Jalmenex.Visualization.Proxies
 {
     /// <summary>
     /// The graphic displays' module: part 002's VisualizationCommandProcessor, which 002's
-    /// IocProvider composes and which is not in this build yet, so the proxy has no module:
-    /// IsEmpty is true and every command is unhandled. A Series200 device has no module either.
+    /// composition root creates for a ContainersVer2 device. A Series200 device has no module:
+    /// IsEmpty is true and every command is unhandled.
     /// </summary>
     public sealed class VisualizationModuleProxy : ICommandProcessor, IDisposable
     {
@@ -373,6 +373,8 @@ namespace Jalmenex.Visualization.Proxies
 
         public VisualizationModuleProxy(DeviceDescription deviceDescription)
         {
+            if (deviceDescription.DeviceFamily.VersionContainers == ContainersVersionTypes.Containers2)
+                _module = LibraryGraphDisplay.VisualizationAdapter.CreateCommandProcessor();
         }
 
         public bool IsEmpty() => _module == null;
