@@ -20,8 +20,12 @@ namespace Jalmenex.Visualization
             _resources = resources;
         }
 
+        /// <summary>
+        /// A ContainersVer2 device's ResourceVisualObjects names the graphic module's own library (002 reads it): no Series200 elements.
+        /// </summary>
         internal IEnumerable<VisualElementFactory> GetVisualElements()
-            => Read<VisualElementFactory>(_deviceDescription.DeviceFamily.ResourceVisualObjects);
+            => _deviceDescription.DeviceFamily.VersionContainers == ContainersVersionTypes.Containers2 ? Enumerable.Empty<VisualElementFactory>()
+                : Read<VisualElementFactory>(_deviceDescription.DeviceFamily.ResourceVisualObjects);
 
         internal IEnumerable<ButtonEvent> GetButtonEvents()
             => Read<ButtonEvent>(_deviceDescription.DeviceFamily.ResourceButtonEvents);

@@ -21,7 +21,7 @@ namespace Jalmenex.ProgrammedRelay
   /// Модуль визуализации (редактор экранов), который называет дисплей описания прибора, и то, что рабочее место дает ему:
   /// вкладки документов, библиотеку и свойства, команды, признак изменения проекта.
   /// </summary>
-  internal sealed partial class ModuleHost : IHostContract, IModifiedEventHandler
+  internal sealed partial class ModuleHost : IHostContract, IModifiedEventHandler, IEventHandler
   {
     private readonly CommandManager commandManager = new CommandManager();
     private readonly ToolTip toolTip = new ToolTip();
@@ -42,6 +42,11 @@ namespace Jalmenex.ProgrammedRelay
       if (display == null || string.IsNullOrEmpty(display.VisualizationModuleClass))
         return;
       AddLibraryAndPropertyPanels();
+      // Родные библиотеки графического дисплея (Visu*.dll) — там, где модуль их ищет: в каталоге данных программы для этого процесса.
+      string libraries = System.IO.Path.Combine(Application.UserAppDataPath, "Bin", System.Diagnostics.Process.GetCurrentProcess().Id.ToString(), "PR");
+      System.IO.Directory.CreateDirectory(libraries);
+      foreach (string library in System.IO.Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "Visu*.dll"))
+        System.IO.File.Copy(library, System.IO.Path.Combine(libraries, System.IO.Path.GetFileName(library)), true);
       Visualization = (IModuleVisualization)CreateInstance(display.VisualizationModuleClass);
       Visualization.Initialize(this, this, eventAggregator);
       Visualization.InitializeScreensManager(true);
@@ -284,11 +289,16 @@ namespace Jalmenex.ProgrammedRelay
     }
 
     /// <summary>
-    /// События переменных шлет редактор логики графических приборов (ContainersVer2); его у этой программы нет.
+    /// События переменных графического модуля (связи переменных с экранами) ждет редактор логики приборов ContainersVer2;
+    /// его у этой программы нет, и связи хранит сам модуль в проекте экранов: рабочее место их принимает.
     /// </summary>
     public IEventHandler GetVariableEventHandler()
     {
-      throw new NotSupportedException();
+      return this;
+    }
+
+    void IEventHandler.Handle(Event @event)
+    {
     }
 
     public BaseCommandProcessor CreateLogicCommandProcessor(ICommandProcessor visualizationContext)
