@@ -1,6 +1,7 @@
 using JalmenexFormatTreePacker;
 using Jalmenex.BinaryVisualizationFormat.Domain;
 using Jalmenex.GraphicInterfaces;
+using Jalmenex.LibraryGraphDisplay.DomainLayer.Enums;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -76,7 +77,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
             // Uses the first IndicatorType property. If it is absent or its value is not an
             // IndicatorType, the control counts as not multi-color.
             var indicatorTypeValue = control.Properties.FirstOrDefault(p => p.Name == IndicatorTypeName)?.Value;
-            return indicatorTypeValue is IndicatorType && (IndicatorType)indicatorTypeValue == IndicatorType.MultiColor;
+            return indicatorTypeValue is IndicatorType && (IndicatorType)indicatorTypeValue == IndicatorType.MultiColored;
         }
 
         private const string IndicationControlName = "IndicationModel";
