@@ -81,5 +81,33 @@ namespace Jalmenex.Tests.LibraryGraphDisplayPropertyGrid
             Assert.Equal(new[] { "-True", "+True" }, links);
             WeakReferenceMessenger.Default.UnregisterAll(recipient);
         }
+
+        [Fact]
+        public void UndoOfAVariableRebindingRestoresTheOldVariableUnderItsHostName()
+        {
+            var control = new VisualControlModel("Lamp", "Lamp", new[]
+            {
+                new PropertyElementFactory
+                {
+                    Name = "Variable",
+                    TypeName = "Jalmenex.LibraryGraphDisplay.ControlsProperties.Models.PropertyVariable",
+                    TypeProperty = VariableType.Integer,
+                    ValidatorTypes = new List<string>()
+                }
+            });
+            var first = new ExternalVariable(Guid.NewGuid(), "Speed", false, VariableType.Integer);
+            var variables = new Mock<IHostVariableManager>();
+            variables.Setup(manager => manager.GetVariable(first.Id)).Returns(new ExternalVariable(first.Id, "Renamed", false, VariableType.Integer));
+            var variable = control.GetProperty("Variable");
+            variable.Value = first;
+            var history = new ScreenHistoryManager();
+            PropertyGridViewModelFactory.CreateViewModel(control, Mock.Of<IHostProject>(), history, variables.Object);
+
+            variable.Value = new ExternalVariable(Guid.NewGuid(), "Level", false, VariableType.Integer);
+            history.Undo();
+
+            Assert.Same(first, variable.Value);
+            Assert.Equal("Renamed", first.Name);
+        }
     }
 }

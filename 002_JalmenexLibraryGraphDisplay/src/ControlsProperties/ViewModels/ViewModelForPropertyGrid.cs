@@ -6,6 +6,7 @@ using System.Reflection;
 using CommunityToolkit.Mvvm.Messaging;
 using Jalmenex.GraphicInterfaces;
 using Jalmenex.LibraryGraphDisplay.Classes;
+using Jalmenex.LibraryGraphDisplay.ControlsProperties.Models;
 using Jalmenex.LibraryGraphDisplay.Editors;
 using Jalmenex.LibraryGraphDisplay.ExternalVariables;
 using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels;
@@ -112,7 +113,9 @@ namespace Jalmenex.LibraryGraphDisplay.ControlsProperties.ViewModels
             var property = (BasePropertyElement)sender;
             if (_canUndo && e.AffectsHistory)
             {
-                _screenHistoryManager?.PushNewCommand(new PropertyChangedHistoryCommand(property, e.OldValue, property.Value));
+                _screenHistoryManager?.PushNewCommand(property is PropertyVariable
+                    ? new PropertyVariableChangedHistoryCommand(property, e.OldValue, property.Value, _variableManager)
+                    : new PropertyChangedHistoryCommand(property, e.OldValue, property.Value));
             }
 
             // The variables references manager tells the host of each binding, with the property's full path.

@@ -10,6 +10,7 @@ using Jalmenex.GraphicInterfaces;
 using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels;
 using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.Editor;
 using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Details.WpfExtensions;
+using Jalmenex.LibraryGraphDisplay.Messages;
 using Jalmenex.LibraryGraphDisplay.UndoRedo;
 
 namespace Jalmenex.LibraryGraphDisplay.Editors.Graphic
@@ -43,6 +44,9 @@ namespace Jalmenex.LibraryGraphDisplay.Editors.Graphic
 				_host.UpdateUndoRedoState(Id, _screenHistoryManager.CanUndo, _screenHistoryManager.CanRedo);
 			Messenger.Register<VisualEditorViewModel, ScreenUndoCommandMessage>(this, (r, m) => { if (m.Id == r.Id) r._screenHistoryManager.Undo(); });
 			Messenger.Register<VisualEditorViewModel, ScreenRedoCommandMessage>(this, (r, m) => { if (m.Id == r.Id) r._screenHistoryManager.Redo(); });
+			// A group style applied to this screen is undone as one step, with the screen background.
+			Messenger.Register<VisualEditorViewModel, ScreenBatchPropertyChangedMessage>(this, (r, m) => { if (m.ScreenId == r.Id) r._screenHistoryManager.PushNewCommand(new PropertiesChangedHistoryCommand(
+				m.Properties.Zip(m.OldValues, (p, o) => (p, o)).Zip(m.NewValues, (po, n) => (po.p, po.o, n)), model as IGraphicalUserScreen, m.OldBackground, m.NewBackground)); });
 		}
 
 		public Guid Id { get; }
