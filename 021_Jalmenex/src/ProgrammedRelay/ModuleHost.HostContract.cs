@@ -289,8 +289,8 @@ namespace Jalmenex.ProgrammedRelay
     }
 
     /// <summary>
-    /// События переменных графического модуля (связи переменных с экранами) ждет редактор логики приборов ContainersVer2;
-    /// его у этой программы нет, и связи хранит сам модуль в проекте экранов: рабочее место их принимает.
+    /// События переменных графического модуля (связи переменных с экранами): рабочее место ведет по ним ссылки на свои
+    /// переменные.
     /// </summary>
     public IEventHandler GetVariableEventHandler()
     {
@@ -299,6 +299,29 @@ namespace Jalmenex.ProgrammedRelay
 
     void IEventHandler.Handle(Event @event)
     {
+      IVariableDescriptor variable;
+      switch (@event)
+      {
+        case VisualizationContext.Messages.Events.VariableLinkedEvent linked:
+          LinkVariable(new VisualizationContext.Messages.VariableLink(linked.VariableUniqueId, linked.TargetUniqueId, linked.TargetPath, linked.Direction));
+          break;
+        case VisualizationContext.Messages.Events.VariableLinksDeserializedEvent deserialized:
+          foreach (VisualizationContext.Messages.VariableLink link in deserialized.VariableLinks.ToList())
+            LinkVariable(link);
+          break;
+        case VisualizationContext.Messages.Events.VariableUnlinkedEvent unlinked:
+          if (variables.TryGetValue(unlinked.VariableUniqueId, out variable))
+            variable.RemoveAllVariableReferences(unlinked.TargetUniqueId);
+          break;
+        case VisualizationContext.Messages.Events.VariableReferenceActionChangedEvent changed:
+          foreach (ScreenReference reference in ScreenReferences(changed.TargetUniqueId).Where(item => item.VariableUniqueId == changed.VariableUniqueId))
+            reference.Direction = changed.Direction;
+          break;
+        case VisualizationContext.Messages.Events.ElementPropertyPathChangedEvent moved:
+          foreach (ScreenReference reference in ScreenReferences(moved.TargetUniqueId))
+            reference.Path = string.Join(".", moved.TargetPath.Segments);
+          break;
+      }
     }
 
     public BaseCommandProcessor CreateLogicCommandProcessor(ICommandProcessor visualizationContext)

@@ -129,6 +129,10 @@ namespace Jalmenex.ProgrammedRelay
     public Result<bool> RemoveVariable(IRs485VariableInfo variableModel)
     {
       variableModel.DeviceModelInfo.RemoveVariableModel(variableModel);
+      IVariableDescriptor removed;
+      if (variables.TryGetValue(variableModel.VariableId, out removed))
+        foreach (ScreenReference reference in removed.GetReferences().OfType<ScreenReference>())
+          reference.ClearReference();
       variables.Remove(variableModel.VariableId);
       RemoveLinks(link => link.Value.UniqueId == variableModel.VariableId);
       return Result<bool>.Success(true);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using CommandProcessor;
 using Jalmenex.ExternalInterfaces.Interfaces;
 using Jalmenex.General.Interfaces;
 using Jalmenex.ProgrammableRelay;
@@ -50,9 +51,74 @@ namespace Jalmenex.ProgrammedRelay
         links.Remove(key);
     }
 
+    /// <summary>
+    /// Связь переменной со свойством экрана графического модуля становится ссылкой на переменную; переменной, которой в
+    /// программе нет, модуль узнает, что связать ее нельзя.
+    /// </summary>
+    private void LinkVariable(VisualizationContext.Messages.VariableLink link)
+    {
+      IVariableDescriptor variable;
+      if (variables.TryGetValue(link.VariableUniqueId, out variable))
+        variable.AddVariableReference(new ScreenReference(eventAggregator, link.TargetUniqueId, string.Join(".", link.TargetPath.Segments)) { Direction = link.Direction });
+      else
+        eventAggregator.Publish(new ProgramRelayFbd.Messages.Events.ImpossibilityOfVariableLinkingEvent(link.VariableUniqueId, link.TargetUniqueId));
+    }
+
+    private IEnumerable<ScreenReference> ScreenReferences(Guid target)
+    {
+      return variables.Values.SelectMany(variable => variable.GetReferences()).OfType<ScreenReference>().Where(reference => reference.EqualsTarget(target)).ToList();
+    }
+
     private IEnumerable<IVariableDescriptor> GetVariables(IEnumerable<VariableType> variableTypes)
     {
       return variables.Values.Where(variable => variableTypes.Contains(variable.TypeVariable)).ToList();
+    }
+
+    /// <summary>
+    /// Ссылка свойства элемента или перехода экранов графического модуля на переменную: цель — идентификатор свойства, путь —
+    /// тот, что сообщил модуль. Снятая ссылка (переменную удалили) сообщает модулю, что связи больше нет.
+    /// </summary>
+    private sealed class ScreenReference : BaseReferenceToVariableDescriptor
+    {
+      private readonly IEventAggregator events;
+      private readonly Guid target;
+
+      public ScreenReference(IEventAggregator events, Guid target, string path)
+        : base(ReferenceToDocumentType.OtherDocument, ReferenceAction.None)
+      {
+        this.events = events;
+        this.target = target;
+        Path = path;
+      }
+
+      public Guid VariableUniqueId { get; private set; }
+
+      public string Path { get; set; }
+
+      public VisualizationContext.Messages.VariableBindingDirection Direction
+      {
+        set { ReferenceAction = value == VisualizationContext.Messages.VariableBindingDirection.Read ? ReferenceAction.ReadOnly : ReferenceAction.WriteOnly; }
+      }
+
+      public override void ClearReference()
+      {
+        events.Publish(new ProgramRelayFbd.Messages.Events.VariableReferenceRemoved(VariableUniqueId, target));
+      }
+
+      public override string GetPath()
+      {
+        return Path;
+      }
+
+      public override bool EqualsTarget(object target)
+      {
+        return target is Guid && (Guid)target == this.target;
+      }
+
+      public override void OnAddedToVariable(Guid variableUniqueId)
+      {
+        VariableUniqueId = variableUniqueId;
+      }
     }
 
     /// <summary>
