@@ -1,18 +1,26 @@
 using System;
 using Jalmenex.GraphicInterfaces;
 using Jalmenex.LibraryGraphDisplay.ControlsProperties;
+using Jalmenex.LibraryGraphDisplay.ControlsProperties.Models;
+using Jalmenex.LibraryGraphDisplay.Properties;
 
 namespace Jalmenex.LibraryGraphDisplay.Editors.Graphic.DeviceButtons
 {
     /// <summary>
     /// A hardware button of the device on a user screen: its id on the device, title and picture
-    /// come from the device's editor configuration.
+    /// come from the device's editor configuration; its short click, long click and pressed action
+    /// groups are what the simulator runs and the device image carries.
     /// </summary>
     [Serializable]
     public class DeviceButtonModel : ControlModel, IDeviceButton
     {
         public DeviceButtonModel(int idOnDevice, string title, string imagePath)
-            : base(nameof(DeviceButtonModel), title, new PropertyCollection())
+            : base(nameof(DeviceButtonModel), title, new PropertyCollection(new[]
+            {
+                new PropertyActionGroup("ShortClick", VariableType.None) { DisplayName = Resources.DeviceButtonShortClickPropertyName },
+                new PropertyActionGroup("LongClick", VariableType.None) { DisplayName = Resources.DeviceButtonLongClickPropertyName },
+                new PropertyActionGroup("Pressed", VariableType.None) { DisplayName = Resources.DeviceButtonPressedPropertyName }
+            }))
         {
             IdOnDevice = idOnDevice;
             ImagePath = imagePath;
