@@ -12,8 +12,10 @@ namespace Jalmenex.ExternalInterfaces
 	/// Descriptive metadata for a library component; selection and project state are runtime-only
 	/// and not serialized.
 	/// </summary>
+	[Serializable]
 	public abstract class ComponentMetaDataBase : IComponentDescription, INotifyPropertyChanged
 	{
+		[field: NonSerialized]
 		public event EventHandler SelectionChanged;
 
 		private string _name;
@@ -33,6 +35,7 @@ namespace Jalmenex.ExternalInterfaces
 		[NonSerialized]
 		private bool? _inProjectState;
 
+		[field: NonSerialized]
 		public event PropertyChangedEventHandler PropertyChanged;
 
 		public abstract ComponentTypesEnum Type { get; }

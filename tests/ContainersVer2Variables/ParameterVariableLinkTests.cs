@@ -15,15 +15,15 @@ namespace Jalmenex.Tests.ContainersVer2Variables
     [Collection("Forms")]
     public class ParameterVariableLinkTests
     {
-        static T Find<T>(Control control) where T : Control =>
+        internal static T Find<T>(Control control) where T : Control =>
             control as T ?? control.Controls.Cast<Control>().Select(Find<T>).FirstOrDefault(item => item != null);
 
-        static List<ParameterViewModel> Rows(DataGridView grid) => ((IEnumerable<ParameterViewModel>)grid.DataSource).ToList();
+        internal static List<ParameterViewModel> Rows(DataGridView grid) => ((IEnumerable<ParameterViewModel>)grid.DataSource).ToList();
 
         /// <summary>
         /// The "..." button of the first row's variable cell; choose picks from the offered names (null cancels).
         /// </summary>
-        static List<string> SelectVariable(DataGridView grid, Func<List<string>, string> choose)
+        internal static List<string> SelectVariable(DataGridView grid, Func<List<string>, string> choose)
         {
             grid.CurrentCell = grid.Rows[0].Cells[nameof(ParameterViewModel.BindingVariable)];
             grid.BeginEdit(true);

@@ -66,6 +66,70 @@ namespace Jalmenex.Tests.ProgrammedRelay
             File.Delete(file);
         }
 
+        /// <summary>
+        /// The file name box of the open file dialog (the editable combo box), or null in another dialog.
+        /// </summary>
+        static ComboBox FileNameBox(Control control) =>
+            control as ComboBox is { DropDownStyle: ComboBoxStyle.DropDown } box ? box : control.Controls.Cast<Control>().Select(FileNameBox).FirstOrDefault(item => item != null);
+
+        [Fact]
+        public void AFileThatIsNotAChainFileLeavesTheChainsAsTheyWere()
+        {
+            string file = Path.GetTempFileName();
+            File.WriteAllText(file, "not a chain file");
+            using (var form = new Form1())
+            {
+                form.Show();
+                form.AddLogic("A");
+                form.bindingInput[0].Name = "Pump";
+
+                // «Открыть»: the file dialog takes the file, and the error comes in a message box, as «Программировать» shows its own.
+                string message = null;
+                var timer = new Timer { Interval = 50 };
+                timer.Tick += delegate
+                {
+                    var dialog = Application.OpenForms.Cast<Form>().LastOrDefault(open => open.Modal);
+                    if (dialog == null)
+                        return;
+                    var name = FileNameBox(dialog);
+                    if (name != null)
+                    {
+                        name.Text = file;
+                        dialog.AcceptButton.PerformClick();
+                        return;
+                    }
+                    timer.Stop();
+                    message = dialog.Text;
+                    dialog.Close();
+                };
+                timer.Start();
+                form.Controls.OfType<ToolStrip>().Single().Items.Cast<ToolStripItem>().Single(item => item.Text == "Открыть").PerformClick();
+                timer.Dispose();
+
+                Assert.Equal(Jalmenex.ProgrammedRelay.Properties.Resources.TitleFrame, message);
+                Assert.Equal("A", form.BuildNetworks().Single().Name);
+                Assert.Equal("Pump", form.bindingInput[0].Name);
+            }
+            File.Delete(file);
+        }
+
+        [Fact]
+        public void AFileSavedBeforeTheModuleDataOpensItsChains()
+        {
+            string file = Path.GetTempFileName();
+            using (var form = new Form1())
+            {
+                form.Show();
+                // The file as Save wrote it before the device tree's module data followed the screens.
+                using (Stream stream = File.Create(file))
+                    foreach (object part in new object[] { new List<Network> { new Network { Name = "Old", IsVisible = true } }, form.bindingInput, form.bindingOutput, form.bindingVariable, new byte[0] })
+                        new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(stream, part);
+                form.Open(file);
+                Assert.Equal("Old", form.BuildNetworks().Single().Name);
+            }
+            File.Delete(file);
+        }
+
         [Fact]
         public void PortDialogPutsItsSettingsOntoTheDevice()
         {

@@ -4,6 +4,7 @@ using Jalmenex.ProgrammableRelay;
 
 namespace Jalmenex.InterfaceRs485.Models
 {
+    [System.Serializable]
     public sealed class NetworkVariableRegisterCount : BaseVariableRegisterCount
     {
         /// <summary>

@@ -8,6 +8,7 @@ namespace Jalmenex.InterfaceRs485.Models
     /// Register counts for remote variables. The size of Lng32 is set by the caller, while Float
     /// always takes two registers.
     /// </summary>
+    [System.Serializable]
     public sealed class RemoteVariableRegisterCount : BaseVariableRegisterCount
     {
         readonly int _longRegisterCount;

@@ -15,6 +15,7 @@ namespace Jalmenex.InterfaceRs485.Models
     /// One register-mapped variable of an RS-485 device, holding its Modbus address, functions and
     /// links to control variables.
     /// </summary>
+    [System.Serializable]
     public sealed class Rs485VariableModel : IRs485VariableInfo, IVariableDescriptorContainer, IModbusDeviceVariable, IModbusVariableInfo
     {
         private string _name = Resources.VariableDefaultName;

@@ -291,12 +291,19 @@ namespace Jalmenex.ProgrammedRelay
       {
         dialog.Filter = "Логические цепи (*.lgc)|*.lgc";
         if (dialog.ShowDialog(this) == DialogResult.OK)
-          Open(dialog.FileName);
+          try
+          {
+            Open(dialog.FileName);
+          }
+          catch (Exception ex)
+          {
+            MessageBox.Show(ex.Message, Resources.TitleFrame, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+          }
       }
     }
 
     /// <summary>
-    /// Сохранение цепей и имен переменных.
+    /// Сохранение цепей, имен переменных, экранов и данных модулей прибора.
     /// </summary>
     internal void Save(string fileName)
     {
@@ -309,29 +316,39 @@ namespace Jalmenex.ProgrammedRelay
         formatter.Serialize(stream, bindingOutput);
         formatter.Serialize(stream, bindingVariable);
         formatter.Serialize(stream, moduleHost.SerializeVisualization());
+        formatter.Serialize(stream, moduleHost.SerializeModules());
       }
       IsModified = false;
     }
 
     /// <summary>
-    /// Загрузка цепей и имен переменных вместо текущих.
+    /// Загрузка цепей, имен переменных, экранов и данных модулей прибора вместо текущих. Файл читается целиком прежде, чем
+    /// что-либо меняется: файл не цепей оставляет все как было. Данных модулей нет в файлах, сохраненных до них.
     /// </summary>
     internal void Open(string fileName)
     {
+      List<Network> networks;
+      Array inputs, outputs, userVariables;
+      byte[] visualization, modules;
       using (Stream stream = File.OpenRead(fileName))
       {
         BinaryFormatter formatter = new BinaryFormatter();
-        List<Network> networks = (List<Network>)formatter.Deserialize(stream);
-        Array.Copy((Array)formatter.Deserialize(stream), bindingInput, bindingInput.Length);
-        Array.Copy((Array)formatter.Deserialize(stream), bindingOutput, bindingOutput.Length);
-        Array.Copy((Array)formatter.Deserialize(stream), bindingVariable, bindingVariable.Length);
-        moduleHost.DeserializeVisualization(stream.Position < stream.Length ? (byte[])formatter.Deserialize(stream) : new byte[0]);
-        foreach (Logic logic in bindingSource)
-          logic.FormLogic.Dispose();
-        bindingSource.Clear();
-        foreach (Network network in networks)
-          AddLogic(network.Name).LoadNetwork(network);
+        networks = (List<Network>)formatter.Deserialize(stream);
+        inputs = (InputVariable[])formatter.Deserialize(stream);
+        outputs = (OutputVariable[])formatter.Deserialize(stream);
+        userVariables = (UserVariable[])formatter.Deserialize(stream);
+        visualization = stream.Position < stream.Length ? (byte[])formatter.Deserialize(stream) : new byte[0];
+        modules = stream.Position < stream.Length ? (byte[])formatter.Deserialize(stream) : null;
       }
+      moduleHost.Restore(modules, visualization);
+      Array.Copy(inputs, bindingInput, bindingInput.Length);
+      Array.Copy(outputs, bindingOutput, bindingOutput.Length);
+      Array.Copy(userVariables, bindingVariable, bindingVariable.Length);
+      foreach (Logic logic in bindingSource)
+        logic.FormLogic.Dispose();
+      bindingSource.Clear();
+      foreach (Network network in networks)
+        AddLogic(network.Name).LoadNetwork(network);
       Refresh();
       IsModified = false;
     }

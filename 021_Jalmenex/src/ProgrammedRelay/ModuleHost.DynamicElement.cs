@@ -48,9 +48,17 @@ namespace Jalmenex.ProgrammedRelay
     private void AddPin(IInputOutputModule module, InOutDescription inOut, IModelInfo model, TreeNode node)
     {
       Pin pin = new Pin(inOut, pins.Count);
-      pin.Properties = module.CreateElementProperties(pin, model);
       pins[node] = pin;
-      IDataErrorPublisher publisher = pin.Properties as IDataErrorPublisher;
+      SetProperties(pin, module.CreateElementProperties(pin, model));
+    }
+
+    /// <summary>
+    /// Лист свойств пина; значение, которое лист отклонил, сообщается пользователю.
+    /// </summary>
+    private void SetProperties(Pin pin, IDynamicElementProperties properties)
+    {
+      pin.Properties = properties;
+      IDataErrorPublisher publisher = properties as IDataErrorPublisher;
       if (publisher != null)
         publisher.DataError += (sender, message) => ShowWarningToUser(message);
     }

@@ -40,6 +40,7 @@ namespace Jalmenex.ProgrammedRelay
       this.variables = owner.variables;
       this.links = owner.links;
       Compose();
+      owner.devices.Add(this);
     }
 
     /// <summary>
@@ -53,7 +54,7 @@ namespace Jalmenex.ProgrammedRelay
       IModule module = GetExport<IModule>(family.ContainerParametersModuleName);
       module.Initialize(this);
       IModelInfo model = ((IModelFactory)module).CreateModel(new DeviceInstanceInfo(0, deviceUniqueId));
-      INodeContainer root = module.CreateNodeContainer(model);
+      INodeContainer root = parametersRoot = module.CreateNodeContainer(model);
       AddNode(nodes, root);
       AddChildren(root, model.GetModelChildren());
       if (family.DeviceInterfaces != null && family.DeviceInterfaces.OfType<EthernetInterfaceDescription>().Any())

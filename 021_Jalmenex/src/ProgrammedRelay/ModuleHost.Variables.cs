@@ -122,12 +122,15 @@ namespace Jalmenex.ProgrammedRelay
     }
 
     /// <summary>
-    /// Переменная сети RS-485 в программе: имя и тип — те, что у переменной в ее приборе.
+    /// Переменная сети RS-485 в программе: имя и тип — те, что у переменной в ее приборе. Сохраняется с моделями приборов;
+    /// ссылки на нее восстанавливают те, кто ссылается.
     /// </summary>
+    [Serializable]
     private sealed class NetworkVariable : IVariableDescriptor
     {
       private readonly IModbusDeviceVariable model;
-      private readonly List<BaseReferenceToVariableDescriptor> references = new List<BaseReferenceToVariableDescriptor>();
+      [NonSerialized]
+      private List<BaseReferenceToVariableDescriptor> references;
 
       public NetworkVariable(IModbusDeviceVariable model, Guid ownerUniqueId)
       {
@@ -145,7 +148,12 @@ namespace Jalmenex.ProgrammedRelay
         get { return model.VariableId; }
       }
 
-      public Guid OwnerUniqueId { get; }
+      public Guid OwnerUniqueId { get; set; }
+
+      private List<BaseReferenceToVariableDescriptor> References
+      {
+        get { return references ?? (references = new List<BaseReferenceToVariableDescriptor>()); }
+      }
 
       public VariableType TypeVariable
       {
@@ -159,7 +167,7 @@ namespace Jalmenex.ProgrammedRelay
 
       public bool IsUsedInProject
       {
-        get { return references.Count > 0; }
+        get { return References.Count > 0; }
       }
 
       /// <summary>
@@ -172,7 +180,7 @@ namespace Jalmenex.ProgrammedRelay
 
       public void AddVariableReference(BaseReferenceToVariableDescriptor referenceToVariableDescriptor)
       {
-        references.Add(referenceToVariableDescriptor);
+        References.Add(referenceToVariableDescriptor);
         referenceToVariableDescriptor.OnAddedToVariable(UniqueId);
       }
 
@@ -198,20 +206,20 @@ namespace Jalmenex.ProgrammedRelay
 
       public IEnumerable<BaseReferenceToVariableDescriptor> GetReferences()
       {
-        return references.ToList();
+        return References.ToList();
       }
 
       public BaseReferenceToVariableDescriptor FindReferenceByTarget(object target)
       {
-        return references.FirstOrDefault(reference => reference.EqualsTarget(target));
+        return References.FirstOrDefault(reference => reference.EqualsTarget(target));
       }
 
       private int RemoveReferences(Func<BaseReferenceToVariableDescriptor, bool> match)
       {
-        List<BaseReferenceToVariableDescriptor> removed = references.Where(match).ToList();
+        List<BaseReferenceToVariableDescriptor> removed = References.Where(match).ToList();
         foreach (BaseReferenceToVariableDescriptor reference in removed)
         {
-          references.Remove(reference);
+          References.Remove(reference);
           reference.OnRemovedFromVariable(UniqueId);
         }
         return removed.Count;

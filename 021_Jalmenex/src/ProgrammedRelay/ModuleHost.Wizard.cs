@@ -83,13 +83,18 @@ namespace Jalmenex.ProgrammedRelay
     /// </summary>
     internal void SelectOutputElementTypes(IExtendedVersion extendedVersion)
     {
-      IWizardPage page = extendedVersion.GetPageExtended(new MethodInvoker(delegate
-      {
-        foreach (KeyValuePair<IParameter, NTreeNode> output in outputElementTypes)
-          output.Value.Text = output.Key.Name + " (" + Enum.ToObject(output.Key.TypeParameter, int.Parse(output.Key.Value)) + ")";
-      }));
+      IWizardPage page = extendedVersion.GetPageExtended(new MethodInvoker(ShowOutputElementTypes));
       page.Tag = outputElementTypes.Keys.ToList();
       ShowWizard(new[] { page });
+    }
+
+    /// <summary>
+    /// Узлы выходов показывают тип выходного элемента.
+    /// </summary>
+    private void ShowOutputElementTypes()
+    {
+      foreach (KeyValuePair<IParameter, NTreeNode> output in outputElementTypes)
+        output.Value.Text = output.Key.Name + " (" + Enum.ToObject(output.Key.TypeParameter, int.Parse(output.Key.Value)) + ")";
     }
 
     /// <summary>
