@@ -13,7 +13,7 @@ namespace Jalmenex.Tests.Wizards
         /// <summary>
         /// Runs the node's context command and, once the host's wizard is open, drives it.
         /// </summary>
-        private static void RunWizard(NCommand command, Action<WizardForm> drive)
+        internal static void RunWizard(NCommand command, Action<WizardForm> drive)
         {
             var timer = new Timer { Interval = 50 };
             timer.Tick += delegate

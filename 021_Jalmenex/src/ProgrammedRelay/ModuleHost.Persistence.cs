@@ -87,6 +87,7 @@ namespace Jalmenex.ProgrammedRelay
         using (MemoryStream stream = new MemoryStream(modules))
           data = (ProjectData)new BinaryFormatter().Deserialize(stream);
         viewPanel.Controls.Clear();
+        SelectPropertyElement(null);
         foreach (Guid id in variables.Where(item => item.Value is NetworkVariable).Select(item => item.Key).ToList())
           variables.Remove(id);
         foreach (NetworkVariable variable in data.Variables)
@@ -137,6 +138,7 @@ namespace Jalmenex.ProgrammedRelay
           if (model is IRs485InterfaceInfo)
             AddInterfaceInfo(model);
           AddChildren(container, model.GetModelChildren());
+          container.GetTreeNode().Expand();
         }
       }
       foreach (KeyValuePair<int, Guid> link in data.Links.Where(link => variables.ContainsKey(link.Value)))
