@@ -56,7 +56,7 @@ namespace Jalmenex.Visualization.Elements.ElementProperties
            PropertyInfo innerValueInfo,
            object innerDefaultValue,
            Attribute[] attrs)
-            : base(innerValueInfo.Name, attrs)
+            : base(propertyElement.Name, attrs)
         {
             _control = control;
             _propertyElement = propertyElement;
@@ -127,7 +127,7 @@ namespace Jalmenex.Visualization.Elements.ElementProperties
         {
             // Looks only for non-public instance methods, so a public ShouldSerializeX is not
             // found and gives false.
-            var methodInfo = ComponentType.GetMethod("ShouldSerialize" + Name, BindingFlags.Instance |
+            var methodInfo = ComponentType.GetMethod("ShouldSerialize" + _innerValueInfo.Name, BindingFlags.Instance |
                                                                            BindingFlags.NonPublic);
             if (methodInfo == null) return false;
             try
