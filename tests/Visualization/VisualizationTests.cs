@@ -264,6 +264,29 @@ namespace Jalmenex.Tests.Visualization
         }
 
         [Fact]
+        public void PropertyGridRowFoundByNameEditsItsOwnElementProperty()
+        {
+            var label = NewLabel();
+            // Mono's grid finds a row's descriptor again by its name among the browsable ones.
+            var rows = System.ComponentModel.TypeDescriptor.GetProperties(label, new System.Attribute[] { System.ComponentModel.BrowsableAttribute.Yes });
+
+            rows["Text"].SetValue(label, "Hello");
+
+            Assert.Equal("Hello", label.GetProperty("Text").Value);
+            Assert.Equal("0", label.GetProperty("CoordinateX").Value);
+        }
+
+        [Fact]
+        public void LoopRowsReadTheDesignersOwnTexts()
+        {
+            var (_, loop) = NewTree();
+            var name = System.ComponentModel.TypeDescriptor.GetProperties(loop)["Name"];
+
+            Assert.Equal(Jalmenex.Visualization.Properties.Resources.String1, name.Category);
+            Assert.Equal("Name", name.DisplayName);
+        }
+
+        [Fact]
         public void LabelCompilesToItsTextCutToItsLength()
         {
             var screen = NewScreen("Main");
