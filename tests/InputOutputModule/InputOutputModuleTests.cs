@@ -183,5 +183,25 @@ namespace Jalmenex.Tests.InputOutputModule
             properties.Comment = "pin 4";
             Assert.Equal("{\"Comment\":\"pin 4\",\"ParameterValues\":{\"Mode\":1,\"Level\":1.5}}", Serialize(properties));
         }
+
+        [Fact]
+        public void DescribedModuleSheetTakesTheGridsTextThroughTheRowsConverterAndRange()
+        {
+            var types = new[]
+            {
+                new ParameterTypeDescription { Name = "mode", Type = "enum", TypeValues = new List<ItemEnum> { new() { Index = 0, Value = "Off" }, new() { Index = 1, Value = "On" } } },
+                new ParameterTypeDescription { Name = "time", Type = "uint16" },
+            };
+            var model = new UniversalInputOutputModule.Models.InputOutputModel(new[] { new UniversalInputOutputModule.Models.ParameterModel(new ParameterDescription("Mode", "mode", 0), 0), new UniversalInputOutputModule.Models.ParameterModel(new ParameterDescription("Time", "time", 1), (ushort)10) }, types);
+            var properties = new DynamicInputOutputModule().CreateElementProperties(new Element(), model);
+            var sheet = TypeDescriptor.GetProperties(properties);
+
+            // Mono's grid hands on the text that was typed or picked.
+            sheet["Mode"].SetValue(properties, "On");
+            sheet["Time"].SetValue(properties, "20");
+            Assert.ThrowsAny<Exception>(() => sheet["Time"].SetValue(properties, "70000"));
+
+            Assert.Equal("{\"Comment\":null,\"ParameterValues\":{\"Mode\":1,\"Time\":20}}", Serialize(properties));
+        }
     }
 }

@@ -41,7 +41,8 @@ namespace UniversalInputOutputModule.PropertyGrid
 
     public override void SetValue(object component, object value)
     {
-      _property.SetValue(_parameter, value);
+      // Mono's grid hands on the row's text as it is, where .NET's converts it first.
+      _property.SetValue(_parameter, value is string text ? Converter.ConvertFrom(text) : value);
       OnValueChanged(component, EventArgs.Empty);
     }
 
