@@ -70,6 +70,20 @@ namespace Jalmenex.Tests.InterfaceRs485
         }
 
         [Fact]
+        public void DeviceAddressOutOfRangeIsRejected()
+        {
+            var host = new Host();
+            var device = CreateDevice(host);
+            var devicePresenter = new Rs485DevicePresenter(device, host);
+            var address = device.Address;
+
+            devicePresenter.Address = "300";
+
+            Assert.NotEmpty(devicePresenter["Address"]);
+            Assert.Equal(address, device.Address);
+        }
+
+        [Fact]
         public void DeviceSavedAsTemplateIsAddedBackFromTheTemplate()
         {
             var host = new Host();

@@ -471,7 +471,7 @@ public sealed class Rs485DevicePresenter : BaseViewModelWithValidation, IService
     {
         var deviceValidatorChain = _validatorChainProxy.GetDeviceValidator();
         string? error = null;
-        if (deviceValidatorChain.IsValid(newAddress, _model, new Rs485Request(Rs485ValidatingParameter.Address),
+        if (deviceValidatorChain.IsValid(newAddress, _model, new Rs485Request(Rs485ValidatingParameter.DeviceAddress),
                 s => error = s)) return new ValidationResult(true, null);
         return new ValidationResult(false, error);
     }
