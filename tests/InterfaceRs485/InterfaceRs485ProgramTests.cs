@@ -31,5 +31,32 @@ namespace Jalmenex.Tests.InterfaceRs485
                 Assert.Equal(boxes.Count, boxes.Select(box => box.Location).Distinct().Count());
             }
         }
+
+        [Fact]
+        public void TheRelaysVariableSelectedInTheTableIsRemovedByTheToolbarsRemoveCommand()
+        {
+            using (var form = new Form1())
+            {
+                form.Show();
+                var device = (TreeNodeEx)((TreeNodeEx)form.deviceTree.Nodes[0]).Nodes[18].Nodes[0];
+                // The page shows (its tab selected) before the variables come.
+                Control tab = form.deviceTree;
+                while (!(tab is TabPage)) tab = tab.Parent;
+                ((TabControl)tab.Parent).SelectedTab = (TabPage)tab;
+                form.deviceTree.SelectedNode = device;
+                var page = (Rs485BaseDeviceView)device.ParamsContainer;
+                var second = new[] { page.Presenter.AddVariable(), page.Presenter.AddVariable(), page.Presenter.AddVariable() }[1];
+                var grid = All(page.Content).OfType<DataGridView>().Single();
+                var remove = All(page.Content).OfType<ToolStrip>().SelectMany(strip => strip.Items.Cast<ToolStripItem>())
+                    .Single(item => item.Text == Jalmenex.ExternalInterfaces.Properties.Resources.Remove);
+
+                grid.CurrentCell = grid.Rows[1].Cells[0];
+                Assert.True(remove.Enabled);
+                remove.PerformClick();
+
+                Assert.DoesNotContain(second, ((BaseRs485DeviceModel)page.GetModelInfo()).GetDeviceVariables());
+                Assert.Equal(2, grid.Rows.Count);
+            }
+        }
     }
 }

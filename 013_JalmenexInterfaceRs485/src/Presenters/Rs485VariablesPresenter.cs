@@ -52,6 +52,9 @@ namespace Jalmenex.InterfaceRs485.Presenters {
         _variableSettingsPresenter.ViewModelOfTable = item;
 
         OnPropertyChanged("SelectedVariableOfTable");
+        // RemoveVariableCommandEnabled follows the selection: an empty name tells every property's change, the only
+        // change that Mono's bindings take through a BindingSource.
+        OnPropertyChanged(string.Empty);
       }
     }
 

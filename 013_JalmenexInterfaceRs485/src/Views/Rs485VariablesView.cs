@@ -28,7 +28,7 @@ public sealed class Rs485VariablesView : UserControl
         PanelCommands = new PanelCommands { Dock = DockStyle.Fill };
         _grid = new DataGridView
         {
-            Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false, MultiSelect = false,
+            Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false, AllowUserToDeleteRows = false, MultiSelect = false,
             SelectionMode = DataGridViewSelectionMode.FullRowSelect, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill,
             DataSource = presenter.VariableViewModels
         };
@@ -37,6 +37,8 @@ public sealed class Rs485VariablesView : UserControl
         Controls.AddRange(new Control[] { PanelCommands, variableSettingsView });
 
         _grid.SelectionChanged += (sender, args) => SelectVariable(_grid.CurrentRow?.DataBoundItem as VariableViewModelOfTable);
+        // Delete removes the selected variable from the device, as the remove command does, not only its row.
+        _grid.KeyDown += (sender, args) => { if (args.KeyCode == Keys.Delete) presenter.RemoveSelectedVariables(); };
         presenter.PropertyChanged += (sender, args) =>
         {
             if (args.PropertyName == nameof(presenter.IntersectedVariables)) MarkIntersectedVariables();
