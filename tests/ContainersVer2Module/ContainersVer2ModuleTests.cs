@@ -101,6 +101,40 @@ namespace Jalmenex.Tests.ContainersVer2Module
         }
 
         [Fact]
+        public void AnEnumParametersValueIsPickedFromTheListOfItsTexts()
+        {
+            // The shipped relay with a parameter of an ENUM property after Delay (the shipped data has none).
+            var encoding = System.Text.Encoding.GetEncoding(1251);
+            var file = Path.GetTempFileName();
+            File.WriteAllText(file, File.ReadAllText(Path.Combine(Folder, "Parameters.tag"), encoding)
+                .Replace("[/PROPERTIES]", "[PROPERTY E2]\r\nTYPE = ENUM\r\nSIZE = 2\r\n[/PROPERTY]\r\n[/PROPERTIES]\r\n[STRINGS]\r\nSlow\r\nNormal\r\nFast\r\n[/STRINGS]")
+                .Replace("[/DESCRIPTORS]", "[DESCRIPTOR D_SPEED]\r\nM0x0d = 7\r\nM0x81 = \"Speed\"\r\nM0x03 = 4\r\nM0x06 = 1\r\nM0x07 = 0\r\nM0x08 = 2\r\nM0x0A = 0\r\n[/DESCRIPTOR]\r\n[/DESCRIPTORS]")
+                .Replace("DESCRIPTOR = D_DELAY\r\n[/NODE]", "DESCRIPTOR = D_DELAY\r\n[/NODE]\r\n[NODE]\r\nPROPERTY = E2\r\nVALUE = P4\r\nDESCRIPTOR = D_SPEED\r\n[/NODE]"), encoding);
+            var files = _host.Object.GetSupportedContainerDescriptorFileNames(_device, -1).Select(name => name.EndsWith("Parameters.tag") ? file : name).ToList();
+            _host.Setup(h => h.GetSupportedContainerDescriptorFileNames(_device, -1)).Returns(files);
+            using (var form = new Form())
+            {
+                var (root, children) = OpenParameters();
+                var view = (Control)children[0].CreateNodeContainer(_host.Object);
+                form.Controls.Add(view);
+                form.Show();
+                var grid = Find<DataGridView>(view);
+
+                grid.CurrentCell = grid.Rows[1].Cells[nameof(ParameterViewModel.Value)];
+                grid.BeginEdit(true);
+                var list = Assert.IsType<DataGridViewComboBoxEditingControl>(grid.EditingControl);
+                Assert.Equal(new[] { "Slow", "Normal", "Fast" }, list.Items.Cast<object>().Select(item => item.ToString()));
+                list.SelectedItem = "Fast";
+                grid.EndEdit();
+
+                Assert.Equal("Fast", Rows(view)[1].Value);
+                ((ICommitUserChanges)root).Commit();
+                Assert.Contains(("M0x06", "2"), _stored.OfType<DescriptionItemStoredModel>().SelectMany(item => item.GetValues()).Select(item => (item.PropertyName, item.Value)));
+            }
+            File.Delete(file);
+        }
+
+        [Fact]
         public void DeviceNumberChangeRecountsStartRegistersOfShownParameters()
         {
             var (_, children) = OpenParameters();

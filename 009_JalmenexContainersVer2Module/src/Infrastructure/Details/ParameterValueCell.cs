@@ -11,7 +11,10 @@ internal sealed class ParameterValueCell : DataGridViewTextBoxCell
     public override void InitializeEditingControl(int rowIndex, object? initialFormattedValue,
         DataGridViewCellStyle dataGridViewCellStyle)
     {
-        base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
+        // Under Mono the text cell's base puts a text box of its own in place of the control the grid created for
+        // EditType (as in VariableDescriptorCell), so there it runs only for a text box.
+        if (Type.GetType("Mono.Runtime") == null || EditType == typeof(DataGridViewTextBoxEditingControl))
+            base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
 
         // The editor type comes from GetEditingControlType; any other control type is rejected.
         switch (DataGridView.EditingControl)
