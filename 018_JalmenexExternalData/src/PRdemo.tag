@@ -97,6 +97,114 @@
   <Series200System>
     <ResourceVisualObjects>Jalmenex.Visualization.VisualObjects200.xml</ResourceVisualObjects>
     <VersionContainers>1</VersionContainers>
+    <ContainerDescriptions>
+      <ContainerDescription><Id>1</Id><TypeContainer>Jalmenex.ProgrammableRelay.Series200.ContainerFieldLogic</TypeContainer><Setups /></ContainerDescription>
+      <ContainerDescription><Id>2</Id><TypeContainer>Jalmenex.ProgrammableRelay.Series200.ContainerDriverIO</TypeContainer><Setups /></ContainerDescription>
+      <ContainerDescription><Id>3</Id><TypeContainer>Jalmenex.ProgrammableRelay.Series200.ContainerVisualLogic</TypeContainer><Setups /></ContainerDescription>
+      <ContainerDescription><Id>4096</Id><TypeContainer>Jalmenex.ProgrammableRelay.Series200.ContainerModbusMaster</TypeContainer><Setups /></ContainerDescription>
+      <ContainerDescription><Id>8192</Id><TypeContainer>Jalmenex.ProgrammableRelay.Series200.DeviceModuleContainer</TypeContainer><Setups /></ContainerDescription>
+    </ContainerDescriptions>
+    <AddressRam>4096</AddressRam>
+    <MaxRamSize>8192</MaxRamSize>
+    <FbNumbers>
+      <FunctionalBlockDescriptor><Number>0</Number><FB>DROP</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>1</Number><FB>SWAP</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>2</Number><FB>LSHIFT</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>3</Number><FB>RSHIFT</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>35</Number><FB>DUP</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>36</Number><FB>OVER</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>21</Number><FB>EXTRACT</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>22</Number><FB>PUTBIT</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>37</Number><FB>DECODE32</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>38</Number><FB>CODE32</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>9</Number><FB>TO_BIT</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>43</Number><FB>FIRST_BIT</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>52</Number><FB>FLOAT_TO_LONG</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>53</Number><FB>LONG_TO_FLOAT</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>7</Number><FB>ADD</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>46</Number><FB>FADD</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>33</Number><FB>DIV</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>49</Number><FB>FDIV</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>34</Number><FB>MOD</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>32</Number><FB>MUL</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>48</Number><FB>FMUL</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>8</Number><FB>SUB</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>47</Number><FB>FSUB</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>50</Number><FB>FPOW</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>51</Number><FB>FABS</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>25</Number><FB>EQ</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>45</Number><FB>FEQ</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>24</Number><FB>GT</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>44</Number><FB>FGT</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>20</Number><FB>SEL</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>12</Number><FB>LOAD</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>13</Number><FB>STORE</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>40</Number><FB>LOAD_FB</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>41</Number><FB>STORE_FB</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>30</Number><FB>STACK_LOAD</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>78</Number><FB>SGET</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>79</Number><FB>SPUT</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>80</Number><FB>MULTIDROP</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>103</Number><FB>MULTIPUSH</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>55</Number><FB>STACK_LOAD_LONG</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>56</Number><FB>STACK_LOAD_LONG_I</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>4</Number><FB>OR</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>5</Number><FB>AND</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>6</Number><FB>XOR</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>14</Number><FB>NOT</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>15</Number><FB>RTRIG</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>16</Number><FB>FTRIG</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>29</Number><FB>DTRIG</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>27</Number><FB>RS</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>28</Number><FB>SR</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>19</Number><FB>CTU</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>42</Number><FB>CTN</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>17</Number><FB>TON</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>18</Number><FB>TOF</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>31</Number><FB>TP</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>23</Number><FB>BLINK</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>39</Number><FB>PERIOD_MASK_TIMER</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>54</Number><FB>SEL_I</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>65</Number><FB>PID</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>66</Number><FB>SAVE_CS</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>69</Number><FB>LOAD_I_EX</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>70</Number><FB>SAVE_I_EX</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>71</Number><FB>RLOAD</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>72</Number><FB>RSAVE</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>73</Number><FB>CALL</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>64</Number><FB>PID_REG</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>83</Number><FB>STACK_TO_STACK</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>84</Number><FB>RETURN_FROM_FUNC</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>85</Number><FB>RETURN_FROM_FB</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>104</Number><FB>F_OUT</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>105</Number><FB>CTUD</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>106</Number><FB>NOP</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>107</Number><FB>RETURN</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>108</Number><FB>GOTO</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>109</Number><FB>IF_JUMP</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>110</Number><FB>CMP_JUMP_EQ</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>111</Number><FB>CMP_JUMP_NE</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>112</Number><FB>CMP_JUMP_LT</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>113</Number><FB>CMP_JUMP_LE</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>114</Number><FB>CMP_JUMP_GT</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>115</Number><FB>CMP_JUMP_GE</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>116</Number><FB>POP</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>117</Number><FB>CMP</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>118</Number><FB>NE</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>119</Number><FB>LT</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>120</Number><FB>LE</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>121</Number><FB>GE</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>122</Number><FB>FTOI</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>123</Number><FB>ITOF</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>124</Number><FB>NEG</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>125</Number><FB>INC</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>126</Number><FB>DEC</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>127</Number><FB>RESET</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>128</Number><FB>PidValve</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>129</Number><FB>BigToLittleWord</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>130</Number><FB>Clean</FB></FunctionalBlockDescriptor>
+      <FunctionalBlockDescriptor><Number>131</Number><FB>SaveToVariableByOffset</FB></FunctionalBlockDescriptor>
+    </FbNumbers>
     <DeviceScreens>
       <DeviceScreenDescription>
         <Library>Jalmenex</Library>
@@ -187,6 +295,21 @@
             <Count>32</Count>
           </AddressOutside>
         </ModbusValues>
+      </StorageDescription>
+      <StorageDescription>
+        <Address>0</Address>
+        <Size>256</Size>
+        <StorageType>Public</StorageType>
+      </StorageDescription>
+      <StorageDescription>
+        <Address>0</Address>
+        <Size>64</Size>
+        <StorageType>Retain</StorageType>
+      </StorageDescription>
+      <StorageDescription>
+        <Address>0</Address>
+        <Size>16</Size>
+        <StorageType>Clock</StorageType>
       </StorageDescription>
       <StorageDescription>
         <Address>16384</Address>
