@@ -29,7 +29,7 @@ namespace Jalmenex.Tests.ProgrammableRelay
         public void TwoChainsCompileIntoTwoProgramsOfStackCode()
         {
             var description = ImageTests.Load();
-            var compiler = new Compiler(description, description.Architecture);
+            var compiler = new Compiler(ImageTests.Generate(description));
             var image = new MemoryStream();
             compiler.Compile(TwoChains(), image);
 
@@ -77,16 +77,17 @@ namespace Jalmenex.Tests.ProgrammableRelay
                 relay = Start("python3", $"{script} {dir}/relay 18 1 {received}");
                 using (var form = new Form1())
                 {
+                    form.Show();
                     var description = form.MakeProgramFile(TwoChains());
                     var device = new Device { PortName = Path.Combine(dir, "host"), AddressDevice = 1 };
                     using (var stream = File.OpenRead(Settings.Default.ProgramFile))
                     using (var programming = new ProgrammingForm(description, device, stream))
                         programming.ShowDialog();
-                }
 
-                // The relay holds the image in whole 8-byte blocks.
-                var image = File.ReadAllBytes(received);
-                Assert.Equal(image.Length, (ImageTests.AssertLengthAndChecksum(image) + 7) / 8 * 8);
+                    // The relay holds the project's image in whole 8-byte blocks.
+                    var image = form.moduleHost.Build(TwoChains());
+                    Assert.Equal(image.Concat(new byte[(8 - image.Length % 8) % 8]), File.ReadAllBytes(received));
+                }
             }
             finally
             {

@@ -1,6 +1,9 @@
 using System;
 using System.IO;
 using Jalmenex.ProgrammableRelay;
+using Jalmenex.ProgrammableRelay.Factories;
+using Jalmenex.ProgrammableRelay.Helper;
+using Jalmenex.ProgrammableRelay.Series200;
 using Jalmenex.ProgrammedRelay;
 
 namespace Jalmenex.Tests.ProgrammableRelay
@@ -13,6 +16,17 @@ namespace Jalmenex.Tests.ProgrammableRelay
                        ? (Stream)File.OpenRead(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DeviceDescription.xml"))
                        : new MemoryStream(System.Text.Encoding.UTF8.GetBytes(xml)))
                 return DeviceDescription.LoadDescription(stream, DeviceDescriptionSerializer.CreateInstance());
+        }
+
+        /// <summary>
+        /// The default family's generator, as the host creates it for a DefaultSystem device.
+        /// </summary>
+        internal static Generator Generate(DeviceDescription description)
+        {
+            var generator = new GeneratorDefault(new DefaultGeneratorParametersFactory(description), new GeneratorFacade(description),
+                new DetermineVariableStorageByReferences(), new InstanceMapBuilder());
+            generator.Initialize();
+            return generator;
         }
 
         [Fact]
@@ -35,7 +49,7 @@ namespace Jalmenex.Tests.ProgrammableRelay
             network.AddCondition(StorageType.Input, 1, false, ConnectionType.None);
             network.AddAction(StorageType.Output, 0, ActionType.Store, new[] { 0, 0 });
             var image = new MemoryStream();
-            new Compiler(description, description.Architecture).Compile(new List<Network> { network }, image);
+            new Compiler(Generate(description)).Compile(new List<Network> { network }, image);
             var bytes = image.ToArray();
 
             Assert.Equal(bytes.Length, AssertLengthAndChecksum(bytes));

@@ -120,7 +120,7 @@ namespace Jalmenex.Visualization.Helper
 
         public override bool IsValid(IVisualizationFacade visualFacade)
         {
-            var documents = visualFacade.GetTreeNodeDescriptions().OfType<ScreenViewModel>().Select(item => item.GetDocument());
+            var documents = visualFacade.GetTreeNodeDescriptions().GetAllTreeNodeDescriptions().OfType<ScreenViewModel>().Select(item => item.GetDocument());
             var document = documents
                 .FirstOrDefault(item => item!.UniqueId == _documentId) as IScreenDocument;
 
@@ -224,7 +224,7 @@ namespace Jalmenex.Visualization.Helper
         {
             // Searches the transitions of every screen in the tree and returns null when none has
             // the saved id.
-            return visualFacade.GetTreeNodeDescriptions().OfType<ScreenViewModel>().SelectMany(item => item.GetScreenTransitions()).FirstOrDefault(item => item!.UniqueId == _transitionId)!;
+            return visualFacade.GetTreeNodeDescriptions().GetAllTreeNodeDescriptions().OfType<ScreenViewModel>().SelectMany(item => item.GetScreenTransitions()).FirstOrDefault(item => item!.UniqueId == _transitionId)!;
         }
     }
 }

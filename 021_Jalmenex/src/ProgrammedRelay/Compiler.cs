@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Jalmenex.ProgrammableRelay;
-using Jalmenex.ProgrammableRelay.Factories;
-using Jalmenex.ProgrammableRelay.Helper;
-using Jalmenex.ProgrammableRelay.Series200;
 
 namespace Jalmenex.ProgrammedRelay
 {
@@ -44,18 +41,14 @@ namespace Jalmenex.ProgrammedRelay
         /// <summary>
         /// Конструктор компилятора.
         /// </summary>
-        /// <param name="deviceDescription">Описание устройства, для которого компилируется программа.</param>
-        /// <param name="architecture">Архитектура модели управления.</param>
-        public Compiler(DeviceDescription deviceDescription, Architecture architecture)
+        /// <param name="generator">Генератор прибора, для которого компилируется программа, уже инициализированный.</param>
+        public Compiler(Generator generator)
         {
             // The Generator and the temporals map live as long as this instance and are shared by
             // every network compiled with it.
-            this.deviceDescription = deviceDescription;
-            this.architecture = architecture;
-            deviceDescription.Architecture = architecture;
-            generator = new GeneratorDefault(new DefaultGeneratorParametersFactory(deviceDescription), new GeneratorFacade(deviceDescription),
-                new DetermineVariableStorageByReferences(), new InstanceMapBuilder());
-            generator.Initialize();
+            this.generator = generator;
+            deviceDescription = generator.DeviceDescription;
+            architecture = deviceDescription.Architecture;
         }
 
         /// <summary>
@@ -69,7 +62,10 @@ namespace Jalmenex.ProgrammedRelay
             foreach (Network network in networks)
             {
                 // Создаём экземпляр объекта PLC Open Program.
-                ProgramCode program = generator.CreateProgram();
+                ProgramCode program = this.generator.CreateProgram();
+                // Inputs, outputs and block instances belong to the program's own generator (a
+                // composite generator hands programs to its logic generator).
+                Generator generator = program.Generator;
                 // Сбрасываем режим операции И-ИЛИ.
                 Boolean resetAndOr = false;
                 // Сбрасываем режим операции.

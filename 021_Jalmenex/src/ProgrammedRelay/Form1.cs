@@ -362,24 +362,14 @@ namespace Jalmenex.ProgrammedRelay
     }
 
     /// <summary>
-    /// Компиляция цепей для прибора и архитектуры из настроек и запись кадров загрузчика в файл программы.
+    /// Сборка проекта (цепи, экраны и модули дерева прибора) и запись кадров загрузчика в файл программы.
     /// </summary>
     internal DeviceDescription MakeProgramFile(List<Network> networks)
     {
-      DeviceDescription description;
-      using (Stream stream = File.OpenRead(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Settings.Default.DeviceDescription)))
-        description = DeviceDescription.LoadDescription(stream, DeviceDescriptionSerializer.CreateInstance());
-      List<Jalmenex.ProgrammableRelay.Architecture> architectures;
-      using (Stream stream = File.OpenRead(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Settings.Default.ArchitectureDescriptions)))
-        architectures = (List<Jalmenex.ProgrammableRelay.Architecture>)new XmlSerializer(typeof(List<Jalmenex.ProgrammableRelay.Architecture>)).Deserialize(stream);
-      MemoryStream image = new MemoryStream();
-      new Compiler(description, architectures[Settings.Default.Architecture]).Compile(networks, image);
-      // Кадры копируют образ целыми блоками по 8 байт.
-      byte[] program = new byte[(image.Length + 7) / 8 * 8];
-      Array.Copy(image.ToArray(), program, image.Length);
-      using (BinaryWriter writer = new BinaryWriter(File.Create(Settings.Default.ProgramFile)))
-        new Frames().MakeFrames(description, program, (int)image.Length, writer);
-      return description;
+      byte[] image = moduleHost.Build(networks);
+      using (Stream stream = File.Create(Settings.Default.ProgramFile))
+        moduleHost.WriteFrames(image, stream);
+      return moduleHost.GetDeviceDescription();
     }
   }
 }

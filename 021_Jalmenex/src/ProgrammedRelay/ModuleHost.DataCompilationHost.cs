@@ -5,13 +5,9 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using CommandProcessor;
-using Jalmenex.Compiling;
 using Jalmenex.ExternalInterfaces;
 using Jalmenex.ExternalInterfaces.Interfaces;
 using Jalmenex.ProgrammableRelay;
-using Jalmenex.ProgrammableRelay.Factories;
-using Jalmenex.ProgrammableRelay.Helper;
-using Jalmenex.ProgrammableRelay.Series200;
 using ProgramRelayFbd.Messages.Commands;
 using ProgramRelayFbd.Messages.Events;
 using ProgramRelayFbd.Messages.Events.ProjectBuilding;
@@ -21,8 +17,8 @@ using TransportLevel.Interfaces;
 namespace Jalmenex.ProgrammedRelay
 {
   /// <summary>
-  /// Сборка проекта: элементы программы компилируются (010) в образ прибора (015), образ режется на кадры,
-  /// кадры с конфигурацией проекта (параметрами модулей дерева) уходят программатору.
+  /// Сборка проекта для дополнений: образ прибора режется на кадры, кадры с конфигурацией проекта (параметрами модулей
+  /// дерева) уходят программатору.
   /// </summary>
   internal sealed partial class ModuleHost : IDataCompilationHost
   {
@@ -37,24 +33,13 @@ namespace Jalmenex.ProgrammedRelay
     }
 
     /// <summary>
-    /// Образ и кадры проекта; программатор получает кадры и конфигурацию.
+    /// Образ и кадры проекта — та же сборка, что у «Программировать»; программатор получает кадры и конфигурацию.
     /// </summary>
     private bool BuildProject(IProgrammingController programmingController, IMessageStreamOut streamOut)
     {
-      Generator generator = new GeneratorDefault(new DefaultGeneratorParametersFactory(description), new GeneratorFacade(description), new DetermineVariableStorageByReferences(), new InstanceMapBuilder());
-      generator.Initialize();
-      BuildCompiler compiler = new BuildCompiler(null);
-      ProgramLinker linker = new ProgramLinker(compiler, compiler);
-      // Своих элементов сборки у программы нет: логические цепи она компилирует своим компилятором.
-      linker.CompileProgram(new ProgramItem(generator.CreateProgram(), new List<IBuildingElement>(), deviceUniqueId), CancellationToken.None);
-      MemoryStream image = new MemoryStream();
-      linker.StartBuildingGeneratorToStream(generator, image);
-      Image = image.ToArray();
-      // Кадры копируют образ целыми 8-байтными блоками.
-      byte[] padded = new byte[(Image.Length + 7) / 8 * 8];
-      Array.Copy(Image, padded, Image.Length);
+      Image = Build(((Form1)tree.FindForm()).BuildNetworks());
       MemoryStream frames = new MemoryStream();
-      new Frames().MakeFrames(description, padded, Image.Length, new BinaryWriter(frames));
+      WriteFrames(Image, frames);
       frames.Position = 0;
       return programmingController.Programming(frames, new ProjectConfiguration(deviceModels()), streamOut);
 

@@ -197,12 +197,9 @@ namespace Jalmenex.ProgrammedRelay
       return GetElement<IVariableDescriptor>(idVariableDescriptor);
     }
 
-    /// <summary>
-    /// Переменных логики у этого рабочего места нет.
-    /// </summary>
     public IVariableSource GetVariableSource()
     {
-      return null;
+      return this;
     }
 
     /// <summary>

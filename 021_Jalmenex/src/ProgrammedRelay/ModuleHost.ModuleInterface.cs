@@ -145,7 +145,7 @@ namespace Jalmenex.ProgrammedRelay
     {
       deviceInfo.AddVariableModel(variableModel);
       variableModel.VariableId = Guid.NewGuid();
-      return variables[variableModel.VariableId] = new NetworkVariable(variableModel, deviceUniqueId);
+      return variables[variableModel.VariableId] = new NetworkVariable(variableModel, deviceInfo, deviceUniqueId);
     }
 
     /// <summary>

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using CommandProcessor;
+using Jalmenex.ExternalInterfaces;
 using Jalmenex.ExternalInterfaces.Interfaces;
 using Jalmenex.General.Interfaces;
 using Jalmenex.ProgrammableRelay;
@@ -127,11 +128,15 @@ namespace Jalmenex.ProgrammedRelay
     private sealed class NetworkVariable : IVariableDescriptor
     {
       private readonly IModbusDeviceVariable model;
+      private readonly IModbusDevice device;
       private readonly List<BaseReferenceToVariableDescriptor> references = new List<BaseReferenceToVariableDescriptor>();
+      private ProgramCode program;
+      private IRealVariable variable;
 
-      public NetworkVariable(IModbusDeviceVariable model, Guid ownerUniqueId)
+      public NetworkVariable(IModbusDeviceVariable model, IModbusDevice device, Guid ownerUniqueId)
       {
         this.model = model;
+        this.device = device;
         OwnerUniqueId = ownerUniqueId;
       }
 
@@ -163,11 +168,29 @@ namespace Jalmenex.ProgrammedRelay
       }
 
       /// <summary>
-      /// Цепи программы компилирует ее собственный компилятор: переменных сети в них нет.
+      /// Переменная в памяти прибора, одна на программу сборки.
       /// </summary>
       public IRealVariable GetVariable(ProgramCode program)
       {
-        throw new NotSupportedException();
+        if (this.program != program)
+          variable = CreateVariable(program.Generator);
+        this.program = program;
+        return variable;
+      }
+
+      /// <summary>
+      /// Переменная прибора, которого опрашивает реле-мастер, — удаленная; переменная самого реле-ведомого лежит в сетевой
+      /// области, куда попадает ее регистр, со смещением регистра в этой области.
+      /// </summary>
+      private IRealVariable CreateVariable(Generator generator)
+      {
+        if (((IModelInfo)device).ParentModelInfo is IRs485InterfaceInfo { Mode: Rs485Mode.MasterModbus })
+          return generator.CreateVariable(TypeVariable, generator.DetermineInputRemoteVariableStorage());
+        foreach (StorageDescription storage in generator.DeviceDescription.Architecture.GetNetworkDescriptions())
+          if (storage.GetRegisterRange(out int start, out int count) && model.Register >= start && model.Register < start + count)
+            return generator.CreateNetworkVariable(TypeVariable, storage.StorageType == StorageType.NetInput ? generator.DetermineInputNetworkVariableStorage()
+              : generator.DetermineOutputNetworkVariableStorage(), (int)(model.Register - start) * 2);
+        throw new InvalidOperationException(NameVariable);
       }
 
       public void AddVariableReference(BaseReferenceToVariableDescriptor referenceToVariableDescriptor)

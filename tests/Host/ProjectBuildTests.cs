@@ -1,0 +1,108 @@
+using System.Text;
+using System.Windows.Forms;
+using InterfaceRs485.Views;
+using Jalmenex.ExternalInterfaces;
+using Jalmenex.General.Interfaces;
+using Jalmenex.InterfaceRs485.Views;
+using Jalmenex.ProgrammableRelay;
+using Jalmenex.ProgrammedRelay;
+using Jalmenex.Visualization;
+using Jalmenex.Visualization.Presenters;
+using Nevron.Diagram;
+using Nevron.Diagram.WinForm;
+
+namespace Jalmenex.Tests.Host
+{
+    /// <summary>
+    /// The project's build for the shipped Series200 relay: the screens, the extension modules and the RS-485 master devices
+    /// of the device tree reach the device image.
+    /// </summary>
+    [Collection("Forms")]
+    public class ProjectBuildTests
+    {
+        private static T Find<T>(Control parent) where T : Control
+            => parent as T ?? parent.Controls.Cast<Control>().Select(Find<T>).FirstOrDefault(found => found != null);
+
+        private static byte[] Build(Form1 form) => form.moduleHost.Build(form.BuildNetworks());
+
+        private static bool Holds(byte[] image, byte[] part)
+            => Enumerable.Range(0, image.Length - part.Length + 1).Any(i => image.Skip(i).Take(part.Length).SequenceEqual(part));
+
+        /// <summary>
+        /// A screen of the screens manager holding the library's first element (a label).
+        /// </summary>
+        private static ControlElement AddScreenWithLabel(Form1 form)
+        {
+            var module = (VisualizationAdapter)form.moduleHost.Visualization;
+            Find<ScreensManagerView>(form).Toolbar.Commands[1].PerformClick();
+            var screen = module.GetTreeNodeDescriptions().GetAllTreeNodeDescriptions().OfType<ScreenViewModel>().Last();
+            screen.GetDefaultCommand().Execute(() => new ITreeNodeDescription[] { screen });
+            var label = (NMaster)Find<NLibraryView>(form.moduleHost.LibraryBrowser).Document.Nodes[0];
+            screen.ScreenDevice.ScreenDocument.ActiveLayer.AddChild((NModel)((NModel)label.Nodes[0]).Clone());
+            return (ControlElement)screen.ScreenDevice.ScreenDocument.GetControlElements().Last();
+        }
+
+        [Fact]
+        public void ScreensWithElementsChangeTheImage()
+        {
+            using (var form = new Form1())
+            {
+                form.Show();
+                var empty = Build(form);
+                AddScreenWithLabel(form).GetProperty("Text").Value = "Pump";
+
+                var image = Build(form);
+                Assert.True(image.Length > empty.Length);
+                Assert.True(Holds(image, Encoding.GetEncoding(1251).GetBytes("Pump")));
+            }
+        }
+
+        [Fact]
+        public void AnExtensionModuleChangesTheImage()
+        {
+            using (var form = new Form1())
+            {
+                form.Show();
+                var without = Build(form);
+                ((TreeNodeEx)form.deviceTree.Nodes[0]).ContextCommands[0].PerformClick();
+
+                // The module's record carries its hardware code (M24D16: 100500).
+                var image = Build(form);
+                Assert.False(Holds(without, Encoding.ASCII.GetBytes("100500")));
+                Assert.True(Holds(image, Encoding.ASCII.GetBytes("100500")));
+            }
+        }
+
+        [Fact]
+        public void AMasterDeviceAndTheRequestOfItsUsedVariableChangeTheImage()
+        {
+            using (var form = new Form1())
+            {
+                form.Show();
+                var label = AddScreenWithLabel(form);
+                var rs485 = ((TreeNodeEx)form.deviceTree.Nodes[0]).Nodes.OfType<TreeNodeEx>().Single(node => node.ParamsContainer?.Content is Interface485View);
+                ((Interface485View)rs485.ParamsContainer.Content).Mode = Rs485Mode.Master;
+                var master = Build(form);
+
+                rs485.ContextCommands[0].PerformClick();
+                var device = rs485.Nodes.OfType<TreeNodeEx>().Single();
+                form.deviceTree.SelectedNode = device;
+                var withDevice = Build(form);
+                var name = ((Jalmenex.ProgrammableRelay.IModbusDeviceInfo)device.ParamsContainer.GetModelInfo()).Name;
+                Assert.True(Holds(withDevice, Encoding.GetEncoding(1251).GetBytes(name.PadRight(16).Substring(0, 16))));
+                Assert.NotEqual(master, withDevice);
+
+                // A variable no screen or chain uses gets no request; the one the label shows does.
+                var variable = ((Rs485BaseDeviceView)device.ParamsContainer).Presenter.AddVariable();
+                variable.Type = VariableType.Boolean;
+                Assert.Equal(withDevice, Build(form));
+                label.GetProperty("IsVisible").Value = form.moduleHost.GetVariableDescriptor(variable.VariableId);
+                Assert.True(Build(form).Length > withDevice.Length);
+
+                // A label's visibility bound to a real variable is a build error.
+                variable.Type = VariableType.Float;
+                Assert.Throws<Jalmenex.ProgrammableRelay.Exceptions.InvalidReferenceException>(() => Build(form));
+            }
+        }
+    }
+}
