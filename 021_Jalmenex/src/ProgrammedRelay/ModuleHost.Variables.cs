@@ -190,7 +190,7 @@ namespace Jalmenex.ProgrammedRelay
           if (storage.GetRegisterRange(out int start, out int count) && model.Register >= start && model.Register < start + count)
             return generator.CreateNetworkVariable(TypeVariable, storage.StorageType == StorageType.NetInput ? generator.DetermineInputNetworkVariableStorage()
               : generator.DetermineOutputNetworkVariableStorage(), (int)(model.Register - start) * 2);
-        throw new InvalidOperationException(NameVariable);
+        throw new InvalidOperationException("Регистр переменной " + NameVariable + " вне сетевых областей прибора.");
       }
 
       public void AddVariableReference(BaseReferenceToVariableDescriptor referenceToVariableDescriptor)
