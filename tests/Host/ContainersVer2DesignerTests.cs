@@ -1,7 +1,10 @@
+using System.Drawing;
+using System.Windows.Forms;
 using Jalmenex.General.Interfaces;
 using Jalmenex.ProgrammedRelay;
 using Jalmenex.ProgrammedRelay.Properties;
 using Jalmenex.Visualization;
+using Nevron.UI.WinForm.Controls;
 
 namespace Jalmenex.Tests.Host
 {
@@ -32,5 +35,56 @@ namespace Jalmenex.Tests.Host
                 Settings.Default.DeviceDescription = chosen;
             }
         }
+
+        [Fact]
+        public void TheScreensTreesCommandsChangeTheTreeAndModifyTheProject()
+        {
+            var chosen = Settings.Default.DeviceDescription;
+            Settings.Default.DeviceDescription = "ContainersVer2/DeviceDescription.xml";
+            try
+            {
+                using (var form = new Form1())
+                {
+                    form.Show();
+                    var tree = All(form).OfType<VisualizationTreeView>().Single();
+                    // The commands as the user runs them: the node is selected and its context menu opened.
+                    NCommand Command(NTreeNode node, int index)
+                    {
+                        tree.SelectedNode = node;
+                        node.ContextMenu.Show(tree, Point.Empty);
+                        node.ContextMenu.Close();
+                        return node.ContextMenu.Commands[index];
+                    }
+                    var root = tree.Nodes[0];
+
+                    // «Add group» gives a group with its first screen; «add screen» a second one.
+                    var addGroup = Command(root, 0);
+                    Assert.True(addGroup.Enabled);
+                    addGroup.PerformClick();
+                    Assert.True(form.IsModified);
+                    var group = root.Nodes[2];
+                    Command(group, 0).PerformClick();
+                    Assert.Equal(2, group.Nodes.Count);
+
+                    // «Delete» removes a screen, then the whole group.
+                    form.IsModified = false;
+                    Command(group.Nodes[1], 4).PerformClick();
+                    Assert.Single(group.Nodes);
+                    Command(group, 3).PerformClick();
+                    Assert.Equal(2, root.Nodes.Count);
+                    Assert.True(form.IsModified);
+
+                    form.IsModified = false;
+                    form.Close();
+                }
+            }
+            finally
+            {
+                Settings.Default.DeviceDescription = chosen;
+            }
+        }
+
+        static IEnumerable<Control> All(Control control) =>
+            control.Controls.Cast<Control>().SelectMany(child => new[] { child }.Concat(All(child)));
     }
 }

@@ -417,10 +417,11 @@ namespace Jalmenex.Visualization.Infrastructure.ContainersVer2
     internal static class BindingListExtensions
     {
         /// <summary>
-        /// convertSafe false adds without telling the listeners; the translator builds new nodes.
+        /// The items are added one by one, each telling the list's listeners: a SourceList keeps its
+        /// original items only from them (a silent add would leave a removal nothing to remove).
         /// </summary>
         internal static void AddRange<T>(this BindingList<T> list, IEnumerable<T> items, bool convertSafe)
-            => Jalmenex.Visualization.BindingListExtensions.AddRange(list, items, silent: !convertSafe);
+            => Jalmenex.Visualization.BindingListExtensions.AddRange(list, items, silent: false);
     }
 }
 

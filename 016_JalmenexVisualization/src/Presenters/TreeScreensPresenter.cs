@@ -406,8 +406,10 @@ namespace Jalmenex.Visualization.Presenters
             case ListChangedType.ItemAdded:
                 // The tree node is inserted at the same index the list reported, keeping the node
                 // collection a positional mirror of the description list; ItemDeleted relies on
-                // that by removing at NewIndex.
-                var newItem = GetTreeNode(list[e.NewIndex]);
+                // that by removing at NewIndex. A description not yet shown comes with its children
+                // (a new group with its first screen).
+                var added = list[e.NewIndex];
+                var newItem = _bindingTreeNodes.TryGetValue(added.Children, out _) ? GetTreeNode(added) : GetTreeNodesFromDescriptions(new[] { added }).Single();
                 nodes.Insert(e.NewIndex, newItem);
                 var parent = (NTreeNode)newItem.Parent;
                 if (parent != null && !parent.IsExpanded)
@@ -635,12 +637,16 @@ namespace Jalmenex.Visualization.Presenters
             return contextMenu;
         }
 
-        private static void OnContextMenuShowing(object sender, CancelEventArgs e)
+        /// <summary>
+        /// A graphic module's command (ContainersVer2) is asked about the nodes it would act on: the selection.
+        /// </summary>
+        private void OnContextMenuShowing(object sender, CancelEventArgs e)
         {
             foreach (NCommand item in ((NContextMenu)sender).Commands)
             {
                 var icd = item.Properties.Tag as ICommandDescription;
-                item.Enabled = (icd == null) || icd.CanExecuteFunc();
+                item.Enabled = (icd == null) || (icd is ApplicationLayer.ContainersVer2.CommandViewModel model
+                    ? model.GetEnabledStateByTreeNodes(_visualizationTree.SelectedNodeDescriptions) : icd.CanExecuteFunc());
             }
         }
 
