@@ -78,6 +78,21 @@ namespace Jalmenex.Tests.Host
             }
         }
 
+        [Fact]
+        public void TheContainersVer2RelaysOwnNodeHasNoViewAndShowsNone()
+        {
+            using (var form = new Form1())
+            {
+                form.Show();
+                var relay = (TreeNodeEx)form.deviceTree.Nodes[1];
+                form.deviceTree.SelectedNode = relay.Nodes[0];
+                Assert.NotEmpty(form.devicePanel.Controls);
+
+                form.deviceTree.SelectedNode = relay;
+                Assert.Empty(form.devicePanel.Controls);
+            }
+        }
+
         static DataGridView FindGrid(Control control) =>
             control as DataGridView ?? control.Controls.Cast<Control>().Select(FindGrid).FirstOrDefault(item => item != null);
 

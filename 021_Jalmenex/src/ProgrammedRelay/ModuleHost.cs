@@ -211,7 +211,7 @@ namespace Jalmenex.ProgrammedRelay
       viewPanel.Controls.Clear();
       SelectPin(e.Node);
       TreeNodeEx node = e.Node as TreeNodeEx;
-      if (node == null || node.ParamsContainer == null)
+      if (node == null || node.ParamsContainer == null || node.ParamsContainer.Content == null)
         return;
       Control content = node.ParamsContainer.Content;
       content.Dock = DockStyle.Fill;
