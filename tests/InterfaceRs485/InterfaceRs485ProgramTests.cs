@@ -2,7 +2,9 @@ using System.Windows.Forms;
 using InterfaceRs485.Views;
 using Jalmenex.ExternalInterfaces;
 using Jalmenex.InterfaceRs485.Models;
+using Jalmenex.InterfaceRs485.Presenters;
 using Jalmenex.InterfaceRs485.Views;
+using Jalmenex.ProgrammableRelay;
 using Jalmenex.ProgrammedRelay;
 
 namespace Jalmenex.Tests.InterfaceRs485
@@ -29,6 +31,29 @@ namespace Jalmenex.Tests.InterfaceRs485
                 form.deviceTree.SelectedNode = device;
                 var boxes = All(Assert.IsType<Rs485MasterDeviceView>(device.ParamsContainer)).OfType<TextBox>().ToList();
                 Assert.Equal(boxes.Count, boxes.Select(box => box.Location).Distinct().Count());
+            }
+        }
+
+        [Fact]
+        public void TheVariablesTypeListOffersTheInterfacesTypesEachOfWhichTheRegisterCheckTakes()
+        {
+            using (var form = new Form1())
+            {
+                form.Show();
+                var rs485 = (TreeNodeEx)((TreeNodeEx)form.deviceTree.Nodes[0]).Nodes[18];
+                var relay = ((Rs485BaseDeviceView)((TreeNodeEx)rs485.Nodes[0]).ParamsContainer).Presenter;
+                var variable = relay.AddVariable();
+                var presenter = relay.CreateVariablePresenter(new VariableViewModel(variable, relay));
+
+                // The relay has no float; each type once.
+                var types = presenter.GetTypeVariableValues().Keys.ToArray();
+                Assert.Equal(new[] { VariableType.Logic, VariableType.AnalogInput, VariableType.AnalogOutput }, types);
+                for (var index = 0; index < types.Length; index++)
+                {
+                    presenter.TypeVariableSelectedIndex = index;
+                    Assert.Equal(types[index], variable.Type);
+                    Assert.Empty(presenter["Register"]);
+                }
             }
         }
     }

@@ -447,15 +447,18 @@ public sealed class Rs485DevicePresenter : BaseViewModelWithValidation, IService
     internal Rs485VariablePresenter CreateVariablePresenter(VariableViewModel variableViewModel)
     {
         // In slave mode analog outputs are not offered. Float types are offered only when the
-        // device can handle floats, and Time is never offered.
+        // device can handle floats, and Time is never offered. Only the types this interface names
+        // are offered (the enum holds other parts' types too).
         var isSlaveMode = _model.Mode == Rs485Mode.Slave; 
         var canFloat = _moduleInterfaceHost.GetDeviceDescription().CanFloat;
+        var interfaceTypes = new[] { VariableType.Logic, VariableType.AnalogInput, VariableType.AnalogOutput, VariableType.PhysicalFloat };
         return
             new Rs485VariablePresenter(
                 ExtensionMethods.GetValuesFromEnum<VariableType>()
                     .Where(item =>
                     {
                         var variableType = item.Item2;
+                        if (!interfaceTypes.Contains(variableType)) return false;
                         if (isSlaveMode && variableType == VariableType.AnalogOutput) return false;
                         if (!canFloat && variableType == VariableType.PhysicalFloat) return false;
                         return variableType != VariableType.Time;

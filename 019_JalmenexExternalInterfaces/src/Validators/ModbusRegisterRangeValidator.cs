@@ -26,8 +26,9 @@ namespace Jalmenex.ExternalInterfaces.Validators
 
         protected override bool IsValidValue(object newValue, IRs485VariableInfo owner, Action<string> errorCallback)
         {
-            // For Bool the range count is divided by 16, so 64 allows 4. Types other than Bool,
-            // Udint and Dint throw.
+            // For Bool the range count is divided by 16, so 64 allows 4. The other types the RS-485
+            // variables take (Udint, Dint, Float) use the whole range; their register count is taken
+            // off below. Any other type throws.
             int MaxRegisterCountByType(VariableType type, int max)
             {
                 switch (type)
@@ -36,6 +37,7 @@ namespace Jalmenex.ExternalInterfaces.Validators
                         return max / 16;
                     case VariableType.Udint:
                     case VariableType.Dint:
+                    case VariableType.Float:
                         return max;
                     default:
                         throw new NotSupportedException();
