@@ -69,6 +69,40 @@ namespace Jalmenex.Tests.Host
         }
 
         [Fact]
+        public void TheUniversalInputsGridRejectsAFilterOutOfRangeAndShowsOrHidesFilterAsModeIsPicked()
+        {
+            using (var form = new Form1())
+            {
+                form.Show();
+                form.deviceTree.SelectedNode = ((TreeNodeEx)form.deviceTree.Nodes[0]).Nodes.Cast<TreeNode>().Single(node => node.Text == "U1");
+                var grid = Find<PropertyGrid>(form);
+                GridItem Row(string label)
+                {
+                    var root = grid.SelectedGridItem;
+                    while (root.Parent != null)
+                        root = root.Parent;
+                    return root.GridItems.Cast<GridItem>().SelectMany(category => category.GridItems.Cast<GridItem>()).SingleOrDefault(row => row.Label == label);
+                }
+                // The row takes the text typed or picked, as Mono's grid hands it on; the grid says why it refuses it.
+                bool Commit(string label, string text, out string error)
+                {
+                    var arguments = new object[] { text, null };
+                    var committed = (bool)Row(label).GetType().GetMethod("SetValue", new[] { typeof(object), typeof(string).MakeByRefType() }).Invoke(Row(label), arguments);
+                    error = (string)arguments[1];
+                    Application.DoEvents();
+                    return committed;
+                }
+
+                Assert.False(Commit("Filter", "70000", out var refused));
+                Assert.Contains("70000", refused);
+                Assert.True(Commit("Mode", "Analog", out _));
+                Assert.Null(Row("Filter"));
+                Assert.True(Commit("Mode", "Discrete", out _));
+                Assert.Equal((ushort)10, Row("Filter").Value);
+            }
+        }
+
+        [Fact]
         public void TheContainersVer2RelaysInputShowsTheParametersOfItsConfigurationCatalog()
         {
             using (var form = new Form1())

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using Jalmenex.ExternalInterfaces;
@@ -71,6 +72,16 @@ namespace Jalmenex.ProgrammedRelay
       string error = item == null || item.PropertyDescriptor == null ? null : propertyGrid.GetDataError(item.PropertyDescriptor);
       if (!string.IsNullOrWhiteSpace(error))
         ShowWarningToUser(error.Trim());
+    }
+
+    /// <summary>
+    /// Строка с RefreshProperties.All (например, режим, от которого зависит, видна ли другая строка) перечитывает строки листа:
+    /// сетка .NET делает это сама, сетка Mono — нет.
+    /// </summary>
+    private void RefreshRows(GridItem item)
+    {
+      if (item != null && item.PropertyDescriptor != null && RefreshPropertiesAttribute.All.Equals(item.PropertyDescriptor.Attributes[typeof(RefreshPropertiesAttribute)]))
+        propertyGrid.BeginInvoke(new MethodInvoker(propertyGrid.Refresh));
     }
 
     /// <summary>

@@ -59,6 +59,7 @@ namespace Jalmenex.ProgrammedRelay
       tree.AfterSelect += this.OnAfterSelect;
       tree.NodeMouseClick += this.OnNodeMouseClick;
       propertyGrid.PropertyValueChanged += (sender, e) => ShowDataError(e.ChangedItem);
+      propertyGrid.PropertyValueChanged += (sender, e) => RefreshRows(e.ChangedItem);
       propertyGrid.SelectedGridItemChanged += (sender, e) => ShowDataError(e.OldSelection);
     }
 

@@ -27,7 +27,11 @@ namespace UniversalInputOutputModule.PropertyGrid
 
     public override bool IsReadOnly => _parameter.IsReadOnly;
 
-    public override Type PropertyType => _property.PropertyType;
+    /// <summary>
+    /// The type of the parameter's value, so that a grid converts the row's text through the row's converter before
+    /// setting it, as .NET's does for any type and Mono's only for a type the text is not already of.
+    /// </summary>
+    public override Type PropertyType => _property.GetValue(_parameter)?.GetType() ?? _property.PropertyType;
 
     public override TypeConverter Converter => _parameter.TypeConverter;
 
