@@ -20,7 +20,7 @@ namespace Jalmenex.InterfaceRs485
 			BaseRs485DeviceModel rs485DeviceModel = (BaseRs485DeviceModel)model;
 			Rs485DevicePresenter presenter = new Rs485DevicePresenter(rs485DeviceModel, (IModuleInterfaceHost)moduleInterfaceHost);
 
-            if (rs485DeviceModel.Mode != Rs485Mode.Master)
+            if (rs485DeviceModel.Mode == Rs485Mode.Master)
             {
             	return new Rs485MasterDeviceView(presenter);
             }

@@ -56,7 +56,8 @@ namespace Jalmenex.Tests.Host
                 var relay = ((Rs485BaseDeviceView)((TreeNodeEx)rs485.Nodes[0]).ParamsContainer).Presenter;
                 var first = relay.AddVariable();
                 var second = relay.AddVariable();
-                Assert.Equal(new uint[] { 0, (uint)first.GetRegisterCount() }, new[] { first.Register, second.Register });
+                // The relay in slave mode: its network input area starts at register 512 (PRdemo.tag).
+                Assert.Equal(new uint[] { 512, 512 + (uint)first.GetRegisterCount() }, new[] { first.Register, second.Register });
             }
         }
 

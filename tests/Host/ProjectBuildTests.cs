@@ -104,5 +104,24 @@ namespace Jalmenex.Tests.Host
                 Assert.Throws<Jalmenex.ProgrammableRelay.Exceptions.InvalidReferenceException>(() => Build(form));
             }
         }
+
+        [Fact]
+        public void TheSlaveRelaysVariableThatAScreenUsesBuildsInItsNetworkArea()
+        {
+            using (var form = new Form1())
+            {
+                form.Show();
+                var label = AddScreenWithLabel(form);
+                var rs485 = ((TreeNodeEx)form.deviceTree.Nodes[0]).Nodes.OfType<TreeNodeEx>().Single(node => node.ParamsContainer?.Content is Interface485View);
+                var device = rs485.Nodes.OfType<TreeNodeEx>().Single();
+                form.deviceTree.SelectedNode = device;
+                var variable = ((Rs485BaseDeviceView)device.ParamsContainer).Presenter.AddVariable();
+                variable.Type = VariableType.Boolean;
+                var unused = Build(form);
+
+                label.GetProperty("IsVisible").Value = form.moduleHost.GetVariableDescriptor(variable.VariableId);
+                Assert.NotEqual(unused, Build(form));
+            }
+        }
     }
 }

@@ -14,7 +14,7 @@ namespace Jalmenex.Tests.InterfaceRs485
             control.Controls.Cast<Control>().SelectMany(child => new[] { child }.Concat(All(child)));
 
         [Fact]
-        public void TheRelaysInterfaceSwitchedToMasterAddsASlaveDeviceWhosePageLaysOutItsBoxes()
+        public void TheRelaysInterfaceSwitchedToMasterAddsAPolledDeviceWhosePageLaysOutItsBoxes()
         {
             using (var form = new Form1())
             {
@@ -25,7 +25,7 @@ namespace Jalmenex.Tests.InterfaceRs485
                 rs485.ContextCommands[0].PerformClick();
 
                 var device = (TreeNodeEx)rs485.Nodes.Cast<TreeNode>().Single();
-                Assert.Equal(Rs485Mode.Slave, ((BaseRs485DeviceModel)device.ParamsContainer.GetModelInfo()).Mode);
+                Assert.Equal(Rs485Mode.Master, ((BaseRs485DeviceModel)device.ParamsContainer.GetModelInfo()).Mode);
                 form.deviceTree.SelectedNode = device;
                 var boxes = All(Assert.IsType<Rs485MasterDeviceView>(device.ParamsContainer)).OfType<TextBox>().ToList();
                 Assert.Equal(boxes.Count, boxes.Select(box => box.Location).Distinct().Count());

@@ -22,7 +22,7 @@ namespace Jalmenex.Tests.InterfaceRs485
     public class InterfaceRs485Tests
     {
         [Fact]
-        public void AddDeviceCommandAddsSlaveDeviceWhosePageAddsVariable()
+        public void AddDeviceCommandAddsPolledDeviceWhosePageAddsVariable()
         {
             var host = new Host();
             var model = CreateInterface(host, Rs485Mode.Master);
@@ -31,7 +31,7 @@ namespace Jalmenex.Tests.InterfaceRs485
             presenter.GetContextMenuCommands()[0].PerformClick();
 
             var device = Assert.IsAssignableFrom<BaseRs485DeviceModel>(Assert.Single(model.GetModelChildren()));
-            Assert.Equal(Rs485Mode.Slave, device.Mode);
+            Assert.Equal(Rs485Mode.Master, device.Mode);
             var devicePage = (Rs485BaseDeviceView)((TreeNodeEx)presenter.GetTreeNode().Nodes[0]).ParamsContainer;
             var variable = devicePage.Presenter.AddVariable();
             Assert.Same(variable, Assert.Single(device.GetDeviceVariables()));
@@ -101,7 +101,7 @@ namespace Jalmenex.Tests.InterfaceRs485
             presenter.GetContextMenuCommands()[1].PerformClick();
 
             var added = (BaseRs485DeviceModel)Assert.Single(target.GetModelChildren());
-            Assert.Equal(Rs485Mode.Slave, added.Mode);
+            Assert.Equal(Rs485Mode.Master, added.Mode);
             Assert.Equal(device.GetDeviceVariables().Select(v => (v.Name, v.Register, v.Comment)),
                 added.GetDeviceVariables().Select(v => (v.Name, v.Register, v.Comment)));
         }
@@ -130,11 +130,11 @@ namespace Jalmenex.Tests.InterfaceRs485
         }
 
         /// <summary>
-        /// A polled device of a slave interface: its register range needs no device description.
+        /// A polled device of a master interface: its register range needs no device description.
         /// </summary>
         private static BaseRs485DeviceModel CreateDevice(Host host)
         {
-            var model = CreateInterface(host, Rs485Mode.Slave);
+            var model = CreateInterface(host, Rs485Mode.Master);
             var device = model.CreateDeviceModel("Device", new Rs485DevicePresenterFactory());
             host.AddDeviceInfo(device);
             return device;

@@ -128,9 +128,9 @@ namespace Jalmenex.InterfaceRs485.Models
 			_metaData.Name = deviceName;
 			_nodeContainerFactory = devicePresenterFactory;
 			_parentModelInfo = interfaceModel;
-			// The device plays the opposite role to its interface: a master interface polls slave
-			// devices, and any other interface mode makes the device a master.
-			_mode = interfaceModel.Mode == Rs485Mode.Master ? Rs485Mode.Slave : Rs485Mode.Master;
+			// The device takes its interface's mode: a master interface's devices are those it
+			// polls, and a slave interface's device is the relay itself.
+			_mode = interfaceModel.Mode;
 			_variables = new List<IRs485VariableInfo>();
 			_parameterValueConverters = new List<ParameterValueBaseConverter>();
 		}

@@ -173,23 +173,28 @@ namespace Jalmenex.ProgrammedRelay
       public IRealVariable GetVariable(ProgramCode program)
       {
         if (this.program != program)
-          variable = CreateVariable(program.Generator);
+          variable = CreateVariable(program);
         this.program = program;
         return variable;
       }
 
       /// <summary>
-      /// Переменная прибора, которого опрашивает реле-мастер, — удаленная; переменная самого реле-ведомого лежит в сетевой
-      /// области, куда попадает ее регистр, со смещением регистра в этой области.
+      /// Переменная прибора, которого опрашивает реле-мастер, — удаленная; переменная самого реле-ведомого — сетевая переменная
+      /// программы в области, куда попадает ее регистр, со смещением регистра в этой области (генератор дает адрес сетевым
+      /// переменным своих программ).
       /// </summary>
-      private IRealVariable CreateVariable(Generator generator)
+      private IRealVariable CreateVariable(ProgramCode program)
       {
+        Generator generator = program.Generator;
         if (((IModelInfo)device).ParentModelInfo is IRs485InterfaceInfo { Mode: Rs485Mode.MasterModbus })
           return generator.CreateVariable(TypeVariable, generator.DetermineInputRemoteVariableStorage());
         foreach (StorageDescription storage in generator.DeviceDescription.Architecture.GetNetworkDescriptions())
           if (storage.GetRegisterRange(out int start, out int count) && model.Register >= start && model.Register < start + count)
-            return generator.CreateNetworkVariable(TypeVariable, storage.StorageType == StorageType.NetInput ? generator.DetermineInputNetworkVariableStorage()
-              : generator.DetermineOutputNetworkVariableStorage(), (int)(model.Register - start) * 2);
+          {
+            VariableOffsetWithinGroup offset = new VariableOffsetWithinGroup(storage.StorageType.ToString(), (int)(model.Register - start) * 2);
+            return storage.StorageType == StorageType.NetInput ? program.CreateInputNetworkVariable(offset, TypeVariable, null, false)
+              : program.CreateOutputNetworkVariable(offset, TypeVariable, null, false);
+          }
         throw new InvalidOperationException("Регистр переменной " + NameVariable + " вне сетевых областей прибора.");
       }
 
