@@ -16,7 +16,7 @@ namespace Jalmenex.Tests.InterfaceRs485
             control.Controls.Cast<Control>().SelectMany(child => new[] { child }.Concat(All(child)));
 
         [Fact]
-        public void TheRelaysInterfaceSwitchedToMasterAddsASlaveDeviceWhosePageLaysOutItsBoxes()
+        public void TheRelaysInterfaceSwitchedToMasterAddsAPolledDeviceWhosePageLaysOutItsBoxes()
         {
             using (var form = new Form1())
             {
@@ -27,7 +27,7 @@ namespace Jalmenex.Tests.InterfaceRs485
                 rs485.ContextCommands[0].PerformClick();
 
                 var device = (TreeNodeEx)rs485.Nodes.Cast<TreeNode>().Single();
-                Assert.Equal(Rs485Mode.Slave, ((BaseRs485DeviceModel)device.ParamsContainer.GetModelInfo()).Mode);
+                Assert.Equal(Rs485Mode.Master, ((BaseRs485DeviceModel)device.ParamsContainer.GetModelInfo()).Mode);
                 form.deviceTree.SelectedNode = device;
                 var boxes = All(Assert.IsType<Rs485MasterDeviceView>(device.ParamsContainer)).OfType<TextBox>().ToList();
                 Assert.Equal(boxes.Count, boxes.Select(box => box.Location).Distinct().Count());
@@ -72,9 +72,9 @@ namespace Jalmenex.Tests.InterfaceRs485
                 var variable = relay.AddVariable();
                 var presenter = relay.CreateVariablePresenter(new VariableViewModel(variable, relay));
 
-                // The relay has no float; each type once.
+                // The relay (a slave: no analog outputs) has no float; each type once.
                 var types = presenter.GetTypeVariableValues().Keys.ToArray();
-                Assert.Equal(new[] { VariableType.Logic, VariableType.AnalogInput, VariableType.AnalogOutput }, types);
+                Assert.Equal(new[] { VariableType.Logic, VariableType.AnalogInput }, types);
                 for (var index = 0; index < types.Length; index++)
                 {
                     presenter.TypeVariableSelectedIndex = index;
