@@ -39,6 +39,21 @@ namespace Jalmenex.Tests.InterfaceRs485
         }
 
         [Fact]
+        public void APolledDevicesLongVariableTakesTheRegisterCountItsPageOffers()
+        {
+            var host = new Host();
+            var devicePresenter = new Rs485DevicePresenter(CreateDevice(host), host);
+            var variable = devicePresenter.AddVariable();
+            var presenter = devicePresenter.CreateVariablePresenter(new VariableViewModel(variable, devicePresenter));
+
+            Assert.True(presenter.IsRegisterCountVisibled);
+            presenter.RegisterCountSelectedIndex = 0;
+
+            Assert.Equal(1, variable.GetRegisterCount());
+            Assert.Equal(VariableType.Int, variable.GetRealVariableType());
+        }
+
+        [Fact]
         public void ModuleNamedInTheDescriptionShowsItsInterfaceWithTheRelayAsDevice()
         {
             var host = new Host();

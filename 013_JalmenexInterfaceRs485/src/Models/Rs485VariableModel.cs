@@ -39,7 +39,7 @@ namespace Jalmenex.InterfaceRs485.Models
         private bool? _writedVariableToChanged = true;
         /// <summary>
         /// Slave devices use a network register count; master devices use a remote count, which can
-        /// be changed for Real variables.
+        /// be changed for long (UserType3) variables.
         /// </summary>
         private BaseVariableRegisterCount _registerCount;
 
@@ -457,15 +457,15 @@ namespace Jalmenex.InterfaceRs485.Models
 
         public VariableType GetRealVariableType()
         {
-            if (_type == VariableType.Real)
+            if (_type == VariableType.UserType3)
             {
-                // A Real variable held in one register is reported as Int.
+                // A long (UserType3) variable held in one register is reported as Int.
                 if (GetRegisterCount() == 1)
                 {
                     return VariableType.Int;
                 }
 
-                return VariableType.Real;
+                return VariableType.UserType3;
             }
 
             return _type;
@@ -473,9 +473,9 @@ namespace Jalmenex.InterfaceRs485.Models
 
         internal void SetRegisterCount(int registerCount)
         {
-            // Only master-mode Real variables may change their register count; any other call
-            // throws.
-            if (_registerCount is NetworkVariableRegisterCount || _type != VariableType.Real)
+            // Only master-mode long (UserType3) variables may change their register count, the type whose
+            // presenter shows the count; any other call throws.
+            if (_registerCount is NetworkVariableRegisterCount || _type != VariableType.UserType3)
             {
                 throw new InvalidOperationException();
             }
