@@ -41,7 +41,7 @@ namespace Jalmenex.Tests.ContainersVer2Module
             _host.Setup(h => h.GetDeviceDescription(_device)).Returns(description);
             _host.Setup(h => h.GetLinkFileName()).Returns(Path.Combine(Folder, family.LinkFileName));
             _host.Setup(h => h.GetSupportedContainerDescriptorFileNames(_device, It.IsAny<int>())).Returns((Guid _, int id) =>
-                family.ContainerDescriptions.Where(item => id == -1 || item.Id == id).Select(item => Path.Combine(Folder, item.DetailDescriptorFileName)));
+                family.ContainerDescriptions.Where(item => item.DetailDescriptorFileName != null && (id == -1 || item.Id == id)).Select(item => Path.Combine(Folder, item.DetailDescriptorFileName)));
             _host.Setup(h => h.CalculateStartModbusRegister(It.IsAny<AutoParamData>(), _device))
                 .Returns((AutoParamData data, Guid _) => data.StartModbusRegister + _registerShift);
             _host.Setup(h => h.Update(It.IsAny<object>(), It.IsAny<int>(), _device)).Returns(ValidationResult.SuccessResult);

@@ -108,7 +108,8 @@ namespace Jalmenex.ProgrammedRelay
 
     public IEnumerable<string> GetSupportedContainerDescriptorFileNames(Guid deviceInstanceId, int containerId = -1)
     {
-      return description.DeviceFamily.ContainerDescriptions.Where(item => containerId == -1 || item.Id == containerId)
+      // Контейнер логики (TypeContainer) создает генератор: файла описания у него нет.
+      return description.DeviceFamily.ContainerDescriptions.Where(item => item.DetailDescriptorFileName != null && (containerId == -1 || item.Id == containerId))
         .Select(item => GetDeviceFileName(item.DetailDescriptorFileName)).ToList();
     }
 

@@ -51,8 +51,11 @@ namespace Jalmenex.ProgrammedRelay
           series200.SetVisualRoot(Visualization.Compiling(facade));
         }
       }
+      // Дисплей ContainersVer2 собирает 002 до генератора: связанные им переменные входят в программу, его файлы — в образ.
+      DisplayFiles display = CompileContainersVer2Display(generator as ContainersGeneratorVer2, program);
       MemoryStream image = new MemoryStream();
       new Compiler(generator).Compile(networks, image);
+      display?.WriteTo(image);
       return image.ToArray();
     }
 
