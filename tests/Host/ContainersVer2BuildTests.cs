@@ -27,14 +27,15 @@ namespace Jalmenex.Tests.Host
                     Assert.True(image.Length > 8192 && image.Take(8192).Any(b => b != 0) && image.Skip(8192).Any(b => b != 0));
 
                     var group = ((VisualizationAdapter)form.moduleHost.Visualization).GetTreeNodeDescriptions().Single().Children.Last();
-                    // A group's first command adds a screen; the module's notice that the project changed fails after it while the
-                    // host is no IProjectModifier (issue 23).
-                    Record.Exception(() => group.GetContextMenuCommands().First().Command.Execute(() => new ITreeNodeDescription[] { group }));
+                    // A group's first command adds a screen.
+                    group.GetContextMenuCommands().First().Command.Execute(() => new ITreeNodeDescription[] { group });
                     Assert.Equal(2, group.Children.Count);
 
                     var withScreen = form.moduleHost.Build(form.BuildNetworks());
                     Assert.Equal(image.Take(8192), withScreen.Take(8192));
                     Assert.NotEqual(image.Skip(8192), withScreen.Skip(8192));
+                    // The added screen left the project modified: closing it asks no question here.
+                    form.IsModified = false;
                     form.Close();
                 }
             }
