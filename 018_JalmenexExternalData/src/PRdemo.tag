@@ -261,12 +261,12 @@
     <StorageDescriptions>
       <StorageDescription>
         <Address>256</Address>
-        <Size>16</Size>
+        <Size>32</Size>
         <StorageType>Input</StorageType>
       </StorageDescription>
       <StorageDescription>
-        <Address>272</Address>
-        <Size>16</Size>
+        <Address>288</Address>
+        <Size>32</Size>
         <StorageType>Output</StorageType>
       </StorageDescription>
       <StorageDescription>

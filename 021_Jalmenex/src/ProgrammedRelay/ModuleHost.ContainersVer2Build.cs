@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using System.IO;
-using Jalmenex.General;
 using Jalmenex.General.Interfaces;
 using Jalmenex.ProgrammableRelay;
 using Jalmenex.ProgrammableRelay.ContainersVer2;
-using Jalmenex.ProgrammableRelay.Events;
 using Jalmenex.ProgrammableRelay.Helper;
 
 namespace Jalmenex.ProgrammedRelay
@@ -29,9 +27,8 @@ namespace Jalmenex.ProgrammedRelay
       visualization.ReleaseVisualizationResources();
       visualization.ReloadVisualizationResources();
       DisplayFiles files = new DisplayFiles();
-      // Память, которую экраны занимают в областях генератора, проверяет резервирование: нехватка — ошибка сборки.
-      using (DomainEvents.RegisterHandler<OutOfMemoryEvent>(e => throw new GeneratorException(e.Message)))
-        Visualization.Compiling(new ContainersVer2BuilderFacade(program, generator)).BuildToMemory(files, 0);
+      // Память, которую экраны занимают в областях генератора, проверяет резервирование (нехватка — ошибка сборки).
+      Visualization.Compiling(new ContainersVer2BuilderFacade(program, generator)).BuildToMemory(files, 0);
       return files;
     }
 

@@ -5,11 +5,13 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using Jalmenex.Compiling;
+using Jalmenex.General;
 using Jalmenex.ExternalInterfaces;
 using Jalmenex.ExternalInterfaces.BoundaryObjects;
 using Jalmenex.ExternalInterfaces.Interfaces;
 using Jalmenex.ProgrammableRelay;
 using Jalmenex.ProgrammableRelay.ContainersVer2;
+using Jalmenex.ProgrammableRelay.Events;
 using Jalmenex.ProgrammableRelay.Factories;
 using Jalmenex.ProgrammableRelay.Helper;
 using Jalmenex.ProgrammableRelay.Interfaces;
@@ -31,6 +33,13 @@ namespace Jalmenex.ProgrammedRelay
     /// Образ проекта для прибора рабочего места.
     /// </summary>
     internal byte[] Build(List<Network> networks)
+    {
+      // Нехватку памяти генератор сообщает событием: в сборке это ошибка.
+      using (DomainEvents.RegisterHandler<OutOfMemoryEvent>(e => throw new GeneratorException(e.Message)))
+        return BuildImage(networks);
+    }
+
+    private byte[] BuildImage(List<Network> networks)
     {
       // Генератор меняет описание (адрес часов): каждая сборка — на своей копии.
       Generator generator = CreateGenerator(description.DeepClone());
