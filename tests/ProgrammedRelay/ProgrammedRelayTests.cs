@@ -98,6 +98,12 @@ namespace Jalmenex.Tests.ProgrammedRelay
                         dialog.AcceptButton.PerformClick();
                         return;
                     }
+                    if (dialog.Text != Jalmenex.ProgrammedRelay.Properties.Resources.TitleFrame)
+                    {
+                        // Mono's file dialog notes first that its start folder (the desktop on a new machine) is missing.
+                        dialog.Close();
+                        return;
+                    }
                     timer.Stop();
                     message = dialog.Text;
                     dialog.Close();
