@@ -10,6 +10,7 @@ using Jalmenex.Visualization;
 using Jalmenex.Visualization.Presenters;
 using Nevron.Diagram;
 using Nevron.Diagram.WinForm;
+using static Jalmenex.Tests.ContainersVer2Variables.ParameterVariableLinkTests;
 
 namespace Jalmenex.Tests.Host
 {
@@ -20,9 +21,6 @@ namespace Jalmenex.Tests.Host
     [Collection("Forms")]
     public class ProjectBuildTests
     {
-        private static T Find<T>(Control parent) where T : Control
-            => parent as T ?? parent.Controls.Cast<Control>().Select(Find<T>).FirstOrDefault(found => found != null);
-
         private static byte[] Build(Form1 form) => form.moduleHost.Build(form.BuildNetworks());
 
         private static bool Holds(byte[] image, byte[] part)
