@@ -94,13 +94,14 @@ namespace Jalmenex.Tests.ProgrammedRelay
                     var name = FileNameBox(dialog);
                     if (name != null)
                     {
+                        // Clicked after this tick, so that a note the click brings up is closed by the next tick.
                         name.Text = file;
-                        dialog.AcceptButton.PerformClick();
+                        dialog.BeginInvoke(new MethodInvoker(dialog.AcceptButton.PerformClick));
                         return;
                     }
                     if (dialog.Text != Jalmenex.ProgrammedRelay.Properties.Resources.TitleFrame)
                     {
-                        // Mono's file dialog notes first that its start folder (the desktop on a new machine) is missing.
+                        // Mono's file dialog notes that a folder it starts in (its last one, or the desktop on a new machine) is missing.
                         dialog.Close();
                         return;
                     }
