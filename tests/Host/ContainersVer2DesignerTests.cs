@@ -84,6 +84,45 @@ namespace Jalmenex.Tests.Host
             }
         }
 
+        [Fact]
+        public void AScreenRenamedInTheGridKeepsItsNameInTheSavedProject()
+        {
+            var chosen = Settings.Default.DeviceDescription;
+            Settings.Default.DeviceDescription = "ContainersVer2/DeviceDescription.xml";
+            string file = System.IO.Path.GetTempFileName();
+            try
+            {
+                using (var form = new Form1())
+                {
+                    form.Show();
+                    var tree = All(form).OfType<VisualizationTreeView>().Single();
+                    tree.SelectedNode = tree.Nodes[0].Nodes[1].Nodes[0];
+                    // The name row takes the typed text as Mono's grid hands it on.
+                    var grid = (PropertyGrid)All(form).OfType<ScreensManagerView>().Single().PropertyControl;
+                    var root = grid.SelectedGridItem;
+                    while (root.Parent != null)
+                        root = root.Parent;
+                    var row = root.GridItems.Cast<GridItem>().SelectMany(category => category.GridItems.Cast<GridItem>()).Single(item => item.PropertyDescriptor.Name == "Title");
+                    row.GetType().GetMethod("SetValue", new[] { typeof(object), typeof(string).MakeByRefType() }).Invoke(row, new object[] { "Main", null });
+                    Assert.Equal("Main", tree.Nodes[0].Nodes[1].Nodes[0].Text);
+                    form.Save(file);
+                    form.Close();
+                }
+                using (var form = new Form1())
+                {
+                    form.Show();
+                    form.Open(file);
+                    Assert.Equal("Main", All(form).OfType<VisualizationTreeView>().Single().Nodes[0].Nodes[1].Nodes[0].Text);
+                    form.Close();
+                }
+            }
+            finally
+            {
+                System.IO.File.Delete(file);
+                Settings.Default.DeviceDescription = chosen;
+            }
+        }
+
         static IEnumerable<Control> All(Control control) =>
             control.Controls.Cast<Control>().SelectMany(child => new[] { child }.Concat(All(child)));
     }

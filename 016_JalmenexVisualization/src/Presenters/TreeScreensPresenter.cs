@@ -367,12 +367,12 @@ namespace Jalmenex.Visualization.Presenters
 
             _visualizationTree.SelectedNodeDescriptions = selectedNodeDescriptions;
             // The property grid shows an object only when exactly one node is selected; a
-            // multi-selection clears it.
-            _propertyGrid.SelectedObject = _treeView.SelectedNodes.Count() == 1 ? nodeDescription : null;
+            // multi-selection clears it. A graphic module's node shows the module's own properties,
+            // so that its name row renames the screen there.
+            _propertyGrid.SelectedObject = _treeView.SelectedNodes.Count() == 1 ? (nodeDescription as Domain.ContainersVer2.TreeNodeModel)?.PropertiesViewModel ?? nodeDescription : null;
 
-            if (nodeDescription != null)
+            if (_propertyGrid.SelectedObject is INotifyPropertyChanged npc)
             {
-                INotifyPropertyChanged npc = nodeDescription;
                 npc.PropertyChanged += OnTreeNodePropertyChanged;
             }
         }
