@@ -1,3 +1,4 @@
+using System.Drawing;
 using System.Windows.Forms;
 using InterfaceRs485.Views;
 using Jalmenex.ExternalInterfaces;
@@ -59,6 +60,41 @@ namespace Jalmenex.Tests.InterfaceRs485
                 Assert.DoesNotContain(second, ((BaseRs485DeviceModel)page.GetModelInfo()).GetDeviceVariables());
                 Assert.Equal(2, grid.Rows.Count);
             }
+        }
+
+        [Fact]
+        public void VariablesPastRegister15ShowAsValidWhileOneMovedOntoAnothersRegisterShowsAnError()
+        {
+            // The relay's own device (slave, registers from 512), then a polled device (master, from 0).
+            foreach (var mode in new[] { Rs485Mode.Slave, Rs485Mode.Master })
+                using (var form = new Form1())
+                {
+                    form.Show();
+                    Control tab = form.deviceTree;
+                    while (!(tab is TabPage)) tab = tab.Parent;
+                    ((TabControl)tab.Parent).SelectedTab = (TabPage)tab;
+                    var rs485 = (TreeNodeEx)((TreeNodeEx)form.deviceTree.Nodes[0]).Nodes[18];
+                    if (mode == Rs485Mode.Master)
+                    {
+                        ((Interface485View)rs485.ParamsContainer.Content).Mode = mode;
+                        rs485.ContextCommands[0].PerformClick();
+                    }
+                    var device = (TreeNodeEx)rs485.Nodes[0];
+                    form.deviceTree.SelectedNode = device;
+                    var page = (Rs485BaseDeviceView)device.ParamsContainer;
+                    var grid = All(page.Content).OfType<DataGridView>().Single();
+                    var settings = All(page.Content).OfType<Rs485BaseVariableView>().Single().Presenter;
+                    var first = page.Presenter.AddVariable();
+                    page.Presenter.AddVariable();
+                    grid.CurrentCell = grid.Rows[1].Cells[0];
+
+                    settings.Register = mode == Rs485Mode.Master ? 16u : first.Register + 2;
+                    Assert.Empty(settings["Register"]);
+                    Assert.All(grid.Rows.Cast<DataGridViewRow>(), row => Assert.NotEqual(Color.Red, row.DefaultCellStyle.ForeColor));
+
+                    settings.Register = first.Register;
+                    Assert.NotEmpty(settings["Register"]);
+                }
         }
 
         [Fact]

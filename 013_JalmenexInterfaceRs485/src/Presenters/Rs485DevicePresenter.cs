@@ -635,7 +635,7 @@ public sealed class Rs485DevicePresenter : BaseViewModelWithValidation, IService
         {
             var variableInfo = viewModel.VariableModel;
             if (!validatorChain.IsValid(variableInfo.Register, variableInfo, requestRegister)
-                || !validatorChain.IsValid(variableInfo.Register, variableInfo, requestBit))
+                || !validatorChain.IsValid(variableInfo.Bit, variableInfo, requestBit))
             {
                 yield return viewModel;
             }
