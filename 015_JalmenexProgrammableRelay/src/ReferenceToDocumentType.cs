@@ -8,8 +8,8 @@ namespace Jalmenex.ProgrammableRelay
 
         OtherDocument = 1,
 
-        // Names 016 (screens) uses.
-        ControlElement = 2,
+        // Name 016 uses: a screen element's reference, which the element drops as an external one.
+        ControlElement = OtherDocument,
 
         Own = OwnerDocument
     }

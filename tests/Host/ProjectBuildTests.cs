@@ -104,6 +104,55 @@ namespace Jalmenex.Tests.Host
         }
 
         [Fact]
+        public void AVariableThatAScreenElementUsesStaysWhenDeletedAndTheHostSaysWhereItIsUsed()
+        {
+            using (var form = new Form1())
+            {
+                form.Show();
+                var label = AddScreenWithLabel(form);
+                var rs485 = ((TreeNodeEx)form.deviceTree.Nodes[0]).Nodes.OfType<TreeNodeEx>().Single(node => node.ParamsContainer?.Content is Interface485View);
+                ((Interface485View)rs485.ParamsContainer.Content).Mode = Rs485Mode.Master;
+                rs485.ContextCommands[0].PerformClick();
+                var device = rs485.Nodes.OfType<TreeNodeEx>().Single();
+                form.deviceTree.SelectedNode = device;
+                var presenter = ((Rs485BaseDeviceView)device.ParamsContainer).Presenter;
+                var variable = presenter.AddVariable();
+                variable.Type = VariableType.Boolean;
+                var descriptor = form.moduleHost.GetVariableDescriptor(variable.VariableId);
+                var visible = label.GetProperty("IsVisible");
+                visible.Value = descriptor;
+                var bound = Build(form);
+
+                // The element's reference prevents deletion: the device's page shows the host's answer, and nothing is lost.
+                string message = null;
+                using (var timer = new Timer { Interval = 50 })
+                {
+                    timer.Tick += delegate
+                    {
+                        var box = Application.OpenForms.Cast<Form>().FirstOrDefault(open => open.Modal);
+                        if (box == null)
+                            return;
+                        message = Find<Label>(box).Text;
+                        box.Close();
+                    };
+                    timer.Start();
+                    Assert.False(presenter.RemoveVariable(variable));
+                    Assert.Contains(variable.Name, message);
+                    Assert.Contains(variable, ((Jalmenex.InterfaceRs485.Models.BaseRs485DeviceModel)device.ParamsContainer.GetModelInfo()).GetDeviceVariables());
+                    Assert.Same(descriptor, visible.Value);
+                    Assert.Equal(bound, Build(form));
+
+                    // Unbound, the element holds it no more.
+                    visible.Value = visible.DefaultValue;
+                    message = null;
+                    Assert.True(presenter.RemoveVariable(variable));
+                    Assert.Null(message);
+                }
+                Assert.Null(form.moduleHost.GetVariableDescriptor(variable.VariableId));
+            }
+        }
+
+        [Fact]
         public void TheSlaveRelaysVariableThatAScreenUsesBuildsInItsNetworkArea()
         {
             using (var form = new Form1())

@@ -126,13 +126,22 @@ namespace Jalmenex.ProgrammedRelay
 
     #region IVariableCollectionController
 
+    /// <summary>
+    /// Переменную, которую держит ссылка с действием PreventDeletion (элемент экрана), не удаляет: ответ называет, где она используется.
+    /// </summary>
     public Result<bool> RemoveVariable(IRs485VariableInfo variableModel)
     {
-      variableModel.DeviceModelInfo.RemoveVariableModel(variableModel);
       IVariableDescriptor removed;
       if (variables.TryGetValue(variableModel.VariableId, out removed))
+      {
+        List<string> holders = removed.GetReferences().Where(reference => (reference.ReferenceAction & ReferenceAction.PreventDeletion) != 0)
+          .Select(reference => reference.GetPath()).ToList();
+        if (holders.Any())
+          return Result<bool>.Failure("Переменная " + removed.NameVariable + " используется: " + string.Join("; ", holders));
         foreach (ScreenReference reference in removed.GetReferences().OfType<ScreenReference>())
           reference.ClearReference();
+      }
+      variableModel.DeviceModelInfo.RemoveVariableModel(variableModel);
       variables.Remove(variableModel.VariableId);
       RemoveLinks(link => link.Value.UniqueId == variableModel.VariableId);
       return Result<bool>.Success(true);
