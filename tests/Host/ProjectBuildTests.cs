@@ -142,11 +142,24 @@ namespace Jalmenex.Tests.Host
                     Assert.Same(descriptor, visible.Value);
                     Assert.Equal(bound, Build(form));
 
+                    // So does the removal of its device from the device's context menu.
+                    message = null;
+                    device.ContextCommands[1].PerformClick();
+                    Assert.Contains(variable.Name, message);
+                    Assert.Same(device, rs485.Nodes.OfType<TreeNodeEx>().Single());
+
                     // Unbound, the element holds it no more.
                     visible.Value = visible.DefaultValue;
                     message = null;
                     Assert.True(presenter.RemoveVariable(variable));
                     Assert.Null(message);
+
+                    // A device removed takes its variables out of the program.
+                    var other = presenter.AddVariable();
+                    device.ContextCommands[1].PerformClick();
+                    Assert.Null(message);
+                    Assert.Empty(rs485.Nodes);
+                    Assert.Null(form.moduleHost.GetVariableDescriptor(other.VariableId));
                 }
                 Assert.Null(form.moduleHost.GetVariableDescriptor(variable.VariableId));
             }

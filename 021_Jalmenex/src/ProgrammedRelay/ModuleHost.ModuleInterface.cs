@@ -132,12 +132,11 @@ namespace Jalmenex.ProgrammedRelay
     public Result<bool> RemoveVariable(IRs485VariableInfo variableModel)
     {
       IVariableDescriptor removed;
+      string usedBy = UsedBy(variableModel);
+      if (usedBy != null)
+        return Result<bool>.Failure(usedBy);
       if (variables.TryGetValue(variableModel.VariableId, out removed))
       {
-        List<string> holders = removed.GetReferences().Where(reference => (reference.ReferenceAction & ReferenceAction.PreventDeletion) != 0)
-          .Select(reference => reference.GetPath()).ToList();
-        if (holders.Any())
-          return Result<bool>.Failure("Переменная " + removed.NameVariable + " используется: " + string.Join("; ", holders));
         foreach (ScreenReference reference in removed.GetReferences().OfType<ScreenReference>())
           reference.ClearReference();
       }
@@ -145,6 +144,15 @@ namespace Jalmenex.ProgrammedRelay
       variables.Remove(variableModel.VariableId);
       RemoveLinks(link => link.Value.UniqueId == variableModel.VariableId);
       return Result<bool>.Success(true);
+    }
+
+    private string UsedBy(IRs485VariableInfo variableModel)
+    {
+      IVariableDescriptor variable;
+      List<string> holders = variables.TryGetValue(variableModel.VariableId, out variable)
+        ? variable.GetReferences().Where(reference => (reference.ReferenceAction & ReferenceAction.PreventDeletion) != 0).Select(reference => reference.GetPath()).ToList()
+        : new List<string>();
+      return holders.Any() ? "Переменная " + variable.NameVariable + " используется: " + string.Join("; ", holders) : null;
     }
 
     /// <summary>
@@ -167,8 +175,17 @@ namespace Jalmenex.ProgrammedRelay
         devices.Add(deviceModel);
     }
 
+    /// <summary>
+    /// Прибор уходит вместе со своими переменными; если элемент экрана держит одну из них, не уходит ничего (013 показывает сообщение).
+    /// </summary>
     public void RemoveDeviceInfo(IRs485DeviceInfo deviceInfo)
     {
+      List<IRs485VariableInfo> deviceVariables = deviceInfo.GetDeviceVariables().OfType<IRs485VariableInfo>().ToList();
+      string usedBy = deviceVariables.Select(UsedBy).FirstOrDefault(text => text != null);
+      if (usedBy != null)
+        throw new InvalidOperationException(usedBy);
+      foreach (IRs485VariableInfo variable in deviceVariables)
+        RemoveVariable(variable);
       ((IModelInfo)deviceInfo).ParentModelInfo.GetModelChildren().Remove((IModelInfo)deviceInfo);
     }
 
