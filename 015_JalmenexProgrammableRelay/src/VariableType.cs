@@ -83,7 +83,7 @@ namespace Jalmenex.ProgrammableRelay
         String = 19,
         _N = 20,
 
-        // Names 016 (screens) uses for its element properties: Int8 and Ushort_ are the types
+        // Names 016 (screens) uses for its element properties: Int8, Ushort_ and UInt32 are the types
         // above under their own names; Non is "no type".
         [Browsable(false)]
         Non = None,
@@ -95,7 +95,7 @@ namespace Jalmenex.ProgrammableRelay
         Ushort_ = UInt,
 
         [Browsable(false)]
-        UInt32 = 36,
+        UInt32 = Long,
 
         [Browsable(false)]
         Object = 30,

@@ -27,6 +27,16 @@ namespace Jalmenex.Tests.ContainersVer2Variables
         {
             grid.CurrentCell = grid.Rows[0].Cells[nameof(ParameterViewModel.BindingVariable)];
             grid.BeginEdit(true);
+            var offered = ChooseVariable(() => Find<NButton>(grid.EditingControl).PerformClick(), choose);
+            grid.EndEdit();
+            return offered;
+        }
+
+        /// <summary>
+        /// Runs open, which shows the host's variable list; choose picks from the offered names (null cancels).
+        /// </summary>
+        internal static List<string> ChooseVariable(System.Action open, Func<List<string>, string> choose)
+        {
             List<string> offered = null;
             var timer = new Timer { Interval = 50 };
             timer.Tick += delegate
@@ -42,9 +52,8 @@ namespace Jalmenex.Tests.ContainersVer2Variables
                 dialog.DialogResult = name == null ? DialogResult.Cancel : DialogResult.OK;
             };
             timer.Start();
-            Find<NButton>(grid.EditingControl).PerformClick();
+            open();
             timer.Dispose();
-            grid.EndEdit();
             return offered;
         }
 

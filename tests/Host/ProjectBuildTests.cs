@@ -1,5 +1,8 @@
+using System.ComponentModel;
+using System.Drawing.Design;
 using System.Text;
 using System.Windows.Forms;
+using System.Windows.Forms.Design;
 using InterfaceRs485.Views;
 using Jalmenex.ExternalInterfaces;
 using Jalmenex.General.Interfaces;
@@ -8,6 +11,7 @@ using Jalmenex.ProgrammableRelay;
 using Jalmenex.ProgrammedRelay;
 using Jalmenex.Visualization;
 using Jalmenex.Visualization.Presenters;
+using Moq;
 using Nevron.Diagram;
 using Nevron.Diagram.WinForm;
 using static Jalmenex.Tests.ContainersVer2Variables.ParameterVariableLinkTests;
@@ -27,16 +31,17 @@ namespace Jalmenex.Tests.Host
             => Enumerable.Range(0, image.Length - part.Length + 1).Any(i => image.Skip(i).Take(part.Length).SequenceEqual(part));
 
         /// <summary>
-        /// A screen of the screens manager holding the library's first element (a label).
+        /// A screen of the screens manager holding the library's element at that place (the first is a label, the fifth a
+        /// number input).
         /// </summary>
-        private static ControlElement AddScreenWithLabel(Form1 form)
+        private static ControlElement AddScreenWithElement(Form1 form, int element = 0)
         {
             var module = (VisualizationAdapter)form.moduleHost.Visualization;
             Find<ScreensManagerView>(form).Toolbar.Commands[1].PerformClick();
             var screen = module.GetTreeNodeDescriptions().GetAllTreeNodeDescriptions().OfType<ScreenViewModel>().Last();
             screen.GetDefaultCommand().Execute(() => new ITreeNodeDescription[] { screen });
-            var label = (NMaster)Find<NLibraryView>(form.moduleHost.LibraryBrowser).Document.Nodes[0];
-            screen.ScreenDevice.ScreenDocument.ActiveLayer.AddChild((NModel)((NModel)label.Nodes[0]).Clone());
+            var master = (NMaster)Find<NLibraryView>(form.moduleHost.LibraryBrowser).Document.Nodes[element];
+            screen.ScreenDevice.ScreenDocument.ActiveLayer.AddChild((NModel)((NModel)master.Nodes[0]).Clone());
             return (ControlElement)screen.ScreenDevice.ScreenDocument.GetControlElements().Last();
         }
 
@@ -47,7 +52,7 @@ namespace Jalmenex.Tests.Host
             {
                 form.Show();
                 var empty = Build(form);
-                AddScreenWithLabel(form).GetProperty("Text").Value = "Pump";
+                AddScreenWithElement(form).GetProperty("Text").Value = "Pump";
 
                 var image = Build(form);
                 Assert.True(image.Length > empty.Length);
@@ -77,7 +82,7 @@ namespace Jalmenex.Tests.Host
             using (var form = new Form1())
             {
                 form.Show();
-                var label = AddScreenWithLabel(form);
+                var label = AddScreenWithElement(form);
                 var rs485 = ((TreeNodeEx)form.deviceTree.Nodes[0]).Nodes.OfType<TreeNodeEx>().Single(node => node.ParamsContainer?.Content is Interface485View);
                 ((Interface485View)rs485.ParamsContainer.Content).Mode = Rs485Mode.Master;
                 var master = Build(form);
@@ -104,12 +109,53 @@ namespace Jalmenex.Tests.Host
         }
 
         [Fact]
+        public void ANumberInputBoundThroughItsRowToAPolledDevicesVariableChangesTheImageByTheVariablesRequest()
+        {
+            using (var form = new Form1())
+            {
+                form.Show();
+                var input = AddScreenWithElement(form, 4);
+                var rs485 = ((TreeNodeEx)form.deviceTree.Nodes[0]).Nodes.OfType<TreeNodeEx>().Single(node => node.ParamsContainer?.Content is Interface485View);
+                ((Interface485View)rs485.ParamsContainer.Content).Mode = Rs485Mode.Master;
+                rs485.ContextCommands[0].PerformClick();
+                var device = rs485.Nodes.OfType<TreeNodeEx>().Single();
+                form.deviceTree.SelectedNode = device;
+                var variable = ((Rs485BaseDeviceView)device.ParamsContainer).Presenter.AddVariable();
+                variable.Type = VariableType.AnalogOutput;
+                var unused = Build(form);
+
+                // The Variable row's drop-down, as the grid opens it: «variable», then «...» offers the host's integer
+                // variables.
+                List<string> offered = null;
+                var dropDown = new Mock<IWindowsFormsEditorService>();
+                dropDown.Setup(service => service.DropDownControl(It.IsAny<Control>())).Callback<Control>(control =>
+                {
+                    using (var holder = new Form())
+                    {
+                        holder.Controls.Add(control);
+                        holder.Show();
+                        ((RadioButton)control.Controls["radioButton_Variable"]).Checked = true;
+                        offered = ChooseVariable(((Button)control.Controls["button_Variable"]).PerformClick, names => names.Single());
+                    }
+                });
+                var row = TypeDescriptor.GetProperties(input)["Variable"];
+                var context = Mock.Of<ITypeDescriptorContext>(item => item.Instance == input && item.PropertyDescriptor == row);
+                var provider = Mock.Of<IServiceProvider>(item => item.GetService(typeof(IWindowsFormsEditorService)) == dropDown.Object);
+                row.SetValue(input, ((UITypeEditor)row.GetEditor(typeof(UITypeEditor))).EditValue(context, provider, row.GetValue(input)));
+
+                Assert.Equal(new[] { variable.Name }, offered);
+                Assert.True(((IVariableSource)form.moduleHost).IsUsed(variable.VariableId));
+                Assert.True(Build(form).Length > unused.Length);
+            }
+        }
+
+        [Fact]
         public void TheSlaveRelaysVariableThatAScreenUsesBuildsInItsNetworkArea()
         {
             using (var form = new Form1())
             {
                 form.Show();
-                var label = AddScreenWithLabel(form);
+                var label = AddScreenWithElement(form);
                 var rs485 = ((TreeNodeEx)form.deviceTree.Nodes[0]).Nodes.OfType<TreeNodeEx>().Single(node => node.ParamsContainer?.Content is Interface485View);
                 var device = rs485.Nodes.OfType<TreeNodeEx>().Single();
                 form.deviceTree.SelectedNode = device;

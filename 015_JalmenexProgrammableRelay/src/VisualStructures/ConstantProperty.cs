@@ -40,7 +40,6 @@ namespace Jalmenex.ProgrammableRelay.VisualStructures
                     _binaryData = BitConverter.GetBytes(Convert.ToSingle(value));
                     break;
                 case VariableType.Long:
-                case VariableType.UInt32:
                     _mask = 2;
                     _binaryData = BitConverter.GetBytes(Convert.ToUInt32(value));
                     break;

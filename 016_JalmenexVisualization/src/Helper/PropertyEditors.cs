@@ -22,6 +22,8 @@ namespace Jalmenex.Visualization.Helper
             var propertyElement = ((ElementPropertyDescriptor)context.PropertyDescriptor).PropertyElement;
             var presenter = new PropertyValueEditorPresenter(value, propertyElement.TypeProperty, propertyElement.DefaultValue, controlElement.GetHost());
             editorService.DropDownControl(new SettingPropertyControl(presenter));
+            // Mono's property grid hides its drop-down without the control's Leave, which ends the edit.
+            presenter.EndEdit();
             var newValue = presenter.PropertyValue;
             controlElement.VerifyValue(ref newValue, propertyElement.PropertyValidator);
             return newValue;
@@ -31,7 +33,8 @@ namespace Jalmenex.Visualization.Helper
     }
 
     /// <summary>
-    /// Property grid editor of a yes/no property: a constant or a variable (SettingPropertyBooleanControl).
+    /// Property grid editor of a yes/no property: a constant or a variable (SettingPropertyBooleanControl); a number row's
+    /// is PropertyValueEditor's.
     /// </summary>
     internal sealed class PropertyVariableEditor : UITypeEditor
     {
@@ -41,9 +44,15 @@ namespace Jalmenex.Visualization.Helper
                 return value;
             var controlElement = context.Instance as ControlElement ?? throw new ArgumentNullException("controlElement");
             var propertyElement = ((ElementPropertyDescriptor)context.PropertyDescriptor).PropertyElement;
+            // A number row (the dynamic text's and combo box's Variable, a string's index) takes a number or a variable.
+            if (propertyElement.TypeProperty != VariableType.Boolean)
+                return new PropertyValueEditor().EditValue(context, provider, value);
             var presenter = new BindingEditPresenter(propertyElement, controlElement.GetHost());
-            editorService.DropDownControl(new SettingPropertyBooleanControl(presenter, editorService,
-                variableDescriptor => VariableTypeCast.Check(variableDescriptor.TypeVariable, propertyElement.TypeProperty)));
+            var control = new SettingPropertyBooleanControl(presenter, editorService,
+                variableDescriptor => VariableTypeCast.Check(variableDescriptor.TypeVariable, propertyElement.TypeProperty));
+            editorService.DropDownControl(control);
+            // Mono's property grid hides its drop-down without the control's Leave, which writes a constant.
+            control.SettingPropertyBoolControl_Leave(control, EventArgs.Empty);
             var newValue = presenter.Value;
             controlElement.VerifyValue(ref newValue, propertyElement.PropertyValidator);
             return newValue;
@@ -126,7 +135,20 @@ namespace Jalmenex.Visualization.Presenters
             }
         }
 
-        public virtual bool IsBindingToVariable { get; set; }
+        private bool _isBindingToVariable;
+
+        /// <summary>
+        /// An empty name tells every property's change, the only change that Mono's bindings take through a BindingSource.
+        /// </summary>
+        public virtual bool IsBindingToVariable
+        {
+            get => _isBindingToVariable;
+            set
+            {
+                _isBindingToVariable = value;
+                OnPropertyChanged(string.Empty);
+            }
+        }
 
         public bool IsBindingToConstant
         {

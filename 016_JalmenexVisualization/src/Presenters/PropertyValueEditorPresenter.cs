@@ -60,7 +60,9 @@ namespace Jalmenex.Visualization.Presenters
             set
             {
                 _isBindingToVariable = value;
-                OnPropertyChanged(() => IsBindingToVariable);
+                // An empty name tells every property's change (the other flag and the inputs enabled by it follow), the
+                // only change that Mono's bindings take through a BindingSource.
+                OnPropertyChanged(string.Empty);
             }
         }
 
@@ -69,13 +71,12 @@ namespace Jalmenex.Visualization.Presenters
         /// </summary>
         public bool IsBindingToConstant
         {
-            // The two flags are always opposites, stored in one field. Each setter raises a
-            // notification only for its own property.
+            // The two flags are always opposites, stored in one field.
             get { return !_isBindingToVariable; }
             set
             {
                 _isBindingToVariable = !value;
-                OnPropertyChanged(() => IsBindingToConstant);
+                OnPropertyChanged(string.Empty);
             }
         }
 
@@ -140,7 +141,7 @@ namespace Jalmenex.Visualization.Presenters
             _variableValueText = value.ToString();
             _propertyValue = value;
 
-            OnPropertyChanged(() => VariableValueText);
+            OnPropertyChanged(string.Empty);
         }
 
         /// <summary>

@@ -42,16 +42,30 @@ namespace Jalmenex.Visualization.Views
             // view behaviour
             object propertyValue = presenter.PropertyValue;
             // A constant maps to the combo index: true is 0 (Yes) and false is 1 (No), the order
-            // the items were added in; the value's text must parse as a boolean.
+            // the items were added in; a text that is no boolean shows as No.
             if (presenter.IsBindingToConstant)
-                comboBox_Constant.SelectedIndex = bool.Parse(presenter.PropertyValue.ToString()) ? 0 : 1;
+                comboBox_Constant.SelectedIndex = bool.TryParse(presenter.PropertyValue.ToString(), out bool constant) && constant ? 0 : 1;
             else textBox_Variable.Text = propertyValue == null ? string.Empty : propertyValue.ToString();
+
+            button_Variable.Click += buttonVariable_Click;
         }
 
-        private void SettingPropertyBoolControl_Leave(object sender, EventArgs e)
+        /// <summary>
+        /// Binds the property to a variable of its type that the user picks among those the filter allows.
+        /// </summary>
+        private void buttonVariable_Click(object sender, EventArgs e)
         {
-            // A constant is written back only when focus leaves the control, and only in constant
-            // mode; a variable binding is not touched here.
+            IVariableDescriptor descriptor = null;
+            if (!_presenter.Host.SelectVariableDescriptor(((BasePropertyElement)_presenter.PropertyValue).TypeProperty, ref descriptor) || !_filterVariables(descriptor))
+                return;
+            _presenter.PropertyValue = descriptor;
+            textBox_Variable.Text = descriptor.ToString();
+        }
+
+        internal void SettingPropertyBoolControl_Leave(object sender, EventArgs e)
+        {
+            // A constant is written back when focus leaves the control or its drop-down closes
+            // (PropertyVariableEditor), and only in constant mode; a variable binding is not touched here.
             if (radioButton_Constant.Checked)
                 _presenter.PropertyValue = comboBox_Constant.SelectedIndex == 0;
         }

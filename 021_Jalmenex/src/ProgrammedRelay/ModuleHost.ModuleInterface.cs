@@ -14,7 +14,7 @@ namespace Jalmenex.ProgrammedRelay
   /// <summary>
   /// Интерфейсы прибора (RS-485): модули из фабрик, которые называет описание, их приборы и переменные.
   /// </summary>
-  internal sealed partial class ModuleHost : IModuleInterfaceHost, IVariableCollectionController
+  internal sealed partial class ModuleHost : IModuleInterfaceHost, IVariableCollectionController, ISelectVariableDescriptor
   {
     private readonly List<IModelInfo> interfaceModels = new List<IModelInfo>();
 

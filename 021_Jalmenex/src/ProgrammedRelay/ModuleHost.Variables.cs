@@ -244,6 +244,14 @@ namespace Jalmenex.ProgrammedRelay
         return References.FirstOrDefault(reference => reference.EqualsTarget(target));
       }
 
+      /// <summary>
+      /// Экраны и списки показывают переменную по имени.
+      /// </summary>
+      public override string ToString()
+      {
+        return NameVariable;
+      }
+
       private int RemoveReferences(Func<BaseReferenceToVariableDescriptor, bool> match)
       {
         List<BaseReferenceToVariableDescriptor> removed = References.Where(match).ToList();

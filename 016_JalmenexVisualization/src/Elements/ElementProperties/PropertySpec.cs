@@ -56,7 +56,9 @@ namespace Jalmenex.Visualization.Elements.ElementProperties
            PropertyInfo innerValueInfo,
            object innerDefaultValue,
            Attribute[] attrs)
-            : base(propertyElement.Name, attrs)
+            // A Value row is named after its element property (Mono's grid finds a row's descriptor by name), another
+            // member's row (a list's StringList) after the member, so that the two rows of a list stay apart.
+            : base(innerValueInfo.Name == nameof(BasePropertyElement.Value) ? propertyElement.Name : innerValueInfo.Name, attrs)
         {
             _control = control;
             _propertyElement = propertyElement;

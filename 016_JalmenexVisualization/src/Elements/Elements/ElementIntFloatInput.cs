@@ -302,7 +302,6 @@ namespace Jalmenex.Visualization.Elements.Elements
           return false;
 
         case VariableType.Byte:
-        case VariableType.UInt32:
         case VariableType.Int32:
           return bindingVariableType != BindingVariableType.Integer;
 
