@@ -45,6 +45,19 @@ namespace Jalmenex.Tests.Host
             return (ControlElement)screen.ScreenDevice.ScreenDocument.GetControlElements().Last();
         }
 
+        /// <summary>
+        /// The RS-485 interface switched to master with one polled device, its node selected.
+        /// </summary>
+        private static TreeNodeEx AddPolledDevice(Form1 form, out TreeNodeEx rs485)
+        {
+            rs485 = ((TreeNodeEx)form.deviceTree.Nodes[0]).Nodes.OfType<TreeNodeEx>().Single(node => node.ParamsContainer?.Content is Interface485View);
+            ((Interface485View)rs485.ParamsContainer.Content).Mode = Rs485Mode.Master;
+            rs485.ContextCommands[0].PerformClick();
+            var device = rs485.Nodes.OfType<TreeNodeEx>().Single();
+            form.deviceTree.SelectedNode = device;
+            return device;
+        }
+
         [Fact]
         public void ScreensWithElementsChangeTheImage()
         {
@@ -115,11 +128,7 @@ namespace Jalmenex.Tests.Host
             {
                 form.Show();
                 var label = AddScreenWithElement(form);
-                var rs485 = ((TreeNodeEx)form.deviceTree.Nodes[0]).Nodes.OfType<TreeNodeEx>().Single(node => node.ParamsContainer?.Content is Interface485View);
-                ((Interface485View)rs485.ParamsContainer.Content).Mode = Rs485Mode.Master;
-                rs485.ContextCommands[0].PerformClick();
-                var device = rs485.Nodes.OfType<TreeNodeEx>().Single();
-                form.deviceTree.SelectedNode = device;
+                var device = AddPolledDevice(form, out var rs485);
                 var presenter = ((Rs485BaseDeviceView)device.ParamsContainer).Presenter;
                 var variable = presenter.AddVariable();
                 variable.Type = VariableType.Boolean;
@@ -177,11 +186,7 @@ namespace Jalmenex.Tests.Host
             {
                 form.Show();
                 var input = AddScreenWithElement(form, 4);
-                var rs485 = ((TreeNodeEx)form.deviceTree.Nodes[0]).Nodes.OfType<TreeNodeEx>().Single(node => node.ParamsContainer?.Content is Interface485View);
-                ((Interface485View)rs485.ParamsContainer.Content).Mode = Rs485Mode.Master;
-                rs485.ContextCommands[0].PerformClick();
-                var device = rs485.Nodes.OfType<TreeNodeEx>().Single();
-                form.deviceTree.SelectedNode = device;
+                var device = AddPolledDevice(form, out var rs485);
                 var variable = ((Rs485BaseDeviceView)device.ParamsContainer).Presenter.AddVariable();
                 variable.Type = VariableType.AnalogOutput;
                 var unused = Build(form);
