@@ -36,20 +36,28 @@ namespace Jalmenex.Tests.InterfaceRs485
         }
 
         [Fact]
-        public void TheRelaysVariableSelectedInTheTableIsRemovedByTheToolbarsRemoveCommand()
+        public void TheRelaysOrAPolledDevicesVariableSelectedInTheTableIsRemovedByTheToolbarsRemoveCommand()
         {
+            // The relay's own device (slave), then a polled device, whose page also shows the register count.
+            foreach (var mode in new[] { Rs485Mode.Slave, Rs485Mode.Master })
             using (var form = new Form1())
             {
                 form.Show();
-                var device = (TreeNodeEx)((TreeNodeEx)form.deviceTree.Nodes[0]).Nodes[18].Nodes[0];
                 // The page shows (its tab selected) before the variables come.
                 Control tab = form.deviceTree;
                 while (!(tab is TabPage)) tab = tab.Parent;
                 ((TabControl)tab.Parent).SelectedTab = (TabPage)tab;
+                var rs485 = (TreeNodeEx)((TreeNodeEx)form.deviceTree.Nodes[0]).Nodes[18];
+                if (mode == Rs485Mode.Master)
+                {
+                    ((Interface485View)rs485.ParamsContainer.Content).Mode = mode;
+                    rs485.ContextCommands[0].PerformClick();
+                }
+                var device = (TreeNodeEx)rs485.Nodes[0];
                 form.deviceTree.SelectedNode = device;
                 var page = (Rs485BaseDeviceView)device.ParamsContainer;
-                var second = new[] { page.Presenter.AddVariable(), page.Presenter.AddVariable(), page.Presenter.AddVariable() }[1];
                 var grid = All(page.Content).OfType<DataGridView>().Single();
+                var second = new[] { page.Presenter.AddVariable(), page.Presenter.AddVariable() }[1];
                 var remove = All(page.Content).OfType<ToolStrip>().SelectMany(strip => strip.Items.Cast<ToolStripItem>())
                     .Single(item => item.Text == Jalmenex.ExternalInterfaces.Properties.Resources.Remove);
 
@@ -58,7 +66,7 @@ namespace Jalmenex.Tests.InterfaceRs485
                 remove.PerformClick();
 
                 Assert.DoesNotContain(second, ((BaseRs485DeviceModel)page.GetModelInfo()).GetDeviceVariables());
-                Assert.Equal(2, grid.Rows.Count);
+                Assert.Equal(1, grid.Rows.Count);
             }
         }
 

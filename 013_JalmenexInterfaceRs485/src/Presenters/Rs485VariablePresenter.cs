@@ -422,6 +422,8 @@ namespace Jalmenex.InterfaceRs485.Presenters {
         return GetRegisterCountValues().ToList().FindIndex(item => item == registerCount);
       }
       set {
+        // Mono's binding writes back the box's index that it has just shown, -1 for a count the list lacks (no variable).
+        if (value < 0) return;
         _viewModel.Model.SetRegisterCount(GetRegisterCountValues().ToList()[value]);
 
         FireAddressChanged();
