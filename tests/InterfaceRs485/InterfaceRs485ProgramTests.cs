@@ -35,6 +35,27 @@ namespace Jalmenex.Tests.InterfaceRs485
             }
         }
 
+        /// <summary>
+        /// The form shown with its device tree's tab selected (the page shows before the variables come) and the page of
+        /// the relay's own device (slave) or, in master mode, of a polled device the interface adds.
+        /// </summary>
+        static Rs485BaseDeviceView ShowDevicePage(Form1 form, Rs485Mode mode)
+        {
+            form.Show();
+            Control tab = form.deviceTree;
+            while (!(tab is TabPage)) tab = tab.Parent;
+            ((TabControl)tab.Parent).SelectedTab = (TabPage)tab;
+            var rs485 = (TreeNodeEx)((TreeNodeEx)form.deviceTree.Nodes[0]).Nodes[18];
+            if (mode == Rs485Mode.Master)
+            {
+                ((Interface485View)rs485.ParamsContainer.Content).Mode = mode;
+                rs485.ContextCommands[0].PerformClick();
+            }
+            var device = (TreeNodeEx)rs485.Nodes[0];
+            form.deviceTree.SelectedNode = device;
+            return (Rs485BaseDeviceView)device.ParamsContainer;
+        }
+
         [Fact]
         public void TheRelaysOrAPolledDevicesVariableSelectedInTheTableIsRemovedByTheToolbarsRemoveCommand()
         {
@@ -42,20 +63,7 @@ namespace Jalmenex.Tests.InterfaceRs485
             foreach (var mode in new[] { Rs485Mode.Slave, Rs485Mode.Master })
             using (var form = new Form1())
             {
-                form.Show();
-                // The page shows (its tab selected) before the variables come.
-                Control tab = form.deviceTree;
-                while (!(tab is TabPage)) tab = tab.Parent;
-                ((TabControl)tab.Parent).SelectedTab = (TabPage)tab;
-                var rs485 = (TreeNodeEx)((TreeNodeEx)form.deviceTree.Nodes[0]).Nodes[18];
-                if (mode == Rs485Mode.Master)
-                {
-                    ((Interface485View)rs485.ParamsContainer.Content).Mode = mode;
-                    rs485.ContextCommands[0].PerformClick();
-                }
-                var device = (TreeNodeEx)rs485.Nodes[0];
-                form.deviceTree.SelectedNode = device;
-                var page = (Rs485BaseDeviceView)device.ParamsContainer;
+                var page = ShowDevicePage(form, mode);
                 var grid = All(page.Content).OfType<DataGridView>().Single();
                 var second = new[] { page.Presenter.AddVariable(), page.Presenter.AddVariable() }[1];
                 var remove = All(page.Content).OfType<ToolStrip>().SelectMany(strip => strip.Items.Cast<ToolStripItem>())
@@ -77,19 +85,7 @@ namespace Jalmenex.Tests.InterfaceRs485
             foreach (var mode in new[] { Rs485Mode.Slave, Rs485Mode.Master })
                 using (var form = new Form1())
                 {
-                    form.Show();
-                    Control tab = form.deviceTree;
-                    while (!(tab is TabPage)) tab = tab.Parent;
-                    ((TabControl)tab.Parent).SelectedTab = (TabPage)tab;
-                    var rs485 = (TreeNodeEx)((TreeNodeEx)form.deviceTree.Nodes[0]).Nodes[18];
-                    if (mode == Rs485Mode.Master)
-                    {
-                        ((Interface485View)rs485.ParamsContainer.Content).Mode = mode;
-                        rs485.ContextCommands[0].PerformClick();
-                    }
-                    var device = (TreeNodeEx)rs485.Nodes[0];
-                    form.deviceTree.SelectedNode = device;
-                    var page = (Rs485BaseDeviceView)device.ParamsContainer;
+                    var page = ShowDevicePage(form, mode);
                     var grid = All(page.Content).OfType<DataGridView>().Single();
                     var settings = All(page.Content).OfType<Rs485BaseVariableView>().Single().Presenter;
                     var first = page.Presenter.AddVariable();
