@@ -122,6 +122,26 @@ namespace Jalmenex.Tests.Host
         }
 
         [Fact]
+        public void APolledDevicesStatusAndEnablePollingVariablesPickedThroughTheirPickersBuildIntoTheImage()
+        {
+            using (var form = new Form1())
+            {
+                form.Show();
+                var presenter = ((Rs485BaseDeviceView)AddPolledDevice(form, out _).ParamsContainer).Presenter;
+                presenter.AddVariable();
+                var logic = presenter.AddVariable();
+                logic.Type = VariableType.Logic;
+                var unpicked = Build(form);
+
+                // Each «...» offers the type its build checks (the connection state and the switch are Logic).
+                var offered = new System.Action[] { presenter.SelectStatusVariable, presenter.SelectPollingVariable }
+                    .Select(pick => ChooseVariable(pick, names => names.First())).ToList();
+                Assert.NotEqual(unpicked, Build(form));
+                Assert.All(offered, names => Assert.Equal(new[] { logic.Name }, names));
+            }
+        }
+
+        [Fact]
         public void AVariableThatAScreenElementUsesStaysWhenDeletedAndTheHostSaysWhereItIsUsed()
         {
             using (var form = new Form1())

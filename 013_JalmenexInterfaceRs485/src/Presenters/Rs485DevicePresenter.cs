@@ -533,7 +533,7 @@ public sealed class Rs485DevicePresenter : BaseViewModelWithValidation, IService
         // The editor-opened event fires even when the user cancels. A null selection leaves the
         // current descriptor unchanged.
         var selectedVariableDescriptor =
-            _moduleInterfaceHost.SelectVariableDescriptor(Enumerable.Repeat(VariableType.AnalogOutput, 1));
+            _moduleInterfaceHost.SelectVariableDescriptor(Enumerable.Repeat(_model.EnablePollingVariableType, 1));
         ExternalVariableEditorOpened?.Invoke(this, EventArgs.Empty);
         if (selectedVariableDescriptor == null) return;
         _model.EnablePollingVariableDescriptor = selectedVariableDescriptor;
@@ -543,7 +543,7 @@ public sealed class Rs485DevicePresenter : BaseViewModelWithValidation, IService
     internal void SelectStatusVariable()
     {
         var selectedVariableDescriptor =
-            _moduleInterfaceHost.SelectVariableDescriptor(Enumerable.Repeat(VariableType.AnalogOutput, 1));
+            _moduleInterfaceHost.SelectVariableDescriptor(Enumerable.Repeat(_model.StatusVariableType, 1));
         ExternalVariableEditorOpened?.Invoke(this, EventArgs.Empty);
         if (selectedVariableDescriptor == null) return;
         _model.StatusVariableDescriptor = selectedVariableDescriptor;
