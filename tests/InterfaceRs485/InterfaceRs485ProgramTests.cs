@@ -59,13 +59,15 @@ namespace Jalmenex.Tests.InterfaceRs485
         [Fact]
         public void TheRelaysOrAPolledDevicesVariableSelectedInTheTableIsRemovedByTheToolbarsRemoveCommand()
         {
-            // The relay's own device (slave), then a polled device, whose page also shows the register count.
+            // The relay's own device (slave), then a polled device, whose page also shows the register count; the table
+            // then moves onto a Logic variable, whose count the model refuses to change.
             foreach (var mode in new[] { Rs485Mode.Slave, Rs485Mode.Master })
             using (var form = new Form1())
             {
                 var page = ShowDevicePage(form, mode);
                 var grid = All(page.Content).OfType<DataGridView>().Single();
-                var second = new[] { page.Presenter.AddVariable(), page.Presenter.AddVariable() }[1];
+                page.Presenter.AddVariable().Type = VariableType.Logic;
+                var second = page.Presenter.AddVariable();
                 var remove = All(page.Content).OfType<ToolStrip>().SelectMany(strip => strip.Items.Cast<ToolStripItem>())
                     .Single(item => item.Text == Jalmenex.ExternalInterfaces.Properties.Resources.Remove);
 

@@ -422,8 +422,9 @@ namespace Jalmenex.InterfaceRs485.Presenters {
         return GetRegisterCountValues().ToList().FindIndex(item => item == registerCount);
       }
       set {
-        // Mono's binding writes back the box's index that it has just shown, -1 for a count the list lacks (no variable).
-        if (value < 0) return;
+        // Mono's binding writes back the box's index that it has just shown: the current one, or -1 for a count the list
+        // lacks (no variable); only a user's change of the count reaches the model.
+        if (value < 0 || value == RegisterCountSelectedIndex) return;
         _viewModel.Model.SetRegisterCount(GetRegisterCountValues().ToList()[value]);
 
         FireAddressChanged();
