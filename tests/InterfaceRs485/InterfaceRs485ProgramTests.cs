@@ -7,6 +7,7 @@ using Jalmenex.InterfaceRs485.Presenters;
 using Jalmenex.InterfaceRs485.Views;
 using Jalmenex.ProgrammableRelay;
 using Jalmenex.ProgrammedRelay;
+using static Jalmenex.Tests.ContainersVer2Variables.ParameterVariableLinkTests;
 
 namespace Jalmenex.Tests.InterfaceRs485
 {
@@ -75,6 +76,30 @@ namespace Jalmenex.Tests.InterfaceRs485
 
                 Assert.DoesNotContain(second, ((BaseRs485DeviceModel)page.GetModelInfo()).GetDeviceVariables());
                 Assert.Equal(1, grid.Rows.Count);
+            }
+        }
+
+        [Fact]
+        public void AVariablePickedForAPolledDevicesStatusOrForAVariablesStartOfReadingShowsByNameInItsBox()
+        {
+            using (var form = new Form1())
+            {
+                var page = ShowDevicePage(form, Rs485Mode.Master);
+                var grid = All(page.Content).OfType<DataGridView>().Single();
+                page.Presenter.AddVariable();
+                var logic = page.Presenter.AddVariable();
+                logic.Type = VariableType.Logic;
+                grid.CurrentCell = grid.Rows[0].Cells[0];
+                var empty = Jalmenex.ExternalInterfaces.Properties.Resources.EmptyVariable;
+                var deviceBoxes = All(page).OfType<TextBox>().Where(box => box.Text == empty).ToList();
+                var variableBoxes = All(page.Content).OfType<TextBox>().Where(box => box.Text == empty).ToList();
+                string status = null;
+
+                ChooseVariable(page.Presenter.SelectStatusVariable, names => status = names.Single());
+                ChooseVariable(All(page.Content).OfType<Rs485BaseVariableView>().Single().Presenter.SelectStartReadingVariable, names => names.Single());
+
+                Assert.Single(deviceBoxes, box => box.Text == status);
+                Assert.Single(variableBoxes, box => box.Text == logic.Name);
             }
         }
 

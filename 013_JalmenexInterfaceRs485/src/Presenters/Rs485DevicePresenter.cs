@@ -537,7 +537,8 @@ public sealed class Rs485DevicePresenter : BaseViewModelWithValidation, IService
         ExternalVariableEditorOpened?.Invoke(this, EventArgs.Empty);
         if (selectedVariableDescriptor == null) return;
         _model.EnablePollingVariableDescriptor = selectedVariableDescriptor;
-        OnPropertyChanged(() => EnablePollingVariableDescriptor);
+        // An empty name tells every property's change, the only change that Mono's bindings take through a BindingSource.
+        OnPropertyChanged(string.Empty);
     }
 
     internal void SelectStatusVariable()
@@ -547,7 +548,7 @@ public sealed class Rs485DevicePresenter : BaseViewModelWithValidation, IService
         ExternalVariableEditorOpened?.Invoke(this, EventArgs.Empty);
         if (selectedVariableDescriptor == null) return;
         _model.StatusVariableDescriptor = selectedVariableDescriptor;
-        OnPropertyChanged(() => StatusVariableDescriptor);
+        OnPropertyChanged(string.Empty);
     }
 
     internal Rs485VariableModel? AddVariable()

@@ -137,7 +137,8 @@ namespace Jalmenex.InterfaceRs485.Presenters {
 
       _viewModel.Model.RwStatusVariableDescriptor = variableDescriptor;
 
-      OnPropertyChanged(() => RwStatusVariableDescriptor);
+      // An empty name tells every property's change, the only change that Mono's bindings take through a BindingSource.
+      OnPropertyChanged(string.Empty);
     }
 
     /// <summary>
@@ -154,7 +155,7 @@ namespace Jalmenex.InterfaceRs485.Presenters {
 
       _viewModel.Model.StartWritingVariableDescriptor = variableDescriptor;
 
-      OnPropertyChanged(() => StartWritingVariableDescriptor);
+      OnPropertyChanged(string.Empty);
     }
 
     internal void SelectStartReadingVariable() {
@@ -167,7 +168,7 @@ namespace Jalmenex.InterfaceRs485.Presenters {
 
       _viewModel.Model.StartReadingVariableDescriptor = variableDescriptor;
 
-      OnPropertyChanged(() => StartReadingVariableDescriptor);
+      OnPropertyChanged(string.Empty);
     }
 
     private void FireAddressChanged() {
