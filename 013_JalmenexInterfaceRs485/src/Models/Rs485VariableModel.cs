@@ -340,6 +340,18 @@ namespace Jalmenex.InterfaceRs485.Models
             return result;
         }
 
+        /// <summary>
+        /// Descriptors restored by the formatter do not carry this variable's references, so they are added again here
+        /// as each setter adds them.
+        /// </summary>
+        [System.Runtime.Serialization.OnDeserialized]
+        private void OnDeserialized(System.Runtime.Serialization.StreamingContext context)
+        {
+            _startReadingVariableDescriptor?.AddVariableReference(CreateVariableReference(PropertyStartReadingVariableName, ReferenceAction.Read));
+            _startWritingVariableDescriptor?.AddVariableReference(CreateVariableReference(PropertyStartWritingVariableName, ReferenceAction.Read));
+            _rwStatusVariableDescriptor?.AddVariableReference(CreateVariableReference(PropertyRwStatusVariableName, ReferenceAction.Write));
+        }
+
         public Rs485VariableSnapshot CreateSnapshot()
         {
             // The register count is taken from the type at the time of saving, so it reflects the
