@@ -61,23 +61,25 @@ namespace Jalmenex.Tests.InterfaceRs485
         public void TheRelaysOrAPolledDevicesVariableSelectedInTheTableIsRemovedByTheToolbarsRemoveCommand()
         {
             // The relay's own device (slave), then a polled device, whose page also shows the register count; the table
-            // then moves onto a Logic variable, whose count the model refuses to change.
+            // then moves onto a Logic variable, whose count the model refuses to change, and the settings below show it.
             foreach (var mode in new[] { Rs485Mode.Slave, Rs485Mode.Master })
             using (var form = new Form1())
             {
                 var page = ShowDevicePage(form, mode);
                 var grid = All(page.Content).OfType<DataGridView>().Single();
-                page.Presenter.AddVariable().Type = VariableType.Logic;
-                var second = page.Presenter.AddVariable();
+                var first = page.Presenter.AddVariable();
+                var logic = page.Presenter.AddVariable();
+                logic.Type = VariableType.Logic;
                 var remove = All(page.Content).OfType<ToolStrip>().SelectMany(strip => strip.Items.Cast<ToolStripItem>())
                     .Single(item => item.Text == Jalmenex.ExternalInterfaces.Properties.Resources.Remove);
 
-                grid.CurrentCell = grid.Rows[1].Cells[0];
+                grid.CurrentCell = grid.Rows[0].Cells[0];
                 Assert.True(remove.Enabled);
                 remove.PerformClick();
 
-                Assert.DoesNotContain(second, ((BaseRs485DeviceModel)page.GetModelInfo()).GetDeviceVariables());
+                Assert.DoesNotContain(first, ((BaseRs485DeviceModel)page.GetModelInfo()).GetDeviceVariables());
                 Assert.Equal(1, grid.Rows.Count);
+                Assert.Equal(logic.Name, All(page.Content).OfType<Rs485BaseVariableView>().Single().Presenter.NameVariable);
             }
         }
 

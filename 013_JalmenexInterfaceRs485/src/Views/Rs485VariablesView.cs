@@ -37,6 +37,9 @@ public sealed class Rs485VariablesView : UserControl
         Controls.AddRange(new Control[] { PanelCommands, variableSettingsView });
 
         _grid.SelectionChanged += (sender, args) => SelectVariable(_grid.CurrentRow?.DataBoundItem as VariableViewModelOfTable);
+        // Mono moves the selection while a removed row is still in the grid but its item already out of the list, so
+        // the rows read the items one too far: the current row is read again once the row is gone.
+        _grid.RowsRemoved += (sender, args) => SelectVariable(_grid.CurrentRow?.DataBoundItem as VariableViewModelOfTable);
         // Delete removes the selected variable from the device, as the remove command does, not only its row.
         _grid.KeyDown += (sender, args) => { if (args.KeyCode == Keys.Delete) presenter.RemoveSelectedVariables(); };
         presenter.PropertyChanged += (sender, args) =>
