@@ -62,6 +62,7 @@ namespace Jalmenex.Tests.InterfaceRs485
         {
             // The relay's own device (slave), then a polled device, whose page also shows the register count; the table
             // then moves onto a Logic variable, whose count the model refuses to change, and the settings below show it.
+            // Then the table gets one row more than it shows (laid out first) and its last row goes: all the rows left show.
             foreach (var mode in new[] { Rs485Mode.Slave, Rs485Mode.Master })
             using (var form = new Form1())
             {
@@ -80,6 +81,12 @@ namespace Jalmenex.Tests.InterfaceRs485
                 Assert.DoesNotContain(first, ((BaseRs485DeviceModel)page.GetModelInfo()).GetDeviceVariables());
                 Assert.Equal(1, grid.Rows.Count);
                 Assert.Equal(logic.Name, All(page.Content).OfType<Rs485BaseVariableView>().Single().Presenter.NameVariable);
+
+                Application.DoEvents();
+                do page.Presenter.AddVariable(); while (grid.DisplayedRowCount(false) == grid.Rows.Count);
+                grid.CurrentCell = grid.Rows[grid.Rows.Count - 1].Cells[0];
+                remove.PerformClick();
+                Assert.Equal(grid.Rows.Count, grid.DisplayedRowCount(false));
             }
         }
 

@@ -38,8 +38,19 @@ public sealed class Rs485VariablesView : UserControl
 
         _grid.SelectionChanged += (sender, args) => SelectVariable(_grid.CurrentRow?.DataBoundItem as VariableViewModelOfTable);
         // Mono moves the selection while a removed row is still in the grid but its item already out of the list, so
-        // the rows read the items one too far: the current row is read again once the row is gone.
-        _grid.RowsRemoved += (sender, args) => SelectVariable(_grid.CurrentRow?.DataBoundItem as VariableViewModelOfTable);
+        // the rows read the items one too far: the current row is read again once the row is gone. Mono also keeps the
+        // table scrolled down where the rows left now fit, with no scrollbar to bring the first ones back: the first row
+        // is made current, which scrolls it into view, then the current row again (.NET shows them all already).
+        _grid.RowsRemoved += (sender, args) =>
+        {
+            if (_grid.CurrentCell is { } cell && _grid.DisplayedRowCount(false) < _grid.Rows.Count &&
+                _grid.ColumnHeadersHeight + _grid.Rows.GetRowsHeight(DataGridViewElementStates.Visible) <= _grid.ClientSize.Height)
+            {
+                _grid.CurrentCell = _grid.Rows[0].Cells[cell.ColumnIndex];
+                _grid.CurrentCell = cell;
+            }
+            SelectVariable(_grid.CurrentRow?.DataBoundItem as VariableViewModelOfTable);
+        };
         // Delete removes the selected variable from the device, as the remove command does, not only its row.
         _grid.KeyDown += (sender, args) => { if (args.KeyCode == Keys.Delete) presenter.RemoveSelectedVariables(); };
         presenter.PropertyChanged += (sender, args) =>
