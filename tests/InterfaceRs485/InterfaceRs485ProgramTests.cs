@@ -84,6 +84,47 @@ namespace Jalmenex.Tests.InterfaceRs485
         }
 
         [Fact]
+        public void APolledDevicesVariableShowsItsTypesFunctionsAndKeepsThosePickedWhileOtherRowsAreSelected()
+        {
+            using (var form = new Form1())
+            {
+                var page = ShowDevicePage(form, Rs485Mode.Master);
+                var grid = All(page.Content).OfType<DataGridView>().Single();
+                page.Presenter.AddVariable();
+                var second = page.Presenter.AddVariable();
+                page.Presenter.AddVariable().Type = VariableType.Logic;
+                var boxes = All(page.Content).OfType<ComboBox>().ToDictionary(box => box.Name);
+                string Shown() => boxes["readFuncCombobox"].Text + " / " + boxes["writeFuncCombobox"].Text;
+                string Functions(Rs485ReadFunction read, Rs485WriteFunction write) => read.GetDescription() + " / " + write.GetDescription();
+                var holding = Functions(Rs485ReadFunction.ReadHoldingRegisters, Rs485WriteFunction.WriteMultipleRegisters);
+
+                // A new analog output reads holding and writes multiple registers, as a change to its type gives.
+                Application.DoEvents();
+                grid.CurrentCell = grid.Rows[0].Cells[0];
+                grid.CurrentCell = grid.Rows[1].Cells[0];
+                Assert.Equal(holding, Shown());
+
+                // The function picked is the variable's, also after the Logic row is shown.
+                boxes["readFuncCombobox"].SelectedIndex = 2;
+                grid.CurrentCell = grid.Rows[2].Cells[0];
+                grid.CurrentCell = grid.Rows[1].Cells[0];
+                Assert.Equal(Rs485ReadFunction.ReadInputRegisters, second.ReadFunction);
+                Assert.Equal(Functions(Rs485ReadFunction.ReadInputRegisters, Rs485WriteFunction.WriteMultipleRegisters), Shown());
+
+                // A variable may not do neither: the other function follows.
+                boxes["readFuncCombobox"].SelectedIndex = 0;
+                boxes["writeFuncCombobox"].SelectedIndex = 0;
+                Assert.Equal(Functions(Rs485ReadFunction.ReadHoldingRegisters, Rs485WriteFunction.WriteNone), Shown());
+                boxes["readFuncCombobox"].SelectedIndex = 0;
+                Assert.Equal(Functions(Rs485ReadFunction.ReadNone, Rs485WriteFunction.WriteMultipleRegisters), Shown());
+
+                // Another type resets them.
+                boxes["typeCombobox"].SelectedIndex = 0;
+                Assert.Equal(holding, Shown());
+            }
+        }
+
+        [Fact]
         public void AVariablePickedForAPolledDevicesStatusOrForAVariablesStartOfReadingShowsByNameInItsBox()
         {
             using (var form = new Form1())

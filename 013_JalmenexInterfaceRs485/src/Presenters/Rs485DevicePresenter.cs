@@ -564,11 +564,15 @@ public sealed class Rs485DevicePresenter : BaseViewModelWithValidation, IService
             return null;
         }
 
-        // A master device gets an analog output and a slave gets an analog input.
+        // A master device gets an analog output and a slave gets an analog input, with the functions that a change to
+        // that type gives (the second of each of the type's lists, the first being none).
+        var type = _model.Mode == Rs485Mode.Master ? VariableType.AnalogOutput : VariableType.AnalogInput;
+        var functions = _moduleInterfaceHost.GetVariableFunctionManager();
         var variableInfo =
-            new Rs485VariableModel(_model.Mode == Rs485Mode.Master ? VariableType.AnalogOutput : VariableType.AnalogInput, _model)
+            new Rs485VariableModel(type, _model)
             {
-                Name = Jalmenex.ExternalInterfaces.Properties.Resources.VariableDefaultName + index, Register = nextAddress, Bit = bitNumber
+                Name = Jalmenex.ExternalInterfaces.Properties.Resources.VariableDefaultName + index, Register = nextAddress, Bit = bitNumber,
+                ReadFunction = functions.GetReadFunctions(type).Take(2).Last(), WriteFunction = functions.GetWriteFunctions(type).Take(2).Last()
             };
 
         _moduleInterfaceHost.GetVariableCollectionController().AddVariableDescriptorFromModel(_model, variableInfo);

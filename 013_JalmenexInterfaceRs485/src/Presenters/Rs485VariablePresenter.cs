@@ -336,7 +336,9 @@ namespace Jalmenex.InterfaceRs485.Presenters {
 
         OnWriteFunctionChanged();
 
-        OnPropertyChanged(() => WriteFunctionsSelectedIndex);
+        // The read function and the write-on-change box may follow: every property's change, the only one Mono's
+        // bindings take.
+        OnPropertyChanged(string.Empty);
       }
     }
 
@@ -356,18 +358,19 @@ namespace Jalmenex.InterfaceRs485.Presenters {
 
         OnReadFunctionChanged();
 
-        OnPropertyChanged(() => ReadFunctionsSelectedIndex);
+        OnPropertyChanged(string.Empty);
       }
     }
 
     /// <summary>
     /// The index follows the key order of the type dictionary. An index out of range sets the type
-    /// to None without validation, events or property notification.
+    /// to None without validation, events or property notification. Mono's binding writes back the index that the box
+    /// has just been given; the type and the functions it resets change only when the user picks another type.
     /// </summary>
     public int TypeVariableSelectedIndex {
       get { return _typeVariableValues.Keys.ToList().FindIndex(item => item == _viewModel.DataType); }
       set {
-        if(_viewModel == VariableViewModel.Empty) return;
+        if(_viewModel == VariableViewModel.Empty || value == TypeVariableSelectedIndex) return;
 
         var model = _viewModel.Model;
 
@@ -405,7 +408,8 @@ namespace Jalmenex.InterfaceRs485.Presenters {
 
         EnforceRegisterAddressValidation();
 
-        OnPropertyChanged("TypeVariableSelectedIndex");
+        // The functions reset with the type: every property's change, the only one Mono's bindings take.
+        OnPropertyChanged(string.Empty);
       }
     }
 
