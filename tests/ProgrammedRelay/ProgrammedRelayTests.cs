@@ -84,7 +84,7 @@ namespace Jalmenex.Tests.ProgrammedRelay
                 form.bindingInput[0].Name = "Pump";
 
                 // «Открыть»: the file dialog takes the file, and the error comes in a message box, as «Программировать» shows its own.
-                string message = null;
+                string message = null, typed = null;
                 var timer = new Timer { Interval = 50 };
                 timer.Tick += delegate
                 {
@@ -94,8 +94,10 @@ namespace Jalmenex.Tests.ProgrammedRelay
                     var name = FileNameBox(dialog);
                     if (name != null)
                     {
-                        // Clicked after this tick, so that a note the click brings up is closed by the next tick.
-                        name.Text = file;
+                        // The file's folder first: Mono's dialog goes there, while a file in a start folder that is missing
+                        // (its last one, gone since) brings a note on every click. Clicked after this tick, so that a note
+                        // the click brings up is closed by the next tick.
+                        name.Text = typed = typed == null ? Path.GetDirectoryName(file) : file;
                         dialog.BeginInvoke(new MethodInvoker(dialog.AcceptButton.PerformClick));
                         return;
                     }
