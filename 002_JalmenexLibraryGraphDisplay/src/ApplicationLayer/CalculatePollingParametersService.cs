@@ -16,7 +16,7 @@ namespace Jalmenex.LibraryGraphDisplay.ApplicationLayer
             // With no usable pixels the original time is kept at a rate of 1.
             if (pollingPixelsTimeLength <= 0)
             {
-                return new CalculatePollingParametersResponse((int)request.PollingTime, 1);
+                return new CalculatePollingParametersResponse(1, (int)request.PollingTime);
             }
 
             double timeRateMs = Math.Ceiling(request.PollingTime / pollingPixelsTimeLength);
