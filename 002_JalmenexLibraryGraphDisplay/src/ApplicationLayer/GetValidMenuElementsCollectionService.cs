@@ -173,8 +173,7 @@ namespace Jalmenex.LibraryGraphDisplay.ApplicationLayer
         
         private bool IsProjectWithoutTransitionScreens(MenuControlElement element)
         {
-            return _visualizationRoot.UserScreens.Any(item =>
-                item.Id == element.Transition.Source.Id || item.Id == element.Transition.Target.Id) == false;
+            return IsProjectWithoutTargetScreen(element);
         }
 
         /// <summary>
