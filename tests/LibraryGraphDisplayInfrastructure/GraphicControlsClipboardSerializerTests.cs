@@ -1,17 +1,25 @@
 using System.Drawing;
 using CommandProcessor;
 using CommunityToolkit.Mvvm.Messaging;
+using Jalmenex.General;
 using Jalmenex.GraphicInterfaces;
 using Jalmenex.LibraryGraphDisplay;
+using Jalmenex.LibraryGraphDisplay.ApplicationLayer;
 using Jalmenex.LibraryGraphDisplay.ApplicationLayer.BoundaryObjects.Clipboard;
+using Jalmenex.LibraryGraphDisplay.ApplicationLayer.Interfaces;
 using Jalmenex.LibraryGraphDisplay.ApplicationLayer.PropertiesReplacement;
 using Jalmenex.LibraryGraphDisplay.Classes;
+using Jalmenex.LibraryGraphDisplay.DomainLayer;
 using Jalmenex.LibraryGraphDisplay.DomainLayer.Images;
 using Jalmenex.LibraryGraphDisplay.Editors;
+using Jalmenex.LibraryGraphDisplay.Editors.Graphic;
 using Jalmenex.LibraryGraphDisplay.Factories;
 using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters;
 using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.Clipboard;
+using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.Images;
 using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.Serialization.GraphicControlsClipboard;
+using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Details.Factories;
+using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Details.Services;
 using Jalmenex.LibraryGraphDisplay.ScreensTransitions;
 using Moq;
 using DisplayTypes = Jalmenex.LibraryGraphDisplay.DisplayTypes;
@@ -68,6 +76,26 @@ namespace Jalmenex.Tests.LibraryGraphDisplayInfrastructure
             Assert.Equal(image.Hash, resource.Hash);
             Assert.Equal(image.DataBytes, resource.DataBytes);
             Assert.Equal(screen, pasted.SourceMetadata.SourceScreenId);
+        }
+
+        [Fact]
+        public void ControlsPastedAgainFromAnotherScreenOfTheSameSizeMoveOnEachTime()
+        {
+            Create(Display(Library), out var templates);
+            var control = (VisualControlModel)templates.Single().CreateElement(DisplayTypes.Graphic);
+            control.TryGetProperty("CoordinateX").Value = 17;
+            control.TryGetProperty("Width").Value = 40;
+            // The paste service as the screen editor's facade builds it, on a 240 x 320 screen.
+            var service = new PasteControlOnScreenService(Mock.Of<ISpecification<VisualControlModel>>(), Mock.Of<IDialogMessageService>(),
+                new WeakReferenceMessenger(), new PastedControlsFactory(), new VisualControlLayoutService(),
+                new CalculateControlMinimumSizeService(new CalculateHeightForControlWithTextService(), new CalculatePaddingForControlService(Mock.Of<IReadOnlyThemeManager>())),
+                new PastedControlResourcesService(new ImageRepository()), 240, 320);
+
+            // The second paste since the copy on another screen of the same size.
+            service.Paste(new PasteControlsRequest(new ControlModel[] { control }, Array.Empty<VisualizationResourceData>(), Guid.NewGuid(), 2,
+                new GraphicControlsSourceMetadata(Guid.NewGuid(), 240, 320)), Mock.Of<IControlHost>());
+
+            Assert.Equal(27, control.CoordinateX);
         }
 
         [Fact]

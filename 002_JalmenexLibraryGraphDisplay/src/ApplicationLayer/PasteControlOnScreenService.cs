@@ -292,8 +292,8 @@ namespace Jalmenex.LibraryGraphDisplay.ApplicationLayer
                 return false;
             }
 
-            return sourceMetadata.SourceScreenWidth <= _screenWidth
-                   && sourceMetadata.SourceScreenHeight <= _screenHeight;
+            return !(sourceMetadata.SourceScreenWidth <= _screenWidth
+                   && sourceMetadata.SourceScreenHeight <= _screenHeight);
         }
 
         /// <summary>
