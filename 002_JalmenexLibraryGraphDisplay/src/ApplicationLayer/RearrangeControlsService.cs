@@ -19,11 +19,11 @@ namespace Jalmenex.LibraryGraphDisplay.ApplicationLayer
                     throw new InvalidOperationException("Invalid screen type");
                 }
 
-                // When a screen already matches the target size, the loop stops rather than skips,
-                // so the screens after it are left unchanged.
+                // When a screen already matches the target size, it is skipped and the screens
+                // after it are still processed.
                 if (IsTargetScreenOfEqualSize(graphicScreen, screenWidth, screenHeight))
                 {
-                    break;
+                    continue;
                 }
 
                 // A target that is larger in both dimensions only grows the screen; controls keep
