@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Globalization;
 using Jalmenex.GraphicInterfaces;
 
 namespace Jalmenex.LibraryGraphDisplay.Classes
@@ -8,9 +9,10 @@ namespace Jalmenex.LibraryGraphDisplay.Classes
     {
         /// <summary>
         /// Non-string input is returned unchanged. String input is parsed according to typeOut,
-        /// which must be a VariableType or a Color instance.
+        /// which must be a VariableType or a Color instance. Stored text is read with the invariant
+        /// culture unless a culture is given, as the property grid gives the user's own.
         /// </summary>
-        public static object GetConcreteValueFromString(object valueIn, object typeOut)
+        public static object GetConcreteValueFromString(object valueIn, object typeOut, CultureInfo culture = null)
         {
 			if (!(valueIn is String))
 			{
@@ -26,9 +28,9 @@ namespace Jalmenex.LibraryGraphDisplay.Classes
 			        case VariableType.Boolean:
 				        return Boolean.Parse(valueIn.ToString());
 					case VariableType.Float:
-						// Convert methods use the current culture, so the decimal separator
-						// depends on the machine.
-						return Convert.ToSingle(valueIn);
+						// Parsed with the invariant culture, so the decimal separator of
+						// stored text does not depend on the machine.
+						return Convert.ToSingle(valueIn, culture ?? CultureInfo.InvariantCulture);
 					case VariableType.Integer:
 						return Convert.ToUInt32(valueIn);
 					case VariableType.String:

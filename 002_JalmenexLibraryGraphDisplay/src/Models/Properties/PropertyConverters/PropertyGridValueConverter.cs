@@ -44,8 +44,9 @@ namespace Jalmenex.LibraryGraphDisplay.ControlsProperties.Converters
                 // value is passed by ref, so deserialization sees whatever VerifyValue leaves in
                 // it; validation must stay first.
                 controlElement.VerifyValue(ref value, property.Validator);
-                // The text is parsed into the property's declared TypeProperty.
-                return ValuesDeserializer.GetConcreteValueFromString(value, property.TypeProperty);
+                // The text is parsed into the property's declared TypeProperty, in the culture the
+                // grid shows the value in.
+                return ValuesDeserializer.GetConcreteValueFromString(value, property.TypeProperty, culture);
             }                
             catch (Exception e)
             {
