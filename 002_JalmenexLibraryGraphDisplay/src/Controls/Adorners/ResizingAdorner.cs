@@ -266,6 +266,7 @@ public class ResizingAdorner : Adorner {
             }
 
             if (newHeight >= element.ScreenHeight - element.CoordinateY) {
+                newHeight = element.ScreenHeight - element.CoordinateY;
                 newWidth = Math.Round((element.ScreenHeight - element.CoordinateY) *
                                       _currentElementRatio);
                 newX = oldX - (newWidth - oldWidth);
@@ -305,6 +306,7 @@ public class ResizingAdorner : Adorner {
             }
 
             if (newHeight > element.ScreenHeight - element.CoordinateY) {
+                newHeight = element.ScreenHeight - element.CoordinateY;
                 newWidth = (element.ScreenHeight - element.CoordinateY) *
                            _currentElementRatio;
             }

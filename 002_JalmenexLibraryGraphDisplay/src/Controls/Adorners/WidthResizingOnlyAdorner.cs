@@ -68,6 +68,7 @@ namespace Jalmenex.LibraryGraphDisplay.Controls.Adorners
                 // left X is moved to keep the right edge fixed.
                 if (newElementHeight >= resizableObjectGraphic.ScreenHeight - resizableObjectGraphic.CoordinateY)
                 {
+                    newElementHeight = resizableObjectGraphic.ScreenHeight - resizableObjectGraphic.CoordinateY;
                     newElementWidth = Math.Round((resizableObjectGraphic.ScreenHeight - resizableObjectGraphic.CoordinateY) * _currentElementRatio);
                     newTopLeftCornerX = currentElementLeftCornerX - (newElementWidth - currentElementWidth);
                 }
@@ -111,6 +112,7 @@ namespace Jalmenex.LibraryGraphDisplay.Controls.Adorners
 
                 if (newElementHeight > resizableObjectGraphic.ScreenHeight - resizableObjectGraphic.CoordinateY)
                 {
+                    newElementHeight = resizableObjectGraphic.ScreenHeight - resizableObjectGraphic.CoordinateY;
                     newElementWidth = (resizableObjectGraphic.ScreenHeight - resizableObjectGraphic.CoordinateY) * _currentElementRatio;
                 }
 
