@@ -78,7 +78,8 @@ namespace Jalmenex.LibraryGraphDisplay.Controls.PropertyGridEditors
     {
       // In variable mode the value was already set at selection time. Constant text must parse as
       // UInt32, so "12" becomes 12u and empty text becomes null.
-      if(_isBindingToConstant)
+      uint parsed;
+      if(_isBindingToConstant && (String.IsNullOrEmpty(ConstantValueText) || UInt32.TryParse(ConstantValueText, out parsed)))
         PropertyValue = String.IsNullOrEmpty(ConstantValueText) ? null : (object)UInt32.Parse(ConstantValueText);
 
     }
