@@ -1,4 +1,5 @@
 using Jalmenex.GraphicInterfaces;
+using Jalmenex.LibraryGraphDisplay.ApplicationLayer.Interfaces;
 using Jalmenex.LibraryGraphDisplay.ControlsProperties.Editors.DynamicStrings;
 using Jalmenex.LibraryGraphDisplay.Models;
 using Moq;
@@ -24,6 +25,20 @@ namespace Jalmenex.Tests.LibraryGraphDisplayPropertyGrid
             Assert.True(rows[2].UniqueValueValidator.IsValid(rows[2]));
 
             Assert.Equal(new[] { "Стоп", "Пуск" }, editor.StringsWithUniqueVariable.Select(item => item.StringValue));
+        }
+
+        [Fact]
+        public void RemoveRowWithNoRowSelectedLeavesTheRows()
+        {
+            var range = Mock.Of<IBindedVariableRangeValueValidator>(validator => validator.IsValid(It.IsAny<uint>()) == string.Empty);
+            var editor = new StringGroupEditorViewModel(new[] { new StringGroupItem("Стоп", 0), new StringGroupItem("Пуск", 1) },
+                VariableType.ExternalDInt, range, "Value", "Text");
+            var presenter = new StringGroupEditorPresenter(editor, Mock.Of<IDialogMessageService>(), 8, range);
+
+            editor.SelectedRow = null;
+            presenter.RemoveRowCommand.Execute(null);
+
+            Assert.Equal(new[] { "Стоп", "Пуск" }, editor.DynamicStrings.Select(row => row.StringValue));
         }
     }
 }

@@ -58,6 +58,10 @@ public class StringGroupEditorPresenter : ObservableRecipient
     {
         var selectedItemIndex =
             _stringGroupEditorViewModel.DynamicStrings.IndexOf(_stringGroupEditorViewModel.SelectedRow);
+        if (selectedItemIndex < 0)
+        {
+            return;
+        }
         _stringGroupEditorViewModel.DynamicStrings.Remove(_stringGroupEditorViewModel.SelectedRow);
         _stringGroupEditorViewModel.SelectedRow = selectedItemIndex < _stringGroupEditorViewModel.DynamicStrings.Count
             ? _stringGroupEditorViewModel.DynamicStrings[selectedItemIndex]
