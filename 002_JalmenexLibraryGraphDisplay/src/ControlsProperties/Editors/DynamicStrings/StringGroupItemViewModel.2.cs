@@ -84,5 +84,5 @@ public class StringGroupItemViewModel : INotifyPropertyChanged, IDataErrorInfo
     /// A duplicate value shows the uniqueness message; otherwise the last range check result, which
     /// stays null until a value is assigned through the setter.
     /// </summary>
-    public string Error => !UniqueValueValidator.IsValid(this) ? _error : Resources.NotUniqueVariableValueForDynamicStringError;
+    public string Error => UniqueValueValidator.IsValid(this) ? _error : Resources.NotUniqueVariableValueForDynamicStringError;
 }
