@@ -112,12 +112,11 @@ namespace Jalmenex.LibraryGraphDisplay.ControlsProperties.Editors.ImageSelection
                     int width = newBmp.Width;
                     while (width-- > 0)
                     {
-                        // The index assumes rows with no padding, so width times height of the
-                        // target equals its row length.
-                        int index = height*newBmp.Width + width;
-                        var pos = 4*index;
-                        var newColor = Color.FromArgb(pixels32[pos], pixels32[1 + pos],
-                                                      pixels32[2 + pos], pixels32[3 + pos])
+                        // Each buffer is indexed by its own stride, so row padding is skipped.
+                        int index = height*bmpData.Stride + width;
+                        var pos = height*cloneData.Stride + 4*width;
+                        var newColor = Color.FromArgb(pixels32[3 + pos], pixels32[2 + pos],
+                                                      pixels32[1 + pos], pixels32[pos])
                                             .ToLowDepth(bitDepth);
                         // A colour missing from the palette gives IndexOf -1, which is stored as
                         // 255.
