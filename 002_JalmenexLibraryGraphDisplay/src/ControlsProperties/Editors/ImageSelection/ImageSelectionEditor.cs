@@ -41,10 +41,9 @@ namespace Jalmenex.LibraryGraphDisplay.ControlsProperties.Editors.ImageSelection
                 {
                     if (viewModel.SelectedItem == null)
                     {
-                        // An accepted dialog with no selection clears the image but returns the
-                        // old value to the grid.
+                        // An accepted dialog with no selection clears the image.
                         part.Image = null;
-                        return value;
+                        return part.Image;
                     }
                     // The entry named Absent stands for no image.
                     part.Image = viewModel.SelectedItem.Name == Properties.Resources.Absent
