@@ -70,7 +70,7 @@ internal partial class PropertyConstantOptionalVariableEditorViewModel : Observa
 
         // Int properties are rounded to whole numbers; MathF.Round rounds halves to even, so 2.5
         // becomes 2.
-        if (_property.TypeProperty == VariableType.Int)
+        if (_property.TypeProperty == VariableType.Integer)
         {
             ConstantValue = MathF.Round(ConstantValue);
         }
