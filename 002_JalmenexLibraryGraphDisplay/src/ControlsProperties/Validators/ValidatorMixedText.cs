@@ -36,6 +36,11 @@ namespace Jalmenex.LibraryGraphDisplay.ControlsProperties.Validators
                     {
                         englishBoolean = false;
                     }
+                    else if ((inputBytes[symbolNum] >= 'A' && inputBytes[symbolNum] <= 'Z') ||
+                             (inputBytes[symbolNum] >= 'a' && inputBytes[symbolNum] <= 'z'))
+                    {
+                        russianBoolean = false;
+                    }
                 }
 
                 if (!englishBoolean && !russianBoolean)
