@@ -46,6 +46,7 @@ namespace Jalmenex.LibraryGraphDisplay.ControlsProperties.ViewModels
             // Keeps ImageId in step when the stored "ImageID" is changed from outside this view
             // model.
             _imageID.ValueChanged += ImageIdOnValueChanged;
+            ImageId = (_imageID.Value is Guid) ? (Guid)_imageID.Value : default(Guid);
 
             // The attributes of this class's Image property (editor, converter, display name,
             // category) are copied to the descriptor so the grid uses the image selection editor.
