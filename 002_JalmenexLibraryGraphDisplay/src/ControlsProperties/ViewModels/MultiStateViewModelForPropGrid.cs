@@ -54,9 +54,8 @@ namespace Jalmenex.LibraryGraphDisplay.ControlsProperties.ViewModels
                         // A change of size only restarts the timer, so several quick edits lead to
                         // one re-render after the interval.
                         _width.ValueChanged += TimerReloadOnValueChanged;
-                        // The timer is static and shared by all instances, so every instance adds
-                        // its own handler; one elapse re-renders the images of every instance that
-                        // subscribed.
+                        // Each instance has its own timer, so one elapse re-renders only the
+                        // images of this instance.
                         _timer.Elapsed += SizeOnValueChanged;
                         break;
                     case "Height":
@@ -307,10 +306,16 @@ namespace Jalmenex.LibraryGraphDisplay.ControlsProperties.ViewModels
         }
 
         /// <summary>
-        /// Runs on a timer thread, not the UI thread, when the timer elapses after a size change.
+        /// Runs when the timer elapses after a size change; the work is passed to the context (the
+        /// UI thread) that created this instance.
         /// </summary>
         private void SizeOnValueChanged(object sender, ElapsedEventArgs elapsedEventArgs)
         {
+            if (_uiContext != null && System.Threading.SynchronizationContext.Current != _uiContext)
+            {
+                _uiContext.Post(_ => SizeOnValueChanged(sender, elapsedEventArgs), null);
+                return;
+            }
             // BackgroundColor must exist and hold a colour, or this throws.
             var backgroundValue = ((Color?)_backColor.Value).Value;
             if (_color1 != null)
@@ -381,9 +386,10 @@ namespace Jalmenex.LibraryGraphDisplay.ControlsProperties.ViewModels
         }
 
         /// <summary>
-        /// A single timer with a 1500 ms interval is shared by all instances of this class.
+        /// Each instance has its own timer with a 1500 ms interval.
         /// </summary>
-        static readonly Timer _timer = new Timer(1500);
+        readonly Timer _timer = new Timer(1500);
+        readonly System.Threading.SynchronizationContext _uiContext = System.Threading.SynchronizationContext.Current;
 
         public IDisplayDescriptor DisplayDescriptor { get { return _resources.RenderedImages.GetDisplayDescriptor(); } }
         public ImagesRepository ImageCollection { get { return _resources.RenderedImages; } }
