@@ -196,7 +196,7 @@ namespace Jalmenex.LibraryGraphDisplay.Editors.Graphic.Controls
         {
             // Resizes that would make the width no more than twice the height are dropped
             // entirely, not clamped.
-            if (width - 2 * height > 0.001)
+            if (width - 2.0 * height > 0.001)
             {
                 base.Resize(coordinateX, coordinateY, height, width);
             }
