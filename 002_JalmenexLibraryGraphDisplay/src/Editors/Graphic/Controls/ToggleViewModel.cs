@@ -46,9 +46,10 @@ namespace Jalmenex.LibraryGraphDisplay.Editors.Graphic.Controls
             _textOff = model.GetProperty("TextOff");
             _backgroundColor = model.GetProperty("BackgroundColor");
             _handleColor = model.GetProperty("HandleColor");
-            // Only TextOn raises OnTextChanged here, yet the floor is always measured from
+            // Both texts raise OnTextChanged here; the floor is always measured from
             // TextOff.
             _textOn.PropertyChanged += OnTextChanged;
+            _textOff.PropertyChanged += OnTextChanged;
             _width = model.GetProperty("Width");
             // Width floor is 5 plus the off text width plus three outer radii; for font 24 with a
             // 40-unit text that is 5 + 40 + 54 = 99. The cast to ushort drops the fraction.
