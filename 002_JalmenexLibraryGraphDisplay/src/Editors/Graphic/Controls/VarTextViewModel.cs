@@ -102,12 +102,13 @@ namespace Jalmenex.LibraryGraphDisplay.Editors.Graphic.Controls
                 _width = (uint)(widthCalculation + 6);
                 // The stored width only grows: a string wider than the current width becomes the
                 // new widest, while narrower strings leave the stored width unchanged. _width
-                // itself always holds the last edited string's width.
+                // then follows the stored width.
                 if (_width > (uint)_widthProp.Value)
                 {
                     _currentMaxLengthString = stringProperty;
                     _widthProp.Value = _width;
                 }
+                _width = (uint)_widthProp.Value;
 
                 RaisePropertyChanged(() => Text);
                 RaisePropertyChanged(() => Width);
