@@ -256,7 +256,7 @@ namespace Jalmenex.LibraryGraphDisplay.Editors.Graphic {
         /// The clone shares the same _properties and _editors instances as this object, but gets
         /// its own UniqueId and therefore its own Id.
         /// </summary>
-        public object Clone() { return new ScreenBackground(BackgroundColor, GridColor, _stretch, _properties, _editors, ImageCollection, Title); }
+        public object Clone() { return new ScreenBackground(BackgroundColor, GridColor, _stretch, _properties, _editors, ImageCollection, Title) { ImageId = ImageId }; }
 
         IEnumerable<IElementProperty> IControl.Properties {
             get {
