@@ -36,7 +36,7 @@ namespace Jalmenex.LibraryGraphDisplay.Editors.Graphic
             { 11, 16 }, { 13, 20 }, { 14, 20 }, { 16, 25 }, { 17, 25 }, { 19, 28 }, { 24, 36 }, { 32, 49 }, { 41, 63 }};
         /// <summary>
         /// This is the width added for each non-word character, such as a space. It has no entry
-        /// for 41, so WidthCalculation throws at font size 41 even though Height works.
+        /// for 41, so at that size WidthCalculation measures the width of a space instead.
         /// </summary>
         protected readonly Dictionary<byte, double> _widthFromFontSize = new Dictionary<byte, double> { 
             { 11, 8 }, { 13, 3 }, { 14, 3 }, { 16, 4 }, { 17, 4 }, { 19, 5 }, { 24, 7 }, { 32, 12 }};
@@ -97,7 +97,18 @@ namespace Jalmenex.LibraryGraphDisplay.Editors.Graphic
                 width += formattedText.MinWidth;
                 wordsLength += word.Length;
             }
-            width += (totalLength - wordsLength) * _widthFromFontSize[fontSize];
+            double spaceWidth;
+            if (!_widthFromFontSize.TryGetValue(fontSize, out spaceWidth))
+            {
+                spaceWidth = new FormattedText(
+                    " ",
+                    CultureInfo.CurrentCulture,
+                    FlowDirection.LeftToRight,
+                    new Typeface(VisualizationAdapter.CurrentFontFamily, default(FontStyle), FontWeights.Regular, FontStretches.Normal),
+                    fontSize,
+                    new SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 0, 0, 0))).WidthIncludingTrailingWhitespace;
+            }
+            width += (totalLength - wordsLength) * spaceWidth;
             return width;
         }
 
