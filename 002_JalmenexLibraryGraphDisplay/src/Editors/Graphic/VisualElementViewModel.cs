@@ -280,9 +280,8 @@ namespace Jalmenex.LibraryGraphDisplay.Editors.Graphic
                             var widthDif = _minWidth - width;
                             Model.Width = _minWidth;
                             // For example, with X = 50 and width 2, the width becomes 5 and X
-                            // becomes 47. If X is smaller than the difference, the unsigned result
-                            // wraps.
-                            Model.CoordinateX = ((uint)coordinateX - widthDif);
+                            // becomes 47. If X is smaller than the difference, X becomes 0.
+                            Model.CoordinateX = (uint)coordinateX > widthDif ? ((uint)coordinateX - widthDif) : 0;
                         }
                         else
                         {
@@ -313,7 +312,7 @@ namespace Jalmenex.LibraryGraphDisplay.Editors.Graphic
                         {
                             Model.Height = _minHeight;
                         }
-                        Model.CoordinateY = ((uint)coordinateY - heightDif);
+                        Model.CoordinateY = (uint)coordinateY > heightDif ? ((uint)coordinateY - heightDif) : 0;
                     }
                     else
                     {
@@ -349,7 +348,7 @@ namespace Jalmenex.LibraryGraphDisplay.Editors.Graphic
                         {
                             var widthDif = _minWidth - width;
                             Model.Width = _minWidth;
-                            Model.CoordinateX = ((uint)coordinateX - widthDif);
+                            Model.CoordinateX = (uint)coordinateX > widthDif ? ((uint)coordinateX - widthDif) : 0;
                         }
                         else
                         {
