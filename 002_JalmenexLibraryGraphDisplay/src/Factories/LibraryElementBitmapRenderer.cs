@@ -115,6 +115,9 @@ namespace Jalmenex.LibraryGraphDisplay.Factories
                     graph.DrawImage(controlImage, new Rectangle(x, y, nw, nh));
                 }
             }
+            controlImage.Dispose();
+            memStm.Dispose();
+            color.Dispose();
         }
 
         /// <summary>
@@ -173,6 +176,9 @@ namespace Jalmenex.LibraryGraphDisplay.Factories
                 graph.FillRectangle(colorTran, new RectangleF(0, 0, bmp1.Width, bmp1.Height));
                 graph.DrawImage(controlImage, new Rectangle(x, y, nw, nh));
             }
+            controlImage.Dispose();
+            memStm.Dispose();
+            colorTran.Dispose();
             return bmp1;
         }
 
@@ -215,6 +221,9 @@ namespace Jalmenex.LibraryGraphDisplay.Factories
                 // Source and destination sizes are equal, so the image is copied without scaling.
                 graph.DrawImage(controlImage, new Rectangle(0, 0, (int) visual.Width, (int)visual.Height));
             }
+            controlImage.Dispose();
+            memStm.Dispose();
+            colorTran.Dispose();
             return bmp1;
         }
     }
