@@ -36,15 +36,20 @@ namespace Jalmenex.LibraryGraphDisplay.Factories
                      
                       XmlTarget _target = new XmlTarget();
                       _target.TargetName = target.Attributes["Name"].Value;
-                      // Every child node, comments included, is read as an element and must carry
-                      // a Name attribute, or the Attributes lookup throws.
+                      // Every child element, and each element inside it, must carry a Name
+                      // attribute, or the Attributes lookup throws; other nodes, such as comments,
+                      // are skipped.
                       foreach (XmlNode element in target.ChildNodes)
                       {
+                          if (element.NodeType != XmlNodeType.Element)
+                              continue;
                          
                           XmlElement _element = new XmlElement();
                           _element.ElementName = element.Attributes["Name"].Value;
                           foreach (XmlNode property in element.ChildNodes)
                           {
+                              if (property.NodeType != XmlNodeType.Element)
+                                  continue;
                               
                               XmlProperty _property = new XmlProperty();
                               _property.PropertyName = property.Attributes["Name"].Value;
