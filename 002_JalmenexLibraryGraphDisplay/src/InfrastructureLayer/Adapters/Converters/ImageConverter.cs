@@ -10,13 +10,20 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.Converters
     {
         public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
         {
-            // A null token becomes an empty array, and Bitmap then throws because the stream holds
-            // no image data.
+            // A null token yields no bitmap.
+            if (reader.TokenType == JsonToken.Null)
+            {
+                return null;
+            }
+
             using (var ms = new MemoryStream(Convert.FromBase64String(reader.Value?.ToString() ?? string.Empty)))
             {
-                // Bitmap requires its stream to stay open for the bitmap's lifetime, so disposing
-                // the stream here can make later use of the returned bitmap fail.
-                return new Bitmap(ms);
+                // Bitmap requires its stream to stay open for the bitmap's lifetime, so the decoded
+                // image is copied into a bitmap that does not depend on the stream.
+                using (var image = new Bitmap(ms))
+                {
+                    return new Bitmap(image);
+                }
             }
         }
 
@@ -27,9 +34,10 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.Converters
                 throw new InvalidOperationException();
             }
 
-            // The picture is redrawn onto a fresh bitmap of the same size and format, so the bytes
-            // saved come from a bitmap not tied to the source's stream.
-            using var result = new Bitmap(bitmap.Width, bitmap.Height, bitmap.PixelFormat);
+            // The picture is redrawn onto a fresh bitmap of the same size and format (indexed formats
+            // become 32bpp ARGB), so the bytes saved come from a bitmap not tied to the source's stream.
+            var pixelFormat = (bitmap.PixelFormat & PixelFormat.Indexed) != 0 ? PixelFormat.Format32bppArgb : bitmap.PixelFormat;
+            using var result = new Bitmap(bitmap.Width, bitmap.Height, pixelFormat);
             using var graphics = Graphics.FromImage(result);
             var sourceRectangle = new Rectangle(0, 0, bitmap.Width, bitmap.Height);
             var destinationRectangle = new Rectangle(0, 0, bitmap.Width, bitmap.Height);
