@@ -279,6 +279,8 @@ public sealed class LineEditorPresenter
     {
         if (AbsolutePoints.Count == 0)
         {
+            RelativePoints.Clear();
+            NotifyCoordinatesChanged();
             return;
         }
 
