@@ -203,9 +203,19 @@ public sealed class PolygonEditorPresenter
             _visualControlModel.Width, _visualControlModel.Height);
         List<Point> roundedPoints = polygonFigure.Select(point => new Point(Math.Round(point.X), Math.Round(point.Y))).ToList();
 
+        List<DomainLayer.Point> acceptedDefaultPoints = _defaultPolygonPoints.ToList();
+
         // This must come before UpdateCurrentPolygonPoints, which rotates the default points.
         UpdateDefaultPolygonPoints(roundedPoints, _visualControlModel.CoordinateX, _visualControlModel.CoordinateY);
         UpdateCurrentPolygonPoints(roundedPoints, _visualControlModel.CoordinateX, _visualControlModel.CoordinateY);
+
+        // The geometry was reverted to the last accepted values, so the outline is too.
+        if (!IsNeedToRecalculatePolygonPoints())
+        {
+            _defaultPolygonPoints.Clear();
+            _defaultPolygonPoints.AddRange(acceptedDefaultPoints);
+        }
+
         UpdateCurrentState();
 
         bool IsNeedToRecalculatePolygonPoints()
