@@ -304,6 +304,8 @@ public sealed class PolygonEditorPresenter
             .GenerateFigureByPolygonType(polygonType, _visualControlModel.Width, _visualControlModel.Height)
             .Select(point => new System.Windows.Point(Math.Round(point.X), Math.Round(point.Y))).ToList();
 
+        var previousDefaultPolygonPoints = _defaultPolygonPoints.ToList();
+
         UpdateDefaultPolygonPoints(
             polygonRoundedPoints,
             _visualControlModel.CoordinateX,
@@ -313,6 +315,13 @@ public sealed class PolygonEditorPresenter
             polygonRoundedPoints,
             _visualControlModel.CoordinateX,
             _visualControlModel.CoordinateY);
+
+        // The model was restored to the accepted state, so the default points return to it too.
+        if (!IsNeedToRecalculatePolygonPoints())
+        {
+            _defaultPolygonPoints.Clear();
+            _defaultPolygonPoints.AddRange(previousDefaultPolygonPoints);
+        }
 
         // The new values become the accepted ones only after recalculation, so a restore triggered
         // inside it returns to the previous position and size.
