@@ -38,6 +38,7 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.Serializatio
                 PropertyValueDiscriminator.Variable => typeof(VariableValueStoreModel),
                 PropertyValueDiscriminator.Enum => typeof(EnumValueStoreModel),
                 PropertyValueDiscriminator.DynamicStrings => typeof(DynamicStringsValueStoreModel),
+                PropertyValueDiscriminator.DynamicColors => typeof(DynamicColorsValueStoreModel),
                 PropertyValueDiscriminator.ActionGroup => typeof(ActionGroupValueStoreModel),
                 PropertyValueDiscriminator.MenuElements => typeof(MenuElementsValueStoreModel),
                 PropertyValueDiscriminator.Trends => typeof(TrendsValueStoreModel),
