@@ -10,9 +10,11 @@ using Jalmenex.LibraryGraphDisplay.ApplicationLayer.Interfaces;
 using Jalmenex.LibraryGraphDisplay.ApplicationLayer.PropertiesReplacement;
 using Jalmenex.LibraryGraphDisplay.Classes;
 using Jalmenex.LibraryGraphDisplay.DomainLayer;
+using Jalmenex.LibraryGraphDisplay.DomainLayer.Enums;
 using Jalmenex.LibraryGraphDisplay.DomainLayer.Images;
 using Jalmenex.LibraryGraphDisplay.Editors;
 using Jalmenex.LibraryGraphDisplay.Editors.Graphic;
+using Jalmenex.LibraryGraphDisplay.ExternalVariables;
 using Jalmenex.LibraryGraphDisplay.Factories;
 using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters;
 using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.Clipboard;
@@ -96,6 +98,23 @@ namespace Jalmenex.Tests.LibraryGraphDisplayInfrastructure
                 new GraphicControlsSourceMetadata(Guid.NewGuid(), 240, 320)), Mock.Of<IControlHost>());
 
             Assert.Equal(27, control.CoordinateX);
+        }
+
+        [Fact]
+        public void TrendWithoutItsVariableKeepsItsVisibilityVariable()
+        {
+            var shown = new ExternalVariable(Guid.NewGuid(), "Shown", false, VariableType.Boolean);
+            var selector = new Mock<IVariableSelector>();
+            selector.Setup(s => s.GetVariableById(shown.Id)).Returns(shown);
+            var translator = new PropertyValueStoreModelTranslator(Mock.Of<IHostVariableManager>(), selector.Object, new TransitionsRepository());
+
+            var copied = translator.ToStoreModel(new TrendCollection(
+                new Trend(EmptyVariable.Instance, 0xFF0000, TrendThickness.Thickness2, shown),
+                new Trend(EmptyVariable.Instance, 0x00FF00, TrendThickness.Thickness1, null)));
+            var pasted = ((TrendCollection)translator.ToModel(copied, Mock.Of<IVisualizationRoot>())).Trends.ToList();
+
+            Assert.Same(shown, pasted[0].VisibilityVariable);
+            Assert.True(pasted[1].VisibilityVariable.IsEmpty);
         }
 
         [Fact]

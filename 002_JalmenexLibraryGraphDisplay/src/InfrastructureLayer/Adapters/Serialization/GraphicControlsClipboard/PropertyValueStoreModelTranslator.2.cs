@@ -562,7 +562,7 @@ internal sealed class PropertyValueStoreModelTranslator(
                 Variable = trend.Variable.IsEmpty ? null : ToStoreModel(trend.Variable),
                 LineColor = trend.LineColor,
                 LineThickness = (int)trend.LineThickness,
-                VisibilityVariable = trend.Variable.IsEmpty ? null : ToStoreModel(trend.VisibilityVariable)
+                VisibilityVariable = trend.VisibilityVariable == null || trend.VisibilityVariable.IsEmpty ? null : ToStoreModel(trend.VisibilityVariable)
             }).ToArray()
         };
     }
