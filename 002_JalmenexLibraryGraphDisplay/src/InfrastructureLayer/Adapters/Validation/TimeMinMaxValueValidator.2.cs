@@ -32,14 +32,14 @@ internal class TimeMinMaxValueValidator : IMinMaxValueValidator
         // hour and minute fields are optional.
         var timeRegex = Regex.Match(maxValue, @"^(?:(?:([01]?\d|2[0-3]):)?([0-5]?\d):)?([0-5]?\d)$", RegexOptions.Singleline | RegexOptions.IgnoreCase | RegexOptions.Compiled);
         var groups = timeRegex.Groups.Cast<Group>().ToArray();
-        // Optional groups that did not match report Success false, so only the full h:m:s form
-        // passes. "90" or "1:30" give the range error even though the regex matches them.
-        if (groups.Any(item => !item.Success))
+        // Input that does not match the pattern gives the range error. Optional groups that did
+        // not match are left empty and count as zero.
+        if (!timeRegex.Success)
         {
             return new ValidationResult(string.Format(T.ValueMustBeInRange, ToTimeFormat(_maxValueMinimum), ToTimeFormat(_maxValueMaximum)));
         }
 
-        // All three groups matched, so int.Parse cannot throw here. For example, "1:02:03" gives
+        // Empty groups are read as zero, so int.Parse cannot throw here. For example, "1:02:03" gives
         // 3600 + 120 + 3 = 3723 seconds.
         var maxTime = ToSeconds(groups[1].Value, groups[2].Value, groups[3].Value);
         return maxTime < _maxValueMinimum || maxTime > _maxValueMaximum
@@ -54,6 +54,6 @@ internal class TimeMinMaxValueValidator : IMinMaxValueValidator
 
     private static int ToSeconds(string hours, string minutes, string seconds)
     {
-        return (int.Parse(hours) * 60 * 60) + (int.Parse(minutes) * 60) + int.Parse(seconds);
+        return ((hours.Length == 0 ? 0 : int.Parse(hours)) * 60 * 60) + ((minutes.Length == 0 ? 0 : int.Parse(minutes)) * 60) + int.Parse(seconds);
     }
 }

@@ -25,8 +25,9 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.Validation
 
         private static int ToSeconds(string hours, string minutes, string seconds)
         {
-            // Example: "1", "05", "30" gives 3600 + 300 + 30 = 3930 seconds.
-            return int.Parse(hours) * 60 * 60 + int.Parse(minutes) * 60 + int.Parse(seconds);
+            // Hours and minutes that are left out arrive empty and count as zero. Example: "1",
+            // "05", "30" gives 3600 + 300 + 30 = 3930 seconds.
+            return (hours.Length == 0 ? 0 : int.Parse(hours)) * 60 * 60 + (minutes.Length == 0 ? 0 : int.Parse(minutes)) * 60 + int.Parse(seconds);
         }
 
         /// <summary>
@@ -49,10 +50,9 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.Validation
                              .Cast<Group>()
                              .ToArray();
 
-            // Every group, including the optional hours and minutes, must have matched. So
-            // "1:05:30" passes while "05:30" and "30" get the range message, and int.Parse below
-            // always receives digits.
-            if (regex.Any(item => !item.Success))
+            // The whole input must match; the hours and minutes are optional, so "1:05:30", "05:30"
+            // and "30" all pass here, and int.Parse below only receives digits.
+            if (!regex[0].Success)
             {
                 return new ValidationResult(string.Format(Properties.Resources.ValueMustBeInRange,
                                                           ToTimeFormat(_maxValueMinimum),
