@@ -157,6 +157,9 @@ public abstract class BaseImageControlViewModel : VisualControlViewModel, IPropo
         // picture is never scaled above its original size.
         if (Width > imageData.OriginalSize.Width)
         {
+            WidthProperty.ValueChanged -= OnWidthValueChanged;
+            WidthProperty.SetValue((ushort) imageData.OriginalSize.Width, true, false);
+            WidthProperty.ValueChanged += OnWidthValueChanged;
             AdjustHeightBasedOnWidth((ushort) imageData.OriginalSize.Width);
         }
 
