@@ -101,15 +101,15 @@ internal sealed class ColorGroupEditorViewModel : ObservableRecipient, IColorGro
     }
 
     /// <summary>
-    /// A row's own last valid value never counts as taken. A row with an error still holds its
+    /// A row's own last valid value counts as taken only when another row also holds it. A row with an error still holds its
     /// value only while its current text is not a uint or equals a valid row's value.
     /// </summary>
     bool IColorGroupValuesProvider.IsValueTaken(uint value, uint selfLastValidValue)
     {
-        return value != selfLastValidValue
-               && Colors.Any(row =>
+        var holders = Colors.Count(row =>
                    row.LastValidValue == value
                    && (!row.HasError || IsDuplicateWithValidRow(row)));
+        return holders > (value == selfLastValidValue ? 1 : 0);
     }
 
     private bool IsDuplicateWithValidRow(DynamicColorViewModel row)
