@@ -2,13 +2,17 @@ using System.ComponentModel;
 using CommunityToolkit.Mvvm.Messaging;
 using Jalmenex.GraphicInterfaces;
 using Jalmenex.LibraryGraphDisplay;
+using Jalmenex.LibraryGraphDisplay.ApplicationLayer.Interfaces;
 using Jalmenex.LibraryGraphDisplay.ControlsProperties;
+using Jalmenex.LibraryGraphDisplay.ControlsProperties.Editors.DynamicStrings;
 using Jalmenex.LibraryGraphDisplay.ControlsProperties.Models;
 using Jalmenex.LibraryGraphDisplay.DomainLayer;
 using Jalmenex.LibraryGraphDisplay.DomainLayer.Enums;
 using Jalmenex.LibraryGraphDisplay.Editors.Graphic;
 using Jalmenex.LibraryGraphDisplay.ExternalVariables;
 using Jalmenex.LibraryGraphDisplay.Factories;
+using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.Validation;
+using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.Editor;
 using Jalmenex.LibraryGraphDisplay.UndoRedo;
 using Moq;
 
@@ -108,6 +112,22 @@ namespace Jalmenex.Tests.LibraryGraphDisplayPropertyGrid
 
             Assert.Same(first, variable.Value);
             Assert.Equal("Renamed", first.Name);
+        }
+
+        [Fact]
+        public void ParameterListIsValidAgainWhenAFloatWithClearedDecimalsIsBoundToABoolean()
+        {
+            var editor = new ParameterCollectionEditorViewModel(Array.Empty<ParameterViewModel>(), Mock.Of<IVariableSelector>(), Mock.Of<IDialogMessageService>(),
+                new CharactersCountValidator(), new DynamicStringRangeValueValidator(), true);
+            editor.AddNewParameterCommand.Execute(null);
+            var parameter = editor.Parameters.Single();
+            parameter.Variable = new ExternalVariable(Guid.NewGuid(), "Level", false, VariableType.Float);
+            parameter.DecimalPlaces = string.Empty;
+            Assert.False(editor.IsValid);
+
+            parameter.Variable = new ExternalVariable(Guid.NewGuid(), "Run", false, VariableType.Boolean);
+
+            Assert.True(editor.IsValid);
         }
     }
 }

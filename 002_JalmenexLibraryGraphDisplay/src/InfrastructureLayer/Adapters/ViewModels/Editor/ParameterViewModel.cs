@@ -258,7 +258,7 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.E
                         CharactersCount = DefaultCharactersCount;
                     }
                 }
-                else if (!string.IsNullOrEmpty(CharactersCount))
+                else
                 {
                     CharactersCount = string.Empty;
                 }
@@ -270,7 +270,7 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.E
                         DecimalPlaces = DefaultDecimalPlaces;
                     }
                 }
-                else if (!string.IsNullOrEmpty(DecimalPlaces))
+                else
                 {
                     DecimalPlaces = string.Empty;
                 }
