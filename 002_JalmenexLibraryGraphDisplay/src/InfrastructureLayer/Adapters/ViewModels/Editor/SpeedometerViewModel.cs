@@ -198,6 +198,7 @@ public partial class SpeedometerViewModel : EllipseViewModel
         SegmentValuesVisiblilityProperty.ValueChanged += OnSegmentValuesVisibilityChanged;
         SpeedometerSegmentValuesFontSizeProperty.ValueChanged += OnSegmentValuesFontSizeChanged;
         SpeedometerSegmentValuesForegroundProperty.ValueChanged += OnSegmentValuesForegroundChanged;
+        SpeedometerSegmentValuesPrecisionProperty.ValueChanged += OnSegmentValuesPrecisionChanged;
 
         BackgroundColorProperty = GetProperty(nameof(BackgroundColor));
         IsBackgroundVisibleProperty = GetProperty("IsBackgroundVisible");
@@ -585,6 +586,12 @@ public partial class SpeedometerViewModel : EllipseViewModel
         var foreground = ColorsConverter.ToMediaColor((long)SpeedometerSegmentValuesForegroundProperty.Value);
         _properties.Labels.Foreground = foreground;
         Labels.ForEach(label => label.Color = foreground);
+    }
+
+    private void OnSegmentValuesPrecisionChanged(object sender, PropertyValueEventArgs e)
+    {
+        _properties.Labels.Precision = GetPropertyValueOrDefault(SpeedometerSegmentValuesPrecisionProperty, Convert.ToInt32);
+        _componentsCalculator.UpdateLabels(_properties, Ticks, Labels);
     }
 
     private void OnSegmentValuesFontSizeChanged(object sender, PropertyValueEventArgs e)
@@ -1219,6 +1226,7 @@ public partial class SpeedometerViewModel : EllipseViewModel
         SegmentValuesVisiblilityProperty.ValueChanged -= OnSegmentValuesVisibilityChanged;
         SpeedometerSegmentValuesFontSizeProperty.ValueChanged -= OnSegmentValuesFontSizeChanged;
         SpeedometerSegmentValuesForegroundProperty.ValueChanged -= OnSegmentValuesForegroundChanged;
+        SpeedometerSegmentValuesPrecisionProperty.ValueChanged -= OnSegmentValuesPrecisionChanged;
         VariableTypeProperty.ValueChanging -= OnVariableTypeChanging;
         BackgroundColorProperty.ValueChanged -= OnBackgroundColorChanged;
         IsBackgroundVisibleProperty.ValueChanged -= OnBackgroundVisibilityChanged;
