@@ -135,6 +135,7 @@ public class ToggleButtonsViewModel : VisualTextControlViewModel
                 // ValueChanged handlers don't run for an identical group.
                 if (_stringsProperty.Value is IStringGroup currentStringGroup && currentStringGroup.Equals(stringGroup))
                 {
+                    OnPropertyChanged(nameof(StringGroupInEdit));
                     return;
                 }
 
