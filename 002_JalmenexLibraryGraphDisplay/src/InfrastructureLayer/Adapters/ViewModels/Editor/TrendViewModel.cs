@@ -161,12 +161,10 @@ internal sealed class TrendViewModel : ObservableRecipient
 
     private void SelectVariable()
     {
-        // First() takes whichever type has the current index; for index 0 that is ULong or Long,
-        // depending on dictionary order.
-        Variable = _variableSelector.SelectVariable(new[]
-        {
-            _allowedVariableTypes.First(item => item.Value == VariableTypeIndex).Key
-        }, Variable);
+        // Every type that has the current index is offered; for index 0 that is both ULong and Long.
+        Variable = _variableSelector.SelectVariable(
+            _allowedVariableTypes.Where(item => item.Value == VariableTypeIndex).Select(item => item.Key).ToArray(),
+            Variable);
 
         OnPropertyChanged(nameof(Variable));
     }
