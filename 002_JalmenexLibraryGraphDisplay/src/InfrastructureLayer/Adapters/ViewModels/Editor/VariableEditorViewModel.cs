@@ -35,7 +35,8 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.E
             this._calculatePaddingForControlService = calculatePaddingForControlService;
             this.DoubleClickCommand = new RelayCommand(this.OnDoubleSelectVariableClick);
             // Padding depends on border thickness, so a border change must refresh it.
-            BorderThicknessProperty.ValueChanged += this.OnBorderThicknessValueChanged;
+            if (BorderThicknessProperty != null)
+                BorderThicknessProperty.ValueChanged += this.OnBorderThicknessValueChanged;
             // A focus border change can alter the padding as well.
             Messenger.Register<FocusBorderThicknessChangedMessage>(this, (recipient, message) =>
             {
@@ -85,7 +86,8 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.E
         /// </summary>
         protected override void OnDeactivated()
         {
-            this.BorderThicknessProperty.ValueChanged -= this.OnBorderThicknessValueChanged;
+            if (this.BorderThicknessProperty != null)
+                this.BorderThicknessProperty.ValueChanged -= this.OnBorderThicknessValueChanged;
             base.OnDeactivated();
         }
     }
