@@ -120,9 +120,9 @@ internal sealed class DynamicTextParameterSimulationViewModel : BaseParameterSim
 
         uint converted = Convert.ToUInt32(value);
         IStringGroupItem? current = Strings.FirstOrDefault(s => s.BindedVariableValue == converted);
-        // At most one out-of-range entry is kept in the list: the previous one is always removed
-        // before a new one may be added.
-        if (_outOfRangeString != null)
+        // At most one out-of-range entry is kept in the list: the previous one is removed unless
+        // the incoming value matches it, before a new one may be added.
+        if (_outOfRangeString != null && current != _outOfRangeString)
         {
             Strings.Remove(_outOfRangeString);
         }
@@ -130,7 +130,7 @@ internal sealed class DynamicTextParameterSimulationViewModel : BaseParameterSim
         if (current == null)
         {
             // The entry carries the raw value, so a later update with the same value matches it
-            // again after it is re-added.
+            // and keeps it in the list.
             _outOfRangeString = new StringGroupItem
             {
                 BindedVariableValue = converted,
