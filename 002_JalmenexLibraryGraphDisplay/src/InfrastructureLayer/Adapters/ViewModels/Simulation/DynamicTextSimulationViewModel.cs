@@ -99,7 +99,7 @@ public class DynamicTextSimulationViewModel : VariableBindedControlSimulationVie
         uint converted = Convert.ToUInt32(value);
         IStringGroupItem? current = Strings.FirstOrDefault(s => s.BindedVariableValue == converted);
         // Keeps at most one synthesized out-of-range entry in the list.
-        if (_outOfRangeString != null)
+        if (_outOfRangeString != null && !ReferenceEquals(current, _outOfRangeString))
         {
             Strings.Remove(_outOfRangeString);
         }
