@@ -156,9 +156,9 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.S
 
         public IActionGroup GetActionGroup(string eventType)
         {
-            // Only click events on a visible selected entry yield an action; a negative index
-            // gives null. An index at or past the entry count is not guarded.
-            if ((eventType != "ShortClick" && eventType != "LongClick") || SelectedIndex < 0 || !MenuElements[SelectedIndex].IsVisible)
+            // Only click events on a visible selected entry yield an action; an index outside the
+            // entries, as in a menu with none, gives null.
+            if ((eventType != "ShortClick" && eventType != "LongClick") || SelectedIndex < 0 || SelectedIndex >= MenuElements.Count || !MenuElements[SelectedIndex].IsVisible)
             {
                 return null;
             }

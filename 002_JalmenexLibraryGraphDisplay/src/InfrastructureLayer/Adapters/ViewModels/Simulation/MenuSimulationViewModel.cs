@@ -188,6 +188,7 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.S
             // element; otherwise null.
             return eventType is "ShortClick" or "LongClick"
                    && SelectedIndex >= 0
+                   && SelectedIndex < MenuElements.Count
                    && MenuElements[SelectedIndex].IsVisible
                     ? MenuElements[SelectedIndex].ActionGroup
                     : null;
