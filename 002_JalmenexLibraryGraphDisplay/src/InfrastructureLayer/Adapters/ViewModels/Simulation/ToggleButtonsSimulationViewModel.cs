@@ -304,9 +304,9 @@ internal class ToggleButtonsSimulationViewModel : VariableBindedControlSimulatio
             case Button.Ok:
             {
                 var item = ToggleButtonSimulationViewModels[_selectedIndex];
-                // Setting IsChecked before UpdateValueFromControl means a checkbox toggle inverts
-                // it back, so Ok on a checked checkbox unchecks it.
-                item.IsChecked = true;
+                // Only a radio button is set checked beforehand; a checkbox is toggled by
+                // UpdateValueFromControl, so Ok on a checked checkbox unchecks it.
+                if (ToggleButtonsType == ToggleButtonsType.RadioButton) item.IsChecked = true;
                 UpdateValueFromControl(item);
                 break;
             }
