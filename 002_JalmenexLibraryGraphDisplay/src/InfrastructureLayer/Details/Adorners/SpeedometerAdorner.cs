@@ -79,7 +79,7 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Details.Adorners
                 var velocityX = dx / timeSpan;
                 var velocityY = dy / timeSpan;
 
-                var speed = Math.Sqrt(velocityX * velocityX + velocityY * velocityY);
+                var speed = timeSpan > 0 ? Math.Sqrt(velocityX * velocityX + velocityY * velocityY) : 0;
 
                 // Example: a delta of (3, 4) over 0.01 s gives speed 500, no snap; the same delta
                 // over 0.05 s gives 100, and the handle snaps.
