@@ -33,6 +33,7 @@ internal sealed class KeyStateObserver : IDisposable
             OnTimerTick, 
             Dispatcher.CurrentDispatcher
         );
+        _timer.Stop();
         _owner.PreviewKeyDown += OnPreviewKeyDown;
     }
 
