@@ -30,7 +30,7 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Details.Services
             var encoder = new XmlSerializer(typeof(DeviceEditorConfiguration));
             // FileMode.Open never creates a file: a missing path throws FileNotFoundException. The
             // stream is disposed after deserialization returns.
-            using var readStream = new FileStream(configurationFilePath, FileMode.Open);
+            using var readStream = new FileStream(configurationFilePath, FileMode.Open, FileAccess.Read);
             return (DeviceEditorConfiguration)encoder.Deserialize(readStream);
         }
     }
