@@ -26,10 +26,14 @@ public partial class MenuElementsEditorWindow
 
     private void OnButtonEditTextCellClick(object sender, RoutedEventArgs e)
     {
-        // Column 2 is the text cell the popup is anchored to. The row comes from SelectedIndex, so
-        // the clicked row is assumed to be the selected one.
+        // Column 2 is the text cell the popup is anchored to. The row is the one that contains
+        // the clicked button.
+        if (sender is not FrameworkElement element ||
+            DataGridRow.GetRowContainingElement(element) is not { } row)
+            return;
+
         TextEditorPopUp.PlacementTarget =  
-            MenuElementsDataGrid.GetCell(MenuElementsDataGrid.SelectedIndex, 2);
+            MenuElementsDataGrid.GetCell(row.GetIndex(), 2);
 
         TextEditorPopUp.IsOpen = true;
     }

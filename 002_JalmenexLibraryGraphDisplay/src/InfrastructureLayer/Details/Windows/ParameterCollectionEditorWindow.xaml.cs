@@ -26,9 +26,14 @@ public partial class ParameterCollectionEditorWindow
 
     private void OnButtonEditStringGroupClick(object sender, RoutedEventArgs e)
     {
-        // Column 8 holds the string group cell the popup is anchored to.
+        // Column 8 holds the string group cell the popup is anchored to. The row is the one that
+        // contains the clicked button.
+        if (sender is not FrameworkElement element ||
+            DataGridRow.GetRowContainingElement(element) is not { } row)
+            return;
+
         StringGroupEditorPopUp.PlacementTarget =  
-            MainDataGrid.GetCell(MainDataGrid.SelectedIndex, 8);
+            MainDataGrid.GetCell(row.GetIndex(), 8);
 
         StringGroupEditorPopUp.IsOpen = true;
     }
