@@ -23,7 +23,7 @@ public static class ArrangeBehavior
 			"CanvasSize",
 			typeof(Size),
 			typeof(ArrangeBehavior),
-			new PropertyMetadata(null)
+			new PropertyMetadata(default(Size))
 		);
 
 	public static readonly DependencyProperty StartPositionProperty =
@@ -31,7 +31,7 @@ public static class ArrangeBehavior
 			"StartPosition",
 			typeof(Point),
 			typeof(ArrangeBehavior),
-			new PropertyMetadata(null)
+			new PropertyMetadata(default(Point))
 		);
 
 	public static readonly DependencyProperty EndPositionProperty =
@@ -39,7 +39,7 @@ public static class ArrangeBehavior
 			"EndPosition",
 			typeof(Point),
 			typeof(ArrangeBehavior),
-			new PropertyMetadata(null)
+			new PropertyMetadata(default(Point))
 		);
 
 	public static void SetArrange(UIElement element, bool value)
