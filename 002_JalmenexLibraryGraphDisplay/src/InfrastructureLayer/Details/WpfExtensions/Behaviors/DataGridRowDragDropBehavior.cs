@@ -45,11 +45,11 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Details.WpfExtensions
             // Screen-independent window coordinates (null relative element) are used so that the
             // distance check in OnMouseMove compares like with like.
             _dragStartPoint = e.GetPosition(null);
+            _draggedItem = null;
             if (e.OriginalSource is DependencyObject dependencyObject 
                 && FindVisualParent<DataGridRow>(dependencyObject) is { } row)
             {
-                // A press outside any row keeps the earlier _draggedItem, which is only cleared by
-                // a drop that reaches the end of OnDrop.
+                // A press outside any row leaves _draggedItem null, so no row drag starts from it.
                 _draggedItem = row.Item;
             }
         }
