@@ -58,6 +58,15 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Details.WpfExtensions
         private void OnUnloaded(object sender, RoutedEventArgs e)
         {
             Cleanup();
+            if (AssociatedObject is FrameworkElement frameworkElement)
+                frameworkElement.Loaded += OnLoaded;
+        }
+
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            if (AssociatedObject is FrameworkElement frameworkElement)
+                frameworkElement.Loaded -= OnLoaded;
+            OnAttached();
         }
 
         /// <summary>
@@ -67,7 +76,10 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Details.WpfExtensions
         private void Cleanup()
         {
             if (AssociatedObject is FrameworkElement frameworkElement)
+            {
                 frameworkElement.Unloaded -= OnUnloaded;
+                frameworkElement.Loaded -= OnLoaded;
+            }
             
             // Clear subscription to events
             if (!CanBeSelected)
