@@ -34,7 +34,9 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Details.WpfExtensions
         {
             // Falls back to the main window when there is no PlacementTarget or it is not in a
             // window.
-            _window = Window.GetWindow(AssociatedObject.PlacementTarget)
+            _window = (AssociatedObject.PlacementTarget != null
+                          ? Window.GetWindow(AssociatedObject.PlacementTarget)
+                          : null)
                       ?? Application.Current?.MainWindow;
 
             if (_window != null)
