@@ -164,7 +164,10 @@ public class RoundedLineBehavior : Behavior<Canvas>
         AssociatedObject.Children.Remove(LineEndRounding);
         // This unsubscribes only from the collection held now; a collection replaced earlier was
         // never unsubscribed in this method.
-        LinePoints.Changed -= OnPointsChanged;
+        if (LinePoints != null)
+        {
+            LinePoints.Changed -= OnPointsChanged;
+        }
     }
 
     private static void OnLinePointsChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
@@ -179,6 +182,11 @@ public class RoundedLineBehavior : Behavior<Canvas>
 
     private void SubscribeOnPointCollectionChanged()
     {
+        if (LinePoints == null)
+        {
+            return;
+        }
+
         LinePoints.Changed += OnPointsChanged;
         UpdateRounding();
     }
