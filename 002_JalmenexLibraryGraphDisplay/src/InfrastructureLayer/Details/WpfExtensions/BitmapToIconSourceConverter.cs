@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Runtime.InteropServices;
 using System.Windows.Data;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
@@ -17,22 +18,33 @@ public sealed class BitmapToIconSourceConverter : IValueConverter
         if (value is not Bitmap bitmap)
             return null;
         
-        var icon = Icon.FromHandle(bitmap.GetHicon());
-        var image = new BitmapImage();
-        using (var stream = new MemoryStream())
+        var hIcon = bitmap.GetHicon();
+        try
         {
-            // The stream holds icon-format data, not the bitmap's own format.
-            icon.Save(stream);
-            stream.Position = 0;
-            image.BeginInit();
-            image.StreamSource = stream;
-            // OnLoad decodes the data during EndInit, so the stream can be disposed afterwards.
-            // The image isn't frozen, so it belongs to the calling thread.
-            image.CacheOption = BitmapCacheOption.OnLoad;
-            image.EndInit();
-            return image;
+            using var icon = Icon.FromHandle(hIcon);
+            var image = new BitmapImage();
+            using (var stream = new MemoryStream())
+            {
+                // The stream holds icon-format data, not the bitmap's own format.
+                icon.Save(stream);
+                stream.Position = 0;
+                image.BeginInit();
+                image.StreamSource = stream;
+                // OnLoad decodes the data during EndInit, so the stream can be disposed afterwards.
+                // The image isn't frozen, so it belongs to the calling thread.
+                image.CacheOption = BitmapCacheOption.OnLoad;
+                image.EndInit();
+                return image;
+            }
+        }
+        finally
+        {
+            DestroyIcon(hIcon);
         }
     }
+
+    [DllImport("user32.dll", SetLastError = true)]
+    private static extern bool DestroyIcon(IntPtr hIcon);
 
     public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
     {
