@@ -28,10 +28,10 @@ public class ListBoxMultipleSelectionAttached : Behavior<ListBox>
     private static void OnSelectedItemsChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
     {
         var selection = (ListBoxMultipleSelectionAttached) d;
-        selection._collectionChangedHandler = (s, args)=>OnItemsSourceChanged(selection, args);
-        
         if (e.OldValue is System.Collections.Specialized.INotifyCollectionChanged observableOld)
             observableOld.CollectionChanged -= selection._collectionChangedHandler;
+        
+        selection._collectionChangedHandler = (s, args)=>OnItemsSourceChanged(selection, args);
         
         // Later changes to the bound collection are copied into the ListBox selection.
         if (e.NewValue is System.Collections.Specialized.INotifyCollectionChanged observableNew)
@@ -69,9 +69,16 @@ public class ListBoxMultipleSelectionAttached : Behavior<ListBox>
                 selection.AssociatedObject.SelectedItems.Add(item);
         }
 
-        // Reset carries no item lists, so the whole ListBox selection is cleared.
+        // Reset carries no item lists, so the ListBox selection is rebuilt from the collection.
         if (args.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Reset)
+        {
             selection.AssociatedObject.SelectedItems.Clear();
+            if (selection.SelectedItems is System.Collections.IEnumerable currentItems)
+            {
+                foreach (var item in currentItems)
+                    selection.AssociatedObject.SelectedItems.Add(item);
+            }
+        }
 
         selection.AssociatedObject.SelectionChanged += selection.OnListBoxSelectionChanged;
     }

@@ -47,8 +47,10 @@ public class ListBoxObservableRangeSource : Behavior<ListBox>
                         listBox.Items.Remove(item);
                     break;
                 case System.Collections.Specialized.NotifyCollectionChangedAction.Reset:
-                    // Reset only clears the list; items are not read again from the collection.
+                    // Reset carries no item lists, so the list is rebuilt from the collection.
                     listBox.Items.Clear();
+                    foreach (var item in ((ListBoxObservableRangeSource) d).ItemsSource)
+                        listBox.Items.Add(item);
                     break;
             }
         }
