@@ -16,6 +16,8 @@ public class ListBoxObservableRangeSource : Behavior<ListBox>
         DependencyProperty.Register("ItemsSource", typeof(IObservableRangeCollection), typeof(ListBoxObservableRangeSource),
             new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.None, ItemsSourceChanged));
 
+    private System.Collections.Specialized.NotifyCollectionChangedEventHandler _collectionChangedHandler;
+
     public IObservableRangeCollection ItemsSource
     {
         get => (IObservableRangeCollection) GetValue(ItemsSourceProperty);
@@ -54,16 +56,19 @@ public class ListBoxObservableRangeSource : Behavior<ListBox>
                     break;
             }
         }
+        var behavior = (ListBoxObservableRangeSource) d;
         if (e.OldValue is System.Collections.Specialized.INotifyCollectionChanged observableList)
-            observableList.CollectionChanged -= CollectionChanged;
+            observableList.CollectionChanged -= behavior._collectionChangedHandler;
 
+        behavior._collectionChangedHandler = CollectionChanged;
         if (e.NewValue is System.Collections.Specialized.INotifyCollectionChanged observableCollection)
-            observableCollection.CollectionChanged += CollectionChanged;
+            observableCollection.CollectionChanged += behavior._collectionChangedHandler;
 
         var listbox = ((ListBoxObservableRangeSource) d).AssociatedObject;
 
         // Existing items are added when the collection is assigned. The ListBox must not use
         // ItemsSource as well, because WPF refuses changes to Items while ItemsSource is set.
+        listbox.Items.Clear();
         foreach (var item in e.NewValue as IList ?? new object[0])
             listbox.Items.Add(item);
     }
