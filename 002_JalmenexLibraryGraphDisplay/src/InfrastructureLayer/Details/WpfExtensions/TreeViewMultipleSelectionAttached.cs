@@ -257,6 +257,8 @@ public class TreeViewMultipleSelectionAttached : DependencyObject
 		if(startTreeViewItem != null)
 		{
 			var itemsControl = GetSelectedTreeViewItemParent(startTreeViewItem);
+			// A Shift-click under a different parent than the anchor does nothing, as with Ctrl.
+			if(GetSelectedTreeViewItemParent(treeViewItem) != itemsControl) return;
 			// A Shift-click on the anchor itself acts as a plain single selection.
 			if(startTreeViewItem == treeViewItem)
 			{
