@@ -32,9 +32,9 @@ namespace Jalmenex.LibraryGraphDisplay.Models
                                                      && other.DynamicStrings.SequenceEqual(DynamicStrings);
 
         /// <summary>
-        /// The hash uses the list's reference hash, so groups that are Equals can hash differently.
+        /// The hash combines the hashes of the strings in order, so groups that are Equals hash alike.
         /// </summary>
-        public override int GetHashCode() => unchecked(-2043019051 * -1521134295) + EqualityComparer<IEnumerable<DynamicString>>.Default.GetHashCode(DynamicStrings);
+        public override int GetHashCode() => unchecked((DynamicStrings ?? Enumerable.Empty<DynamicString>()).Aggregate(-2043019051, (h, s) => h * -1521134295 + EqualityComparer<DynamicString>.Default.GetHashCode(s)));
         public override string ToString() => Strings.FirstOrDefault()?.StringValue ?? string.Empty;
     }
 }
