@@ -87,11 +87,11 @@ namespace Jalmenex.LibraryGraphDisplay.Models
         public string Title {
             get {
                 // Title prefers the value of the "Name" property and falls back to the library
-                // title only when no such property exists.
+                // title when no such property exists or its value is null.
                 var property = GetProperty(ElementModel.UserNameProperty);
                 if (property != null)
                 {
-                    return property.Value.ToString() ?? _title;
+                    return property.Value?.ToString() ?? _title;
                 }
                 return _title; 
             } 
@@ -297,6 +297,10 @@ namespace Jalmenex.LibraryGraphDisplay.Models
         {
             // Only property values that are variable descriptors are returned; other values are
             // skipped.
+            if (this._properties == null)
+            {
+                this.OnPropertyListCreated();
+            }
             return this._properties.Select(p => p.Value.Value).OfType<IVariableDescriptor>();
         }
 
