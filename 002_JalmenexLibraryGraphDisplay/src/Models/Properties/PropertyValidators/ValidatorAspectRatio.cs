@@ -57,7 +57,7 @@ namespace Jalmenex.LibraryGraphDisplay.Models.Properties.PropertyValidators
                         // size 6 gives width 10 at X 46.
                         uint dif = 10 - newSize;
                         parent.Width = 10;
-                        parent.CoordinateX = (uint) coord_x - dif;
+                        parent.CoordinateX = (uint) Math.Max(0, coord_x - dif);
                     }
                     else
                     {
@@ -87,7 +87,7 @@ namespace Jalmenex.LibraryGraphDisplay.Models.Properties.PropertyValidators
                         {
                             parent.Height = 10;
                         }
-                        parent.CoordinateY = (uint) coord_y - dif;
+                        parent.CoordinateY = (uint) Math.Max(0, coord_y - dif);
                     }
                     else
                     {
