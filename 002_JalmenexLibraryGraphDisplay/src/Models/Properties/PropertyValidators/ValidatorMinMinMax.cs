@@ -37,7 +37,7 @@ namespace Jalmenex.LibraryGraphDisplay.Models.Properties.PropertyValidators
             uint min = Convert.ToUInt32(newMin);
             BasePropertyElement max = parent.GetProperty("MaxValue");
             // An element without a MaxValue property accepts any minimum.
-            if (max == null)
+            if (max == null || max.Value is IVariableDescriptor)
             {
                 return;
             }
