@@ -261,6 +261,7 @@ namespace Jalmenex.LibraryGraphDisplay.Models
 			var clone = new ScreenBackground(this.BackgroundColor, this.GridColor, this._stretch,
 				                          this._properties, this._editors,
 				                          this._imageCollection, this.Title);
+			clone.ImageId = this.ImageId;
 			return clone;
 		}
 		#endregion
