@@ -185,13 +185,14 @@ namespace Jalmenex.LibraryGraphDisplay.Models
                 .Where(s => s.ElementTypeValidForSlot("Button"))
                 .Select(s =>
                 {
-                    // Every matching slot receives the same preset instance, so with several
-                    // button slots each assignment of SlotId overwrites the last and all list
-                    // entries are one object holding the final slot's id.
-                    var button = presetElements.FirstOrDefault(p => p.Type.Contains("Jalmenex.LibraryGraphDisplay.Models.ButtonModel")) as
+                    // Every matching slot receives its own copy of the preset, so each entry keeps
+                    // its own slot id.
+                    var preset = presetElements.FirstOrDefault(p => p.Type.Contains("Jalmenex.LibraryGraphDisplay.Models.ButtonModel")) as
                         SlotControlModel;
                     // With no matching preset, the slot gets no control and is filtered out below.
-                    if (button == null) return null;
+                    if (preset == null) return null;
+
+                    var button = ((object)preset as ICloneable)?.Clone() as SlotControlModel ?? preset;
 
                     button.SlotId = s.Id;
                     return button;
