@@ -26,11 +26,17 @@ namespace Jalmenex.LibraryGraphDisplay.Models.Tree
         }
 
         /// <summary>
-        /// Used by Clone: the access-levels model is left null in the copy.
+        /// Used by Clone: the access-levels model is set by the overload below.
         /// </summary>
         private AccessControlTreeNodeModel(VisualEditorModel editorModel)
         {
+            _text = LibraryGraphDisplay.Properties.Resources.AccessLevelsName;
             _screenModel = editorModel;
+        }
+
+        private AccessControlTreeNodeModel(VisualEditorModel editorModel, AccessLevelsModel accessLevelsModel) : this(editorModel)
+        {
+            _accessLevelsModel = accessLevelsModel;
         }
 
 
@@ -47,6 +53,7 @@ namespace Jalmenex.LibraryGraphDisplay.Models.Tree
             _screenModel.LibraryComponentsProvider = libraryComponentProvider;
             _screenModel.InitDisplayDescriptor(displayDescriptor);
             _screenModel.SelectVariableDescriptor = selectVariableDescriptor;
+            base.SetNonSerializedFields(displayDescriptor, libraryComponentProvider, selectVariableDescriptor);
         }
 
         /// <summary>
@@ -54,7 +61,7 @@ namespace Jalmenex.LibraryGraphDisplay.Models.Tree
         /// </summary>
         public override object Clone()
         {
-            var treeNode = new AccessControlTreeNodeModel((VisualEditorModel)_screenModel.Clone());
+            var treeNode = new AccessControlTreeNodeModel((VisualEditorModel)_screenModel.Clone(), _accessLevelsModel);
             foreach(var child in _children)
                 treeNode.AddChildSetParent((BaseTreeNodeModel)child.Clone());
             return treeNode;
