@@ -279,6 +279,11 @@ namespace Jalmenex.LibraryGraphDisplay.Models.Tree
             {
                 treeModel.AddChildSetParent(group);
             }
+            // The old manager is disposed before a new one is made, because its resolver and
+            // bindings point at the tree that is being replaced; the new view models use the new one.
+            _referenceManager.Dispose();
+            _referenceManager = new VariablesReferencesManager(new VariableReferencePathResolver(this), _host);
+
             // The root view model is created before InitializeViewModels, which needs it as the
             // parent of the top-level groups.
             _root = (RootTreeNodeViewModel)TreeViewModelFactory.CreateViewModel(treeModel, null, this);
@@ -289,11 +294,7 @@ namespace Jalmenex.LibraryGraphDisplay.Models.Tree
             CreateToolbarCommands();
             ScreenCopyPasteService = new ScreenCopyPasteService(() => SelectedNodeDescriptions, _serializer, AddModelToTree);
 
-            // The old manager is disposed before a new one is made, because its resolver and
-            // bindings point at the tree that was just replaced; references are then rebuilt from
-            // the controls of the loaded screens.
-            _referenceManager.Dispose();
-            _referenceManager = new VariablesReferencesManager(new VariableReferencePathResolver(this), _host);
+            // References are then rebuilt from the controls of the loaded screens.
             RestoreVariableReferences();
         }
         
@@ -415,8 +416,8 @@ namespace Jalmenex.LibraryGraphDisplay.Models.Tree
         }
 
         /// <summary>
-        /// Only the model and its direct children get view models here; deeper levels of a pasted
-        /// subtree are not walked.
+        /// The model and all of its descendants get view models here; the whole pasted subtree
+        /// is walked.
         /// </summary>
         private void AddModelToTree(BaseTreeNodeModel model,BaseTreeNodeViewModel parent)
         {
@@ -424,10 +425,7 @@ namespace Jalmenex.LibraryGraphDisplay.Models.Tree
             var viewmodel = TreeViewModelFactory.CreateViewModel(model, parent, this);
 
             // add the model children
-            foreach (var child in model.Children)
-            {
-                TreeViewModelFactory.CreateViewModel(child, viewmodel, this);
-            }
+            InitializeViewModels(model, viewmodel);
 
             // The list is materialized before bindings are added, and the project is then marked
             // as modified.
