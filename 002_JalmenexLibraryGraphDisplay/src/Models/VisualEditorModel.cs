@@ -8,6 +8,7 @@ using Jalmenex.ProgrammableRelayGeneral.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
@@ -89,7 +90,9 @@ namespace Jalmenex.LibraryGraphDisplay.Models
             _resources = resources;
             foreach (var c in model._controls)
             {
-                _controls.Add((VisualElementModel)c.Clone());
+                var clone = (VisualElementModel)c.Clone();
+                _controls.Add(clone);
+                _decoratedControls.Add((IControlElement)ViewModelForPropGridFactory.CreateViewModel(clone, _resources, _selectVariableDescriptor, null));
             }
             _screenBackground = (ScreenBackground)model.Background.Clone();
             SelectedElement = _screenBackground;
@@ -210,8 +213,8 @@ namespace Jalmenex.LibraryGraphDisplay.Models
         }
 
         /// <summary>
-        /// Removes the control together with its wrapper. Image boxes are matched by wrapper type,
-        /// so the first image-box wrapper is removed. Other controls are matched by UniqueId, and
+        /// Removes the control together with its wrapper. Image boxes are matched by the element
+        /// their wrapper decorates. Other controls are matched by UniqueId, and
         /// First throws when none matches.
         /// </summary>
         public void DeleteVisualControl(VisualElementModel visualElementModel, IVisualizationEditorHost editorHost)
@@ -222,7 +225,7 @@ namespace Jalmenex.LibraryGraphDisplay.Models
             {
                 foreach (var item in _decoratedControls)
                 {
-                    if (item is ImageBoxViewModelForPropGrid)
+                    if (item is ImageBoxViewModelForPropGrid && item is ViewModelForPropertyGrid viewModelForPropertyGrid && viewModelForPropertyGrid.GetDecoratedElement() == visualElementModel)
                     {
                         _decoratedControls.Remove(item);
                         break;
@@ -252,7 +255,22 @@ namespace Jalmenex.LibraryGraphDisplay.Models
 
         public Task<Bitmap> GetScreenShot()
         {
-            return Task.Factory.StartNew<Bitmap>(DrawScreenshot);
+            var tcs = new TaskCompletionSource<Bitmap>();
+            var thread = new Thread(() =>
+            {
+                try
+                {
+                    tcs.SetResult(DrawScreenshot());
+                }
+                catch (Exception ex)
+                {
+                    tcs.SetException(ex);
+                }
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.IsBackground = true;
+            thread.Start();
+            return tcs.Task;
         }
 
         /// <summary>
