@@ -115,18 +115,20 @@ namespace Jalmenex.LibraryGraphDisplay.Models
 
 
 		/// <summary>
-		/// The clone takes its property fields from this instance's GetProperty results, not from
-		/// the copy's own collection.
+		/// The clone takes its property fields from the copy's own collection.
 		/// </summary>
-		public override object Clone() => 
-			new VisualElementModel(_type, Title, GroupName, LibraryElementDescription, _propList)
+		public override object Clone()
+		{
+			var clone = new VisualElementModel(_type, Title, GroupName, LibraryElementDescription, _propList)
 			{
-				_coordinateX = GetProperty(_propertyCoordinateX),
-				_coordinateY = GetProperty(_propertyCoordinateY),
-				_width = GetProperty(_propertyWidth),
-				_height = GetProperty(_propertyHeight),
 				_aspectRatio = _aspectRatio,
 			};
+			clone._coordinateX = clone.GetProperty(_propertyCoordinateX);
+			clone._coordinateY = clone.GetProperty(_propertyCoordinateY);
+			clone._width = clone.GetProperty(_propertyWidth);
+			clone._height = clone.GetProperty(_propertyHeight);
+			return clone;
+		}
 
 		[OnDeserialized]
 		private void OnDeserialized(StreamingContext sc)
