@@ -12,9 +12,11 @@ namespace Jalmenex.LibraryGraphDisplay.Persistency.Converters
     {
         public override PersistenceStyleProperty? ReadJson(JsonReader reader, Type objectType, PersistenceStyleProperty? existingValue, bool hasExistingValue, JsonSerializer serializer)
         {
+            if (reader.TokenType == JsonToken.Null)
+                return null;
             JObject? obj = JToken.Load(reader) as JObject;
-            // A non-object token or a missing or non-integer discriminator throws, and so does a
-            // JSON null.
+            // A non-object token or a missing or non-integer discriminator throws; a JSON null
+            // yields null.
             if (obj == null || obj["Discriminator"] is not { Type: JTokenType.Integer })
                 throw new JsonSerializationException("Style property discriminator is missing");
 
