@@ -1,4 +1,5 @@
 using Newtonsoft.Json;
+using Newtonsoft.Json.Serialization;
 
 using CommunityToolkit.Mvvm.Messaging;
 
@@ -370,6 +371,33 @@ namespace Jalmenex.LibraryGraphDisplay.Persistency
             }).ToArray()
         };
 
-        private static readonly JsonSerializerSettings _serializationSettings = new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.All };
+        private static readonly JsonSerializerSettings _serializationSettings = new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.All, SerializationBinder = new PersistencyTypesBinder() };
+
+        private sealed class PersistencyTypesBinder : ISerializationBinder
+        {
+            private readonly DefaultSerializationBinder _inner = new DefaultSerializationBinder();
+
+            public Type BindToType(string? assemblyName, string typeName)
+            {
+                var type = _inner.BindToType(assemblyName, typeName);
+                if (!IsAllowed(type))
+                    throw new JsonSerializationException($"Type '{typeName}' is not permitted in persistency data.");
+                return type;
+            }
+
+            public void BindToName(Type serializedType, out string? assemblyName, out string? typeName)
+                => _inner.BindToName(serializedType, out assemblyName, out typeName);
+
+            private static bool IsAllowed(Type type)
+            {
+                if (type.IsArray) return IsAllowed(type.GetElementType()!);
+                if (type.IsGenericType && !type.GetGenericArguments().All(IsAllowed)) return false;
+                if (type.IsValueType || type == typeof(string) || type == typeof(object)) return true;
+                var definition = type.IsGenericType ? type.GetGenericTypeDefinition() : type;
+                return definition.Namespace == "System.Collections.Generic"
+                    || definition.Namespace == "System.Collections.ObjectModel"
+                    || (definition.Assembly.GetName().Name?.StartsWith("Jalmenex", StringComparison.Ordinal) ?? false);
+            }
+        }
     }
 }
