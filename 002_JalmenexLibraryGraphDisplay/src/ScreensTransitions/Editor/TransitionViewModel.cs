@@ -41,7 +41,9 @@ namespace Jalmenex.LibraryGraphDisplay.ScreensTransitions.Editor
             set
             {
                 _screen = value;
+                Error = _variable == EmptyVariable.Instance && !String.IsNullOrEmpty(value) ? Resources.TransitionsEditorNoVariableError : string.Empty;
                 OnPropertyChanged();
+                OnPropertyChanged(nameof(Variable));
             }
         }
 
