@@ -195,7 +195,7 @@ namespace Jalmenex.LibraryGraphDisplay.Simulation.Buttons
         {
             // Space and Enter are handled here because Preview events fire before the Button's own
             // keyboard click handling.
-            if (e.Key == Key.Space || e.Key == Key.Enter || e.Key == Key.Return)
+            if (!e.IsRepeat && (e.Key == Key.Space || e.Key == Key.Enter || e.Key == Key.Return))
                 InitialClickOnButton();
         }
 
