@@ -299,12 +299,12 @@ namespace Jalmenex.LibraryGraphDisplay.Simulation.Buttons
 
         /// <summary>
         /// Enter and Return are the same Key value; both are listed only for readability.
-        /// Auto-repeat on a held key calls Start again, which does not restart an already running
-        /// timer.
+        /// Auto-repeat on a held key is ignored, so the timer and the Pressed command start only
+        /// once.
         /// </summary>
         void OnPreviewKeyDown(object sender, KeyEventArgs e)
         {
-            if (e.Key == Key.Enter || e.Key == Key.Space || e.Key == Key.Return)
+            if (!e.IsRepeat && (e.Key == Key.Enter || e.Key == Key.Space || e.Key == Key.Return))
                 InitialClickOnButton();
         }
 
