@@ -16,7 +16,7 @@ namespace Jalmenex.LibraryGraphDisplay.Simulation.Controls.Extensions
             }
 
             // A trailing separator is dropped so partial input such as "3." still parses.
-            if (input[^1] == '.')
+            if (input.Length > 0 && input[^1] == '.')
             {
                 input = input[0..^1];
             }
