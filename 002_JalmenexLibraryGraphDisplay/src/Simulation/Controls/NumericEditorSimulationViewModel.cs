@@ -131,9 +131,16 @@ namespace Jalmenex.LibraryGraphDisplay.Simulation.Controls
             // marked applied.
             if (!IsFocused)
             {
-                Value = newValue;
-                // Runs after the setter because the setter rejects out-of-range values; this
-                // stores them anyway so the field shows the host's real value with an error.
+                if (IsValid(newValue))
+                {
+                    // Stored directly so the host's own value is not written back to the host.
+                    _value = newValue;
+                    Error = string.Empty;
+                    OnPropertyChanged(nameof(Value));
+                }
+
+                // The branch above skips out-of-range values; this stores them anyway so the
+                // field shows the host's real value with an error.
                 NotifyValueIsNotValid(newValue);
             }
 

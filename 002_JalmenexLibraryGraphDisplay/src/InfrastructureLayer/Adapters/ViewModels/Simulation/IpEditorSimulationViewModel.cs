@@ -79,11 +79,11 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.S
             // not overwritten.
             if (!IsFocused)
             {
-                // Going through the setter also sends the value back to the host.
-                Value = _value;
+                // Set directly, so the host's own value is not sent back to the host.
+                _displayedValue = _value;
+                OnPropertyChanged(nameof(Value));
             }
 
-            // Set after Value, because the setter resets the flag to false.
             IsDataApplied = true;
         }
     }

@@ -131,13 +131,18 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.S
             // While focused, the host value is dropped, so the user's edit is not overwritten.
             if (!IsFocused)
             {
-                // The setter ignores out-of-range values and echoes accepted ones to the host; an
-                // out-of-range value is then stored by NotifyValueIsNotValid below.
-                Value = valueT;
+                if (IsValid(valueT))
+                {
+                    // Stored directly so the host's own value is not written back to the host.
+                    _value = valueT;
+                    Error = string.Empty;
+                    OnPropertyChanged(nameof(Value));
+                }
+
+                // An out-of-range value is stored by NotifyValueIsNotValid below.
                 NotifyValueIsNotValid(valueT);
             }
 
-            // Set after Value, because the setter resets the flag to false.
             IsDataApplied = true;
         }
 

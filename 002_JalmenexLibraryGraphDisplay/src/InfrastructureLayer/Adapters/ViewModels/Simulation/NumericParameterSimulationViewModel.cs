@@ -136,7 +136,14 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.S
             // Device values are ignored while editing so user input is kept.
             if (!IsInEditMode)
             {
-                Value = newValue;
+                if (IsValid(newValue))
+                {
+                    // Stored directly so the host's own value is not written back to the host.
+                    _value = newValue;
+                    Error = Empty;
+                    OnPropertyChanged(nameof(Value));
+                }
+
                 NotifyValueIsNotValid(newValue);
             }
         }
