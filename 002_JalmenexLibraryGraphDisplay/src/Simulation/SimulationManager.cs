@@ -112,9 +112,10 @@ namespace Jalmenex.LibraryGraphDisplay.Simulation
             // With no screens, nothing is created and Service keeps its earlier value.
             if (screens.Length == 0) return;
 
+            // A second start without a stop closes the earlier window first.
+            StopSimulation();
+
             var service = new SimulationService(_host, screens, transitionRepository, variables);
-            // A second start without a stop replaces the earlier window reference without closing
-            // it.
             Service = service;
 
             var viewModel = new SimulationViewModel(
@@ -171,12 +172,15 @@ namespace Jalmenex.LibraryGraphDisplay.Simulation
             {
                 // Records the actual size and whether the window was hidden, so the next start can
                 // reproduce it.
-                _viewState = new LastViewState(
-                    _simulationView.ActualWidth,
-                    _simulationView.ActualHeight,
-                    _simulationView.Left,
-                    _simulationView.Top,
-                    !_simulationView.IsVisible);
+                var bounds = _simulationView.RestoreBounds;
+                _viewState = bounds.IsEmpty && _viewState is { } last
+                    ? new LastViewState(last.Width, last.Height, last.X, last.Y, !_simulationView.IsVisible)
+                    : new LastViewState(
+                        bounds.Width,
+                        bounds.Height,
+                        bounds.Left,
+                        bounds.Top,
+                        !_simulationView.IsVisible);
 
                 // The handler is detached first, otherwise Close would be cancelled and turned
                 // into a Hide.
