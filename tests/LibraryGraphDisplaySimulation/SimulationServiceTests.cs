@@ -70,6 +70,22 @@ namespace Jalmenex.Tests.LibraryGraphDisplaySimulation
         }
 
         [Fact]
+        public void AHeldButtonSetsItsVariableAgainOnEachStep()
+        {
+            var actions = new ActionGroup(new IAction[] { new DeviceActionWithVariable(ActionType.Pressing, _alarmOn) });
+            var control = new Mock<ISelectableControl>();
+            control.Setup(c => c.GetActionGroup("Pressed")).Returns(actions);
+            _service.IsRunning = true;
+
+            _service.HandleButtonAction(3, Button.Ok, ExecutableAction.ActionEvent.Pressed, control.Object);
+            // The program clears the variable while the button is still held.
+            _service.UpdateReferencedVariable(_alarmOn.Id, 0);
+            _service.ExecuteStep();
+
+            _host.Verify(h => h.UpdateVariable(_alarmOn.Id, 1), Times.Exactly(2));
+        }
+
+        [Fact]
         public void ReadingAVariableWithNoValueYetThrows()
         {
             Assert.Throws<InvalidOperationException>(() => _service.GetVariableValueById(_alarmOn.Id));

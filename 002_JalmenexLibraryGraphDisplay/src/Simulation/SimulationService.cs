@@ -277,8 +277,11 @@ namespace Jalmenex.LibraryGraphDisplay.Simulation
                 ApplyActionResult(result);
             _lastActionOnPause = null;
 
-            // Held buttons repeat their action on each step, but the results are discarded.
-            _pressedButtonsToActions.Values.ForEach(a => a.Excecute());
+            // Held buttons repeat their action on each step and their results are applied; a copy
+            // is iterated since a screen change clears the held actions.
+            foreach (var a in _pressedButtonsToActions.Values.ToList())
+                if (_pressedButtonsToActions.ContainsValue(a))
+                    ApplyActionResult(a.Excecute());
         }
 
         private void ApplyActionResult(ExecutableAction.ActionResult result)
