@@ -65,7 +65,7 @@ namespace Jalmenex.LibraryGraphDisplay.Tree.Commands
       // reported too.
       if (node is IScreenTreeNodeModel r)
       {
-        _messenger.Send(new ScreenRemovedMessage(node.Id));
+        _messenger?.Send(new ScreenRemovedMessage(node.Id));
       }
 
       foreach (ITreeNode child in node.Children)
