@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Jalmenex.General.Interfaces;
 using Jalmenex.LibraryGraphDisplay.Models.Tree;
@@ -36,7 +37,7 @@ namespace Jalmenex.LibraryGraphDisplay.TreeCommands
             // The model must have a parent, or this throws. The view-model parent may be null.
             model.Parent.Children.Remove(model);
             parent?.Children?.Remove(targetVM);
-            var screenTargetVM = targetVM as ScreenViewModel;
+            foreach (var screenTargetVM in SelfAndDescendants(targetVM).OfType<ScreenViewModel>())
             if (screenTargetVM?.View != null)
             {
                 var document = (screenTargetVM.View as IDocumentContainer).Document;
@@ -47,6 +48,15 @@ namespace Jalmenex.LibraryGraphDisplay.TreeCommands
             }
             _externalActions();
             _host.SetModifiedProject();
+        }
+
+        private static IEnumerable<BaseTreeNodeViewModel> SelfAndDescendants(BaseTreeNodeViewModel node)
+        {
+            yield return node;
+            if (node.Children == null) yield break;
+            foreach (var child in node.Children.OfType<BaseTreeNodeViewModel>())
+                foreach (var descendant in SelfAndDescendants(child))
+                    yield return descendant;
         }
     }
 }
