@@ -1,6 +1,7 @@
 namespace Jalmenex.LibraryGraphDisplay.TreeCommands
 {
     using System;
+    using System.Collections.Generic;
     using System.Linq;
 
     using Jalmenex.General.Interfaces;
@@ -17,6 +18,14 @@ namespace Jalmenex.LibraryGraphDisplay.TreeCommands
         public OpenInEditorScreenCommand(IVisualizationEditorHost host)
         {
             _host = host;
+        }
+
+        /// <summary>
+        /// Opens the screen of the selection, which may also hold nodes that are no screens.
+        /// </summary>
+        public override void Execute(Func<IEnumerable<ITreeNodeDescription>> getTargets)
+        {
+            Execute(getTargets().OfType<ScreenViewModel>().FirstOrDefault());
         }
 
         /// <summary>
