@@ -195,7 +195,7 @@ namespace Jalmenex.LibraryGraphDisplay.ViewModels.Controls
 			// редактирование фиксированного воспроизводит слайдер с пустым фоном
 			// неуместного размера
 			// перекрывает чтобы нельзя было сделать слайдер кривым
-			if (width - (2 * height) > 0.001)
+			if (width - (2.0 * height) > 0.001)
 			{
 				base.Resize(coordinateX, coordinateY, height, width);
 			}
