@@ -151,7 +151,7 @@ namespace Jalmenex.LibraryGraphDisplay.ViewModels.Controls
 			RaisePropertyChanged(e.PropertyName);
 			// A change to either text or the font size changes the minimum width, and a narrower
 			// stored width is widened to fit.
-			if (e.PropertyName == "TextOn")
+			if (e.PropertyName == "TextOn" || e.PropertyName == "TextOff")
 			{
 				_minWidth = (ushort)(5 + WidthCalculation(TextOff) + 3 * _outRadiusFromFontSize[FontSize]);
 				if (Convert.ToUInt16(_width.Value) < _minWidth)
@@ -174,6 +174,7 @@ namespace Jalmenex.LibraryGraphDisplay.ViewModels.Controls
 				//отрисовка переключателя
 				RaisePropertyChanged(() => KnobRadius);
 				RaisePropertyChanged(() => OutRadius);
+				RaisePropertyChanged(() => OutDiameter);
 				RaisePropertyChanged(() => LeftCenter);
 				RaisePropertyChanged(() => RightCenter);
 			}

@@ -185,6 +185,7 @@ namespace Jalmenex.LibraryGraphDisplay.Editors.Graphic.Controls
                 RaisePropertyChanged(() => Height);
                 RaisePropertyChanged(() => KnobRadius);
                 RaisePropertyChanged(() => OutRadius);
+                RaisePropertyChanged(() => OutDiameter);
                 RaisePropertyChanged(() => LeftCenter);
                 RaisePropertyChanged(() => RightCenter);
             }
