@@ -59,6 +59,7 @@ namespace Jalmenex.LibraryGraphDisplay.ViewModels.PropertyGrid
                 throw new InvalidOperationException();
 
             _imageID.ValueChanged += ImageIdOnValueChanged;
+            _imageId = _imageID.Value is Guid ? (Guid) _imageID.Value : Guid.Empty;
 
             {
                 // Reflects on this class's own Image so its editor, converter and category
