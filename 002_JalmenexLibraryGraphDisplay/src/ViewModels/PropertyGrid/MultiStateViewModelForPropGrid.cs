@@ -25,10 +25,11 @@ namespace Jalmenex.LibraryGraphDisplay.ViewModels.PropertyGrid
   public class MultiStateViewModelForPropGrid : ViewModelForPropertyGrid, IImageCollectionInfo
   {
     /// <summary>
-    /// Static, so one timer is shared by every instance; a size change in any instance restarts the
-    /// same 1.5 s countdown, and every instance's SizeOnValueChanged handler is attached to it.
+    /// One timer per instance; a size change restarts this instance's 1.5 s countdown, and only
+    /// this instance's SizeOnValueChanged handler is attached to it.
     /// </summary>
-    static readonly Timer _timer = new Timer(1500);
+    private readonly Timer _timer = new Timer(1500);
+    private readonly System.Threading.SynchronizationContext _uiContext = System.Threading.SynchronizationContext.Current;
     private readonly IControlElement _decoratedControl;
     private readonly ICustomTypeDescriptor _customTypeDescriptor;
     private readonly INotifyPropertyChanged _notifyPropertyChanged;
@@ -69,8 +70,8 @@ namespace Jalmenex.LibraryGraphDisplay.ViewModels.PropertyGrid
             _width = property;
             _width.ValueChanged += this.TimerReloadOnValueChanged;
             // The Elapsed handler is added once for Width and again for Height, so when both exist
-            // a single timer tick rerenders all images twice; Elapsed also runs on a thread-pool
-            // thread, not the UI thread.
+            // a single timer tick rerenders all images twice; Elapsed runs on a thread-pool
+            // thread, and the handler passes itself on to the UI thread.
             _timer.Elapsed += this.SizeOnValueChanged;
             break;
           case "Height":
@@ -350,11 +351,17 @@ namespace Jalmenex.LibraryGraphDisplay.ViewModels.PropertyGrid
       RaisePropertyChanged("ThirdStateColor");
     }
     /// <summary>
-    /// Runs on the timer thread after the debounce; it rerenders every state with the current
-    /// background color, so _backColor must be set whenever any state color exists.
+    /// Raised on the timer thread after the debounce and passed on to the context that created this
+    /// instance; it rerenders every state with the current background color, so _backColor must be
+    /// set whenever any state color exists.
     /// </summary>
     private void SizeOnValueChanged(object sender, ElapsedEventArgs elapsedEventArgs)
     {
+      if (_uiContext != null && System.Threading.SynchronizationContext.Current != _uiContext)
+      {
+        _uiContext.Post(_ => this.SizeOnValueChanged(sender, elapsedEventArgs), null);
+        return;
+      }
       var color = ((Color?)_backColor.Value).Value;
       if (_color1 != null)
       {
