@@ -39,7 +39,7 @@ namespace Jalmenex.LibraryGraphDisplay.ViewModels
 
         /// <summary>
         /// Extra width added per space for each font size, used by WidthCalculation. Size 41 has no
-        /// entry, so measuring text at that size throws even though Height supports it.
+        /// entry, so at that size the space width is measured from the current font.
         /// </summary>
         protected readonly Dictionary<byte, double> _widthFromFontSize = new Dictionary<byte, double>
         {
@@ -191,7 +191,19 @@ namespace Jalmenex.LibraryGraphDisplay.ViewModels
             }
             // textLength - sum counts the spaces, because Split removes exactly one character per
             // separator.
-            width += (textLength - sum) * _widthFromFontSize[fontSize];
+            double spaceWidth;
+            if (!_widthFromFontSize.TryGetValue(fontSize, out spaceWidth))
+            {
+                spaceWidth = new FormattedText(" ", System.Globalization.CultureInfo.CurrentCulture,
+                    System.Windows.FlowDirection.LeftToRight,
+                    new Typeface(VisualizationAdapter.CurrentFontFamily,
+                        new System.Windows.FontStyle(),
+                        System.Windows.FontWeights.Regular,
+                        System.Windows.FontStretches.Normal),
+                    fontSize,
+                    new SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 0, 0, 0))).WidthIncludingTrailingWhitespace;
+            }
+            width += (textLength - sum) * spaceWidth;
             return width;
         }
 
