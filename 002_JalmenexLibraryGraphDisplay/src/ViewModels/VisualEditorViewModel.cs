@@ -155,19 +155,18 @@ namespace Jalmenex.LibraryGraphDisplay.ViewModels
         }
 
         /// <summary>
-        /// The step is applied before any check against the lower bound, so the scale can end up
-        /// slightly below 0.1.
+        /// The step is skipped when it would take the scale to 0.1 or below.
         /// </summary>
         public float ZoomOut()
         {
-            if (Scale < 0.1) return Scale;
+            if (Scale - 0.1f <= 0.1f) return Scale;
             Scale -= 0.1f;
             return Scale;
         }
 
         public float ZoomIn()
         {
-            // The same applies here: repeated 0.1 steps can push the scale a little above 20.
+            // Repeated 0.1 steps can push the scale a little above 20.
             if (Scale >= 20.0f) return Scale;
             Scale += 0.1f;
             return Scale;
