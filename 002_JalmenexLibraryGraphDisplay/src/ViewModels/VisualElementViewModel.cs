@@ -276,7 +276,7 @@ namespace Jalmenex.LibraryGraphDisplay.ViewModels
                     {
                         if (width < _minWidth)
                         {
-                            var diff = _minWidth - width;
+                            var diff = Math.Min(_minWidth - width, (uint) coordinateX);
                             Model.Width = _minWidth;
                             // Example: with a width of 3, a minimum of 5 and an X of 10, the
                             // element is stored as width 5 at X 8.
@@ -299,7 +299,7 @@ namespace Jalmenex.LibraryGraphDisplay.ViewModels
                 {
                     if (height < _minHeight)
                     {
-                        var diff = _minHeight - height;
+                        var diff = Math.Min(_minHeight - height, (uint) coordinateY);
                         if (Math.Abs(_aspectRatio) > 0.01) //!= 0
                         {
 
@@ -340,7 +340,7 @@ namespace Jalmenex.LibraryGraphDisplay.ViewModels
             {
                 if (width < _minWidth)
                 {
-                    var diff = _minWidth - width;
+                    var diff = Math.Min(_minWidth - width, (uint) coordinateX);
                     Model.Width = _minWidth;
                     Model.CoordinateX = (uint) coordinateX - diff;
                 }
