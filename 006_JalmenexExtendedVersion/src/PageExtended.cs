@@ -50,7 +50,8 @@ namespace Jalmenex.ExtendedVersion
                 if (control is NComboBox)
                 {
                     NComboBox oEComboBox = (NComboBox)control;
-                    (oEComboBox.Tag as IParameter).Value = oEComboBox.SelectedItem.ToString();
+                    if (oEComboBox.SelectedItem != null)
+                        (oEComboBox.Tag as IParameter).Value = oEComboBox.SelectedItem.ToString();
                 }
             }
             try
