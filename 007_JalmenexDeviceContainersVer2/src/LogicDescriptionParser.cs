@@ -14,9 +14,9 @@ namespace Jalmenex.DeviceContainersVer2
 
         private static IEnumerable<GroupCollection> ParseValue(string content)
         {
-            // Tag name is greedy up to the last "]" on the line, and \k<tag> requires the closing
+            // Tag name stops at the first "]" and never crosses a line or bracket, and \k<tag> requires the closing
             // tag to repeat it exactly; the lazy body stops at the first matching closing tag.
-            var mathes = Regex.Matches(content, @"\[(?<tag>.+)\](.*?)\[[/]\k<tag>\]", RegexOptions.Compiled | RegexOptions.Singleline).Cast<Match>();
+            var mathes = Regex.Matches(content, @"\[(?<tag>[^\[\]\r\n]+)\](.*?)\[[/]\k<tag>\]", RegexOptions.Compiled | RegexOptions.Singleline).Cast<Match>();
             return mathes.Select(item => item.Groups);
         }
 
