@@ -47,7 +47,7 @@ namespace Jalmenex.DeviceContainersVer2.Services
                     // ToArray copies the collection, and Count sets how many bytes are written.
                     fileStream.Write(data.ToArray(), 0, data.Count);
                 }
-            }).ContinueWith(t => { return fsFullFileName; });
+            }).ContinueWith(t => { t.GetAwaiter().GetResult(); return fsFullFileName; });
         }
 
         public Task<string> RunExecutableFileAsync(string executingFileName, string generatingFileName,
@@ -86,9 +86,9 @@ namespace Jalmenex.DeviceContainersVer2.Services
             {
                 var logFileFullPath = Path.Combine(_workingDirectory, logFileName);
 
-                // The "> log" redirection works only because UseShellExecute is true and the shell
-                // parses it; with false it would reach the tool as a literal argument.
-                var psi = new ProcessStartInfo(executingFilePath, $"> {logFileName}")
+                // The "> log" redirection is parsed by cmd.exe, which runs the tool; passed to the
+                // tool directly it would reach it as a literal argument.
+                var psi = new ProcessStartInfo("cmd.exe", $"/c \"\"{executingFilePath}\" > \"{logFileFullPath}\"\"")
                 {
                     UseShellExecute = true,
                     WorkingDirectory = Path.GetDirectoryName(executingFilePath) ?? throw new InvalidOperationException(),
