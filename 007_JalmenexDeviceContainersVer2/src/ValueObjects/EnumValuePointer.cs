@@ -48,9 +48,9 @@ namespace Jalmenex.DeviceContainersVer2.ValueObjects
             get
             {
                 // Example: value 3 with start 10 gives 13. With no global start (-1), value 3
-                // gives 2.
+                // gives 3.
                 if (_value >= 0)
-                    return _value + _startIndex;
+                    return IsGlobalPointer() ? _value + _startIndex : _value;
                 // A negative position, as in Empty, has no total index.
                 throw new System.InvalidOperationException();
             }
