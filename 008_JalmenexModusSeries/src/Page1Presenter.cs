@@ -35,8 +35,11 @@ namespace Jalmenex.ModusSeries
 
         void View_ModuleSelectionChanged(object sender, EventArgs e)
         {
-            // Expects a selected row. When none is selected, SelectedRows[0] throws
-            // ArgumentOutOfRangeException.
+            // Expects a selected row. When none is selected, the description is left as it is.
+            if (View.ListModule.SelectedRows.Count == 0)
+            {
+                return;
+            }
             IModuleDescription module = (View.ListModule.SelectedRows[0]).Tag as IModuleDescription;
             if (module != null)
             {
