@@ -49,9 +49,10 @@ namespace Jalmenex.ContainersVer2Module.ApplicationLayer
           _selectedParameter.PropertyChanged += SelectedParameterOnPropertyChanged;
         }
 
-        // Only AttributesValueText is announced here; SelectedParameterName is raised only when
+        // Both dependent properties are announced here; SelectedParameterName is also raised when
         // the selected item's UnitName changes.
         OnPropertyChanged("AttributesValueText");
+        OnPropertyChanged("SelectedParameterName");
       }
     }
 
