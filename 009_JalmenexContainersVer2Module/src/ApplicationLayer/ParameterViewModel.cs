@@ -106,9 +106,11 @@ namespace Jalmenex.ContainersVer2Module.ApplicationLayer
             }
             set 
             {
-                // Unlike the maximum setter, this writes the display-converted object's ToString()
-                // and leaves the cached _minValue unchanged.
-                _parameter.SetAttributeValue("M0x07", _displayTypeConverter.ConvertFrom(value)?.ToString());
+                // Like the maximum setter, this stores the value in value format and updates the
+                // cached _minValue; a missing minimum falls back to the type limit.
+                var obj = _displayTypeConverter.ConvertFrom(value);
+                _parameter.SetAttributeValue("M0x07", obj == null ? null : (string)_valueTypeConverter.ConvertTo(obj, typeof(string)));
+                _minValue = obj ?? _valueTypeConverter.ConvertFromStringOrDefault(null, _parameter.GetTypeMinValue());
             }
         }
 
