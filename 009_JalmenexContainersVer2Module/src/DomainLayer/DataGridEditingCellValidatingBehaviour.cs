@@ -12,6 +12,7 @@ namespace Jalmenex.ContainersVer2Module.DomainLayer
         internal static void AttachTo(DataGridView dataGridView, ErrorProvider errorProvider)
         {
             DataGridViewCell editingCell = null;
+            Action detachTextChanged = null;
             dataGridView.EditingControlShowing += (sender, args) =>
             {
                 // This relies on CellBeginEdit having already recorded the cell before the editing
@@ -26,7 +27,7 @@ namespace Jalmenex.ContainersVer2Module.DomainLayer
                 // control.
                 errorProvider.SetIconPadding(editingControl, -errorProvider.Icon.Width);
                 var validator = viewModel.GetValidator(editingCell.OwningColumn.DataPropertyName);
-                errorProvider.SetError(editingControl, validator.Invoke(editingControl.Text).Message);
+                errorProvider.SetError(editingControl, validator?.Invoke(editingControl.Text).Message);
                 // Combo boxes are skipped because their text changes only by picking from the
                 // list.
                 if (!(editingControl is DataGridViewComboBoxEditingControl))
@@ -36,18 +37,30 @@ namespace Jalmenex.ContainersVer2Module.DomainLayer
                         var control = (Control)o;
                         errorProvider.SetError(control, validator?.Invoke(control.Text).Message);
                     };
+                    detachTextChanged?.Invoke();
                     editingControl.TextChanged += textChangedHandler;
                     // Editing controls are reused between cells, so the handler is detached when
-                    // the control is disposed.
-                    editingControl.Disposed += (o, _) =>
+                    // editing ends or the control is disposed.
+                    EventHandler disposedHandler = (o, _) =>
                     {
                         editingControl.TextChanged -= textChangedHandler;
+                    };
+                    editingControl.Disposed += disposedHandler;
+                    detachTextChanged = () =>
+                    {
+                        editingControl.TextChanged -= textChangedHandler;
+                        editingControl.Disposed -= disposedHandler;
                     };
                 }
             };
             dataGridView.CellBeginEdit += (sender, args) => 
                 editingCell = dataGridView.Rows[args.RowIndex].Cells[args.ColumnIndex];
-            dataGridView.CellEndEdit += (sender, args) => errorProvider?.Clear();
+            dataGridView.CellEndEdit += (sender, args) =>
+            {
+                detachTextChanged?.Invoke();
+                detachTextChanged = null;
+                errorProvider?.Clear();
+            };
             dataGridView.CellValidating += (sender, args) =>
             {
                 var cell = dataGridView.Rows[args.RowIndex].Cells[args.ColumnIndex];
