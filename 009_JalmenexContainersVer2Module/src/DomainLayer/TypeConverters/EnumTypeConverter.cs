@@ -80,12 +80,12 @@ namespace Jalmenex.ContainersVer2Module.DomainLayer.TypeConverters
 
             int valueIndex;
 
-            // A string input must already be the numeric index; a display text here throws.
+            // A string input is either the numeric index or a display text, which is returned as is.
             if (value is string strValue)
             {
                 if (!int.TryParse(strValue, out valueIndex))
                 {
-                    throw new NotSupportedException();
+                    return strValue;
                 }
             }
             else
