@@ -35,8 +35,8 @@ namespace Jalmenex.ContainersVer2Module.Infrastructure.Adapters.EthernetSettings
             _host = host;
             _descriptionItemSerializer = descriptionItemSerializer;
             _originDescriptionItems = descriptionItems.ToList();
-            // Stored models are loaded once, on first use, and cached for the life of this
-            // repository; later saves by others are not re-read.
+            // Stored models are loaded on first use and cached; they are re-read after this
+            // repository saves, but later saves by others are not re-read.
             _storeModels = new Lazy<List<DescriptionNodeValue>>(() => GetStoreModels().ToList());
             _unchangeableParameters = new HashSet<int>(unchangeableParameters);
         }
@@ -65,6 +65,8 @@ namespace Jalmenex.ContainersVer2Module.Infrastructure.Adapters.EthernetSettings
                 .ToList();
 
             _host.SaveContainerStoreModels(storeModels, _deviceInstanceUId);
+            _storeModels.Value.Clear();
+            _storeModels.Value.AddRange(GetStoreModels());
         }
 
         public IEnumerable<DescriptionItem> Load()
