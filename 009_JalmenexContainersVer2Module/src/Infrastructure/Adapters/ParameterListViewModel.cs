@@ -55,9 +55,10 @@ namespace Jalmenex.ContainersVer2Module.Infrastructure.Adapters
                     _selectedParameter.PropertyChanged += SelectedParameterOnPropertyChanged;
                 }
 
-                // Only AttributesValueText is announced on selection. SelectedParameter and
-                // SelectedParameterName are not.
+                // AttributesValueText and SelectedParameterName are announced on selection.
+                // SelectedParameter is not.
                 OnPropertyChanged(nameof(AttributesValueText));
+                OnPropertyChanged(nameof(SelectedParameterName));
             }
         }
 
