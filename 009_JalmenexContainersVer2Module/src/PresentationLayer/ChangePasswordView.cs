@@ -70,12 +70,12 @@ namespace Jalmenex.ContainersVer2Module.PresentationLayer
         /// </summary>
         private void OnConfirmOrNewPasswordBoxTextChanged(object sender, EventArgs e)
         {
-            ChangeButton.Enabled = IsNewPasswordConfirmed;
+            ChangeButton.Enabled = !string.IsNullOrEmpty(OldPasswordBox.Text) && IsNewPasswordConfirmed;
             if (string.IsNullOrEmpty(NewPasswordBox.Text) || string.IsNullOrEmpty(ConfirmPasswordBox.Text))
             {
                 ErrorProvider.SetError(ConfirmPasswordBox, string.Empty);
             }
-            else if (!ChangeButton.Enabled)
+            else if (!IsNewPasswordConfirmed)
             {
                 ErrorProvider.SetError(ConfirmPasswordBox, Resources.PasswordsNotMatchValidationError);
             }
