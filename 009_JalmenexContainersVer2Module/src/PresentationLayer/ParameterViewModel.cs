@@ -52,9 +52,12 @@ namespace Jalmenex.ContainersVer2Module.PresentationLayer
             get { return (string)_displayTypeConverter.ConvertTo(_minValue, typeof(string)); }
             set
             {
-                // The display-form value is written back to the attribute without converting it to
-                // the stored form, and _minValue is left unchanged.
-                _parameter.SetAttributeValue("M0x07", _displayTypeConverter.ConvertFrom(value)?.ToString());
+                // The display-form value is converted to the stored form before it is written back
+                // to the attribute, and _minValue is updated.
+                object newMinValue = _displayTypeConverter.ConvertFrom(value);
+                _parameter.SetAttributeValue("M0x07",
+                    (string)_valueTypeConverter.ConvertTo(newMinValue, typeof(string)));
+                _minValue = newMinValue;
             }
         }
         [Browsable(false)]
