@@ -45,10 +45,10 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
                 ((byte) 0).ToFormat());
 
             // The texts are joined with newlines, e.g. "Off" and "On" become "Off\nOn"; an empty
-            // group makes Aggregate throw.
+            // group gives an empty text.
             var compositedString = new FormatAttribute((byte) 2,
                 AttributeFormatter.ValueTypeAndAttributeToSingleByte(1, AttributeFormatter.GetValueTypeBinary(typeof(string))),
-                _typeConverters[typeof(string)](strings.Select(s => s.StringValue).Aggregate((p, c) => p + "\n" + c), null));
+                _typeConverters[typeof(string)](string.Join("\n", strings.Select(s => s.StringValue)), null));
             
             var attributes = new System.Collections.Generic.List<FormatAttribute>(){groupType, compositedString};
 
