@@ -143,6 +143,21 @@ namespace Jalmenex.Tests.BinaryVisualizationFormat
         }
 
         [Fact]
+        public void AStringGroupWithNoStringsIsWrittenWithAnEmptyText()
+        {
+            // As a project whose string list was saved empty loads it.
+            var strings = new Jalmenex.LibraryGraphDisplay.Models.StringGroup { StringGroupItems = new Jalmenex.LibraryGraphDisplay.Models.StringGroupItem[0] };
+            var root = new Root(new Variable[0], new Screen(new Control("DynamicTextModel", new Property("Strings", strings, VariableType.String))));
+            var serializer = new RecordingSerializer();
+
+            CreateCalculator(root, serializer).CalculateMemoryUsage(root);
+
+            var group = All(serializer.Graph).Single(o => o.TypeId == 253);
+            Assert.Empty(group.ChildFormatObjects);
+            Assert.Equal(new ConvertersManager(root.Encoding).TypeConverters[typeof(string)](string.Empty, null), group.Attributes.Single(a => a.Id == 2).Value);
+        }
+
+        [Fact]
         public void UnknownControlTypeIsRejected()
         {
             var root = new Root(new Variable[0], new Screen(new Control("NoSuchModel")));

@@ -64,8 +64,8 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
             // drawn before the parent id.
             List<FormatObject> children = strings.Select(_stringGroupItemFormatter.MakeFormattedObject).ToList();
             // Attribute 1 is a byte constant 0. Attribute 2 holds all item strings joined with a
-            // newline. For example, "On" and "Off" give "On\nOff". Aggregate without a seed throws
-            // InvalidOperationException when the group has no strings.
+            // newline. For example, "On" and "Off" give "On\nOff". A group with no strings gives an
+            // empty text.
             List<FormatAttribute> attributes = new List<FormatAttribute>
             {
                 new FormatAttribute(1,
@@ -78,7 +78,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
                         1,
                         AttributeFormatter.GetValueTypeBinary(typeof(string))),
                     _typeConverters[typeof(string)]
-                        .Invoke(strings.Select(s => s.StringValue).Aggregate((p, c) => p + "\n" + c), null))
+                        .Invoke(strings.Select(s => s.StringValue).DefaultIfEmpty(string.Empty).Aggregate((p, c) => p + "\n" + c), null))
             };
 
             // The object type code for a string group is 0xFD.

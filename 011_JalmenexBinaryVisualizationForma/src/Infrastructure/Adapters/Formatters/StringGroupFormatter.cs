@@ -46,14 +46,15 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
 					AttributeFormatter.GetValueTypeBinary(typeof(byte))), FormattingValuesExtensions.ToFormat((byte) 0));
 
 			// Items are joined with "\n", e.g. "On" and "Off" become "On\nOff", so line i belongs
-			// to child i. An empty group makes Aggregate throw InvalidOperationException. The
+			// to child i. An empty group gives an empty string. The
 			// converter map must hold typeof(string) and is called with a null manager.
 			var stringGroupArrayAttribute = new FormatAttribute(2,
 				AttributeFormatter.ValueTypeAndAttributeToSingleByte(
 					1,
 					AttributeFormatter.GetValueTypeBinary(typeof(string))),
 				_typeConverters[typeof(string)](
-					stringGroupItems.Select(s => s.StringValue).Aggregate((p, c) => p + "\n" + c), null));
+					stringGroupItems.Select(s => s.StringValue).DefaultIfEmpty(string.Empty)
+						.Aggregate((p, c) => p + "\n" + c), null));
 
 			var attributes = new List<FormatAttribute> {stringModeAttribute, stringGroupArrayAttribute};
 
