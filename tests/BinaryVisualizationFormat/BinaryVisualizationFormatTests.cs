@@ -158,6 +158,23 @@ namespace Jalmenex.Tests.BinaryVisualizationFormat
         }
 
         [Fact]
+        public void ATrendsColourIsWrittenAsTheUInt32ItHolds()
+        {
+            var variable = new Variable { Name = "Level", Type = VariableType.Int16 };
+            var trends = new Jalmenex.LibraryGraphDisplay.DomainLayer.TrendCollection(new Jalmenex.LibraryGraphDisplay.DomainLayer.Trend(variable, 0x00FF8000,
+                Jalmenex.LibraryGraphDisplay.DomainLayer.Enums.TrendThickness.Thickness1, variable));
+            var root = new Root(new[] { variable }, new Screen(new Control("RealTimeGraphModel",
+                new VariableProperty("Variable", variable), new Property("Trends", trends, VariableType.UInt32))));
+            var serializer = new RecordingSerializer();
+
+            CreateCalculator(root, serializer).CalculateMemoryUsage(root);
+
+            var colour = All(serializer.Graph).Single(o => o.TypeId == 247).Attributes.Single(a => a.Id == 3);
+            Assert.Equal(5 << 3 | 1, colour.ValueType); // a constant (1) UInt32 (5)
+            Assert.Equal(BitConverter.GetBytes(0x00FF8000u), colour.Value);
+        }
+
+        [Fact]
         public void UnknownControlTypeIsRejected()
         {
             var root = new Root(new Variable[0], new Screen(new Control("NoSuchModel")));

@@ -55,7 +55,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
             var color = new FormatAttribute(3,
                 AttributeFormatter.ValueTypeAndAttributeToSingleByte(
                     1,
-                    AttributeFormatter.GetValueTypeBinary(typeof(byte))),
+                    AttributeFormatter.GetValueTypeBinary(typeof(uint))),
                 _typeConverters[typeof(uint)].Invoke(valueToFormat.Color, null));
 
             // Attribute 4 is the line thickness, serialized with the byte converter.
