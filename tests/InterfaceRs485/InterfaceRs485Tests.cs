@@ -137,6 +137,22 @@ namespace Jalmenex.Tests.InterfaceRs485
                 device.GetDeviceVariables().Skip(1).Select(v => (v.Name, v.Register)));
         }
 
+        [Fact]
+        public void ReplicatingTheLastRegistersVariableMakesTheCopiesThatFitAndStops()
+        {
+            var host = new Host();
+            var device = CreateDevice(host);
+            var devicePresenter = new Rs485DevicePresenter(device, host);
+            var source = devicePresenter.AddVariable();
+            source.Register = ushort.MaxValue - 1;
+
+            var replicate = Task.Run(() => new ReplicateVariableService(host, devicePresenter.ValidatorChainProxy, new VariableNameFormatter())
+                .Replicate(source, device, "Temp", 1, 3, 1));
+
+            Assert.True(replicate.Wait(TimeSpan.FromSeconds(20)));
+            Assert.Equal(new[] { ("Temp1", (uint)ushort.MaxValue) }, device.GetDeviceVariables().Skip(1).Select(v => (v.Name, v.Register)));
+        }
+
         private static BaseInterfaceRs485Model CreateInterface(Host host, Rs485Mode mode)
         {
             var model = ((IInterfaceRs485ModelFactory)new InterfaceRs485ModelFactory()).CreateInterfaceRs485Model(0, host, new InterfaceRs485PresenterFactory());

@@ -85,8 +85,9 @@ internal sealed class ReplicateVariableService
         var postfix = deviceModel.VariableNamesPostfix;
         nameTemplate = _variableNameFormatter.GetCleanVariableName(nameTemplate, prefix, postfix);
 
-        // i counts attempted positions, registerNumber counts accepted copies; the loop ends only
-        // after copyNumbers valid copies, so an invalid name stops it through yield break.
+        // i counts attempted positions, registerNumber counts accepted copies; the loop ends
+        // after copyNumbers valid copies, an invalid name or a register beyond the 16-bit
+        // Modbus address range stops it through yield break.
         for (uint i = 0, registerNumber = 0; registerNumber < copyNumbers; i++)
         {
             uint register = sourceVariableInfo.Register;
@@ -104,6 +105,8 @@ internal sealed class ReplicateVariableService
                 }
             }
             else register += step * (i + 1);
+            if (register > ushort.MaxValue)
+                yield break;
             var clone = ((Rs485VariableModel)sourceVariableInfo).Clone() as IRs485VariableInfo;
 
             // Names use the accepted-copy counter, so skipped positions leave no gaps in
