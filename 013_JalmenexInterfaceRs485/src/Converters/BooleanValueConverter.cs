@@ -45,9 +45,9 @@ internal sealed class BooleanValueConverter : ParameterValueBaseConverter
         error = string.Empty;
         try
         {
-            var value = Convert.ToBoolean(_model.GetType().GetProperty(_propertyName).GetValue(_model, null));
-            // Writes "1" or "0" without applying InvertValue, so an inverted property does not
-            // round-trip.
+            var value = Convert.ToBoolean(_model.GetType().GetProperty(_propertyName).GetValue(_model, null)) ^ _invertValue;
+            // Writes "1" or "0" after applying InvertValue, so an inverted property
+            // round-trips.
             _parameter.Value = value ? "1" : "0";
         }
         catch (Exception ex)
