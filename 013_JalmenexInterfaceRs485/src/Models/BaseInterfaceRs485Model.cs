@@ -110,7 +110,7 @@ namespace Jalmenex.InterfaceRs485.Models
         public event EventHandler? ModeChanged;
 
         /// <config conversion="True"/>
-        [field: NonSerialized]
+        [field: OptionalField]
         public Guid UniqueId { get; private set; }
 
         public int SlotNumber
