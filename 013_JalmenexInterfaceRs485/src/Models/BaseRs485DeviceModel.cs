@@ -147,9 +147,10 @@ namespace Jalmenex.InterfaceRs485.Models
 			INodeContainerFactory devicePresenterFactory)
 			: this(template.Name, interfaceModel, devicePresenterFactory)
 		{
-			// The template's metadata object is shared, not copied, so later edits to either
-			// device's name or description show in both.
-			_metaData = template._metaData;
+			// The template's metadata is copied and given this device's id, so later edits to
+			// either device's name or description stay separate.
+			_metaData = new DeviceMetaData(template._metaData.CreateSnapshot());
+			UpdateUniqueId(_deviceId);
 			_address = template._address;
 			_polling = template._polling;
 			_timeOut = template._timeOut;
@@ -237,7 +238,7 @@ namespace Jalmenex.InterfaceRs485.Models
 							.GetField(nameof(_statusVariableDescriptor),
 								System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
 							?.FieldHandle ?? default,
-						CreateReferenceFromDevice(PropertyStatusDescriptorName)));
+						new VariableReferenceFromDevice(this, PropertyStatusDescriptorName, ReferenceToDocumentType.LocalDocument, ReferenceAction.Change)));
 			}
 		}
 
@@ -308,7 +309,7 @@ namespace Jalmenex.InterfaceRs485.Models
 			}
 			if (_statusVariableDescriptor is { IsEmpty: false })
 			{
-				_statusVariableDescriptor.AddVariableReference(CreateReferenceFromDevice(PropertyStatusDescriptorName));
+				_statusVariableDescriptor.AddVariableReference(new VariableReferenceFromDevice(this, PropertyStatusDescriptorName, ReferenceToDocumentType.LocalDocument, ReferenceAction.Change));
 			}
 		}
 
@@ -716,6 +717,14 @@ namespace Jalmenex.InterfaceRs485.Models
 			_polling = info.GetUInt32(nameof(_polling));
 			_timeOut = info.GetUInt32(nameof(_timeOut));
 			_attempts = info.GetUInt32(nameof(_attempts));
+			var registersPerRequestCount = GetSerializationInfoValue<ushort>(info, nameof(_registersPerRequestCount));
+			if (registersPerRequestCount != 0)
+			{
+				_registersPerRequestCount = registersPerRequestCount;
+			}
+			_useGroupRequests = GetSerializationInfoValue<bool>(info, nameof(_useGroupRequests));
+			_variableNamesPrefix = GetSerializationInfoValue<string>(info, nameof(_variableNamesPrefix));
+			_variableNamesPostfix = GetSerializationInfoValue<string>(info, nameof(_variableNamesPostfix));
 			// Restored descriptors lack this device's back-reference until OnDeserialized adds it.
 			_statusVariableDescriptor = (IVariableDescriptor?)info.GetValue(nameof(_statusVariableDescriptor), typeof(IVariableDescriptor));
 			_enablePollingVariableDescriptor = (IVariableDescriptor?)info.GetValue(nameof(_enablePollingVariableDescriptor), typeof(IVariableDescriptor));
@@ -751,8 +760,7 @@ namespace Jalmenex.InterfaceRs485.Models
 
 		void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
 		{
-			// Entry names must match those read by the serialization constructor; registers per
-			// request, group requests and the name prefix and postfix are not written.
+			// Entry names must match those read by the serialization constructor.
 			info.AddValue(nameof(_metaData), _metaData);
 			info.AddValue(nameof(_deviceId), _deviceId);
 			info.AddValue(nameof(_address), _address);
@@ -769,6 +777,10 @@ namespace Jalmenex.InterfaceRs485.Models
 			info.AddValue(nameof(_parentModelInfo), _parentModelInfo);
 			info.AddValue(nameof(_nodeContainerFactory), _nodeContainerFactory);
 			info.AddValue(nameof(_isModified), _isModified);
+			info.AddValue(nameof(_registersPerRequestCount), _registersPerRequestCount);
+			info.AddValue(nameof(_useGroupRequests), _useGroupRequests);
+			info.AddValue(nameof(_variableNamesPrefix), _variableNamesPrefix);
+			info.AddValue(nameof(_variableNamesPostfix), _variableNamesPostfix);
 		}
 
 		private void GenerateMetaDataVariables()
