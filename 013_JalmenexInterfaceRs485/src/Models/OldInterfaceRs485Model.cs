@@ -70,11 +70,12 @@ namespace Jalmenex.InterfaceRs485.Models
 		public override IList<IModelInfo> GetModelChildren() => _modelChildren;
 
 		/// <summary>
-		/// The converter list is never cleared here, so each enumeration adds two more converters
-		/// to the ones already in it.
+		/// The converter list is cleared at the start of each enumeration, so it holds only the
+		/// converters for the latest parameters.
 		/// </summary>
 		public override IEnumerable<IParameter> GetDeviceParameters(IDeviceParameterFactory parameterFactory)
 		{
+			_parameterValueConverters.Clear();
 			var parameter = parameterFactory.Create(
 				Resources.Rs485Interf_speed, typeof(uint), -1, Resources.Rs485Interf_speedDesc, false);
 			parameter.Value = ((uint)_speed).ToString(System.Globalization.CultureInfo.InvariantCulture);
