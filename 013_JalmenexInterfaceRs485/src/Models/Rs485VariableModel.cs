@@ -43,7 +43,7 @@ namespace Jalmenex.InterfaceRs485.Models
         /// </summary>
         private BaseVariableRegisterCount _registerCount;
 
-        public Guid DeviceUniqueId => _parentModelInfo.UniqueId;
+        public Guid DeviceUniqueId => _parentModelInfo?.UniqueId ?? Guid.Empty;
 
         public bool WritedVariableToChanged { get { return _writedVariableToChanged.GetValueOrDefault(); } set { _writedVariableToChanged = value; } }
 
