@@ -64,6 +64,12 @@ namespace Jalmenex.InterfaceRs485
             for (var i = 0; i < registerList.Count; i++)
             {
                 var idx = i;
+                if (variableType != VariableType.Char && !registerList.Contains(registerList[idx] + 1))
+                {
+                    if (i == registerList.Count - 1)
+                        return false;
+                    continue;
+                }
                 var registerBits =
                     new List<uint>(from v in usedVariables
                         where v.Type == VariableType.Char && v.Register == registerList[idx]
