@@ -178,11 +178,16 @@ namespace Jalmenex.General {
         }
 
         /// <summary>
-        /// Hash is per reference while Equals compares values, so equal instances can hash
-        /// differently in dictionaries.
+        /// Hash combines the same values that Equals compares, so equal instances hash alike.
         /// </summary>
         public override int GetHashCode() {
-            return base.GetHashCode();
+            unchecked {
+                int hash = this.dateOn.GetHashCode();
+                hash = hash * 31 + this.dateOff.GetHashCode();
+                hash = hash * 31 + (int)this.mask;
+                hash = hash * 31 + (this.usingMask ? 1 : 0);
+                return hash;
+            }
         }
 
         public bool Equals(ClockValue other) {
