@@ -24,6 +24,7 @@ namespace Jalmenex.General
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
             foreach (Control control in SelfAndDescendants(_control).Concat(Enumerable.Repeat(_control, 1)))
             {
                 control.DataBindings.Clear();
