@@ -14,7 +14,7 @@ namespace Jalmenex.General
         None = 0,
         Monday = 2,
         Tuesday = 4,
-        Environment = 8,
+        Wednesday = 8,
         Thursday = 16,
         Friday = 32,
         Saturday = 64,
