@@ -205,7 +205,9 @@ namespace Jalmenex.General.OnlineDescriptions
 
         #endregion
 
+        [field: NonSerialized]
         public event PropertyChangedEventHandler PropertyChanged;
+        [field: NonSerialized]
         public event EventHandler SelectionChanged;
 
         /// <summary>
