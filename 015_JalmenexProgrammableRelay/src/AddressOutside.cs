@@ -38,7 +38,7 @@ namespace Jalmenex.ProgrammableRelay
         public int Count { get { return count; } set { count = value; } }
 
 		[Browsable(false)]
-		public AddressOutside NextAddress { get { return next; } set { (next = value).next = null; } }
+		public AddressOutside NextAddress { get { return next; } set { next = value; } }
 
 		[Browsable(false)]
 		public int Index
