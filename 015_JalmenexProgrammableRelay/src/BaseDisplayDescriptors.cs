@@ -79,9 +79,9 @@ namespace Jalmenex.ProgrammableRelay
                 if (_specialSymbols == null)
                 {
                     _specialSymbols = new Dictionary<char, int>();
-                    // A null list throws here, and a duplicate character in the list makes Add
-                    // throw.
-                    foreach (var kvp in _specSymbolsAsList)
+                    // A null list leaves the dictionary empty, and a duplicate character in the
+                    // list makes Add throw.
+                    foreach (var kvp in _specSymbolsAsList ?? new List<Jalmenex.General.Tuple<char, int>>())
                     {
                         _specialSymbols.Add(kvp.Item1, kvp.Item2);
                     }
