@@ -136,11 +136,11 @@ namespace Jalmenex.ProgrammableRelay
                     else
                     {
                         bool isFirst = true;
-                        foreach (object fieldElement in fieldValue)
+                        foreach (object fieldElement in fieldValue ?? new object[0])
                         {
                             // The nested call overwrites maxFieldSize with the element's own
                             // maximum; the element is then aligned to that value.
-                            fieldSizeOf = SizeOf(fieldElement, architecture, out maxFieldSize, nameField);
+                            fieldSizeOf = SizeOf(fieldElement, architecture, out maxFieldSize, null);
                             sizeOf += GetPadding(sizeOf, maxFieldSize, architectureAlignment);
                             if (isFirst)
                             {
@@ -155,8 +155,10 @@ namespace Jalmenex.ProgrammableRelay
 
                 // A non-primitive, non-array field is laid out as a nested structure aligned to
                 // its own largest field.
-                fieldSizeOf = SizeOf(field.GetValue(o), architecture, out maxFieldSize, null);
-                sizeOf += GetPadding(sizeOf, maxFieldSize, architectureAlignment);
+                int nestedMaxFieldSize;
+                fieldSizeOf = SizeOf(field.GetValue(o), architecture, out nestedMaxFieldSize, null);
+                if (maxFieldSize < nestedMaxFieldSize) { maxFieldSize = nestedMaxFieldSize; }
+                sizeOf += GetPadding(sizeOf, nestedMaxFieldSize, architectureAlignment);
                 offsets[fieldType] = sizeOf;
                 sizeOf += fieldSizeOf;
             }
@@ -272,9 +274,10 @@ namespace Jalmenex.ProgrammableRelay
 
                     if (Attribute.IsDefined(field, typeof(BingoAlignFieldAttribute)))
                     {
-                        // Only the counter moves here and no padding bytes are written, so the
-                        // buffer falls behind sizeOf.
-                        sizeOf += GetPadding(sizeOf, architectureAlignment);
+                        // The padding bytes are written so the buffer stays in step with sizeOf.
+                        padding = GetPadding(sizeOf, architectureAlignment);
+                        WritePadding(innerStream, padding);
+                        sizeOf += padding;
                     }
 
                     BingoFieldType bingoFieldType = (BingoFieldType)(bingoField?.FieldType ?? 0);
@@ -333,7 +336,7 @@ namespace Jalmenex.ProgrammableRelay
                                     int elementSizeOf = GetPrimitiveTypeSize(fieldArrayElementType, bingoFieldType,
                                         architecture);
                                     nextPosition += GetPadding(nextPosition, elementSizeOf, architectureAlignment);
-                                    for (int j = 0; j < valueField.Length; ++j)
+                                    for (int j = 0; j < fieldArrayLength; ++j)
                                     {
                                         // Example: table starts at 8, 3 offsets of 4 bytes, 2-byte
                                         // elements: data at 20, offsets written are 20, 22, 24.
@@ -344,10 +347,11 @@ namespace Jalmenex.ProgrammableRelay
                                 }
                                 else
                                 {
-                                    foreach (object element in valueField)
+                                    foreach (object element in valueField ?? new object[0])
                                     {
-                                        int elementSizeOf = SizeOf(element, architecture);
-                                        nextPosition += GetPadding(nextPosition, elementSizeOf, architectureAlignment);
+                                        int elementMaxFieldSize;
+                                        int elementSizeOf = SizeOf(element, architecture, out elementMaxFieldSize);
+                                        nextPosition += GetPadding(nextPosition, elementMaxFieldSize, architectureAlignment);
                                         WriteValue(innerStream, nextPosition, offsetSizeOf);
                                         sizeOf += offsetSizeOf;
                                         nextPosition += elementSizeOf;
@@ -365,7 +369,7 @@ namespace Jalmenex.ProgrammableRelay
                             WritePadding(innerStream, padding);
                             sizeOf += padding;
 
-                            foreach (object element in valueField)
+                            foreach (object element in valueField ?? new object[0])
                             {
                                 WriteValue(innerStream, element, fieldElementTypeSize);
                                 sizeOf += fieldElementTypeSize;
@@ -373,7 +377,7 @@ namespace Jalmenex.ProgrammableRelay
                         }
                         else
                         {
-                            foreach (object element in valueField)
+                            foreach (object element in valueField ?? new object[0])
                             {
                                 int fieldElementTypeSize = SizeOf(element, architecture, out maxFieldSize);
 
@@ -390,7 +394,9 @@ namespace Jalmenex.ProgrammableRelay
                         continue;
                     }
                     {
-                        sizeOf += WriteToStream(innerStream, field.GetValue(o), out maxFieldSize, architecture);
+                        int nestedMaxFieldSize;
+                        sizeOf += WriteToStream(innerStream, field.GetValue(o), out nestedMaxFieldSize, architecture);
+                        if (maxFieldSize < nestedMaxFieldSize) { maxFieldSize = nestedMaxFieldSize; }
                     }
                 }
 

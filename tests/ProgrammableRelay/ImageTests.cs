@@ -57,6 +57,18 @@ namespace Jalmenex.Tests.ProgrammableRelay
         }
 
         /// <summary>
+        /// The sync table copies the clock to its offset in the logic's input area, where the logic container places the
+        /// clock pool: after the inputs, at the next aligned address. The clock ends with a structure of bytes, yet its
+        /// packed time is an Int32, so it is aligned to 4.
+        /// </summary>
+        [Fact]
+        public void TheClockFollowsTheInputsAtTheNextAlignedOffset()
+        {
+            // One analog input (4 bytes) and three discrete ones (3 bytes): the clock starts at 8.
+            Assert.Equal(8, Jalmenex.ProgrammableRelay.StructuresRam.Inputs.GetOffsetToClock(1, 3, Load().Architecture));
+        }
+
+        /// <summary>
         /// The image starts with its own length and ends with a Fletcher-16 of all bytes before it.
         /// </summary>
         internal static int AssertLengthAndChecksum(byte[] bytes)
