@@ -35,7 +35,7 @@ namespace Jalmenex.ProgrammableRelay
             set { this.name = value; }
         }
 
-        [XmlAttribute("variables")]
+        [XmlArray("variables")]
         public VariableTemplate[] Variables
         {
             get { return this.variables; }
