@@ -679,18 +679,18 @@ namespace Jalmenex.ProgrammableRelay
             {
                 throw new InvalidOperationException(string.Format(Properties.Resources.FbInstanceIdAlreadyExists, instance.InstanceId));
             }
+            // The overflow check is made before the instance is stored, so an instance number
+            // outside 0..MaxCountFB-1 is rejected without being registered.
+            if(instance.InstanceWithoutBits >= architecture.MaxCountFB)
+            {
+                throw new GeneratorException(Properties.Resources.OverflowOfFbInstance);
+            }
             ReserveVariablesInMemoryPools(instance.GetVariables().Select(item => item.Template));
             instances.Add(instance.InstanceId, instance);
             // Moves the instance counter past the id that was added. A later CreateInstance
             // therefore continues after it. An instance added with a lower number leaves the
-            // counter below instances that already exist.
-            nextInstanceId = instance.InstanceWithoutBits + 1;
-            // The overflow check is made after the instance is stored, so reaching MaxCountFB
-            // throws while the instance stays registered.
-            if(nextInstanceId == architecture.MaxCountFB)
-            {
-                throw new GeneratorException(Properties.Resources.OverflowOfFbInstance);
-            }
+            // counter where it is.
+            nextInstanceId = Math.Max(nextInstanceId, instance.InstanceWithoutBits + 1);
         }
 
         /// <summary>
