@@ -43,9 +43,9 @@ namespace Jalmenex.ProgrammableRelay.Helper
 
             foreach (MasterModbusInfo master in collection.GetMasterModbusCollection())
             {
-                // Each master is analysed against this facade and nothing is yielded, so
-                // enumerating the sequence only triggers the analysis and yields no items.
+                // Each master is analysed against this facade before it is yielded.
                 master.Analyze(this);
+                yield return master;
             }
         }
 
