@@ -300,8 +300,8 @@ namespace Jalmenex.ProgrammableRelay
 
         public static IEnumerable<InOutDescription> RepeatAsDiscrete(int count)
         {
-            // Repeat yields the same instance count times, so all the entries share one object.
-            return Enumerable.Repeat(new InOutDescription { RealVariableType = VariableType.Boolean }, count);
+            // Each entry is a separate instance.
+            return Enumerable.Range(0, count).Select(_ => new InOutDescription { RealVariableType = VariableType.Boolean }).ToList();
         }
 
         #region Container
