@@ -102,9 +102,9 @@ namespace Jalmenex.ProgrammableRelay.LowLevelStructures
             set
             {
                 _verAsString = value;
-                // The version text is cut to 8 encoded bytes, but it is not padded, so a shorter
-                // string makes _ver shorter than 8.
-                _ver = _encoding.GetBytes(value).Take(8).ToArray();
+                // The version text is cut to 8 encoded bytes and padded out to 8 by
+                // ComplementBytes, so _ver always stays 8 bytes long.
+                _ver = _encoding.GetBytes(value).Take(8).ToArray().ComplementBytes(8).ToArray();
             }
         }
 
@@ -180,8 +180,8 @@ namespace Jalmenex.ProgrammableRelay.LowLevelStructures
             }
             long beginPosition = bingo.Position;
             // The description text is written before the structure, and its pointer is the address
-            // plus the bytes it took. It is written with no terminator and no padding, so the
-            // structure may be left unaligned.
+            // where the text starts: Write aligns the text and returns its position. It is written
+            // with no terminator and no padding after it.
             if (string.IsNullOrEmpty(_descriptionAsString) == false)
             {
                 var bytes = _encoding.GetBytes(_descriptionAsString);
