@@ -83,11 +83,17 @@ namespace Jalmenex.ProgrammableRelay.Modus
                 {
                     if (TypeIsEnum(parameter.TypeParameter))
                     {
-                        // Maps a display description back to a field name using the table filled
-                        // by GetStandardValues, so that method must run first; an unknown or
-                        // missing key throws KeyNotFoundException, which none of the catches below
-                        // handle.
-                        return Enum.Parse(parameter.TypeParameter, enums[value]);
+                        // Maps a display description back to a field name using the table that
+                        // GetStandardValues builds for this parameter's type; an unknown key is
+                        // reported as an unsupported value.
+                        GetStandardValues(context);
+                        string name;
+                        if (enums.TryGetValue(value, out name))
+                        {
+                            return Enum.Parse(parameter.TypeParameter, name);
+                        }
+
+                        propertyDescriptor.Parameter.Error = Resources.ParameterValueNotSupported;
                     }
                     else
                     {
