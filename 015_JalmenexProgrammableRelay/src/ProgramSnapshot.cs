@@ -5,8 +5,8 @@ using Jalmenex.General;
 namespace Jalmenex.ProgrammableRelay
 {
     /// <summary>
-    /// Equality compares StackCells by list reference, so two snapshots match only if they share
-    /// the same list instance.
+    /// Equality compares StackCells element by element, so two snapshots match when they hold
+    /// equal cells in the same order.
     /// </summary>
     public sealed class ProgramSnapshot : ValueObject<ProgramSnapshot>
     {
@@ -22,7 +22,8 @@ namespace Jalmenex.ProgrammableRelay
 
         protected override IEnumerable<object> GetEqualityAttributes()
         {
-            yield return StackCells;
+            foreach (var cell in StackCells)
+                yield return cell;
             yield return InstructionCounterValue;
         }
     }
