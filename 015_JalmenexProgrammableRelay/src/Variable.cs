@@ -63,7 +63,7 @@ namespace Jalmenex.ProgrammableRelay {
                 this.value = value;
 
                 if (!this.settingOutside) {
-                    this.valueSimulator = value;
+                    this.ValueSimulator = value;
                 }
             }
         }
