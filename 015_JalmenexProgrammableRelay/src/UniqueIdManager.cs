@@ -75,10 +75,14 @@ namespace Jalmenex.ProgrammableRelay
         {
             do
             {
-                var result = _nextId;
-                // The read and the increment are two separate steps, so concurrent callers can
-                // receive the same ID despite Interlocked.
-                Interlocked.Increment(ref _nextId);
+                // The read and the increment are one atomic step, so concurrent callers each
+                // receive their own ID, and none at the limit.
+                var result = Interlocked.Increment(ref _nextId) - 1;
+
+                if (result >= _maxId)
+                {
+                    break;
+                }
 
                 if (_excludedUniqueIds.Contains(result))
                 {
@@ -89,7 +93,7 @@ namespace Jalmenex.ProgrammableRelay
 
             } while (_nextId < _maxId);
 
-            // Reached when every remaining ID below _maxId is excluded.
+            // Reached at the limit, or when every remaining ID below _maxId is excluded.
             throw new GeneratorException(Resources.String21);
         }
     }

@@ -40,26 +40,24 @@ namespace Jalmenex.ProgrammableRelay
 		{
 			// The limit is exclusive: with a maximum of 100, IDs run up to 99 and the next request
 			// throws.
-			if (_nextVariableId >= _maxCountVariable)
-			{
-				throw new GeneratorException(Resources.String21);
-			}
-			var r = (uint)_nextVariableId;
-			Interlocked.Increment(ref _nextVariableId);
-			return r;
+			return (uint)GetNextVariableId();
 		}
 
 		public int GetNextVariableId()
 		{
-			// The check and the increment are separate steps, so two callers can pass the check
-			// together and one may receive an ID at the limit.
-			var value = _nextVariableId;
-			if (value >= _maxCountVariable)
+			// The check and the increment happen as one atomic step, so concurrent callers each
+			// receive a distinct ID below the limit.
+			long value;
+			do
 			{
-				throw new GeneratorException(Resources.String21);
+				value = Interlocked.Read(ref _nextVariableId);
+				if (value >= _maxCountVariable)
+				{
+					throw new GeneratorException(Resources.String21);
+				}
 			}
-			var r = (int)_nextVariableId;
-			Interlocked.Increment(ref _nextVariableId);
+			while (Interlocked.CompareExchange(ref _nextVariableId, value + 1, value) != value);
+			var r = (int)value;
 			return r;
 		}
 	}
