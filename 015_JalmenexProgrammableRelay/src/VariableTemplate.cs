@@ -69,11 +69,11 @@ namespace Jalmenex.ProgrammableRelay
         /// <returns>New instance of <see cref="VariableTemplate"/>.</returns>
         public object Clone()
         {
-            // DefaultValue is not copied, so the clone always starts with a null default; only
-            // Name is duplicated as a new string.
-            var result = new VariableTemplate(ValueType, StorageType)
+            // DefaultValue is copied (arrays are duplicated); Name is duplicated as a new string.
+            var result = new VariableTemplate(ValueType, StorageType,
+                DefaultValue is Array ? ((Array)DefaultValue).Clone() : DefaultValue)
             {
-                Name = string.Copy(Name)
+                Name = Name == null ? null : string.Copy(Name)
             };
             return result;
         }
