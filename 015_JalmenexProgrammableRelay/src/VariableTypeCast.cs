@@ -30,6 +30,10 @@ namespace Jalmenex.ProgrammableRelay
                     return typeFrom == VariableType.None;
                 case VariableType.Array:
                     return typeFrom == VariableType.Array;
+                case VariableType.Boolean32:
+                    return typeFrom == VariableType.Boolean32;
+                case VariableType.PointToObject:
+                    return typeFrom == VariableType.PointToObject;
                 default:
                     // Any enum value without a case throws, so each new VariableType must be added
                     // here.
