@@ -12,6 +12,7 @@ using Jalmenex.Visualization;
 using Jalmenex.Visualization.ApplicationLayer;
 using Jalmenex.Visualization.ApplicationLayer.CopyPaste;
 using Jalmenex.Visualization.Domain.Series200;
+using Jalmenex.Visualization.Elements.ElementProperties;
 using Jalmenex.Visualization.Elements.Elements;
 using Jalmenex.Visualization.Entities;
 using Jalmenex.Visualization.Factories;
@@ -135,6 +136,28 @@ namespace Jalmenex.Tests.Visualization
             Assert.Same(screens[1].ScreenDevice, transition.NumberScreen.Value);
             Assert.Equal(3, ((ButtonEvent)transition.Condition.Value).Id);
             Assert.Equal("Menu", screens[0].ScreenDevice.ScreenDocument.GetControlElements().Single().GetProperty("Text").Value);
+        }
+
+        [Fact]
+        public void ScreenWithAnEmptiedStringListComesBackFromJson()
+        {
+            // A dynamic text whose strings were all deleted in its list editor.
+            _device.DeviceFamily.ResourceVisualObjects = "Jalmenex.Visualization.VisualObjects200.xml";
+            var factories = new VisualDataProxy(_device, typeof(VisualizationAdapter).Assembly).GetVisualElements().ToList();
+            var (tree, loop) = NewTree();
+            var screen = AddScreen(loop, NewScreen("Main")).ScreenDevice;
+            var text = (ControlElement)factories.Single(f => f.TypeNameElement.EndsWith(".ElementDynamicText"))
+                .CreateElement(DisplayRenderingFactory.Create(_device.DeviceFamily.Display));
+            screen.ScreenDocument.ActiveLayer.AddChild(text);
+            text.GetElementProperties().OfType<PropertyListString>().Single().StringList = new Dictionary<ushort, string>();
+
+            var data = new SerializeSymbolsAsJsonCommandProcessor(Options()).Handle(new SerializeCommand(tree)).ToArray();
+            var restored = new VisualizationTree(_facade.Object, null);
+            new InitializeAfterDeserializationFromJson(new DeserializeSymbolsAsJsonCommandProcessor(Options(), _facade.Object, new ControlElementFactory(factories)), _facade.Object, _host.Object)
+                .Handle(new DeserializeCommand(data, restored));
+
+            var element = restored.TreeNodeDescriptions.GetAllTreeNodeDescriptions().OfType<ScreenViewModel>().Single().ScreenDevice.ScreenDocument.GetControlElements().Single();
+            Assert.Empty(element.GetElementProperties().OfType<PropertyListString>().Single().StringList);
         }
 
         [Fact]

@@ -20,10 +20,9 @@ namespace Jalmenex.Visualization.ApplicationLayer
             foreach (var controlElement in allControlElements)
             {
                 var textPrimitives = controlElement.Primitives.Nodes.OfType<NTextPrimitive>().ToList();
-                // Only the first string-list property and its first item are used. FirstOrDefault
-                // on the list is followed by .Value, so the item is assumed to be a value type or
-                // present.
-                var valueFromProperty = controlElement.GetElementProperties().OfType<PropertyListString>().FirstOrDefault()?.StringList.FirstOrDefault().Value;
+                // Only the first string-list property and its first item are used. An empty list
+                // or a missing value is treated as an empty string.
+                var valueFromProperty = controlElement.GetElementProperties().OfType<PropertyListString>().FirstOrDefault()?.StringList.Select(item => item.Value).FirstOrDefault() ?? string.Empty;
                 if (!IsControlElementValid(textPrimitives, valueFromProperty))
                 {
                     FixTextPrimitivesByValidString(textPrimitives, valueFromProperty);
