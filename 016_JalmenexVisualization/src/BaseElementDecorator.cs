@@ -32,15 +32,17 @@ abstract class BaseElementDecorator
         // Walks pairs (previous, candidate) and unlinks every candidate of exactly type T; the
         // head itself is never removed.
         var enumerator = GetEnumerator();
+        var current = enumerator.Current;
         while (true)
         {
-            var current = enumerator.Current;
             if (!enumerator.MoveNext())
                 break;
             var candidate = enumerator.Current;
             // Exact type match; derived types are not removed.
             if (candidate.GetType() == typeof(T) && current != null)
                 current.next = candidate.next;
+            else
+                current = candidate;
         }
     }
 
