@@ -101,6 +101,11 @@ namespace Jalmenex.Visualization
             int count = source.property.Text.Length;
             var enumerator = source.property.Text.GetEnumerator();
 
+            for (int j = 0; j < list.Count - count; j++)
+            {
+              ((NTextPrimitive)list[j]).Text = string.Empty;
+            }
+
             for (int i = list.Count - count; i >= 0; i++)
             {
               if (!enumerator.MoveNext())
