@@ -50,8 +50,8 @@ namespace Jalmenex.Visualization.Elements.ElementProperties
         private bool ShouldSerializeStringList() 
         {
             // Serialize unless the list holds exactly the one default entry. An empty list is
-            // serialized, and a single entry whose key is not 0 throws KeyNotFoundException.
-            return _values.Count != 1 || !Equals(Properties.Resources.String4, _values[0]);
+            // serialized, and so is a single entry whose key is not 0.
+            return _values.Count != 1 || !_values.TryGetValue(0, out var first) || !Equals(Properties.Resources.String4, first);
         }
 
 
