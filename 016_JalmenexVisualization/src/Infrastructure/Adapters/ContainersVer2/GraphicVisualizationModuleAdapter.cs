@@ -132,11 +132,18 @@ namespace Jalmenex.Visualization.Infrastructure.Adapters.ContainersVer2
                     }
                     break;
                 // Delete acts without a modifier key and removes every selected node in a single
-                // command; a failure here is not caught.
+                // command; a failure here is shown to the user.
                 case Keys.Delete:
-                    _visualizationModule
-                        .Handle(new RemoveNodeFromTreeCommand(visualizationTree.SelectedNodeDescriptions.Select(item => item.UniqueId)))
-                        .ThrowIfCommandExecutedWithException();
+                    try
+                    {
+                        _visualizationModule
+                            .Handle(new RemoveNodeFromTreeCommand(visualizationTree.SelectedNodeDescriptions.Select(item => item.UniqueId)))
+                            .ThrowIfCommandExecutedWithException();
+                    }
+                    catch (Exception ex)
+                    {
+                        _host.ShowErrorMessageWithDetails(ex);
+                    }
                     break;
             }
         }
