@@ -80,9 +80,9 @@ namespace Jalmenex.Visualization.Infrastructure.Adapters.ContainersVer2
       get => _scaleValue;
       set
       {
-        // Changes below 0.1 are ignored and raise no ScaleChanged. For example, 1.0 to 1.05 keeps
-        // 1.0, while 1.0 to 1.1 is applied.
-        if (Math.Abs(ScaleValue - value) < 0.1)
+        // A value equal to the current one is ignored and raises no ScaleChanged. For example,
+        // 1.0 to 1.0 keeps 1.0, while 1.0 to 1.05 is applied.
+        if (ScaleValue.Equals(value))
           return;
 
         _scaleValue = value;
