@@ -15,9 +15,9 @@ namespace Jalmenex.Visualization.Infrastructure.Adapters.JsonConverters
         {
             // A JSON null or non-string token fails here instead of producing an empty image.
             var buffer = Convert.FromBase64String(reader.GetString() ?? throw new JsonException());
-            using var memoryStream = new MemoryStream(buffer);
+            var memoryStream = new MemoryStream(buffer);
 
-            // The stream is disposed when Read returns, while GDI+ images can still need their
+            // The stream stays open for the image's lifetime, since GDI+ images can still need their
             // source stream after loading.
             return Image.FromStream(memoryStream);
         }
