@@ -36,7 +36,7 @@ namespace Jalmenex.Visualization.Infrastructure.Series200
 			var screens = _treeView.SelectedNodes
 				.Select(n => n.Tag).OfType<ITreeNodeDescription>();
 
-			var firstGroup = screens.FirstOrDefault().Parent;
+			var firstGroup = screens.FirstOrDefault()?.Parent;
 			// A screen with no parent never matches, which makes the whole selection invalid.
 			var isAllScreensInOneGroup = screens.All(s => s.Parent?.Equals(firstGroup) ?? false);
 
