@@ -30,6 +30,7 @@ namespace Jalmenex.Visualization.Models
         {
             // Builds a new instance of the runtime type through its parameterless constructor.
             PropertyScreen propObj = (PropertyScreen)Activator.CreateInstance(this.GetType());
+            propObj.name = this.name;
             return propObj;
         }
     }
