@@ -49,6 +49,14 @@ namespace Jalmenex.Visualization.Presenters
         {
             _editorView = editorView;
             _editorView.SelectionChanged += (a, b) => OnVisualizationItemViewSelectionChanged(_editorView.GetSelectedElements());
+            // The grid settings are static: the handlers go with the view, disposed when its tab is
+            // closed, so a closed editor is not kept alive by them.
+            if (editorView is System.ComponentModel.IComponent component)
+                Managers.DisposedComponent.Register(component, () =>
+                {
+                    GridSettingsViewModel.GridVisibilityChanged -= OnGridVisibilityChanged;
+                    GridSettingsViewModel.GridStepChanged -= OnGridStepChanged;
+                });
         }
 
         internal override System.Windows.Forms.Control GetContent()
@@ -97,10 +105,12 @@ namespace Jalmenex.Visualization.Presenters
 
             // The grid subscriptions below run only after the caller has enumerated the whole
             // sequence, including the base commands. A partial enumeration leaves the toolbar
-            // unsubscribed, and each full enumeration subscribes again to the static settings.
+            // unsubscribed, and a repeated full enumeration replaces the earlier subscriptions.
             foreach (var command in base.GetToolbarCommands())
                 yield return command;
 
+            GridSettingsViewModel.GridVisibilityChanged -= OnGridVisibilityChanged;
+            GridSettingsViewModel.GridStepChanged -= OnGridStepChanged;
             GridSettingsViewModel.GridVisibilityChanged += OnGridVisibilityChanged;
             GridSettingsViewModel.GridStepChanged += OnGridStepChanged;
         }
