@@ -138,7 +138,7 @@ namespace Jalmenex.Visualization.Presenters
             // An empty descriptor chosen by the user restores the default value rather than
             // binding the property to nothing.
             object value = variableDescriptor.IsEmpty ? _defaultValue : variableDescriptor;
-            _variableValueText = value.ToString();
+            _variableValueText = value == null ? string.Empty : value.ToString();
             _propertyValue = value;
 
             OnPropertyChanged(string.Empty);

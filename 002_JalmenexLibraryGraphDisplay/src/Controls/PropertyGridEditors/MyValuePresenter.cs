@@ -48,7 +48,7 @@ namespace Jalmenex.LibraryGraphDisplay.Controls.PropertyGridEditors
         // Choosing an empty descriptor resets the property to its default value instead of binding
         // it.
         var value = variableDescriptor.IsEmpty ? _defaultValue : variableDescriptor;
-        VariableValueText = value.ToString();
+        VariableValueText = value == null ? String.Empty : value.ToString();
         PropertyValue = value;
       }
     }
