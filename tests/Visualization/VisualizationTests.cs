@@ -205,6 +205,31 @@ namespace Jalmenex.Tests.Visualization
         }
 
         [Fact]
+        public void ScreenIsDroppedOnlyIntoItsOwnLoop()
+        {
+            var tree = new VisualizationTree(_facade.Object, null);
+            var treeView = new VisualizationTreeView();
+            var presenter = NewScreensManager(tree, treeView);
+            tree.GetToolbarCommands().First().Command.Execute(() => tree.SelectedNodeDescriptions);
+            var loops = tree.TreeNodeDescriptions.GetAllTreeNodeDescriptions().OfType<LoopViewModel>().ToList();
+            var screen = AddScreen(loops[0], NewScreen("Main"));
+            var nodes = treeView.Nodes.GetAllTreeNodes().ToList();
+            bool Drops(ITreeNodeDescription target)
+            {
+                var args = new Nevron.UI.WinForm.Controls.NLightUIItemDragDropEventArgs(treeView, nodes.Single(n => n.Tag == screen),
+                    new Nevron.GraphicsCore.NPoint(0, 0), System.Windows.Forms.MouseButtons.Left) { Effect = System.Windows.Forms.DragDropEffects.Move };
+                args.SetDragOverItem(nodes.Single(n => n.Tag == target));
+                var drop = new Jalmenex.General.ActionEventArgs<Nevron.UI.WinForm.Controls.NLightUIItemDragDropEventArgs>(args);
+                presenter.OnTreeViewItemDragDroping(drop);
+                return !drop.Canceled;
+            }
+
+            Assert.True(Drops(loops[0]));
+            // The screen's shape stays on its own loop's diagram, which is what the project keeps.
+            Assert.False(Drops(loops[1]));
+        }
+
+        [Fact]
         public void ModuleDocksTheScreensManagerAndKeepsItsScreensInTheProject()
         {
             _device.DeviceFamily.VersionContainers = 1;

@@ -90,7 +90,11 @@ namespace Jalmenex.Visualization.Presenters
 
         public override ITreeNodeCommand GetDefaultCommand() => _defaultCommand;
 
-        public override bool CanMoveTo(ITreeNodeDescription parent, int position) => parent is LoopViewModel;
+        /// <summary>
+        /// A screen is only reordered within its own loop: its shape stays on that loop's diagram
+        /// (LoopViewModel.MoveShapeToAnotherCollection is not supported).
+        /// </summary>
+        public override bool CanMoveTo(ITreeNodeDescription parent, int position) => parent is LoopViewModel && parent == Parent;
 
         public override NDrawingDocument GetDocument() => ScreenDevice.ScreenDocument;
 

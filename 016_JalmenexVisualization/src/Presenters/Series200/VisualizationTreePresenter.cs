@@ -43,13 +43,14 @@ namespace Jalmenex.Visualization.Presenters.Series200
             {
                 newParentTreeNode.Expand();
             }
-            // The tree node is moved before the model, and the model's old and new parent are the
-            // same loop, so the model is only reordered within it.
+            // The tree node is moved before the model, so the model's old parent loop is read from
+            // the tree first; the model is then moved from that loop into the target loop.
+            var oldParent = treeNode.Parent.GetDataBoundItem<LoopViewModel>();
             _moveTreeNodeService.MoveNodeTo(treeNode, newParentTreeNode, insertionPosition);
 
             var model = treeNode.GetDataBoundItem<ScreenViewModel>();
             var newParent = newParentTreeNode.GetDataBoundItem<LoopViewModel>();
-            _moveTreeNodeService.MoveModelTo(model, newParent, newParent, insertionPosition);
+            _moveTreeNodeService.MoveModelTo(model, oldParent, newParent, insertionPosition);
             // The screen shape is moved into the target loop at the same position as the model,
             // keeping diagram order matched to the tree.
             newParent.MoveShapeToOwnCollection(model.Shape, insertionPosition);
