@@ -204,6 +204,31 @@ namespace Jalmenex.Tests.Visualization
             Assert.Same(screen.ScreenDevice.ScreenDocument, editor.Presenter.Document);
         }
 
+        private ScreensManagerPresenter NewScreensManager(VisualizationTree tree, VisualizationTreeView treeView)
+        {
+            _host.Setup(h => h.GetCommandManager()).Returns(new Managers.CommandManager());
+            _facade.Setup(f => f.GetTreeNodeDescriptions()).Returns(() => tree.TreeNodeDescriptions.GetAllTreeNodeDescriptions());
+            var facade = new Jalmenex.Visualization.Infrastructure.Adapters.Series200.DefaultVisualizationModuleFacade(_facade.Object,
+                new Mock<IScreenCopyPasteService>().Object, new GetTreeNodesToCopyService(treeView));
+            var presenter = new ScreensManagerPresenter(treeView, tree, facade, _host.Object, new CloseDocumentTabsService(new FindDocumentTabService(_host.Object), _host.Object));
+            presenter.ResetData();
+            return presenter;
+        }
+
+        [Fact]
+        public void NodeAddedAtTheTopAfterLoadingShowsInTheTree()
+        {
+            var tree = new VisualizationTree(_facade.Object, null);
+            var treeView = new VisualizationTreeView();
+            NewScreensManager(tree, treeView);
+
+            // As the graphic module's TreeNodeAdded with no parent does (VisualizationEventHandler).
+            var added = new LoopsViewModel(Enumerable.Empty<ICommandDescription>(), EmptyTreeNodeCommand.Instance);
+            tree.TreeNodeDescriptions.Add(added);
+
+            Assert.Contains(treeView.Nodes.GetAllTreeNodes(), node => node.Tag == added);
+        }
+
         [Fact]
         public void ScreenIsDroppedOnlyIntoItsOwnLoop()
         {

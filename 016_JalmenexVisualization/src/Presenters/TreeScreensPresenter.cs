@@ -323,7 +323,7 @@ namespace Jalmenex.Visualization.Presenters
                 return false;
             }
 
-            if (Control.ModifierKeys != Keys.Control && Control.ModifierKeys != Keys.Shift)
+            if (Control.ModifierKeys != Keys.Control && Control.ModifierKeys != Keys.Shift && Control.ModifierKeys != (Keys.Shift | Keys.Control))
             {
                 return false;
             }
@@ -543,6 +543,9 @@ namespace Jalmenex.Visualization.Presenters
         private void InitializeTree()
         {
             var nodes = _treeView.Nodes;
+            var rootList = (IList<ITreeNodeDescription>)_visualizationTree.TreeNodeDescriptions;
+            _bindingTreeNodes.Remove(rootList);
+            _bindingTreeNodes.Add(rootList, nodes);
             nodes.AddRange(GetTreeNodesFromDescriptions(_visualizationTree.TreeNodeDescriptions).ToArray());
 
             SelectNode((NTreeNode)nodes.FirstVisible, false);
