@@ -12,6 +12,7 @@ using Jalmenex.Visualization;
 using Jalmenex.Visualization.ApplicationLayer;
 using Jalmenex.Visualization.ApplicationLayer.CopyPaste;
 using Jalmenex.Visualization.Domain.Series200;
+using Jalmenex.Visualization.Elements.ElementProperties;
 using Jalmenex.Visualization.Elements.Elements;
 using Jalmenex.Visualization.Entities;
 using Jalmenex.Visualization.Factories;
@@ -138,6 +139,28 @@ namespace Jalmenex.Tests.Visualization
         }
 
         [Fact]
+        public void ScreenWithAnEmptiedStringListComesBackFromJson()
+        {
+            // A dynamic text whose strings were all deleted in its list editor.
+            _device.DeviceFamily.ResourceVisualObjects = "Jalmenex.Visualization.VisualObjects200.xml";
+            var factories = new VisualDataProxy(_device, typeof(VisualizationAdapter).Assembly).GetVisualElements().ToList();
+            var (tree, loop) = NewTree();
+            var screen = AddScreen(loop, NewScreen("Main")).ScreenDevice;
+            var text = (ControlElement)factories.Single(f => f.TypeNameElement.EndsWith(".ElementDynamicText"))
+                .CreateElement(DisplayRenderingFactory.Create(_device.DeviceFamily.Display));
+            screen.ScreenDocument.ActiveLayer.AddChild(text);
+            text.GetElementProperties().OfType<PropertyListString>().Single().StringList = new Dictionary<ushort, string>();
+
+            var data = new SerializeSymbolsAsJsonCommandProcessor(Options()).Handle(new SerializeCommand(tree)).ToArray();
+            var restored = new VisualizationTree(_facade.Object, null);
+            new InitializeAfterDeserializationFromJson(new DeserializeSymbolsAsJsonCommandProcessor(Options(), _facade.Object, new ControlElementFactory(factories)), _facade.Object, _host.Object)
+                .Handle(new DeserializeCommand(data, restored));
+
+            var element = restored.TreeNodeDescriptions.GetAllTreeNodeDescriptions().OfType<ScreenViewModel>().Single().ScreenDevice.ScreenDocument.GetControlElements().Single();
+            Assert.Empty(element.GetElementProperties().OfType<PropertyListString>().Single().StringList);
+        }
+
+        [Fact]
         public void ScreensComeBackFromTheBinaryProject()
         {
             var (tree, loop) = NewTree();
@@ -179,6 +202,56 @@ namespace Jalmenex.Tests.Visualization
             screen.GetDefaultCommand().Execute(() => new ITreeNodeDescription[] { screen });
             var editor = Assert.IsType<SimpleEditorScreenView>(Assert.Single(opened));
             Assert.Same(screen.ScreenDevice.ScreenDocument, editor.Presenter.Document);
+        }
+
+        private ScreensManagerPresenter NewScreensManager(VisualizationTree tree, VisualizationTreeView treeView)
+        {
+            _host.Setup(h => h.GetCommandManager()).Returns(new Managers.CommandManager());
+            _facade.Setup(f => f.GetTreeNodeDescriptions()).Returns(() => tree.TreeNodeDescriptions.GetAllTreeNodeDescriptions());
+            var facade = new Jalmenex.Visualization.Infrastructure.Adapters.Series200.DefaultVisualizationModuleFacade(_facade.Object,
+                new Mock<IScreenCopyPasteService>().Object, new GetTreeNodesToCopyService(treeView));
+            var presenter = new ScreensManagerPresenter(treeView, tree, facade, _host.Object, new CloseDocumentTabsService(new FindDocumentTabService(_host.Object), _host.Object));
+            presenter.ResetData();
+            return presenter;
+        }
+
+        [Fact]
+        public void NodeAddedAtTheTopAfterLoadingShowsInTheTree()
+        {
+            var tree = new VisualizationTree(_facade.Object, null);
+            var treeView = new VisualizationTreeView();
+            NewScreensManager(tree, treeView);
+
+            // As the graphic module's TreeNodeAdded with no parent does (VisualizationEventHandler).
+            var added = new LoopsViewModel(Enumerable.Empty<ICommandDescription>(), EmptyTreeNodeCommand.Instance);
+            tree.TreeNodeDescriptions.Add(added);
+
+            Assert.Contains(treeView.Nodes.GetAllTreeNodes(), node => node.Tag == added);
+        }
+
+        [Fact]
+        public void ScreenIsDroppedOnlyIntoItsOwnLoop()
+        {
+            var tree = new VisualizationTree(_facade.Object, null);
+            var treeView = new VisualizationTreeView();
+            var presenter = NewScreensManager(tree, treeView);
+            tree.GetToolbarCommands().First().Command.Execute(() => tree.SelectedNodeDescriptions);
+            var loops = tree.TreeNodeDescriptions.GetAllTreeNodeDescriptions().OfType<LoopViewModel>().ToList();
+            var screen = AddScreen(loops[0], NewScreen("Main"));
+            var nodes = treeView.Nodes.GetAllTreeNodes().ToList();
+            bool Drops(ITreeNodeDescription target)
+            {
+                var args = new Nevron.UI.WinForm.Controls.NLightUIItemDragDropEventArgs(treeView, nodes.Single(n => n.Tag == screen),
+                    new Nevron.GraphicsCore.NPoint(0, 0), System.Windows.Forms.MouseButtons.Left) { Effect = System.Windows.Forms.DragDropEffects.Move };
+                args.SetDragOverItem(nodes.Single(n => n.Tag == target));
+                var drop = new Jalmenex.General.ActionEventArgs<Nevron.UI.WinForm.Controls.NLightUIItemDragDropEventArgs>(args);
+                presenter.OnTreeViewItemDragDroping(drop);
+                return !drop.Canceled;
+            }
+
+            Assert.True(Drops(loops[0]));
+            // The screen's shape stays on its own loop's diagram, which is what the project keeps.
+            Assert.False(Drops(loops[1]));
         }
 
         [Fact]

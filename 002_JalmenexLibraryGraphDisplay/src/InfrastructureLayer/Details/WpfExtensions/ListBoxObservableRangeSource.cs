@@ -16,6 +16,8 @@ public class ListBoxObservableRangeSource : Behavior<ListBox>
         DependencyProperty.Register("ItemsSource", typeof(IObservableRangeCollection), typeof(ListBoxObservableRangeSource),
             new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.None, ItemsSourceChanged));
 
+    private System.Collections.Specialized.NotifyCollectionChangedEventHandler _collectionChangedHandler;
+
     public IObservableRangeCollection ItemsSource
     {
         get => (IObservableRangeCollection) GetValue(ItemsSourceProperty);
@@ -47,21 +49,26 @@ public class ListBoxObservableRangeSource : Behavior<ListBox>
                         listBox.Items.Remove(item);
                     break;
                 case System.Collections.Specialized.NotifyCollectionChangedAction.Reset:
-                    // Reset only clears the list; items are not read again from the collection.
+                    // Reset carries no item lists, so the list is rebuilt from the collection.
                     listBox.Items.Clear();
+                    foreach (var item in ((ListBoxObservableRangeSource) d).ItemsSource)
+                        listBox.Items.Add(item);
                     break;
             }
         }
+        var behavior = (ListBoxObservableRangeSource) d;
         if (e.OldValue is System.Collections.Specialized.INotifyCollectionChanged observableList)
-            observableList.CollectionChanged -= CollectionChanged;
+            observableList.CollectionChanged -= behavior._collectionChangedHandler;
 
+        behavior._collectionChangedHandler = CollectionChanged;
         if (e.NewValue is System.Collections.Specialized.INotifyCollectionChanged observableCollection)
-            observableCollection.CollectionChanged += CollectionChanged;
+            observableCollection.CollectionChanged += behavior._collectionChangedHandler;
 
         var listbox = ((ListBoxObservableRangeSource) d).AssociatedObject;
 
         // Existing items are added when the collection is assigned. The ListBox must not use
         // ItemsSource as well, because WPF refuses changes to Items while ItemsSource is set.
+        listbox.Items.Clear();
         foreach (var item in e.NewValue as IList ?? new object[0])
             listbox.Items.Add(item);
     }
