@@ -225,7 +225,7 @@ namespace Jalmenex.LibraryGraphDisplay.Models
             {
                 foreach (var item in _decoratedControls)
                 {
-                    if (item is ImageBoxViewModelForPropGrid && item is ViewModelForPropertyGrid viewModelForPropertyGrid && viewModelForPropertyGrid.GetDecoratedElement() == visualElementModel)
+                    if (item is ImageBoxViewModelForPropGrid imageBox && imageBox.GetDecoratedElement() == visualElementModel)
                     {
                         _decoratedControls.Remove(item);
                         break;

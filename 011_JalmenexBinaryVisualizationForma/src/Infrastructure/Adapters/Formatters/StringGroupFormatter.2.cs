@@ -78,7 +78,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
                         1,
                         AttributeFormatter.GetValueTypeBinary(typeof(string))),
                     _typeConverters[typeof(string)]
-                        .Invoke(strings.Select(s => s.StringValue).DefaultIfEmpty(string.Empty).Aggregate((p, c) => p + "\n" + c), null))
+                        .Invoke(string.Join("\n", strings.Select(s => s.StringValue)), null))
             };
 
             // The object type code for a string group is 0xFD.

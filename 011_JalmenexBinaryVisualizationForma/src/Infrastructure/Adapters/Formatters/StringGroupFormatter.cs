@@ -53,8 +53,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
 					1,
 					AttributeFormatter.GetValueTypeBinary(typeof(string))),
 				_typeConverters[typeof(string)](
-					stringGroupItems.Select(s => s.StringValue).DefaultIfEmpty(string.Empty)
-						.Aggregate((p, c) => p + "\n" + c), null));
+					string.Join("\n", stringGroupItems.Select(s => s.StringValue)), null));
 
 			var attributes = new List<FormatAttribute> {stringModeAttribute, stringGroupArrayAttribute};
 
