@@ -44,6 +44,7 @@ namespace Jalmenex.Visualization.Presenters
                     return;
                 _value = value;
                 OnPropertyChanged("Value");
+                OnPropertyChanged("Text");
             }
         }
 
@@ -64,6 +65,7 @@ namespace Jalmenex.Visualization.Presenters
                 return;
             _value = variable;
             OnPropertyChanged("Value");
+            OnPropertyChanged("Text");
         }
 
         #endregion //ILabelButtonEditingPresenter Implementations
