@@ -6,6 +6,7 @@ namespace Jalmenex.Visualization
   [System.SerializableAttribute]
   internal sealed class PropertyLabelElement : BasePropertyElement, IPropertyTextElement
   {
+    [NonSerialized]
     private Action<string> textChanging;
     /// <summary>
     /// Adding and removing handlers uses compare-and-swap retries. The loop repeats until no other
@@ -43,6 +44,7 @@ namespace Jalmenex.Visualization
       }
     }
 
+    [NonSerialized]
     private Action<string> textChanged;
     internal event Action<string> TextChanged
     {
