@@ -16,6 +16,7 @@ namespace Jalmenex.Visualization
 		/// </summary>
 		private string text;
 
+		[field: NonSerialized]
 		internal event EventHandler TextChanged;
 
 		public string Text
