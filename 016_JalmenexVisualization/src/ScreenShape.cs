@@ -96,6 +96,7 @@ public sealed class ScreenshotShape : ScreenBaseShape
     {
         _screenProperty = new ScreenShapeProperty(screen, visualFacade, this);
         screen.TitleScreenChanged += OnTitleScreenChanged;
+        screen.Modified += OnScreenDeviceModified;
 
     }
 
@@ -105,6 +106,7 @@ public sealed class ScreenshotShape : ScreenBaseShape
         UniqueId = snapshot.UniqueId;
         _screenProperty = new ScreenShapeProperty(snapshot.PropertySnapshot, visualizationFacade, this, controlElementFactory);
         _screenProperty.Screen.TitleScreenChanged += OnTitleScreenChanged;
+        _screenProperty.Screen.Modified += OnScreenDeviceModified;
 
     }
 
