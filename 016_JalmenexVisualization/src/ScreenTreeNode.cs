@@ -92,7 +92,7 @@ namespace Jalmenex.Visualization
 
     /// <summary>
     /// Handles both name and description changes. Leading spaces are trimmed from the description.
-    /// When the description is empty, the tooltip content keeps whatever it held before.
+    /// When the description is empty, the tooltip content is cleared.
     /// </summary>
     private void screen_NameScreenChanged(object sender, EventArgs e)
     {
@@ -114,6 +114,11 @@ namespace Jalmenex.Visualization
         info.ContentText = description;
         info.ContentImage = global::Jalmenex.Visualization.Properties.Resources.indicator;
         info.ContentImageSize = new NSize(16, 16);
+      }
+      else
+      {
+        this.TooltipInfo.ContentText = string.Empty;
+        this.TooltipInfo.ContentImage = null;
       }
     }
     /// <summary>
