@@ -89,15 +89,16 @@ namespace Jalmenex.Visualization.Views
             {
                 // Alt-click swaps the cell values of the clicked row with those of the single
                 // selected row, instead of moving a row.
-                if (_rowIndexFromMouseDown < 0 || dataGridListString.SelectedRows.Count != 1) return;
+                var selectedRowIndexes = dataGridListString.SelectedCells.Cast<DataGridViewCell>().Select(c => c.RowIndex).Distinct().ToList();
+                if (_rowIndexFromMouseDown < 0 || selectedRowIndexes.Count != 1) return;
                 int rowCount = dataGridListString.RowCount;
                 int columnCount = dataGridListString.Rows[0].Cells.Count;
-                int rowIndexFromMouseSelected = dataGridListString.SelectedRows[0].Index;
+                int rowIndexFromMouseSelected = selectedRowIndexes[0];
                 // The last row is the grid's new-item row, so neither end of a swap may be it;
                 // with 3 rows, index 2 is refused.
                 if (_rowIndexFromMouseDown == rowCount - 1 ||
                     rowIndexFromMouseSelected == rowCount - 1 ||
-                    dataGridListString.SelectedRows.Count != 1) return;
+                    selectedRowIndexes.Count != 1) return;
 
                 var rowFomMouse = dataGridListString.Rows[rowIndexFromMouseSelected];
                 var rowTo = dataGridListString.Rows[_rowIndexFromMouseDown];
