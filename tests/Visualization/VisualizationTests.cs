@@ -161,6 +161,31 @@ namespace Jalmenex.Tests.Visualization
         }
 
         [Fact]
+        public void StringListEditorKeepsItsNewRowLastWhenItIsDraggedOntoAString()
+        {
+            var display = DisplayRenderingFactory.Create(_device.DeviceFamily.Display);
+            var items = new SourceList<StringListItemViewModel>(new[] { "AA", "BB" }.Select((text, i) => new StringListItemViewModel(4, display) { Number = (ushort)i, Value = text }));
+            using (var form = new System.Windows.Forms.Form())
+            {
+                var view = new Jalmenex.Visualization.Views.PropertyListStringView(new ListStringEditorPresenter(items, display, 4));
+                form.Controls.Add(view);
+                form.Show();
+                var grid = view.Controls.OfType<System.Windows.Forms.DataGridView>().Single();
+                var newRow = grid.GetCellDisplayRectangle(0, grid.RowCount - 1, false);
+                var firstString = grid.PointToScreen(grid.GetCellDisplayRectangle(0, 0, false).Location);
+                void Raise(string handler, System.EventArgs args) => typeof(System.Windows.Forms.Control).GetMethod(handler,
+                    System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(grid, new object[] { args });
+
+                // The new row pressed and dropped on the first string, as a drag of it does.
+                Raise("OnMouseDown", new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 1, newRow.X + 2, newRow.Y + 2, 0));
+                Raise("OnDragDrop", new System.Windows.Forms.DragEventArgs(new System.Windows.Forms.DataObject(grid.Rows[grid.RowCount - 1]), 0,
+                    firstString.X + 2, firstString.Y + 2, System.Windows.Forms.DragDropEffects.Move, System.Windows.Forms.DragDropEffects.Move));
+
+                Assert.Equal(new[] { "0 AA", "1 BB" }, view.GetData().Cast<StringListItemViewModel>().Select(item => item.Number + " " + item.Value));
+            }
+        }
+
+        [Fact]
         public void ScreensComeBackFromTheBinaryProject()
         {
             var (tree, loop) = NewTree();

@@ -126,9 +126,10 @@ namespace Jalmenex.Visualization.Views
             _rowIndexOfItemUnderMouseToDrop = dataGridListString.HitTest(clientPoint.X, clientPoint.Y).RowIndex;
 
             // Drops on a header, on empty space (-1) or on the new-item row (RowCount - 1) are
-            // ignored, so a dragged row can only land on an existing item.
+            // ignored, and the new-item row is not moved, so only existing items trade places.
             if (_rowIndexOfItemUnderMouseToDrop < 0 ||
-                _rowIndexOfItemUnderMouseToDrop >= dataGridListString.RowCount - 1) return;
+                _rowIndexOfItemUnderMouseToDrop >= dataGridListString.RowCount - 1 ||
+                _rowIndexFromMouseDown < 0 || _rowIndexFromMouseDown >= dataGridListString.RowCount - 1) return;
             if (e.Effect == DragDropEffects.Move)
             {
                 var rowToMove = e.Data.GetData(typeof(DataGridViewRow)) as DataGridViewRow;

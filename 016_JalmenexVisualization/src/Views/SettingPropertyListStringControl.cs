@@ -211,7 +211,8 @@ namespace Jalmenex.Visualization.Views
             // Drops outside a row or onto the placeholder row are ignored, so the list never gains
             // rows after it.
             if (_rowIndexOfItemUnderMouseToDrop < 0 ||
-                _rowIndexOfItemUnderMouseToDrop >= dataGridListString.RowCount - 1) return;
+                _rowIndexOfItemUnderMouseToDrop >= dataGridListString.RowCount - 1 ||
+                _rowIndexFromMouseDown < 0 || _rowIndexFromMouseDown >= dataGridListString.RowCount - 1) return;
 
             if (e.Effect == DragDropEffects.Move)
             {
