@@ -107,8 +107,10 @@ namespace Jalmenex.Visualization.Views
 		public bool ZoomOut()
 		{
 			// The step is relative to the last stored ScaleValue. For example, 1.0 becomes 0.9,
-			// and no lower bound is applied here.
+			// and a step below 0.2, the editor's smallest preset scale, is refused (0.15 leaves
+			// room for the rounding of repeated steps).
 			var scaleValue = ScaleValue - SCALE_STEP;
+			if (scaleValue < 0.15f) return false;
 			_visualizationModule
 				.Handle(new SetEditorScaleCommand(scaleValue, Document.UniqueId))
 				.ThrowIfCommandExecutedWithException();

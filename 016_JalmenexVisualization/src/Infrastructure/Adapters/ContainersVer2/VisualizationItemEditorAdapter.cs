@@ -108,8 +108,12 @@ namespace Jalmenex.Visualization.Infrastructure.Adapters.ContainersVer2
 
     public bool ZoomOut()
     {
-      // One step is 0.1. For example, 1.0 becomes 0.9. No lower bound is applied here.
+      // One step is 0.1. For example, 1.0 becomes 0.9. A step below 0.2, the editor's smallest
+      // preset scale, is refused (0.15 leaves room for the rounding of repeated steps).
       var newScaleValue = this.ScaleValue - 0.1f;
+
+      if (newScaleValue < 0.15f)
+        return false;
 
       _visualizationModule
         .Handle(
