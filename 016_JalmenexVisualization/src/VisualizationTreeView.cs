@@ -63,7 +63,7 @@ namespace Jalmenex.Visualization
                 temp = (NTreeNode)source.Clone();
                 if (source.Host != this) // Reset checkstate if drag across windows
                 {
-                    temp.CheckState = ItemCheckState.Unchecked;
+                    temp.CheckState = state = ItemCheckState.Unchecked;
                 }
             }
             else
@@ -79,7 +79,7 @@ namespace Jalmenex.Visualization
             }
 
             // Dropping into a node appends after the parent's existing children.
-            var index = isBefore ? GetDropTargetIndex(node, e.MousePosition) : parent.Children.Count;
+            var index = isBefore ? GetDropTargetIndex(node, e.MousePosition) : list.Count;
             
             list.Insert(index, temp);
             temp.CheckState = state;
