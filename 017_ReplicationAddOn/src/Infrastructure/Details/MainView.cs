@@ -134,6 +134,7 @@ namespace ReplicationAddOn.Infrastructure.Details
             this.nButton3.Click += (_, _) => viewModel.SelectReplicationWizardPath(this);
             viewModel.TextAdding += (_, s) =>
             {
+                this.nRichTextBox1.SelectionColor = this.nRichTextBox1.ForeColor;
                 this.nRichTextBox1.AppendText(s + Environment.NewLine);
                 this.nRichTextBox1.ScrollToCaret();
             };
