@@ -252,7 +252,9 @@ namespace Jalmenex.ExternalInterfaces
                 }
                 else
                 {
-                    entryToExtract.ExtractToFile(GetEntryPath(directory, entryToExtract.FullName), true);
+                    var entryPath = GetEntryPath(directory, entryToExtract.FullName);
+                    Directory.CreateDirectory(Path.GetDirectoryName(entryPath));
+                    entryToExtract.ExtractToFile(entryPath, true);
                     return true;
                 }
             }
