@@ -40,13 +40,13 @@ namespace Jalmenex.ExternalInterfaces {
 				NStyleSheet styleSheet = (NStyleSheet)doc.StyleSheets.GetChildByName(styleName);
 
 				// get the overridden style
-				textStyle = styleSheet.Style?.TextStyle;
+				textStyle = styleSheet?.Style?.TextStyle;
 			}
 
 			// if the style is not overridden, use own
 			if(textStyle is null) {
 				// Falls back to the primitive's own style when no style sheet is named or the
-				// named one has no text style.
+				// named one is missing or has no text style.
 				textStyle = Style.TextStyle;
 			}
 
