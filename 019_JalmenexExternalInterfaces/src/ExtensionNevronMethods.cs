@@ -94,8 +94,8 @@ namespace Jalmenex.ExternalInterfaces
         /// <summary>
         /// Measures each string at 48 pt and scales by the tighter of the width and height ratios.
         /// For example, an area of 200x40 px and text measuring 400x60 px give ratios of 0.5 and
-        /// 0.67, so the result is 24. The smallest result over all strings wins, and an empty
-        /// collection returns 48.
+        /// 0.67, so the result is 24. The smallest result over all strings wins; an empty string,
+        /// which measures 0x0, is skipped, and an empty collection returns 48.
         /// </summary>
         public static int CalculateCommonFontSize(IEnumerable<string> stringCollection, Font fontPrototype, SizeF areaSizeMm)
         {
@@ -115,6 +115,7 @@ namespace Jalmenex.ExternalInterfaces
                     var size = TextRenderer.MeasureText(text, font, areaSizeProportion, TextFormatFlags.SingleLine | TextFormatFlags.NoPadding);
                     int width = size.Width;
                     int height = size.Height;
+                    if (width == 0 || height == 0) continue;
                     var proportionHeight = areaHeight / (float)height;
                     var proportionWidth = areaWidth / (float)width;
                     // The smaller ratio is used so the text fits in both dimensions.
