@@ -120,13 +120,14 @@ namespace Jalmenex.ExternalInterfaces
 		}
 		public void Pause(MethodInvoker method)
 		{
-			// Resume only if this call did the pausing, so a caller that was already paused stays
-			// paused afterwards.
+			// Restore the prior status only if this call did the pausing, so a caller that was already
+			// paused stays paused afterwards.
+			ServiceStatus previous = _status;
 			bool isNotPaused = Pause();
 			method();
 			if (isNotPaused)
 			{
-				Resume();
+				_status = previous;
 			}
 		}
 		public void Resume()
