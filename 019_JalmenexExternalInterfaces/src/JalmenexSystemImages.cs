@@ -26,6 +26,7 @@ public class JalmenexSystemImages
         // that namespace.
         var fullResourceName = $"{nameof(Jalmenex)}.{nameof(ExternalInterfaces)}.{resourceName}";
         using Stream resFileStrem = Assembly.GetExecutingAssembly().GetManifestResourceStream(fullResourceName) ?? throw new ArgumentException(Resources.ImageResourceNotFound, resourceName);
-        return new(resFileStrem);
+        using Bitmap loaded = new(resFileStrem);
+        return new(loaded);
     }
 }
