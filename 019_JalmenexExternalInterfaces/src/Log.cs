@@ -10,8 +10,8 @@ namespace Jalmenex.ExternalInterfaces
 
         public Log(string fileName)
         {
-            // OpenWrite does not truncate, so a shorter log leaves old bytes after the new text.
-            _streamWriter = new StreamWriter(File.OpenWrite(fileName));
+            // Create truncates, so a shorter log leaves no old bytes after the new text.
+            _streamWriter = new StreamWriter(File.Create(fileName));
         }
 
         public void Write(string text)
