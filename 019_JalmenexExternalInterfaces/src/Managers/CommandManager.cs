@@ -63,6 +63,7 @@ namespace Managers
             // dictionary cannot change while its keys are being enumerated.
             List<CommandCollection> temp = new List<CommandCollection>();
 
+            Monitor.Enter(lockObject);
             foreach (CommandCollection collection in this.commands.Keys)
             {
                 // Collections created with canDeregister false keep their commands; only
@@ -80,6 +81,7 @@ namespace Managers
                         temp.Add(collection);
                 }
             }
+            Monitor.Exit(lockObject);
 
             Monitor.Enter(lockObject);
             temp.ForEach((item) => { this.commands.Remove(item); });
@@ -96,6 +98,7 @@ namespace Managers
             // collection that holds it.
             List<CommandCollection> temp = new List<CommandCollection>();
 
+            Monitor.Enter(lockObject);
             foreach (CommandCollection collection in commands.Keys)
             {
                 if (collection.CanDeregister)
@@ -108,6 +111,7 @@ namespace Managers
                         temp.Add(collection);
                 }
             }
+            Monitor.Exit(lockObject);
 
             Monitor.Enter(lockObject);
             temp.ForEach((item) => { commands.Remove(item); });
