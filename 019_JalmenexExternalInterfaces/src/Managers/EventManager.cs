@@ -40,20 +40,19 @@ namespace Managers
         /// <param name="value">Обработчк события - метод обработки события.</param>
         public void AddHandler(object key, Delegate value)
         {
-            resourceLock.Enter(false);
+            resourceLock.Enter(true);
             Delegate tempDelegate;
             bool isDelegateExists = mapEvents.TryGetValue(key, out tempDelegate);
-            resourceLock.Leave();
 
             // A handler already in the invocation list for this key is traced and ignored, so each
             // handler is attached at most once per key.
-            if (isDelegateExists && Array.Exists(tempDelegate.GetInvocationList(), (d) => object.Equals(d, value)))
+            if (isDelegateExists && tempDelegate != null && Array.Exists(tempDelegate.GetInvocationList(), (d) => object.Equals(d, value)))
             {
                 System.Diagnostics.Trace.WriteLine("Попытка присоединить уже существующий обработчик события.");
+                resourceLock.Leave();
                 return;
             }
 
-            resourceLock.Enter(true);
             // For a new key tempDelegate is null, and combining with null stores value alone.
             mapEvents[key] = Delegate.Combine(tempDelegate, value);
             resourceLock.Leave();
@@ -67,19 +66,19 @@ namespace Managers
         public void RemoveHandler(object key, Delegate value)
         {
             Delegate tempDelegate;
+            resourceLock.Enter(true);
             if (mapEvents.TryGetValue(key, out tempDelegate) && tempDelegate != null)
             {
                 Delegate removedValue = Delegate.Remove(tempDelegate, value);
 
-                resourceLock.Enter(true);
                 // When the last handler goes, the key is dropped, so the indexer returns null for
                 // it.
                 if (removedValue == null)
                     mapEvents.Remove(key);
                 else
                     mapEvents[key] = removedValue;
-                resourceLock.Leave();
             }
+            resourceLock.Leave();
         }
 
         private Delegate GetHandler(object key)
