@@ -3,13 +3,14 @@ namespace Managers
 	using System;
 	using System.Threading;
 	/// <summary>
-	/// The first thread enters without blocking; later ones wait on one static event used by every
+	/// The first thread enters without blocking; later ones wait on an event owned by this
 	/// instance.
 	/// </summary>
 	public sealed class SimpleHybridLock : IDisposable
 	{
 		private int waiters = 0;
 		private int locked = 0;
+		private readonly AutoResetEvent waiterEvent = new AutoResetEvent(false);
 
 		
 		public void Enter()
@@ -19,7 +20,7 @@ namespace Managers
 				return;
 			disposed=false;
 
-			SingletonAutoResetEvent.Current.WaitOne();
+			waiterEvent.WaitOne();
 		}
 		public void Exit()
 		{
@@ -28,7 +29,7 @@ namespace Managers
 			if (Interlocked.Decrement(ref waiters) == 0)
 				return;
 			disposed = false;
-			SingletonAutoResetEvent.Current.Set();
+			waiterEvent.Set();
 
 		}
 
@@ -56,7 +57,7 @@ namespace Managers
 		{
 			if (!disposed)
 			{
-				SingletonAutoResetEvent.Current.Close();
+				waiterEvent.Close();
 				disposed = true;
 			}
 		}
