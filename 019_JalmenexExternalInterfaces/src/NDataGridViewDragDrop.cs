@@ -92,7 +92,7 @@ public class NDataGridViewDragDrop : NDataGridView
         _rowIndexOfItemUnderMouseToDrop = HitTest(clientPoint.X, clientPoint.Y).RowIndex;
 
         // Dropping a row on itself counts as failed, not as a no-op reorder.
-        if(!(CanDragDrop?.Invoke(ref _rowIndexOfItemUnderMouseToDrop) ?? true) || _rowIndexFromMouseDown == _rowIndexOfItemUnderMouseToDrop)
+        if(!(CanDragDrop?.Invoke(ref _rowIndexOfItemUnderMouseToDrop) ?? true) || _rowIndexOfItemUnderMouseToDrop < 0 || _rowIndexFromMouseDown == _rowIndexOfItemUnderMouseToDrop)
         {
             OnDragFailed?.Invoke();
             return;
