@@ -37,8 +37,7 @@ namespace Jalmenex.ExternalInterfaces
         /// <returns></returns>
         public IEnumerable<Rs485ReadFunction> GetReadFunctions(VariableType variableType)
         {
-            // ReadAllNetworkFunctions is always offered, whatever the type; a discrete input gets
-            // nothing else.
+            // ReadAllNetworkFunctions is always offered, whatever the type.
             var retval = new[] { Rs485ReadFunction.ReadAllNetworkFunctions }.ToList();
 
             switch (variableType)
@@ -49,6 +48,7 @@ namespace Jalmenex.ExternalInterfaces
                     retval.AddRange(_readFunctions.Intersect(new[] { Rs485ReadFunction.ReadCoils, Rs485ReadFunction.ReadDiscreteInputs }));
                     break;
                 case VariableType.DiscreteInput:
+                    retval.AddRange(_readFunctions.Intersect(new[] { Rs485ReadFunction.ReadDiscreteInputs }));
                     break;
                 default:
                     retval.AddRange(_readFunctions.Intersect(new[] { Rs485ReadFunction.ReadHoldingRegisters, Rs485ReadFunction.ReadInputRegisters }));
