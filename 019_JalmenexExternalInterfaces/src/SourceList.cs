@@ -25,6 +25,8 @@ namespace Jalmenex.ExternalInterfaces
         public event Action<object, ActionEventArgs<ListChangedEventArgs>> OriginalListChanging;
         internal event Action<object, T> ItemRemoving;
         private readonly List<T> _originalList;
+        private bool keepOriginals;
+        private T removingItem;
         protected override bool IsSortedCore
         {
             get { return isSorted; }
@@ -87,15 +89,17 @@ namespace Jalmenex.ExternalInterfaces
             {
                 return;
             }
-            // List.Sort is unstable, so items with equal keys may change order. No ListChanged is
-            // raised here.
+            // List.Sort is unstable, so items with equal keys may change order. A Reset is
+            // raised afterwards that keeps _originalList.
             itemsList.Sort(Compare);
             isSorted = true;
+            RaiseViewReset();
         }
         protected override void RemoveItem(int index)
         {
             // Raised while the item is still at index, before removal.
             ItemRemoving?.Invoke(this, this.Items[index]);
+            removingItem = this.Items[index];
             base.RemoveItem(index);
         }
         /// <summary>
@@ -153,6 +157,19 @@ namespace Jalmenex.ExternalInterfaces
                 }
             }
             this.RaiseListChangedEvents = true;
+            RaiseViewReset();
+        }
+        private void RaiseViewReset()
+        {
+            keepOriginals = true;
+            try
+            {
+                ResetBindings();
+            }
+            finally
+            {
+                keepOriginals = false;
+            }
         }
         protected override void OnListChanged(ListChangedEventArgs e)
         {
@@ -166,12 +183,16 @@ namespace Jalmenex.ExternalInterfaces
                 }
             }
             base.OnListChanged(e);
-            // Mirrors changes made through the list into _originalList. A Reset empties it.
+            // Mirrors changes made through the list into _originalList. A Reset not raised by
+            // sorting or filtering empties it.
             switch (e.ListChangedType)
             {
                 case ListChangedType.Reset:
                     {
-                        _originalList.Clear();
+                        if (!keepOriginals)
+                        {
+                            _originalList.Clear();
+                        }
                         break;
                     }
                 case ListChangedType.ItemAdded:
@@ -182,7 +203,7 @@ namespace Jalmenex.ExternalInterfaces
                     }
                 case ListChangedType.ItemDeleted:
                     {
-                        _originalList.RemoveAt(e.NewIndex);
+                        _originalList.Remove(removingItem);
                         break;
                     }
             }

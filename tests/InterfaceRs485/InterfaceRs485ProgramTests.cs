@@ -91,6 +91,32 @@ namespace Jalmenex.Tests.InterfaceRs485
         }
 
         [Fact]
+        public void AfterTheTableIsSortedByAColumnItsHighlightedVariableIsTheOneShownAndRemoved()
+        {
+            using (var form = new Form1())
+            {
+                var page = ShowDevicePage(form, Rs485Mode.Slave);
+                var grid = All(page.Content).OfType<DataGridView>().Single();
+                var variables = ((BaseRs485DeviceModel)page.GetModelInfo()).GetDeviceVariables();
+                for (var count = 0; count < 3; count++) page.Presenter.AddVariable();
+                var remove = All(page.Content).OfType<ToolStrip>().SelectMany(strip => strip.Items.Cast<ToolStripItem>())
+                    .Single(item => item.Text == Jalmenex.ExternalInterfaces.Properties.Resources.Remove);
+                grid.CurrentCell = grid.Rows[0].Cells[0];
+
+                // As a header's click does: the rows come highest register first.
+                grid.Sort(grid.Columns[nameof(VariableViewModelOfTable.Register)], System.ComponentModel.ListSortDirection.Descending);
+                var shown = grid.Rows.Cast<DataGridViewRow>().Select(row => ((VariableViewModelOfTable)row.DataBoundItem).Register).ToList();
+                Assert.Equal(shown.OrderByDescending(register => register), shown);
+
+                var highlighted = ((VariableViewModelOfTable)grid.CurrentRow.DataBoundItem).VariableModel;
+                Assert.Equal(highlighted.Name, All(page.Content).OfType<Rs485BaseVariableView>().Single().Presenter.NameVariable);
+                remove.PerformClick();
+                Assert.DoesNotContain(highlighted, variables);
+                Assert.Equal(2, variables.Count());
+            }
+        }
+
+        [Fact]
         public void APolledDevicesVariableShowsItsTypesFunctionsAndKeepsThosePickedWhileOtherRowsAreSelected()
         {
             using (var form = new Form1())
