@@ -38,7 +38,8 @@ namespace Jalmenex.ExternalInterfaces
                 catch (ObjectDisposedException)
                 {
                 }
-            },null,delay,Timeout.Infinite);
+            },null,Timeout.Infinite,Timeout.Infinite);
+            timer.Change(delay, Timeout.Infinite);
 
             return tcs.Task;
         }
