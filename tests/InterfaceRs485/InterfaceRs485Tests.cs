@@ -82,6 +82,18 @@ namespace Jalmenex.Tests.InterfaceRs485
 
             Assert.NotEqual(first.Register, second.Register);
             Assert.NotNull(viewModel["Register"]);
+
+            // None of these variables writes. The first one on the register reads input registers, so it doesn't clash
+            // with a holding one; a later one there that reads holding registers still rejects it.
+            var third = devicePresenter.AddVariable();
+            var onFirst = devicePresenter.AddVariable();
+            third.Register = first.Register;
+            first.ReadFunction = Rs485ReadFunction.ReadInputRegisters;
+            var onFirstViewModel = new VariableViewModel(onFirst, devicePresenter);
+
+            onFirstViewModel.Register = first.Register;
+
+            Assert.NotNull(onFirstViewModel["Register"]);
         }
 
         [Fact]

@@ -31,7 +31,7 @@ namespace Jalmenex.ExternalInterfaces.Validators
             return
                 !owner.GetDeviceModelInfo().GetDeviceVariables()
                     .Where(item => item != owner && IsIntersects(newRegister, owner, owner.Bit, item))
-                    .TakeWhile(
+                    .Where(
                         item =>
                         (item.ReadFunction == owner.ReadFunction || item.WriteFunction != Rs485WriteFunction.WriteNone || owner.WriteFunction != Rs485WriteFunction.WriteNone) &&
                         (item.ReadFunction == owner.ReadFunction || item.WriteFunction == owner.WriteFunction ||
