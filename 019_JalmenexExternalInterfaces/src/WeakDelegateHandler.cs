@@ -4,7 +4,7 @@ using System.Reflection;
 namespace Jalmenex.ExternalInterfaces
 {
     /// <summary>
-    /// Weak-target wrapper for any delegate. The arguments are forwarded through DynamicInvoke.
+    /// Weak-target wrapper for any delegate. The arguments are forwarded through MethodInfo.Invoke.
     /// </summary>
     public class WeakDelegateHandler
     {
@@ -25,12 +25,9 @@ namespace Jalmenex.ExternalInterfaces
                 return;
             }
 
-            const bool throwOnBindFailure = true;
-
-            // The method is bound as a parameterless Action, so a callback with parameters makes
-            // CreateDelegate throw.
-            var delegateResult = Delegate.CreateDelegate(typeof(Action), target, _method, throwOnBindFailure);
-            delegateResult?.DynamicInvoke(args);
+            // The method is invoked on the live target with the given arguments, whatever its
+            // parameter list.
+            _method.Invoke(target, args);
         }
     }
 }
