@@ -36,12 +36,13 @@ namespace Jalmenex.FtVisualizationFormatAdapter
         }
 
         /// <summary>
-        /// Resets the counter but not the overflow flag, and always to zero rather than the
+        /// Resets the counter and the overflow flag, the counter always to zero rather than the
         /// constructor's start value.
         /// </summary>
         public void Reset16Id()
         {
             _id16 = 0;
+            _id16Overflow = false;
         }
     }
 }
