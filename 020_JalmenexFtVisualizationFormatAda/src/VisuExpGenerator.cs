@@ -89,10 +89,20 @@ namespace Jalmenex.FtVisualizationFormatAdapter
                         }
                     },
                     resourceManager);
+
+                if (!tags.GetNodes("PROPERTIES").Any())
+                {
+                    tags = tags.Concat(new[] { propertiesNode });
+                }
+
+                if (!tags.GetNodes("DESCRIPTORS").Any())
+                {
+                    tags = tags.Concat(new[] { descriptorsNode });
+                }
             }
 
             // The children added through nodeCatalog and the other nodes change the items inside
-            // tags, so the same sequence is returned.
+            // tags, so tags is returned, with any created PROPERTIES or DESCRIPTORS node appended.
             return tags;
         }
 

@@ -132,6 +132,22 @@ namespace Jalmenex.Tests.BinaryVisualizationFormat
         }
 
         [Fact]
+        public void AContainerWithoutPropertiesAndDescriptorsGetsThoseTheNodesReferTo()
+        {
+            var root = CreateRoot();
+            var package = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Directory.CreateDirectory(package);
+            File.WriteAllText(Path.Combine(package, root.VisualizationContainerPath), "[GENERAL]\r\nNAME = VISU\r\n[/GENERAL]\r\n[NODE_KAT]\r\nVALUE = NULL\r\n[/NODE_KAT]\r\n");
+
+            new BuildVisualizationService(new DeviceVisualizationFileSettings(0x4000), CreateFormatter(root), new VisualizationGraphSerializer(), package,
+                new SaveVisualizationDataService(), new VisualizationContainerFileService(root, package), new DescriptionItemSerializer()).Build(new CompilationResources(), root);
+
+            var container = new DescriptionItemSerializer().Deserialize(File.OpenRead(Path.Combine(package, root.VisualizationContainerPath))).ToList();
+            Assert.Equal("VISU_P0", container.GetNodes("PROPERTIES").Single().Children.Single().OpeningAttributes);
+            Assert.Equal("DES_P0", container.GetNodes("DESCRIPTORS").Single().Children.Single().OpeningAttributes);
+        }
+
+        [Fact]
         public void MemoryEstimateIsTheImageSize()
         {
             var root = CreateRoot();

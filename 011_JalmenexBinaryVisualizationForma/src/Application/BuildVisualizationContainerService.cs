@@ -71,6 +71,21 @@ namespace Jalmenex.BinaryVisualizationFormat.Application
                 CreateNodeForVariable(visualizationVariableData);
             }
 
+            // A PROPERTIES or DESCRIPTORS node created above is stored too, so the nodes' references
+            // resolve.
+            if (variables.Count > 0)
+            {
+                if (!descriptionItems.GetNodes("PROPERTIES").Any())
+                {
+                    descriptionItems.Add(propertiesNode);
+                }
+
+                if (!descriptionItems.GetNodes("DESCRIPTORS").Any())
+                {
+                    descriptionItems.Add(descriptorsNode);
+                }
+            }
+
             // Nothing is stored if any variable throws; all changes stay in memory until here.
             _descriptionItemRepo.Store(descriptionItems);
         }
