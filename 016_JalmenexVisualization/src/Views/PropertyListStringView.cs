@@ -89,15 +89,16 @@ namespace Jalmenex.Visualization.Views
             {
                 // Alt-click swaps the cell values of the clicked row with those of the single
                 // selected row, instead of moving a row.
-                if (_rowIndexFromMouseDown < 0 || dataGridListString.SelectedRows.Count != 1) return;
+                var selectedRowIndexes = dataGridListString.SelectedCells.Cast<DataGridViewCell>().Select(c => c.RowIndex).Distinct().ToList();
+                if (_rowIndexFromMouseDown < 0 || selectedRowIndexes.Count != 1) return;
                 int rowCount = dataGridListString.RowCount;
                 int columnCount = dataGridListString.Rows[0].Cells.Count;
-                int rowIndexFromMouseSelected = dataGridListString.SelectedRows[0].Index;
+                int rowIndexFromMouseSelected = selectedRowIndexes[0];
                 // The last row is the grid's new-item row, so neither end of a swap may be it;
                 // with 3 rows, index 2 is refused.
                 if (_rowIndexFromMouseDown == rowCount - 1 ||
                     rowIndexFromMouseSelected == rowCount - 1 ||
-                    dataGridListString.SelectedRows.Count != 1) return;
+                    selectedRowIndexes.Count != 1) return;
 
                 var rowFomMouse = dataGridListString.Rows[rowIndexFromMouseSelected];
                 var rowTo = dataGridListString.Rows[_rowIndexFromMouseDown];
@@ -125,9 +126,10 @@ namespace Jalmenex.Visualization.Views
             _rowIndexOfItemUnderMouseToDrop = dataGridListString.HitTest(clientPoint.X, clientPoint.Y).RowIndex;
 
             // Drops on a header, on empty space (-1) or on the new-item row (RowCount - 1) are
-            // ignored, so a dragged row can only land on an existing item.
+            // ignored, and the new-item row is not moved, so only existing items trade places.
             if (_rowIndexOfItemUnderMouseToDrop < 0 ||
-                _rowIndexOfItemUnderMouseToDrop >= dataGridListString.RowCount - 1) return;
+                _rowIndexOfItemUnderMouseToDrop >= dataGridListString.RowCount - 1 ||
+                _rowIndexFromMouseDown < 0 || _rowIndexFromMouseDown >= dataGridListString.RowCount - 1) return;
             if (e.Effect == DragDropEffects.Move)
             {
                 var rowToMove = e.Data.GetData(typeof(DataGridViewRow)) as DataGridViewRow;
