@@ -227,7 +227,7 @@ namespace Jalmenex.ProgrammableRelay
             {
                 // A negative stack depth marks a dynamic stack, and then no fixed depth is
                 // reported.
-                if (IsDynamiсStack == true)
+                if (IsDynamicStack == true)
                 {
                     return null;
                 }
@@ -297,7 +297,7 @@ namespace Jalmenex.ProgrammableRelay
         /// <summary>
         /// Признак динамически расширяемого стэка
         /// </summary>
-        public bool IsDynamiсStack
+        public bool IsDynamicStack
         {
             get { return _deviceDescription.Architecture.StackDepth < 0; }
         }

@@ -29,7 +29,7 @@ namespace Jalmenex.ProgrammableRelay
         /// <summary>
         /// Динамический формат стека
         /// </summary>
-        public bool IsDynamiс => _depth < 0;
+        public bool IsDynamic => _depth < 0;
 
         /// <summary>
         /// Кол-во выделяемой памяти стека
