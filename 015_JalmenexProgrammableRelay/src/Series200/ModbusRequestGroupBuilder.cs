@@ -44,8 +44,8 @@ namespace Jalmenex.ProgrammableRelay.Series200
         {
             _getCurrentFunction = v => v.GetReadFunction();
             // A different start-reading descriptor or read function starts a new group.
-            _isNewGroupNeeded = variable => HasTheSameStartReadingDescriptor(variable) || 
-                                            IsSameReadFunctionCode(variable);
+            _isNewGroupNeeded = variable => HasStartReadingDescriptorChanged(variable) || 
+                                            HasReadFunctionCodeChanged(variable);
             _buildGroup = () => CreateGroup(
                 _firstVariable.StartReadingVariableDescriptor, null,
                 false,
@@ -57,10 +57,10 @@ namespace Jalmenex.ProgrammableRelay.Series200
             _getCurrentFunction = v => v.GetWriteFunction();
             // Single-coil and single-register writes always split, so every such variable is a
             // group of its own.
-            _isNewGroupNeeded = variable => HasTheSameStartWritingDescriptor(variable) || 
-                                            IsSameWriteFunctionCode(variable) || 
-                                            IsMultipleWriteFunctionCode(variable) || 
-                                            IsSameWritingTypeCode(variable);
+            _isNewGroupNeeded = variable => HasStartWritingDescriptorChanged(variable) || 
+                                            HasWriteFunctionCodeChanged(variable) || 
+                                            IsSingleWriteFunctionCode(variable) || 
+                                            HasWritingTypeChanged(variable);
             // The write group gets no read descriptor and read function 0.
             _buildGroup = () => CreateGroup(
                 null, _firstVariable.StartWritingVariableDescriptor,
@@ -211,36 +211,29 @@ namespace Jalmenex.ProgrammableRelay.Series200
             return !Equals(firstVarDescriptor?.UniqueId, nextVarDescriptor?.UniqueId);
         }
 
-        /// <summary>
-        /// Despite its name, this returns true when the descriptors differ.
-        /// </summary>
-        private bool HasTheSameStartReadingDescriptor(IModbusVariableInfo v) 
+        private bool HasStartReadingDescriptorChanged(IModbusVariableInfo v) 
             => HasDescriptorChanged(_firstVariable.StartReadingVariableDescriptor, v.StartReadingVariableDescriptor);
 
         /// <summary>
-        /// Despite its name, this returns true when the function codes differ; a first function of
-        /// 0 never splits.
+        /// A first function of 0 never splits.
         /// </summary>
-        private bool IsSameReadFunctionCode(IModbusVariableInfo v) 
+        private bool HasReadFunctionCodeChanged(IModbusVariableInfo v) 
             => _firstVariable.GetReadFunction() != 0 && _firstVariable.GetReadFunction() != v.GetReadFunction();
 
-        private bool HasTheSameStartWritingDescriptor(IModbusVariableInfo v) 
+        private bool HasStartWritingDescriptorChanged(IModbusVariableInfo v) 
             => HasDescriptorChanged(_firstVariable.StartWritingVariableDescriptor, v.StartWritingVariableDescriptor);
 
-        private bool IsSameWriteFunctionCode(IModbusVariableInfo v) 
+        private bool HasWriteFunctionCodeChanged(IModbusVariableInfo v) 
             => _firstVariable.GetWriteFunction() != 0 && _firstVariable.GetWriteFunction() != v.GetWriteFunction();
 
-        /// <summary>
-        /// Despite its name, this is true for the single-write functions.
-        /// </summary>
-        internal static bool IsMultipleWriteFunctionCode(IModbusVariableInfo v)
+        internal static bool IsSingleWriteFunctionCode(IModbusVariableInfo v)
         {
             var writeFunction = v.GetWriteFunction();
             return writeFunction == (byte)Rs485WriteFunction.OxO5 ||
                    writeFunction == (byte)Rs485WriteFunction.OxO6;
         }
 
-        private bool IsSameWritingTypeCode(IModbusVariableInfo v)
+        private bool HasWritingTypeChanged(IModbusVariableInfo v)
             => _firstVariable.WritedVariableToChanged != v.WritedVariableToChanged;
 
         #endregion
