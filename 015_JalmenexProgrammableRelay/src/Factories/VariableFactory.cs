@@ -17,11 +17,11 @@ return automaticVariable;
 public DeviceArrayVariable CreateArrayVariable(MemoryPool memoryPool, ArrayType arrayType, int arrayId)
 {
 // One element template for each index of every range.
-var rangeCounts = from range in arrayType.Ranges
+var elementTemplates = from range in arrayType.Ranges
 from _ in Enumerable.Range(1, range.GetLength())
 select new VariableTemplate(arrayType.ElementType,
 memoryPool.StorageType);
-var template = new VariableArrayTemplate(rangeCounts, arrayType.ElementType, memoryPool.StorageType);
+var template = new VariableArrayTemplate(elementTemplates, arrayType.ElementType, memoryPool.StorageType);
 // The elements have no index of their own.
 var variables = Enumerable.Repeat(0, arrayType.GetLength()).Select(_ => new ArrayElementVariable(new VariableTemplate(arrayType.ElementType,
 memoryPool.StorageType), EmptyVariableIndex)).ToArray();
