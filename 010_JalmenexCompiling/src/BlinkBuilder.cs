@@ -41,12 +41,12 @@ namespace Jalmenex.Compiling
       if (program.ListBlockInstance.TryGetValue(ibc, out funkblock) == false)
       {
         // Memory placement comes from the contract. The list needs at least two entries.
-        var timeoffvar = (IList<StorageType>)ibc.GetValueToBuilder("Storages", program);
+        var storages = (IList<StorageType>)ibc.GetValueToBuilder("Storages", program);
         // The template is cloned so that changing storage types does not alter the shared block
         // definition.
         var fb = (FunctionalBlockTemplate)FunctionalBlocks.GetBlock(FB.BLINK).Clone();
-        fb.Variables[0].StorageType = timeoffvar[0];
-        fb.Variables[1].StorageType = timeoffvar[1];
+        fb.Variables[0].StorageType = storages[0];
+        fb.Variables[1].StorageType = storages[1];
         funkblock = program.Generator.CreateInstance(fb);
         program.ListBlockInstance[ibc] = funkblock;
       }

@@ -20,7 +20,7 @@ namespace Jalmenex.Compiling
       // One delegate instance is shared by every kind that only emits its own opcode.
       // SimpleBuilder reads the kind from the contract's IdFB, so the same delegate serves all of
       // them.
-      var isimpleBuilder = new Func<ProgramCode, IBuilderContract, Object>(SimpleBuilder.Build);
+      var simpleBuilder = new Func<ProgramCode, IBuilderContract, Object>(SimpleBuilder.Build);
       var constantBuilder = new Func<ProgramCode, IBuilderContract, Object>(ConstantBuilder.Build);
       var ctuBuilder = new Func<ProgramCode, IBuilderContract, Object>(CtuBuilder.Build);
       var ctnBuilder = new Func<ProgramCode, IBuilderContract, Object>(CtnBuilder.Build);
@@ -39,16 +39,16 @@ namespace Jalmenex.Compiling
       var dupBuilder = new Func<ProgramCode, IBuilderContract, Object>(DupBuilder.Build);
       // This builder also emits whatever opcode IdFB names, so it behaves like the shared simple
       // builder for the logic gates.
-      var shiftBuilder = new Func<ProgramCode, IBuilderContract, object>(LogicBuilder.Build);
+      var logicBuilder = new Func<ProgramCode, IBuilderContract, object>(LogicBuilder.Build);
       // Each key may appear only once. A duplicate key in this collection initializer throws when
       // the class is first used, which makes the whole factory unusable.
       var dictionary = new Dictionary<FB, Func<ProgramCode, IBuilderContract, Object>> {
-        { FB.F_OUT, isimpleBuilder },
-        { FB.SWAP, isimpleBuilder },
-        { FB.AND, shiftBuilder },
-        { FB.OR, shiftBuilder },
-        { FB.XOR, shiftBuilder },
-        { FB.NOT, shiftBuilder },
+        { FB.F_OUT, simpleBuilder },
+        { FB.SWAP, simpleBuilder },
+        { FB.AND, logicBuilder },
+        { FB.OR, logicBuilder },
+        { FB.XOR, logicBuilder },
+        { FB.NOT, logicBuilder },
         { FB.CONSTANT, constantBuilder },
         { FB.CTU, ctuBuilder },
         { FB.CTN, ctnBuilder },
@@ -62,42 +62,42 @@ namespace Jalmenex.Compiling
         { FB.STORE, storeBuilder },
         { FB.RLOAD, rLoadBuilder },
         { FB.RSAVE, rSaveBuilder },
-        { FB.CTUD, isimpleBuilder },
-        { FB.NOP, isimpleBuilder },
-        { FB.RETURN, isimpleBuilder },
-        { FB.GOTO, isimpleBuilder },
-        { FB.IF_JUMP, isimpleBuilder },
-        { FB.CALL, isimpleBuilder },
-        { FB.CMP_JUMP_EQ, isimpleBuilder },
-        { FB.CMP_JUMP_NE, isimpleBuilder },
-        { FB.CMP_JUMP_LT, isimpleBuilder },
-        { FB.CMP_JUMP_LE, isimpleBuilder },
-        { FB.CMP_JUMP_GT, isimpleBuilder },
-        { FB.CMP_JUMP_GE, isimpleBuilder },
-        { FB.ADD, isimpleBuilder },
-        { FB.SUB, isimpleBuilder },
-        { FB.MUL, isimpleBuilder },
-        { FB.DIV, isimpleBuilder },
-        { FB.MOD, isimpleBuilder },
-        { FB.POP, isimpleBuilder },
-        { FB.CMP, isimpleBuilder },
-        { FB.EQ, isimpleBuilder },
+        { FB.CTUD, simpleBuilder },
+        { FB.NOP, simpleBuilder },
+        { FB.RETURN, simpleBuilder },
+        { FB.GOTO, simpleBuilder },
+        { FB.IF_JUMP, simpleBuilder },
+        { FB.CALL, simpleBuilder },
+        { FB.CMP_JUMP_EQ, simpleBuilder },
+        { FB.CMP_JUMP_NE, simpleBuilder },
+        { FB.CMP_JUMP_LT, simpleBuilder },
+        { FB.CMP_JUMP_LE, simpleBuilder },
+        { FB.CMP_JUMP_GT, simpleBuilder },
+        { FB.CMP_JUMP_GE, simpleBuilder },
+        { FB.ADD, simpleBuilder },
+        { FB.SUB, simpleBuilder },
+        { FB.MUL, simpleBuilder },
+        { FB.DIV, simpleBuilder },
+        { FB.MOD, simpleBuilder },
+        { FB.POP, simpleBuilder },
+        { FB.CMP, simpleBuilder },
+        { FB.EQ, simpleBuilder },
         { FB.LSHIFT, new Func<ProgramCode, IBuilderContract, object>(LshiftBuilder.Build) },
         { FB.RSHIFT, new Func<ProgramCode, IBuilderContract, object>(RshiftBuilder.Build) },
-        { FB.NE, isimpleBuilder },
-        { FB.LT, isimpleBuilder },
-        { FB.LE, isimpleBuilder },
-        { FB.GT, isimpleBuilder },
-        { FB.GE, isimpleBuilder },
-        { FB.FTOI, isimpleBuilder },
-        { FB.ITOF, isimpleBuilder },
+        { FB.NE, simpleBuilder },
+        { FB.LT, simpleBuilder },
+        { FB.LE, simpleBuilder },
+        { FB.GT, simpleBuilder },
+        { FB.GE, simpleBuilder },
+        { FB.FTOI, simpleBuilder },
+        { FB.ITOF, simpleBuilder },
         { FB.DUP, dupBuilder },
-        { FB.NEG, isimpleBuilder },
-        { FB.INC, isimpleBuilder },
-        { FB.DEC, isimpleBuilder },
+        { FB.NEG, simpleBuilder },
+        { FB.INC, simpleBuilder },
+        { FB.DEC, simpleBuilder },
         { FB.PID, pidBuilder },
         { FB.PID_REG, pidregBuilder },
-        { FB.RESET, isimpleBuilder },
+        { FB.RESET, simpleBuilder },
       };
       return dictionary;
     }

@@ -30,10 +30,10 @@ namespace Jalmenex.Compiling
       program.PopStackCell();
 			int index = (Int32)ibc.GetValueToBuilder("Value", program);
 			// дабы исключить проблемы совместимости добавил проверку варга на DRAM
-			var vars = instancefb.GetVariables().ElementAt(index);
+			var variable = instancefb.GetVariables().ElementAt(index);
 			// The target variable must have Dram placement. ElementAt throws if the index is out
 			// of range, before this check is reached.
-			if (vars == null || vars.Template.StorageType != StorageType.Dram)
+			if (variable == null || variable.Template.StorageType != StorageType.Dram)
 			{
 				throw new ProgrammableRelayException(Resources.FbVariableIsNotBeRAM);
 			}
