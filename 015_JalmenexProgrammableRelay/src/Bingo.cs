@@ -79,7 +79,7 @@ namespace Jalmenex.ProgrammableRelay
 
                 // With no field attribute the type is taken as zero, so the size comes from the
                 // CLR primitive type.
-                BingoFieldType bingoFieldType = (BingoFieldType)(bingoField?.FieldType ?? 0);
+                BingoFieldType bingoFieldType = bingoField?.FieldType ?? 0;
 
                 // Offsets are keyed by field name, so nameField must be the field name, not the
                 // type name.
@@ -280,7 +280,7 @@ namespace Jalmenex.ProgrammableRelay
                         sizeOf += padding;
                     }
 
-                    BingoFieldType bingoFieldType = (BingoFieldType)(bingoField?.FieldType ?? 0);
+                    BingoFieldType bingoFieldType = bingoField?.FieldType ?? 0;
 
                     Type systemType = field.FieldType;
                     if (systemType.IsPrimitive)

@@ -38,8 +38,8 @@ namespace Jalmenex.ProgrammableRelay
         {
             // The low half is chosen so that adding the complement words would bring both running
             // sums back to zero modulo 0x10000.
-            uint lsb = (uint)((0 - ((checksum & 0xFFFF) +
-                                    ((checksum >> 16) & 0xFFFF))) & 0xFFFF);
+            uint lsb = (0 - ((checksum & 0xFFFF) +
+                             ((checksum >> 16) & 0xFFFF))) & 0xFFFF;
 
             uint msb = (checksum >> 16) & 0xFFFF;
 

@@ -282,7 +282,7 @@ namespace Jalmenex.ProgrammableRelay
             // The net input size is clamped to zero, so a missing or negative description reserves
             // nothing.
             var netSize = Math.Max(_deviceDescription.Architecture.StorageDescriptions.Find(item => item.StorageType == StorageType.NetInput)?.Size ?? 0, 0);
-            var poolSize = (int)pool.Size;
+            var poolSize = pool.Size;
 
             // The net input block sits before the retain variables: with a pool of 32 and a net
             // size of 8, the buffer is 40 bytes and the pool bytes start at offset 8.

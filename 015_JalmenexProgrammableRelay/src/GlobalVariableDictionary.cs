@@ -49,15 +49,13 @@ namespace Jalmenex.ProgrammableRelay
 
                 // A variable already mapped by an earlier call keeps its first address. Later
                 // calls never remap it.
-                if (_variables.ContainsKey((IRealVariable)variable))
+                if (_variables.ContainsKey(variable))
                 {
                     continue;
                 }
 
                 var addressInGlobalBuffer = addressGlobalBuffer + offsetInOutputBuffer;
-                // The cast throws InvalidCastException for any variable that does not implement
-                // IRealVariable.
-                _variables.Add((IRealVariable)variable, addressInGlobalBuffer);
+                _variables.Add(variable, addressInGlobalBuffer);
 
                 if (_startingAddress > addressInGlobalBuffer)
                 {

@@ -78,8 +78,8 @@ namespace Jalmenex.ProgrammableRelay {
                 // Both values are converted by the template type and padded with
                 // ComplementBytes(4) so values of different boxed types compare by content rather
                 // than by reference.
-                var valueSimulatorBytes = ((ICollection<byte>)converter.ConvertFrom(value, type)).ComplementBytes(4);
-                var newValueSimulatorBytes = ((ICollection<byte>)converter.ConvertFrom(valueSimulator, type)).ComplementBytes(4);
+                var valueSimulatorBytes = converter.ConvertFrom(value, type).ComplementBytes(4);
+                var newValueSimulatorBytes = converter.ConvertFrom(valueSimulator, type).ComplementBytes(4);
                 // Equal bytes mean no real change, so the assignment is skipped and no event
                 // fires.
                 if (valueSimulatorBytes.SequenceEqual(newValueSimulatorBytes))

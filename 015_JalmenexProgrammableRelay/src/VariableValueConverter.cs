@@ -89,15 +89,15 @@ namespace Jalmenex.ProgrammableRelay
                 case VariableType.UInt:
                     return arr == null ? 
                         GetFunc(value.GetType())(value, variableType) : 
-                        (object)BitConverter.ToUInt16(arr, 0);
+                        BitConverter.ToUInt16(arr, 0);
                 case VariableType.Long:
                     return arr == null ?
                         GetFunc(value.GetType())(value, variableType) : 
-                        (object)BitConverter.ToUInt32(arr, 0);
+                        BitConverter.ToUInt32(arr, 0);
                 case VariableType.Float:
                     return arr == null ? 
                         GetFunc(value.GetType())(value, variableType) : 
-                        (object)BitConverter.ToSingle(arr, 0);
+                        BitConverter.ToSingle(arr, 0);
                 default:
                     throw new GeneratorException(Resources.String2);
             }

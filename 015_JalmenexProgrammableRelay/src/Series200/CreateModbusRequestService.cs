@@ -80,7 +80,7 @@ namespace Jalmenex.ProgrammableRelay.Series200
             // falls back to the ASCII limits.
             var builder = new ModbusRequestGroupBuilder(maxRegisterCount, 
                                                         protocol == ModbusDefinitions.Rs485Protocol.Rtu
-                                                            ? (IModbusRegisterLimitByProtocol)new ModbusRegisterLimitByRtuProtocol()
+                                                            ? new ModbusRegisterLimitByRtuProtocol()
                                                             : new ModbusRegisterLimitByAsciiProtocol());
             var requestGroups = new List<ModbusRequestGroup>();
             // Read groups are built before write groups so requestGroups holds reads first, which
