@@ -51,7 +51,7 @@ namespace Jalmenex.ProgrammedRelay
       {
         int width = 20;
         foreach (object item in bindingSource.List)
-          width= Math.Max(width, (int) graphics.MeasureString(item.ToString(),Font).ToSize().Width+20);
+          width= Math.Max(width, graphics.MeasureString(item.ToString(),Font).ToSize().Width+20);
            
         Width = width;
       }

@@ -134,7 +134,7 @@ namespace Jalmenex.ProgrammedRelay
 		
 		internal void OnSelectedContact(Object sender, EventArgs e)
 		{
-			Form1 form = (Form1)Program.MainForm;
+			Form1 form = Program.MainForm;
 			if (form == null) {
 				return;
 			}
@@ -240,7 +240,7 @@ namespace Jalmenex.ProgrammedRelay
 			// Walk back from the control before the clicked one, so its own flow break does not
 			// stop the loop; the previous row's break marks where this row starts.
 			for (int i = position - 1; i >= 0; --i) {
-				Control item = flowPanel.Controls[i] as Control;
+				Control item = flowPanel.Controls[i];
 				// Walk back until the end of the previous row
 				if (flowPanel.GetFlowBreak(item)) {
 					break;
@@ -255,7 +255,7 @@ namespace Jalmenex.ProgrammedRelay
 				c.Dispose();
 			}
 
-			Form1 form = (Form1)Program.MainForm;
+			Form1 form = Program.MainForm;
 			if (form != null) {
 				form.bindingSource.ResetItem(Logic.Index - 1);
 			}
@@ -291,7 +291,7 @@ namespace Jalmenex.ProgrammedRelay
 		// return a new button with 'plus' sign
 		protected Button AddButtonPlus()
 		{
-			Form1 form = (Form1)Program.MainForm;
+			Form1 form = Program.MainForm;
 			Button button = new Button();
 			// The name matches the text, so Find with this string locates the plus buttons.
 			button.Name = Resources.StringPlus;
@@ -310,7 +310,7 @@ namespace Jalmenex.ProgrammedRelay
 		// return a new button with 'minus' sign
 		protected Button AddButtonMinus()
 		{
-			Form1 form = (Form1)Program.MainForm;
+			Form1 form = Program.MainForm;
 			Button button = new Button();
 			button.Name = Resources.StringMinus;
 			button.AutoSizeMode = AutoSizeMode.GrowAndShrink;

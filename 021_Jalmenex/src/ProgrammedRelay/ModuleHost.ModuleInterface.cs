@@ -104,7 +104,7 @@ namespace Jalmenex.ProgrammedRelay
     public bool GetFreeModbusAddress(IRs485DeviceInfo device, VariableType variableType, IEnumerable<StorageDescription> storages, out uint register, out uint bit)
     {
       HashSet<long> used = new HashSet<long>(device.GetDeviceVariables()
-        .SelectMany(variable => Enumerable.Range(0, Math.Max(1, variable.GetRegisterCount())).Select(offset => (long)variable.Register + offset)));
+        .SelectMany(variable => Enumerable.Range(0, Math.Max(1, variable.GetRegisterCount())).Select(offset => variable.Register + offset)));
       bit = 0;
       foreach (StorageDescription storage in storages)
       {

@@ -53,7 +53,7 @@ namespace Jalmenex.ProgrammedRelay
       {
         BuilderFacade facade = new BuilderFacade(program, series200, this);
         // Перечисление разбирает переменные приборов мастера.
-        ((IMasterModbusCollection)facade).GetMasterModbusCollection().ToList();
+        facade.GetMasterModbusCollection().ToList();
         if (Visualization != null)
         {
           CheckVariableReferences();
