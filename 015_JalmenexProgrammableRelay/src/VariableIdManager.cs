@@ -57,8 +57,7 @@ namespace Jalmenex.ProgrammableRelay
 				}
 			}
 			while (Interlocked.CompareExchange(ref _nextVariableId, value + 1, value) != value);
-			var r = (int)value;
-			return r;
+			return (int)value;
 		}
 	}
 }

@@ -36,8 +36,7 @@ return deviceArrayVariable;
 /// </summary>
 public BaseVariable CreateNetworkVariable(MemoryPool memoryPool, VariableType valueType, int id, int offset)
 {
-var automaticVariable = new DeviceVariable(new VariableTemplate(valueType, memoryPool.StorageType), id) { Address = memoryPool.StartingAddress + offset };
-return automaticVariable;
+return new DeviceVariable(new VariableTemplate(valueType, memoryPool.StorageType), id) { Address = memoryPool.StartingAddress + offset };
 }
 
 /// <summary>
