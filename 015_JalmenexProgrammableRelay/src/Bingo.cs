@@ -494,7 +494,7 @@ namespace Jalmenex.ProgrammableRelay
 
         internal static void WritePadding(Stream stream, int padding)
         {
-            for (int i = 0; i < padding; ++i) { stream.WriteByte(0); }
+            for (int i = 0; i < padding; ++i) { stream.WriteByte(Constants.PaddingByte); }
         }
 
         /// <summary>

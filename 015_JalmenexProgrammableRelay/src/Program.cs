@@ -38,7 +38,7 @@ namespace Jalmenex.ProgrammableRelay {
         /// Pushes -1 as the halt marker, so no other entry should be -1.
         /// </summary>
         public void Halt() {
-            code.Add(-1);
+            code.Add(Constants.EndOfProgram);
         }
 
         /// <summary>

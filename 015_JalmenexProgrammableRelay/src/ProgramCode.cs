@@ -104,7 +104,7 @@ namespace Jalmenex.ProgrammableRelay
         /// </summary>
         public void AddEndOfProgram()
         {
-            _codeLine.Add(-1);
+            _codeLine.Add(Constants.EndOfProgram);
         }
 
         /// <summary>

@@ -1,4 +1,5 @@
 using Jalmenex.ProgrammableRelay.VisualStructures.VisualObjects;
+using Jalmenex.ProgrammableRelay.VisualStructures.VisualObjects.Constants;
 using System;
 using System.Collections.Generic;
 
@@ -21,7 +22,7 @@ namespace Jalmenex.ProgrammableRelay.VisualStructures
             IEnumerable<VisualBaseProperty> screenList,
             BaseDisplayDescriptor display,
             VisualBaseProperty activeScreen = null)
-        : base(16)
+        : base(VisualObjectId.VisualizationRoot)
         {
             if (display == null)
             {

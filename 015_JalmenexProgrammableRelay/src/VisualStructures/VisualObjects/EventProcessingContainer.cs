@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Jalmenex.ProgrammableRelay.VisualStructures.VisualObjects.Constants;
 
 namespace Jalmenex.ProgrammableRelay.VisualStructures.VisualObjects
 {
@@ -12,7 +13,7 @@ namespace Jalmenex.ProgrammableRelay.VisualStructures.VisualObjects
         /// </summary>
         /// <param name="properties">Свойства контейнера.</param>
         public EventProcessingContainer(IEnumerable<VisualBaseProperty> properties)
-            : base(0x81)
+            : base(VisualObjectId.EventProcessingContainer)
         {
             // 0x81 is used as the header as is, and the contents are wrapped in one more
             // decorator.
