@@ -29,11 +29,11 @@ namespace Jalmenex.LibraryGraphDisplay.ApplicationLayer.PropertiesReplacement
         /// Unknown names, including names that are already current, are returned unchanged. A null
         /// argument makes TryGetValue throw ArgumentNullException.
         /// </summary>
-        public string UpdateName(string сontrolName)
+        public string UpdateName(string controlName)
         {
-            _names.TryGetValue(сontrolName, out var modernName);
+            _names.TryGetValue(controlName, out var modernName);
 
-            return modernName ?? сontrolName;
+            return modernName ?? controlName;
         }
     }
 }
