@@ -15,7 +15,7 @@ namespace Jalmenex.LibraryGraphDisplay.Controls.PropertyGridEditors
     private readonly object _defaultValue;
     private VariableType _varType;
 
-    public string ConstantValueText { get; set; } = Resources.MyValuePresenterСonstantValueText;
+    public string ConstantValueText { get; set; } = Resources.MyValuePresenterConstantValueText;
     public string VariableValueText { get; set; } = Resources.MyValuePresenterVariableValueText;
 
     public MyValuePresenter(object propertyValue, VariableType valueType, object defaultValue, ISelectVariableDescriptor selectVariableDescriptor)
