@@ -246,11 +246,10 @@ namespace Jalmenex.LibraryGraphDisplay
 
         private CommandResult HandleLibraryComponents(GetLibraryComponentsCommand command)
         {
-            // Each group is converted together with its children. The images are cast to
-            // System.Drawing.Image for the result.
+            // Each group is converted together with its children.
             LibraryGroupDescriptor Convert(Models.LibraryGroup descriptor) => new(descriptor.Name, 
-                                                                                  (System.Drawing.Image)descriptor.Image,
-                                                                                  (System.Drawing.Image)descriptor.SmallImage,
+                                                                                  descriptor.Image,
+                                                                                  descriptor.SmallImage,
                                                                                   descriptor.Children.Select(ConvertElement));
 
             LibraryElementDescriptor ConvertElement(Models.LibraryElement descriptor) => new(descriptor.IconImage,

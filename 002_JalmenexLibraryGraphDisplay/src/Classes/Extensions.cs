@@ -29,7 +29,7 @@ namespace Jalmenex.LibraryGraphDisplay.Classes
         /// </summary>
         public static IEnumerable<(IVariableProperty property, bool)> SelectPropertiesWithVariables(this IEnumerable<IControl> controls)
             => controls
-                .Select(c => ((IEnumerable<IVariableProperty>)c.Properties.OfType<IVariableProperty>(), c.IsSetsVariableBindingToReadonly))
+                .Select(c => (c.Properties.OfType<IVariableProperty>(), c.IsSetsVariableBindingToReadonly))
                 .SelectMany(pair => pair.Item1.Select(p => (p, pair.Item2 || !p.IsReadWriteBinding)));
 
         public static IEnumerable<T> ToEnumerable<T>(this T obj) =>

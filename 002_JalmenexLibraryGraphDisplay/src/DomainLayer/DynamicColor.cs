@@ -29,6 +29,6 @@ public sealed class DynamicColor : IDynamicColor
     internal static DynamicColor AsDefault()
     {
         // The default colour is bound to variable value 0.
-        return new DynamicColor(DefaultColor, (uint)0);
+        return new DynamicColor(DefaultColor, 0);
     }
 }

@@ -105,7 +105,7 @@ namespace Jalmenex.LibraryGraphDisplay.Simulation
             static object ToFalse(object c) => 0;
             // Anything Convert.ToBoolean reads as true becomes 0 and anything else becomes 1. For
             // example, 0 becomes 1 and 5 becomes 0.
-            static object Invert(object current) => Convert.ToBoolean(current) ? (object)0 : 1;
+            static object Invert(object current) => Convert.ToBoolean(current) ? 0 : 1;
 
             // Values are written as the ints 1 and 0, not as bools. Default, and LongPressed with
             // Short or Long events, throw.

@@ -264,7 +264,7 @@ namespace Jalmenex.LibraryGraphDisplay.Simulation
                 if (_variableIdsToValues.TryGetValue(variable, out var value))
                     if (VariableValueToTransition.Equals(Convert.ToDouble(value))) 
                     {
-                        ExecuteTransition(((IGraphicScreen)transition.Target).Id, variable);
+                        ExecuteTransition(transition.Target.Id, variable);
                         break;
                     }
             }
@@ -313,7 +313,7 @@ namespace Jalmenex.LibraryGraphDisplay.Simulation
             if (transition == null)
                 return;
 
-            CurrentScreen = ((IGraphicScreen)transition.Target).Id;
+            CurrentScreen = transition.Target.Id;
             UpdateHostWithVariableValue(changedVariable, VariableValueAfterTransition);
         }
 

@@ -99,7 +99,7 @@ namespace Jalmenex.LibraryGraphDisplay.Simulation.Buttons
 
             // The value is read from the behavior itself, not from AssociatedObject, so only a
             // value set on the behavior changes the 3000 default.
-            _timer.Interval = (double)GetLongClickTimer(this);
+            _timer.Interval = GetLongClickTimer(this);
             _timer.Elapsed += OnTimerElapsed;
 
             AssociatedObject.PreviewKeyDown += OnPreviewKeyDown;

@@ -413,7 +413,7 @@ internal sealed class PropertyValueStoreModelTranslator : IPropertyValueStoreMod
             Elements = value.Elements.Select(element => new MenuElementStoreModel
             {
                 Text = element.Text,
-                ScreenAction = (ScreenActionStoreModel)(element.Transition == null ? null : ToStoreModel((DeviceAction)element.Transition)),
+                ScreenAction = (ScreenActionStoreModel)(element.Transition == null ? null : ToStoreModel(element.Transition)),
                 Variable = element.Variable == null ? null : ToStoreModel(element.Variable)
             }).ToArray()
         };

@@ -358,7 +358,7 @@ public partial class SpeedometerViewModel : EllipseViewModel
         if (property is PropertyConstantOptionalVariable constantOptionalVariable)
         {
             value = constantOptionalVariable.Value != null
-                ? (object)constantOptionalVariable.State.Constant
+                ? constantOptionalVariable.State.Constant
                 : constantOptionalVariable.DefaultValue;
         }
         else

@@ -97,5 +97,5 @@ public abstract class EditControlSimulationViewModel : VariableBindedControlSimu
         IsDataApplied = true;
     }
 
-    public Thickness SelectedBorderWidth => new((double)ThemeManager.CurrentTheme.ControlSelectedBorderWidth);
+    public Thickness SelectedBorderWidth => new(ThemeManager.CurrentTheme.ControlSelectedBorderWidth);
 }

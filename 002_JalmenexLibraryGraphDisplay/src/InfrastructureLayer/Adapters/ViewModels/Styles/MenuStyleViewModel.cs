@@ -34,7 +34,7 @@ internal sealed class MenuStyleViewModel : ControlStyleViewModel
 	/// Smallest height that fits one entry plus its borders. FontSize 16 and BorderThickness 1 give
 	/// 16 * 1.125 + 1 + 2 + 4 = 25.
 	/// </summary>
-	public double MinHeight => (double)FontSize * 1.125 + 1.0 + (double)BorderThickness * 2.0 + 4.0;
+	public double MinHeight => FontSize * 1.125 + 1.0 + BorderThickness * 2.0 + 4.0;
 
 	public Color ScrollViewerColor => Color.FromRgb(204, 204, 204);
 
