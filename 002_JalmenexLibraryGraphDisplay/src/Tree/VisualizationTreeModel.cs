@@ -160,8 +160,7 @@ namespace Jalmenex.LibraryGraphDisplay.Tree
         {
             var groups = _root.Children.OfType<UserGroupNode>();
             var json = _serializer.Serialize(groups, this, _root);
-            var text = System.Text.Encoding.UTF8.GetBytes(json);
-            return text;
+            return System.Text.Encoding.UTF8.GetBytes(json);
         }
 
         /// <summary>

@@ -83,8 +83,7 @@ public class ProgressBarSimulationView : UserControl, IComponentConnector
                 value = 0.0;
             }
 
-            double num = value <= 1.0 ? value : 1.0;
-            SetValue(PercentProperty, num);
+            SetValue(PercentProperty, value <= 1.0 ? value : 1.0);
         }
     }
 

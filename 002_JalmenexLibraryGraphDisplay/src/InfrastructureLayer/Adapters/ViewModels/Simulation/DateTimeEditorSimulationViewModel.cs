@@ -223,8 +223,7 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.S
         {
             double val = Convert.ToDouble(value);
             // Example: 3600 becomes 2000-01-01 01:00:00.
-            DateTime time = _startTime.AddSeconds(val);
-            return time;
+            return _startTime.AddSeconds(val);
         }
 
         private String ConvertValueToView(DateTime value)
