@@ -47,19 +47,19 @@ internal sealed class LongStylePropertyViewModel : StylePropertyViewModel
 		{
 			// Null is treated as empty, which fails parsing and shows the range warning.
 			string text = value ?? string.Empty;
-			long value2;
-			if (!TryGetValidValue(text, out value2))
+			long parsedValue;
+			if (!TryGetValidValue(text, out parsedValue))
 			{
 				// Rejected input shows the warning and puts back the current value as text. With
 				// range 0..100 and value 42, typing "150" leaves "42".
 				ShowRangeMessage();
 				text = _value.ToString(CultureInfo.InvariantCulture);
 			}
-			else if (value2 != _value)
+			else if (parsedValue != _value)
 			{
 				// Only a different value marks the setting as modified. Typing "007" for 7 keeps
 				// the typed text and marks nothing.
-				Value = value2;
+				Value = parsedValue;
 				MarkAsModified();
 			}
 			_text = text;
