@@ -64,7 +64,7 @@ internal sealed class ThumbsCursorManager
         {
             var cursorIndex = i + offset;
             // Both i and offset are at most 7, so one wrap brings the index back into 0..7.
-            if (cursorIndex >= 8)
+            if (cursorIndex >= ThumbsCount)
                 cursorIndex -= ThumbsCount;
 
             _thumbs[i].Cursor = _cursors[cursorIndex];

@@ -178,7 +178,7 @@ public class ProgressBarSimulationView : UserControl, IComponentConnector
     private static double PredictTextWidth(double value, double fontsize)
     {
         double averageFontSymbolWidth = fontsize * 0.6;
-        return averageFontSymbolWidth * value.ToString(CultureInfo.InvariantCulture).Length + 10.0;
+        return averageFontSymbolWidth * value.ToString(CultureInfo.InvariantCulture).Length + TextPadding;
     }
 
     private static void OrientationChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)

@@ -36,13 +36,13 @@ internal sealed class LabelStyleViewModel : FontSizeControlStyleViewModel
 	/// </summary>
 	public System.Windows.HorizontalAlignment HorizontalAlignment => AlignmentConverter.ToHorizontalAlignment(FindEnumValue("HorizontalAlignment", Enums.HorizontalAlignment.Center));
 
-	public Color ForegroundColor => ToColor(FindColorValue("Foreground", 4278190080u));
+	public Color ForegroundColor => ToColor(FindColorValue("Foreground", DefaultForegroundColor));
 
-	public Color BackgroundColor => GetBackgroundColor(FindColorValue("BackgroundColor", 4294111986u), FindBooleanValue("IsBackgroundVisible"));
+	public Color BackgroundColor => GetBackgroundColor(FindColorValue("BackgroundColor", DefaultBackgroundColor), FindBooleanValue("IsBackgroundVisible"));
 
 	public override int BorderThickness => (int)FindEnumValue("BorderThickness", DomainLayer.Enums.BorderThickness.Thickness0);
 
-	public Color BorderColor => ToColor(FindColorValue("BorderColor", 4278190080u));
+	public Color BorderColor => ToColor(FindColorValue("BorderColor", DefaultBorderColor));
 
 	/// <summary>
 	/// Padding is a fixed 2 on every side, whatever the border thickness.

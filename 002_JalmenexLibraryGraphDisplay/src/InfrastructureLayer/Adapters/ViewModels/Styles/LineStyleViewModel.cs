@@ -20,7 +20,7 @@ internal sealed class LineStyleViewModel : ControlStyleViewModel
 
 	public int LineThickness => (int)FindEnumValue("LineThickness", DomainLayer.Enums.LineThickness.Thickness1);
 
-	public Color LineColor => ToColor(FindColorValue("Color", 4278190080u));
+	public Color LineColor => ToColor(FindColorValue("Color", DefaultColor));
 
 	public PointCollection LinePoints
 	{
@@ -33,9 +33,9 @@ internal sealed class LineStyleViewModel : ControlStyleViewModel
 				return new PointCollection(new Point[4]
 				{
 					new Point(0.0, BrokenLineOffsetY),
-					new Point(30.0, BrokenLineOffsetY),
-					new Point(30.0, BrokenLineOffsetY + 30.0),
-					new Point(60.0, BrokenLineOffsetY + 30.0)
+					new Point(OffsetBrokenLineX2, BrokenLineOffsetY),
+					new Point(OffsetBrokenLineX2, BrokenLineOffsetY + OffsetBrokenLineY3),
+					new Point(OffsetBrokenLineX2 + OffsetBrokenLineX4, BrokenLineOffsetY + OffsetBrokenLineY3)
 				});
 			}
 			// A straight line spans the full width at half the height.
@@ -70,11 +70,11 @@ internal sealed class LineStyleViewModel : ControlStyleViewModel
 		{
 			if (!double.IsNaN(base.Height))
 			{
-				if (!(base.Height > 30.0))
+				if (!(base.Height > OffsetBrokenLineY3))
 				{
 					return 0.0;
 				}
-				return (base.Height - 30.0) / 2.0;
+				return (base.Height - OffsetBrokenLineY3) / 2.0;
 			}
 			return 0.0;
 		}

@@ -38,17 +38,17 @@ internal sealed class MenuStyleViewModel : ControlStyleViewModel
 
 	public Color ScrollViewerColor => Color.FromRgb(204, 204, 204);
 
-	public Color SelectedItemColor => ToColor(FindColorValue("FocusColor", 4290822336u));
+	public Color SelectedItemColor => ToColor(FindColorValue("FocusColor", DefaultFocusColor));
 
 	public int FontSize => (int)FindEnumValue("FontSize", DefaultFontsSizes.Size16);
 
-	public Color ForegroundColor => ToColor(FindColorValue("Foreground", 4278190080u));
+	public Color ForegroundColor => ToColor(FindColorValue("Foreground", DefaultForegroundColor));
 
-	public Color BackgroundColor => GetBackgroundColor(FindColorValue("BackgroundColor", 4294111986u), FindBooleanValue("IsBackgroundVisible"));
+	public Color BackgroundColor => GetBackgroundColor(FindColorValue("BackgroundColor", DefaultBackgroundColor), FindBooleanValue("IsBackgroundVisible"));
 
 	public int BorderThickness => (int)FindEnumValue("BorderThickness", DomainLayer.Enums.BorderThickness.Thickness1);
 
-	public Color BorderColor => ToColor(FindColorValue("BorderColor", 4278190080u));
+	public Color BorderColor => ToColor(FindColorValue("BorderColor", DefaultBorderColor));
 
 	/// <summary>
 	/// Padding is recomputed from the current border thickness on every read.

@@ -36,13 +36,13 @@ internal sealed class ParametersListStyleViewModel : ControlStyleViewModel
 
 	public BaseParameterViewModel SelectedParameter { get; set; }
 
-	public Color BackgroundColor => GetBackgroundColor(FindColorValue("BackgroundColor", 4294111986u), FindBooleanValue("IsBackgroundVisible"));
+	public Color BackgroundColor => GetBackgroundColor(FindColorValue("BackgroundColor", DefaultBackgroundColor), FindBooleanValue("IsBackgroundVisible"));
 
 	public int FontSize => (int)FindEnumValue("FontSize", DefaultFontsSizes.Size16);
 
-	public Color ForegroundColor => ToColor(FindColorValue("Foreground", 4278190080u));
+	public Color ForegroundColor => ToColor(FindColorValue("Foreground", DefaultForegroundColor));
 
-	public Color FocusColor => ToColor(FindColorValue("FocusColor", 4294111986u));
+	public Color FocusColor => ToColor(FindColorValue("FocusColor", DefaultFocusColor));
 
 	public int EditedCellBorderThickness => (int)FindEnumValue("EditedCellBorderThickness", DomainLayer.Enums.BorderThickness.Thickness1);
 
@@ -50,7 +50,7 @@ internal sealed class ParametersListStyleViewModel : ControlStyleViewModel
 
 	public int BorderThickness => (int)FindEnumValue("BorderThickness", DomainLayer.Enums.BorderThickness.Thickness1);
 
-	public Color BorderColor => ToColor(FindColorValue("BorderColor", 4278190080u));
+	public Color BorderColor => ToColor(FindColorValue("BorderColor", DefaultBorderColor));
 
 	public Thickness CentralCellPadding => new Thickness(2.0);
 
@@ -75,18 +75,18 @@ internal sealed class ParametersListStyleViewModel : ControlStyleViewModel
 	/// Row height is derived from the font size, the edited-cell border and the central padding,
 	/// plus 4. It is recomputed on every read.
 	/// </summary>
-	public double RowHeight => HeightService.CalculateHeight(FontSize, EditedCellBorderThickness, CentralCellPadding) + 4.0;
+	public double RowHeight => HeightService.CalculateHeight(FontSize, EditedCellBorderThickness, CentralCellPadding) + RowHeightMargin;
 
 	public bool IsThirdColumnVisible => FindBooleanValue("Column3Visibility");
 
 	/// <summary>
 	/// Column widths come from integer settings. The defaults are 160, 160 and 0.
 	/// </summary>
-	public double FirstColumnWidth => FindLongValue("Column1Width", 160L);
+	public double FirstColumnWidth => FindLongValue("Column1Width", DefaultFirstColumnWidth);
 
-	public double SecondColumnWidth => FindLongValue("Column2Width", 160L);
+	public double SecondColumnWidth => FindLongValue("Column2Width", DefaultSecondColumnWidth);
 
-	public double ThirdColumnWidth => FindLongValue("Column3Width", 0L);
+	public double ThirdColumnWidth => FindLongValue("Column3Width", DefaultThirdColumnWidth);
 
 	public ParametersListStyleViewModel(string controlType, string displayName, string description, string imageResourceName, Size? defaultSize, IReadOnlyList<StylePropertyViewModel> properties, bool isApplied)
 		: base(controlType, displayName, description, imageResourceName, defaultSize, properties, isApplied)

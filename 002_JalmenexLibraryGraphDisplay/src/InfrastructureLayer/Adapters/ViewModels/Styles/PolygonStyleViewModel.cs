@@ -19,7 +19,7 @@ internal sealed class PolygonStyleViewModel : ControlStyleViewModel
 
 	public int ShapeThickness => (int)FindEnumValue("ShapeThickness", DomainLayer.Enums.ShapeThickness.Thickness1);
 
-	public Color LineColor => ToColor(FindColorValue("LineColor", 4278190080u));
+	public Color LineColor => ToColor(FindColorValue("LineColor", DefaultLineColor));
 
 	public bool IsFilled => FindBooleanValue("IsFilled");
 
@@ -32,7 +32,7 @@ internal sealed class PolygonStyleViewModel : ControlStyleViewModel
 			{
 				return Colors.Transparent;
 			}
-			return ToColor(FindColorValue("ColorFalse", 4287137928u));
+			return ToColor(FindColorValue("ColorFalse", DefaultColorFalse));
 		}
 	}
 

@@ -36,33 +36,33 @@ internal sealed class RealTimeGraphStyleViewModel : ControlStyleViewModel
 
 	public AxisViewModel AxisY { get; }
 
-	public double GraphPadding => 10.0;
+	public double GraphPadding => GraphPaddingValue;
 
 	public ObservableCollection<ChartTrendViewModel> Trends { get; } = new ObservableCollection<ChartTrendViewModel>();
 
-	public Color GridColor => ToColor(FindColorValue("GridColor", 4290098613u));
+	public Color GridColor => ToColor(FindColorValue("GridColor", DefaultGridColor));
 
 	/// <summary>
 	/// The grid is visible by default when the setting is absent.
 	/// </summary>
 	public bool IsGridVisible => FindBooleanValue("GridVisibility", defaultValue: true);
 
-	public Color BackgroundColor => GetBackgroundColor(FindColorValue("BackgroundColor", 4294111986u), FindBooleanValue("IsBackgroundVisible"));
+	public Color BackgroundColor => GetBackgroundColor(FindColorValue("BackgroundColor", DefaultBackgroundColor), FindBooleanValue("IsBackgroundVisible"));
 
 	public int BorderThickness => (int)FindEnumValue("BorderThickness", DomainLayer.Enums.BorderThickness.Thickness0);
 
-	public Color BorderColor => ToColor(FindColorValue("BorderColor", 4278190080u));
+	public Color BorderColor => ToColor(FindColorValue("BorderColor", DefaultBorderColor));
 
 	/// <summary>
 	/// Padding is a fixed 5 on every side, whatever the border thickness.
 	/// </summary>
-	public Thickness Padding => new Thickness(5.0);
+	public Thickness Padding => new Thickness(DefaultThemePadding);
 
 	public RealTimeGraphStyleViewModel(string controlType, string displayName, string description, string imageResourceName, Size? defaultSize, IReadOnlyList<StylePropertyViewModel> properties, bool isApplied)
 		: base(controlType, displayName, description, imageResourceName, defaultSize, properties, isApplied)
 	{
 		// The X axis receives the same 10 that GraphPadding returns.
-		AxisX = new AxisXViewModel(_axesProperty, TimeConverter, 10.0);
+		AxisX = new AxisXViewModel(_axesProperty, TimeConverter, GraphPaddingValue);
 		AxisY = new AxisYViewModel(_axesProperty);
 	}
 }
