@@ -83,8 +83,7 @@ public class ProgressBarSimulationView : UserControl, IComponentConnector
                 value = 0.0;
             }
 
-            double num = value <= 1.0 ? value : 1.0;
-            SetValue(PercentProperty, num);
+            SetValue(PercentProperty, value <= 1.0 ? value : 1.0);
         }
     }
 
@@ -179,7 +178,7 @@ public class ProgressBarSimulationView : UserControl, IComponentConnector
     private static double PredictTextWidth(double value, double fontsize)
     {
         double averageFontSymbolWidth = fontsize * 0.6;
-        return averageFontSymbolWidth * value.ToString(CultureInfo.InvariantCulture).Length + 10.0;
+        return averageFontSymbolWidth * value.ToString(CultureInfo.InvariantCulture).Length + TextPadding;
     }
 
     private static void OrientationChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
