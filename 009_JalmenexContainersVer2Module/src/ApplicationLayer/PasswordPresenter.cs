@@ -32,7 +32,7 @@ namespace Jalmenex.ContainersVer2Module.ApplicationLayer
       _model = model ?? throw new ArgumentNullException(nameof(model));
       _controlFactory = controlFactory ?? throw new ArgumentNullException(nameof(controlFactory));
       var treeNode = new TreeNodeEx(this, Enumerable.Empty<NCommand>());
-      ((NLightUIItem)treeNode).Text = Resources.Password;
+      treeNode.Text = Resources.Password;
       _treeNode = treeNode;
       _passwordHostControl = _controlFactory.CreateHostControl(this);
     }
@@ -84,7 +84,7 @@ namespace Jalmenex.ContainersVer2Module.ApplicationLayer
         // device is now protected.
         UpdateControl(!string.IsNullOrEmpty(newPassword));
         showingMessage.ShowNotification(Resources.WritePasswordTitle, successMessage,
-          (Image)JalmenexSystemImages.Information);
+          JalmenexSystemImages.Information);
       }
       catch (ObjectDisposedException)
       {
@@ -93,19 +93,19 @@ namespace Jalmenex.ContainersVer2Module.ApplicationLayer
       {
         showingMessage.ShowMessage(
           string.Concat(Resources.OldPasswordIncorrectBold, Environment.NewLine, Environment.NewLine,
-            Resources.OldPasswordIncorrectDescription), MessageBoxButtons.OK, (Image)JalmenexSystemImages.Exclamation);
+            Resources.OldPasswordIncorrectDescription), MessageBoxButtons.OK, JalmenexSystemImages.Exclamation);
         _passwordControl.CanWritePassword = true;
       }
       catch (DeviceOfflineException)
       {
         showingMessage.ShowMessage(
           string.Concat(Resources.PasswordWriteFailedBold, Environment.NewLine, Environment.NewLine,
-            Resources.CheckDeviceConnection), MessageBoxButtons.OK, (Image)JalmenexSystemImages.Exclamation);
+            Resources.CheckDeviceConnection), MessageBoxButtons.OK, JalmenexSystemImages.Exclamation);
         _passwordControl.CanWritePassword = true;
       }
       catch (Exception exception)
       {
-        showingMessage.ShowMessage(exception.Message, MessageBoxButtons.OK, (Image)JalmenexSystemImages.Error);
+        showingMessage.ShowMessage(exception.Message, MessageBoxButtons.OK, JalmenexSystemImages.Error);
         _passwordControl.CanWritePassword = true;
       }
     }
@@ -131,8 +131,8 @@ namespace Jalmenex.ContainersVer2Module.ApplicationLayer
       }
       catch (Exception exception)
       {
-        ((IShowingMessage)_parametersContainerHost).ShowMessage(exception.Message, MessageBoxButtons.OK,
-          (Image)JalmenexSystemImages.Exclamation);
+        _parametersContainerHost.ShowMessage(exception.Message, MessageBoxButtons.OK,
+          JalmenexSystemImages.Exclamation);
         _passwordHostControl.SetControl(_controlFactory.CreateRetryControl(this));
       }
     }

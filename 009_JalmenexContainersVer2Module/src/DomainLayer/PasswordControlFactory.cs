@@ -16,7 +16,7 @@ namespace Jalmenex.ContainersVer2Module.DomainLayer
 
         public IPasswordControl CreatePasswordControl(PasswordPresenter presenter, bool isDevicePasswordProtected)
         {
-            return isDevicePasswordProtected ? (IPasswordControl) new ChangePasswordView(presenter) : new NewPasswordControl(presenter);
+            return isDevicePasswordProtected ? new ChangePasswordView(presenter) : new NewPasswordControl(presenter);
         }
 
         public IPasswordControl CreateRetryControl(PasswordPresenter presenter)

@@ -35,13 +35,12 @@ namespace Jalmenex.ContainersVer2Module.Infrastructure.Details.EthernetSetiings
             {
                 throw new InvalidOperationException();
             }
-            // The host must implement IDeviceDescriptor or the cast throws. A host that is not an
-            // IParametersContainerModuleHost is passed on as null.
+            // A host that is not an IParametersContainerModuleHost is passed on as null.
             var presenter = new EthernetSettingsPresenter(settingsModel,
                 _logicContextAdapter,
                 host as IParametersContainerModuleHost,
                 _ethernetContainerRepo,
-                ((IDeviceDescriptor)host).GetDeviceDescription());
+                host.GetDeviceDescription());
             // Parameters are chosen from the device description and shown on the presenter before
             // the view is created over it.
             presenter.ShowParameters(_selectVisibleParametersService.SelectByDeviceDescription(settingsModel));
