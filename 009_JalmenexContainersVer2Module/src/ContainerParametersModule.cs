@@ -51,7 +51,7 @@ public sealed class ContainerParametersModule : IModule, IModelFactory, IEventRe
 
     #region IModule Members
 
-    public void Initialize(IModuleHost e)
+    public void Initialize(IModuleHost host)
     {
     }
 

@@ -35,7 +35,7 @@ public sealed class EthernetModule : IModule, IModelFactory
     private readonly IDescriptionItemSerializer _descriptionItemSerializer;
 
     [ImportingConstructor]
-    public EthernetModule([Import(typeof(IParametersContainerModuleHost))] IParametersContainerModuleHost host, [Import] IEventAggregator e)
+    public EthernetModule([Import(typeof(IParametersContainerModuleHost))] IParametersContainerModuleHost host, [Import] IEventAggregator eventAggregator)
     {
         // Unlike the parameters module, this constructor rejects a null host here instead of
         // failing later in the serializer setup.
@@ -45,7 +45,7 @@ public sealed class EthernetModule : IModule, IModelFactory
 
     #region IModule Members
 
-    public void Initialize(IModuleHost e)
+    public void Initialize(IModuleHost host)
     {
     }
 
@@ -128,9 +128,9 @@ public sealed class EthernetModule : IModule, IModelFactory
 
         // SingleOrDefault throws if the factory returns more than one catalog. Zero catalogs falls
         // through to the hidden empty model.
-        var singleOrDefault = catalogs.SingleOrDefault();
+        var catalog = catalogs.SingleOrDefault();
 
-        if (singleOrDefault == null)
+        if (catalog == null)
         {
             return CreateEmptyCatalogModel(logicContextProcessor, deviceInstanceInfo.DeviceUniqueId, _host);
         }
@@ -139,7 +139,7 @@ public sealed class EthernetModule : IModule, IModelFactory
         // only against this device's container.
         return new ParametersCatalogModel(new EnumValueProvider(ethernetContainerDescriptionItems.GetStrings()),
             new EthernetSettingsNodeContainerFactory(logicContextProcessor, parametersContainer),
-            _host, deviceInstanceInfo.DeviceUniqueId) { Catalog = singleOrDefault };
+            _host, deviceInstanceInfo.DeviceUniqueId) { Catalog = catalog };
     }
 
     private ParametersCatalogModel CreateEmptyCatalogModel(ILogicContextAdapter logicContextProcessor, Guid deviceInstanceUId, IParametersContainerModuleHost host)

@@ -56,14 +56,14 @@ internal class SelectHiddenParametersService
 			// Indexes are grouped so that a node counts as hidden only when none of its links uses
 			// the PARAM tag (case ignored). For example, links (3, PARAM) and (3, X) leave index 3
 			// visible, while (5, X) alone hides 5.
-			IEnumerable<int> result2 = group
+			IEnumerable<int> hiddenIndexes = group
 				.Select(result => (result.Item2.Item2, result.Item2.Item1))
 				.GroupBy(result => result.Item1)
-				.Where(indexGroup => !indexGroup.Any(item1 => string.Equals(item1.Item2, ContainerTags.PARAM,
+				.Where(indexGroup => !indexGroup.Any(link => string.Equals(link.Item2, ContainerTags.PARAM,
 					StringComparison.InvariantCultureIgnoreCase)))
 				.Select(indexGroup => indexGroup.Key);
 			
-			_hiddenParameterIndexRepo.Store(containerName, result2.ToList());
+			_hiddenParameterIndexRepo.Store(containerName, hiddenIndexes.ToList());
 		}
 	}
 

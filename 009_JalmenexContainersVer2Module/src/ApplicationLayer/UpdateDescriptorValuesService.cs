@@ -25,18 +25,18 @@ public class UpdateDescriptorValuesService
 			List<DescriptionItem> items = containerDescriptionItems.ToList();
 			// The lookups of the CONTAINERS and LINKS nodes do not depend on the container, yet
 			// they run again for every container. A missing or duplicated node throws.
-			DescriptionItem nodes = linkerDescriptionItems.GetNodes(ContainerTags.CONTAINERS).SingleOrDefault()
+			DescriptionItem containersNode = linkerDescriptionItems.GetNodes(ContainerTags.CONTAINERS).SingleOrDefault()
 					?? throw new InvalidOperationException();
-			var link = linkerDescriptionItems.GetNodes(ContainerTags.LINKS).SingleOrDefault()
+			var links = linkerDescriptionItems.GetNodes(ContainerTags.LINKS).SingleOrDefault()
 					?.GetAllLinksWithModifiers()
 					?? throw new InvalidOperationException();
 			
 			string containerName = items.GetContainerName();
-			var names = nodes.GetPropertyNamesByValue(containerName);
+			var names = containersNode.GetPropertyNamesByValue(containerName);
 			
 			// Only links that target a property name mapped to this container name take part,
 			// compared with the current culture.
-			foreach ((Modifier attribute, LinkPoint linkPoint) valueTuple in link.Where(item => names.Any(name => string.Equals(name, item.Item2.ContainerName, StringComparison.CurrentCulture))))
+			foreach ((Modifier attribute, LinkPoint linkPoint) valueTuple in links.Where(item => names.Any(name => string.Equals(name, item.Item2.ContainerName, StringComparison.CurrentCulture))))
 			{
 				// A NodeIndex of -1 means the link point is located by its value and not by its
 				// position.

@@ -61,10 +61,10 @@ public sealed class RootNodeContainerFactory : INodeContainerFactory
 
         var deviceDescription = parametersContainerModuleHost.GetDeviceDescription(_deviceInstanceUId);
 
-        var jsonRepository = new DescriptionItemRepository(parametersContainerModuleHost,
+        var descriptionItemRepository = new DescriptionItemRepository(parametersContainerModuleHost,
             new DescriptionItemsReader(_descriptionItemSerializer));
-        List<DescriptionItem> linkerDescriptionItems = jsonRepository.LoadLinker().ToList();
-        List<Container> containers = jsonRepository.LoadAllContainers(_deviceInstanceUId).ToList();
+        List<DescriptionItem> linkerDescriptionItems = descriptionItemRepository.LoadLinker().ToList();
+        List<Container> containers = descriptionItemRepository.LoadAllContainers(_deviceInstanceUId).ToList();
         List<IReadOnlyCollection<DescriptionItem>> containersDescriptionItems =
             containers.Select(item => item.DescriptionItems).ToList();
         // Linker values must be applied to the shared description items before the node repository
@@ -85,7 +85,7 @@ public sealed class RootNodeContainerFactory : INodeContainerFactory
         IEnumerable<string> storedContainerNames =
             containerModels.Where(item => item.GetValues().Any()).Select(item => item.ContainerName);
 
-        var containerNodeFactory = new RootNodeContainer(model, _deviceInstanceUId,
+        var rootNodeContainer = new RootNodeContainer(model, _deviceInstanceUId,
             storedContainerNames, parametersContainerModuleHost, _descriptionItemSerializer);
         var logicContextAdapter = new LogicContextAdapter(_deviceInstanceUId, parametersContainerModuleHost);
         var hiddenContainerNames = ((ContainersVer2System)deviceDescription.DeviceFamily).ContainerDescriptions
@@ -184,7 +184,7 @@ public sealed class RootNodeContainerFactory : INodeContainerFactory
 
                 // The storage receives a fresh clone of the unmodified description items, not the
                 // copy that stored values were applied to.
-                containerNodeFactory.AddContainerStorage(
+                rootNodeContainer.AddContainerStorage(
                     container.DescriptionItems.Clone(_descriptionItemSerializer), parametersCatalogs);
             }
             catch (Exception e)
@@ -199,7 +199,7 @@ public sealed class RootNodeContainerFactory : INodeContainerFactory
         // The password page is added after all catalogs, so it is always the last child.
         modelChildren.Add(new PasswordSettingsModel(new PasswordPresenter(parametersContainerModuleHost, model,
             new PasswordControlFactory()), model));
-        return containerNodeFactory;
+        return rootNodeContainer;
     }
 
     /// <summary>

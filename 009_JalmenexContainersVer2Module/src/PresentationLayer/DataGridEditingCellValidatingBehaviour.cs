@@ -31,7 +31,7 @@ namespace Jalmenex.ContainersVer2Module.PresentationLayer
 
             // Leaving the grid commits the edit only if the current text has no error. If no edit
             // control has been shown yet, the edit is cancelled.
-            dataGridView.Leave += (e, i) =>
+            dataGridView.Leave += (sender, args) =>
             {
                 if (CanConfirmChanges())
                 {
@@ -74,9 +74,9 @@ namespace Jalmenex.ContainersVer2Module.PresentationLayer
 
         private void OnEditingControlOnTextChanged(object sender, System.EventArgs e)
         {
-            var eventArgs = (Control)sender;
+            var editingControl = (Control)sender;
             var dataBoundItemValidator = GetDataBoundItemValidator();
-            SetError(eventArgs, dataBoundItemValidator);
+            SetError(editingControl, dataBoundItemValidator);
         }
 
         private void DataGridViewOnCellValidating(object sender, DataGridViewCellValidatingEventArgs dataGridViewCellValidatingEventArgs)

@@ -26,9 +26,9 @@ namespace Jalmenex.ContainersVer2Module.PresentationLayer
         /// </summary>
         public void SetControl(IPasswordControl control)
         {
-            foreach (Control dispose in Controls)
+            foreach (Control oldControl in Controls)
             {
-                dispose.Dispose();
+                oldControl.Dispose();
             }
 
             Controls.Clear();

@@ -12,13 +12,13 @@ public class FindNodeIndexService : IFindNodeIndexService
 	{
 		// Returns the position in the list as given, counting every node, and the first match wins
 		// when several nodes share a value.
-		int num = containerNodes.ToList().FindIndex((DescriptionItem item) =>
+		int nodeIndex = containerNodes.ToList().FindIndex((DescriptionItem item) =>
 			string.Equals(item.GetPropertyValue(ContainerTags.VALUE), value));
 		// FindIndex returns -1 on no match, which is turned into null so callers can test for
 		// absence.
-		if (num != -1)
+		if (nodeIndex != -1)
 		{
-			return num;
+			return nodeIndex;
 		}
 
 		return null;

@@ -65,13 +65,13 @@ namespace Jalmenex.ContainersVer2Module.DomainLayer.TypeConverters
 
             try
             {
-                var uintAddress = str.Split('.').Select(item => Convert.ToByte(item)).Reverse().ToArray();
-                if (uintAddress.Length != 4)
+                var addressBytes = str.Split('.').Select(item => Convert.ToByte(item)).Reverse().ToArray();
+                if (addressBytes.Length != 4)
                 {
                     throw new FormatException();
                 }
 
-                return BitConverter.ToUInt32(uintAddress, 0);
+                return BitConverter.ToUInt32(addressBytes, 0);
             }
             catch (FormatException)
             {

@@ -15,10 +15,10 @@ namespace Jalmenex.ContainersVer2Module.DomainLayer.TypeConverters
             CultureInfo culture,
             object value)
         {
-            var value2 = value as string;
+            var text = value as string;
             // Trim removes every leading and trailing quote, so an input like ""a"" also ends up
             // as a.
-            return value2 != null ? value2.Trim('\"') : base.ConvertFrom(context, culture, value);
+            return text != null ? text.Trim('\"') : base.ConvertFrom(context, culture, value);
         }
 
         public override object ConvertTo(

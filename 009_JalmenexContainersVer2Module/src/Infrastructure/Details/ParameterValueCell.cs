@@ -41,13 +41,13 @@ internal sealed class ParameterValueCell : DataGridViewTextBoxCell
 
         void SetValueList(DataGridViewComboBoxEditingControl dataGridViewEditingControl)
         {
-            ParameterViewModel parameterViewModel1 = OwningRow.DataBoundItem as ParameterViewModel ??
-                                                     throw new InvalidOperationException();
+            ParameterViewModel rowViewModel = OwningRow.DataBoundItem as ParameterViewModel ??
+                                              throw new InvalidOperationException();
 
             dataGridViewEditingControl.DropDownStyle = ComboBoxStyle.DropDownList;
             dataGridViewEditingControl.FlatStyle = FlatStyle.Flat;
             dataGridViewEditingControl.Items.Clear();
-            object[] values = parameterViewModel1.GetValueList().ToArray();
+            object[] values = rowViewModel.GetValueList().ToArray();
             dataGridViewEditingControl.Items.AddRange(values);
             // The current value is selected by equality with the initial formatted value; if
             // nothing matches, no item is selected.

@@ -147,7 +147,7 @@ namespace Jalmenex.ContainersVer2Module.Infrastructure.Adapters.EthernetSettings
         {
             // Enum parameters get no fixed string here; other types take their text by string
             // number with surrounding double quotes removed.
-            var enumValueProvider = parameter.DisplayType.Type != typeof(EnumValuePointer)
+            var unit = parameter.DisplayType.Type != typeof(EnumValuePointer)
                    ? model.GetStringByNumber(parameter.StringNumber)?.Trim('"') : null;
             var endPointData = new ParameterViewModel(
                 parameter, _ethernetContainerRepo.Load()?.GetContainerName() ?? throw new InvalidOperationException(),
@@ -155,7 +155,7 @@ namespace Jalmenex.ContainersVer2Module.Infrastructure.Adapters.EthernetSettings
                 _logicContextAdapter, 
                 updater, 
                 model.DeviceInstanceUId,
-                enumValueProvider, 
+                unit, 
                 parameter.Value);
 
             return endPointData;
