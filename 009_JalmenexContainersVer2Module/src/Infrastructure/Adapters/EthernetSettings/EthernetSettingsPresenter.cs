@@ -149,7 +149,7 @@ namespace Jalmenex.ContainersVer2Module.Infrastructure.Adapters.EthernetSettings
             // number with surrounding double quotes removed.
             var unit = parameter.DisplayType.Type != typeof(EnumValuePointer)
                    ? model.GetStringByNumber(parameter.StringNumber)?.Trim('"') : null;
-            var endPointData = new ParameterViewModel(
+            return new ParameterViewModel(
                 parameter, _ethernetContainerRepo.Load()?.GetContainerName() ?? throw new InvalidOperationException(),
                 model, 
                 _logicContextAdapter, 
@@ -157,8 +157,6 @@ namespace Jalmenex.ContainersVer2Module.Infrastructure.Adapters.EthernetSettings
                 model.DeviceInstanceUId,
                 unit, 
                 parameter.Value);
-
-            return endPointData;
         }
     }
 }
