@@ -113,11 +113,11 @@ namespace Jalmenex.ModusSeries
                     // The two slot numbers are exchanged, and the sort does the visual swap.
                     // Sorting after each pair keeps row.Index current for the next row. The cell
                     // must hold an int, or the cast throws.
-                    int text = (int)current_row.Cells[0].Value;
-                    current_row.Cells[0].Value = text - 1;
+                    int slot = (int)current_row.Cells[0].Value;
+                    current_row.Cells[0].Value = slot - 1;
 
-                    text = (int)row.Cells[0].Value;
-                    row.Cells[0].Value = text + 1;
+                    slot = (int)row.Cells[0].Value;
+                    row.Cells[0].Value = slot + 1;
                     View.ListSelectedModule.Sort(View.ListSelectedModule.Columns[0], ListSortDirection.Ascending);
                 }
             }
@@ -138,11 +138,11 @@ namespace Jalmenex.ModusSeries
                 if(row.Index > 0)
                 {
                     DataGridViewRow current_row = View.ListSelectedModule.Rows[row.Index - 1];
-                    int text = (int)current_row.Cells[0].Value;
-                    current_row.Cells[0].Value = text + 1;
+                    int slot = (int)current_row.Cells[0].Value;
+                    current_row.Cells[0].Value = slot + 1;
 
-                    text = (int)row.Cells[0].Value;
-                    row.Cells[0].Value = text - 1;
+                    slot = (int)row.Cells[0].Value;
+                    row.Cells[0].Value = slot - 1;
                     View.ListSelectedModule.Sort(View.ListSelectedModule.Columns[0], ListSortDirection.Ascending);
                 }
             }
