@@ -25,8 +25,8 @@ namespace Jalmenex.InputOutputModule
     public sealed class AnaloqueInputModule : IInputOutputModule, IInOutModelFactory, IModelDeserializable<IModelInfo>
     {
         /// <summary>
-        /// Set only by Initialize; CreateNodeContainer casts it to IDeviceDescriptor, so Initialize
-        /// must run first.
+        /// Set only by Initialize; CreateNodeContainer hands it to the view as its IDeviceDescriptor,
+        /// so Initialize must run first.
         /// </summary>
         private IModuleHost _host;
 
@@ -49,9 +49,8 @@ namespace Jalmenex.InputOutputModule
 
         public INodeContainer CreateNodeContainer(IModelInfo model)
         {
-            // The view gets the host as an IDeviceDescriptor; a host that does not implement it
-            // throws InvalidCastException here.
-            return new AnalogInputView(new AnalogInputPresenter((AnalogInputModel)model), (IDeviceDescriptor)_host);
+            // The view gets the host as an IDeviceDescriptor.
+            return new AnalogInputView(new AnalogInputPresenter((AnalogInputModel)model), _host);
         }
 
         public string GetTypeName()

@@ -60,7 +60,7 @@ namespace Jalmenex.InputOutputModule
         {
             // Needs Initialize first; whether input filtering is offered comes from the device
             // description.
-            return new DiscreteInputModel(inOutDescription.ParameterId, ((IDeviceDescriptor)_host).GetDeviceDescription().CanFilterInput);
+            return new DiscreteInputModel(inOutDescription.ParameterId, _host.GetDeviceDescription().CanFilterInput);
         }
 
         public IModelInfo Deserialize(string data)
