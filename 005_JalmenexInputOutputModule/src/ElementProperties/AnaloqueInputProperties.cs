@@ -71,7 +71,7 @@ namespace Jalmenex.InputOutputModule.ElementProperties
 					// The filter resets to 0.01, which lies in both the analogue range (0.01..60)
 					// and the discrete range (0..0.255), so a value left over from the old mode
 					// never falls outside the new range.
-					_modelInfo.Filter = 0.01f;
+					_modelInfo.Filter = Validators.Constants.AnalogInputMinFilterValue;
 					_dynamicElement.OnPropertyTypeValueChanged(this, nameof(WorkMode), oldValue);
 				}
 				finally
@@ -104,7 +104,7 @@ namespace Jalmenex.InputOutputModule.ElementProperties
 		[MyDisplayName(nameof(Jalmenex.InputOutputModule.DisplayName.DotValue))]
 		[MyDescription(nameof(Jalmenex.InputOutputModule.Description.DotValue))]
 		[DependentBrowsable(NameProperty = nameof(WorkMode), Value = TypeInputEnum.Analogue)]
-		[Int32Range(MinValue = 0, MaxValue = 3)]
+		[Int32Range(MinValue = Validators.Constants.MinDotValue, MaxValue = Validators.Constants.MaxDotValue)]
 		[TypeConverter(typeof(Int32ValueConverter))]
 		public int DotValue
 		{
@@ -141,7 +141,7 @@ namespace Jalmenex.InputOutputModule.ElementProperties
 		[MyDisplayName(nameof(Jalmenex.InputOutputModule.DisplayName.Level0))]
 		[MyDescription(nameof(Jalmenex.InputOutputModule.Description.DiscrettLevel0))]
 		[DependentBrowsable(NameProperty = nameof(WorkMode), Value = TypeInputEnum.Discret)]
-		[FloatRange(MinValue = 1f, MaxValue = 8f)]
+		[FloatRange(MinValue = Validators.Constants.AnalogInputLevel0MinValue, MaxValue = Validators.Constants.AnalogInputLevel0MaxValue)]
 		[TypeConverter(typeof(FloatValueConverter))]
 		[RefreshProperties(RefreshProperties.All)]
 		public float Level0
@@ -152,8 +152,8 @@ namespace Jalmenex.InputOutputModule.ElementProperties
 				_modelInfo.Level0 = value;
 				// Level1 is kept at least 0.5 above Level0. Example: Level1 = 3, Level0 set to 2.8
 				// moves Level1 to 3.3.
-				if(Level1 - value < 0.5f)
-					Level1 = value + 0.5f;
+				if(Level1 - value < Validators.Constants.AnalogLevelDifference)
+					Level1 = value + Validators.Constants.AnalogLevelDifference;
 			}
 		}
 
@@ -163,7 +163,7 @@ namespace Jalmenex.InputOutputModule.ElementProperties
 		[MyDisplayName(nameof(Jalmenex.InputOutputModule.DisplayName.Level1))]
 		[MyDescription(nameof(Jalmenex.InputOutputModule.Description.DiscrettLevel1))]
 		[DependentBrowsable(NameProperty = nameof(WorkMode), Value = TypeInputEnum.Discret)]
-		[FloatRange(MinValue = 2f, MaxValue = 9f)]
+		[FloatRange(MinValue = Validators.Constants.AnalogInputLevel1MinValue, MaxValue = Validators.Constants.AnalogInputLevel1MaxValue)]
 		[TypeConverter(typeof(FloatValueConverter))]
 		[RefreshProperties(RefreshProperties.All)]
 		public float Level1
@@ -174,8 +174,8 @@ namespace Jalmenex.InputOutputModule.ElementProperties
 				_modelInfo.Level1 = value;
 				// This mirrors Level0, keeping Level0 at least 0.5 below. The two setters do not
 				// recurse, because after either adjustment the gap is exactly 0.5.
-				if(value - Level0 < 0.5f)
-					Level0 = value - 0.5f;
+				if(value - Level0 < Validators.Constants.AnalogLevelDifference)
+					Level0 = value - Validators.Constants.AnalogLevelDifference;
 			}
 		}
 
@@ -222,10 +222,10 @@ namespace Jalmenex.InputOutputModule.ElementProperties
 		/// work mode.
 		/// </summary>
 		[Browsable(false)]
-		private float MinFilterValue => WorkMode != TypeInputEnum.Analogue ? 0.0f : 0.01f;
+		private float MinFilterValue => WorkMode != TypeInputEnum.Analogue ? Validators.Constants.AnalogInputDiscreteModeMinFilterValue : Validators.Constants.AnalogInputMinFilterValue;
 
 		[Browsable(false)]
-		private float MaxFilterValue => WorkMode != TypeInputEnum.Analogue ? 0.255f : 60;
+		private float MaxFilterValue => WorkMode != TypeInputEnum.Analogue ? Validators.Constants.AnalogInputDiscreteModeMaxFilterValue : Validators.Constants.AnalogInputMaxFilterValue;
 		#endregion
 
 		#region Constructor

@@ -30,7 +30,7 @@ namespace Jalmenex.InputOutputModule.ElementProperties
 		[MyCategory(nameof(Category.Settings))]
 		[MyDisplayName(nameof(DisplayName.DiscreteFilter))]
 		[MyDescription(nameof(Description.DiscreteFilter))]
-		[Int32Range(MinValue = 0, MaxValue = 255)]
+		[Int32Range(MinValue = Validators.Constants.DiscreteInputMinFilterValue, MaxValue = Validators.Constants.DiscreteInputMaxFilterValue)]
 		[TypeConverter(typeof(Int32ValueConverter))]
 		[DependentBrowsable(NameProperty = nameof(CanFilter), Value = true)]
 		public int Filter

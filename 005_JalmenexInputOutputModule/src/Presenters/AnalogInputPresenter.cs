@@ -38,8 +38,7 @@ namespace Jalmenex.InputOutputModule.Presenters
                 // Switching the work mode resets the filter to 0.01, which lies inside both filter
                 // ranges: 0.01 to 60 for Analogue and 0 to 0.255 otherwise. A filter kept from
                 // the old mode could be out of range for the new one.
-                var defaultFilter = 0.01f;
-                _model.Filter = Convert.ToSingle(defaultFilter);
+                _model.Filter = Constants.AnalogInputMinFilterValue;
             }
         }
 
@@ -137,13 +136,13 @@ namespace Jalmenex.InputOutputModule.Presenters
                 var result = float.Parse(level0.Replace(',', '.'), NumberStyles.Any, CultureInfo.InvariantCulture);
                 // Level0 is limited to 1..8 and Level1 to 2..9. Each level is checked on its own,
                 // so these ranges alone do not keep Level0 below Level1.
-                FloatValueValidator.Check(result, 1f, 8f);
+                FloatValueValidator.Check(result, Constants.AnalogInputLevel0MinValue, Constants.AnalogInputLevel0MaxValue);
                 _model.Level0 = result;
             }
             catch (FormatException)
             {
                 throw new FormatException(
-                    string.Format(Properties.Resources.String27, 1f, 8f));
+                    string.Format(Properties.Resources.String27, Constants.AnalogInputLevel0MinValue, Constants.AnalogInputLevel0MaxValue));
             }
         }
 
@@ -159,15 +158,15 @@ namespace Jalmenex.InputOutputModule.Presenters
             {
                 var result = float.Parse(level1.Replace(',', '.'), NumberStyles.Any, CultureInfo.InvariantCulture);
                 FloatValueValidator.Check(result,
-                    2f,
-                    9f);
+                    Constants.AnalogInputLevel1MinValue,
+                    Constants.AnalogInputLevel1MaxValue);
                 _model.Level1 = result;
             }
             catch (FormatException)
             {
                 throw new FormatException(
                    string.Format(Properties.Resources.String27,
-                    2f, 9f));
+                    Constants.AnalogInputLevel1MinValue, Constants.AnalogInputLevel1MaxValue));
             }
         }
 
@@ -227,18 +226,18 @@ namespace Jalmenex.InputOutputModule.Presenters
             // FormatException here carries the runtime message instead of the range text.
             var result = int.Parse(dotValue);
             // Between 0 and 3 decimal places are allowed.
-            IntValueValidator.Check(result, 0, 3);
+            IntValueValidator.Check(result, Constants.MinDotValue, Constants.MaxDotValue);
             _model.DotValue = result;
         }
 
         /// <summary>
         /// Минимальное значение фильтра
         /// </summary>
-        private float MinFilterValue => WorkMode == TypeInputEnum.Analogue ? 0.01f : 0;
+        private float MinFilterValue => WorkMode == TypeInputEnum.Analogue ? Constants.AnalogInputMinFilterValue : Constants.AnalogInputDiscreteModeMinFilterValue;
 
         /// <summary>
         /// Максимальное значение фильтра
         /// </summary>
-        private float MaxFilterValue => WorkMode == TypeInputEnum.Analogue ? 60 : 0.255f;
+        private float MaxFilterValue => WorkMode == TypeInputEnum.Analogue ? Constants.AnalogInputMaxFilterValue : Constants.AnalogInputDiscreteModeMaxFilterValue;
     }
 }

@@ -72,7 +72,7 @@ namespace Jalmenex.InputOutputModule.Presenters
             {
                 // Any exception is caught and shown, including range errors. The setter itself
                 // never throws; it shows the message and returns false.
-                IntValueValidator.Check(o, 0, 255);
+                IntValueValidator.Check(o, Constants.DiscreteInputMinFilterValue, Constants.DiscreteInputMaxFilterValue);
                 return true;
             }
             catch (Exception e)
