@@ -51,7 +51,6 @@ public sealed partial class PwmAnaloqueOutputModule : IInputOutputModule, IModul
     {
         // If the JSON text is the literal null, the result is null and the translator's property
         // reads throw NullReferenceException.
-        var analogOutputModel = JsonSerializer.Deserialize<PwmAnalogOutputStoreModel>(data);
-        return InputOutputTranslator.From(analogOutputModel);
+        return InputOutputTranslator.From(JsonSerializer.Deserialize<PwmAnalogOutputStoreModel>(data));
     }
 }

@@ -163,8 +163,7 @@ namespace Jalmenex.InputOutputModule.ElementProperties
 
         public string Serialize()
         {
-            var type = typeof(DynamicInputOutputStoreModel);
-            return JsonSerializer.Serialize(InputOutputTranslator.To(_model), type);
+            return JsonSerializer.Serialize(InputOutputTranslator.To(_model), typeof(DynamicInputOutputStoreModel));
         }
 
         #endregion
