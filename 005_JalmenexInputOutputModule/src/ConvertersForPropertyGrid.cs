@@ -156,15 +156,15 @@ namespace Jalmenex.InputOutputModule
         /// </summary>
         private static float ReadFloatValue(object instance, string propertyName)
         {
-            PropertyInfo? minProp = instance.GetType().GetProperty(
+            PropertyInfo? property = instance.GetType().GetProperty(
                 propertyName,
                 BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic
             );
 
-            if (minProp == null)
+            if (property == null)
                 throw new InvalidOperationException();
 
-            return Convert.ToSingle(minProp.GetValue(instance));
+            return Convert.ToSingle(property.GetValue(instance));
         }
 
         public Exception? Release()
