@@ -107,7 +107,7 @@ namespace Jalmenex.DeviceModules.Views
 			// Height is still the designer's 279 here, so the label gets (int)(279 * 0.2) = 55
 			// pixels.
 			_topControl = new NRichTextLabel {
-				Height = (int)((double)Height * 0.2)
+				Height = (int)(Height * 0.2)
 			};
 			_topControl.ShadowInfo.Draw = false;
 			_topControl.Item.ContentAlign = ContentAlignment.TopLeft;
