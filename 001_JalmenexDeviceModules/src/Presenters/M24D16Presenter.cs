@@ -57,26 +57,26 @@ namespace Jalmenex.DeviceModules.Presenters
 
             var moduleValidators = _model.ValidatorChainProxy.GetModuleValidators();
 
-            string[] FilterTimes = view.FilterTimes;
+            string[] textFilterTimes = view.FilterTimes;
             int index = (int)eventArgs.Tag;
 
             // проверяем корректность введенного значения
             if (!moduleValidators.IsValid(
-                FilterTimes[index],
+                textFilterTimes[index],
                 _model,
                 new DeviceModuleRequest(DeviceModuleValidatingParameter.TimeFilter),
                 ShowErrorMessage)) {
                 // отключаемся от события, чтобы избежать каскадного вызова
                 view.FilterTimeChanged -= OnFilterTimeChanged;
                 // возвращаем предыдущее корректное значение
-                FilterTimes[index] = model.FilterTimes[index].ToString(CultureInfo.CurrentCulture);
+                textFilterTimes[index] = model.FilterTimes[index].ToString(CultureInfo.CurrentCulture);
                 view.UpdateValues();
                 // возобновляем подключение к событию
                 view.FilterTimeChanged += OnFilterTimeChanged;
                 return;
             }
             // Parsed with the current culture, matching the ToString used when the view is filled.
-            model.FilterTimes[index] = int.Parse(FilterTimes[index]);
+            model.FilterTimes[index] = int.Parse(textFilterTimes[index]);
             
         }
         #endregion
@@ -90,14 +90,14 @@ namespace Jalmenex.DeviceModules.Presenters
             var view = (M24D16View)_view;
             var model = (M24D16Model)_model;
 
-            int[] FilterTimes = model.FilterTimes;
+            int[] filterTimes = model.FilterTimes;
 
             string[] textFilterTimes = view.FilterTimes;
 
             // The loop is bounded by the view's array, so the view must not hold more entries than
             // the model's 8.
             for (int i = 0; i < textFilterTimes.Length; i++)
-                textFilterTimes[i] = FilterTimes[i].ToString(CultureInfo.CurrentCulture);
+                textFilterTimes[i] = filterTimes[i].ToString(CultureInfo.CurrentCulture);
 
             view.UpdateValues();
         }
