@@ -29,7 +29,7 @@ using DisplayTypes = Jalmenex.LibraryGraphDisplay.DisplayTypes;
 namespace Jalmenex.Tests.LibraryGraphDisplayInfrastructure
 {
     /// <summary>
-    /// Copy and paste of controls (issue 16): the serializer as the composition root builds it, on the display's embedded control library.
+    /// Copy and paste of controls: the serializer as the composition root builds it, on the display's embedded control library.
     /// </summary>
     public class GraphicControlsClipboardSerializerTests
     {
