@@ -42,7 +42,7 @@ namespace Jalmenex.Tests.Host
             screen.GetDefaultCommand().Execute(() => new ITreeNodeDescription[] { screen });
             var master = (NMaster)Find<NLibraryView>(form.moduleHost.LibraryBrowser).Document.Nodes[element];
             screen.ScreenDevice.ScreenDocument.ActiveLayer.AddChild((NModel)((NModel)master.Nodes[0]).Clone());
-            return (ControlElement)screen.ScreenDevice.ScreenDocument.GetControlElements().Last();
+            return screen.ScreenDevice.ScreenDocument.GetControlElements().Last();
         }
 
         /// <summary>
@@ -231,7 +231,7 @@ namespace Jalmenex.Tests.Host
                 row.SetValue(input, ((UITypeEditor)row.GetEditor(typeof(UITypeEditor))).EditValue(context, provider, row.GetValue(input)));
 
                 Assert.Equal(new[] { variable.Name }, offered);
-                Assert.True(((IVariableSource)form.moduleHost).IsUsed(variable.VariableId));
+                Assert.True(form.moduleHost.IsUsed(variable.VariableId));
                 Assert.True(Build(form).Length > unused.Length);
             }
         }

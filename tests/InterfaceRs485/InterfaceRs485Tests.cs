@@ -230,7 +230,7 @@ namespace Jalmenex.Tests.InterfaceRs485
 
             public bool GetFreeModbusAddress(IRs485DeviceInfo device, VariableType variableType, IEnumerable<StorageDescription> storages, out uint register, out uint bit)
             {
-                register = (uint)device.GetDeviceVariables().Select(v => v.Register + 1).DefaultIfEmpty(1u).Max();
+                register = device.GetDeviceVariables().Select(v => v.Register + 1).DefaultIfEmpty(1u).Max();
                 bit = 0;
                 return true;
             }
