@@ -18,7 +18,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters
         /// <summary>
         /// Returns null for an unknown hash rather than throwing.
         /// </summary>
-        public ushort? GetImageId(string imageHash) => _identifiers.TryGetValue(imageHash, out var imageId) ? imageId : (ushort?)null;
+        public ushort? GetImageId(string imageHash) => _identifiers.TryGetValue(imageHash, out var imageId) ? imageId : null;
         public void Clear() => _identifiers.Clear();
     }
 }

@@ -51,7 +51,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
         protected List<FormatAttribute> SelectAttributesFromProperties(IControl control)
         {
             return control.Properties
-                .Where(p => (object)p.Value != null)
+                .Where(p => p.Value != null)
                 .Where(p => _visualizationTypesRepository.CanGetAttributeTypeId(control.Name, p.Name, out _))
                 .Select(p => _attributeFormatter.MakeFormattedAttribute(p, control.Name, ((IFormatterType)p).FormatterType))
                 .Where(a => a != null)

@@ -122,7 +122,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
         /// <summary>
         /// Fills the pointer slot with four zero bytes.
         /// </summary>
-        private static IEnumerable<byte> CreatePointerField() => BitConverter.GetBytes((int) 0);
+        private static IEnumerable<byte> CreatePointerField() => BitConverter.GetBytes(0);
                                                                                                       
         private readonly IDeviceImageManager _deviceImageManager;
         private readonly ImageConverter _imageConverter;

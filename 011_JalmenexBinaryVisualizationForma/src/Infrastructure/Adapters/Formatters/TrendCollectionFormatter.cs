@@ -52,7 +52,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
             // Trend groups are gathered from every control property on every screen. They are kept
             // in screen, control and property order.
             List<ITrendGroup> trendGroups = screens.SelectMany(screen => screen.ControlElements)
-                .SelectMany(control => control.Properties).Select(property => (object) property.Value).OfType<ITrendGroup>().ToList();
+                .SelectMany(control => control.Properties).Select(property => property.Value).OfType<ITrendGroup>().ToList();
             // Groups are formatted and registered before the collection's own id is drawn.
             FormatTrendGroups();
             // A trend group collection uses type code 249.
