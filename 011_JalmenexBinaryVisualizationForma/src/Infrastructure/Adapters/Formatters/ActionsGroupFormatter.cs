@@ -36,7 +36,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
             byte valueTypeByte = AttributeFormatter.ValueTypeAndAttributeToSingleByte(ActionFormatter.ActionTypeAttribute, AttributeFormatter.GetValueTypeBinary(typeof(byte)));
             // The list carries a type attribute with a constant value of 0. The value type byte is
             // the same one ActionFormatter uses.
-            var attrFormat = new FormatAttribute(ActionFormatter.ActionTypeAttribute, valueTypeByte, new byte[] { 0 });
+            var attrFormat = new FormatAttribute(ActionFormatter.ActionTypeAttribute, valueTypeByte, new byte[] { ActionListType });
             // Any version other than 1 selects the version 2 list type.
             byte objectType = _formatVersion == 1 ? VisualObjectTypeId.Action : VisualObjectTypeId.GroupActions;
             return new FormatObject(childs, new[] { attrFormat }.ToList(), objectType, _idGenerator.GetNextId());

@@ -1,5 +1,6 @@
 using JalmenexFormatTreePacker;
 using Jalmenex.BinaryVisualizationFormat.Domain;
+using Jalmenex.BinaryVisualizationFormat.Domain.Constants;
 using Jalmenex.GraphicInterfaces;
 using System.Collections.Generic;
 using System.Linq;
@@ -46,7 +47,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
             return new FormatObject(
                 children,
                 new List<FormatAttribute>(),
-                0xF6,
+                VisualObjectTypeId.AxesCollection,
                 _generator.GetNextId());
             
             void FormatAxesGroups()

@@ -1,5 +1,6 @@
 using JalmenexFormatTreePacker;
 using Jalmenex.BinaryVisualizationFormat.Domain;
+using Jalmenex.BinaryVisualizationFormat.Domain.Constants;
 using Jalmenex.GraphicInterfaces;
 using System.Collections.Generic;
 using System.Linq;
@@ -32,7 +33,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
             return new FormatObject(
                 axesChildren,
                 new List<FormatAttribute>(),
-                0xF5,
+                VisualObjectTypeId.AxesGroup,
                 _generator.GetNextId());
         }
     }

@@ -1,5 +1,6 @@
 using JalmenexFormatTreePacker;
 using Jalmenex.BinaryVisualizationFormat.Domain;
+using Jalmenex.BinaryVisualizationFormat.Domain.Constants;
 using Jalmenex.GraphicInterfaces;
 using System;
 using System.Collections.Generic;
@@ -33,7 +34,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
             // Every converter here is called with a null manager, so none of these values may need
             // one.
             var fontSizeAttribute = new FormatAttribute(
-                0x01,
+                AxisAttributeId.FontSize,
                 AttributeFormatter.ValueTypeAndAttributeToSingleByte(
                     1,
                     AttributeFormatter.GetValueTypeBinary(typeof(byte))), 
@@ -42,35 +43,35 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
             // Color is cast to uint before boxing, so the uint converter receives a uint rather
             // than the Color's own type.
             var colorAttribute = new FormatAttribute(
-                0x02,
+                AxisAttributeId.Color,
                 AttributeFormatter.ValueTypeAndAttributeToSingleByte(
                     1,
                     AttributeFormatter.GetValueTypeBinary(typeof(uint))), 
                 _typeConverters[typeof(uint)]((uint) valueToFormat.Color, null));
             
             var thicknessAttribute = new FormatAttribute(
-                0x03,
+                AxisAttributeId.Thickness,
                 AttributeFormatter.ValueTypeAndAttributeToSingleByte(
                     1,
                     AttributeFormatter.GetValueTypeBinary(typeof(byte))), 
                 _typeConverters[typeof(byte)](valueToFormat.ThicknessValue, null));
             
             var areMinorTicksVisibleAttribute = new FormatAttribute(
-                0x04,
+                AxisAttributeId.MinorTicksVisibility,
                 AttributeFormatter.ValueTypeAndAttributeToSingleByte(
                     1,
                     AttributeFormatter.GetValueTypeBinary(typeof(byte))), 
                 _typeConverters[typeof(byte)](valueToFormat.AreMinorTicksVisible, null));
             
             var isVisibleAttribute = new FormatAttribute(
-                0x07,
+                AxisAttributeId.Visibility,
                 AttributeFormatter.ValueTypeAndAttributeToSingleByte(
                     1,
                     AttributeFormatter.GetValueTypeBinary(typeof(byte))), 
                 _typeConverters[typeof(byte)](valueToFormat.IsVisible, null));
             
             var axisTypeAttribute = new FormatAttribute(
-                0x08,
+                AxisAttributeId.AxisType,
                 AttributeFormatter.ValueTypeAndAttributeToSingleByte(
                     1,
                     AttributeFormatter.GetValueTypeBinary(typeof(byte))), 
@@ -93,7 +94,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
             return new FormatObject(
                 new List<FormatObject>(),
                 attributes,
-                0xF4,
+                VisualObjectTypeId.Axis,
                 _generator.GetNextId());
         }
 
@@ -110,14 +111,14 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
                     
                 case AxisType.Stepped:
                     yield return new FormatAttribute(
-                        0x06,
+                        AxisAttributeId.MaxValue,
                         AttributeFormatter.ValueTypeAndAttributeToSingleByte(
                             1,
                             AttributeFormatter.GetValueTypeBinary(typeof(float))),
                         _typeConverters[typeof(float)]((float) axis.MaxValue, null));
 
                     yield return new FormatAttribute(
-                        0x05,
+                        AxisAttributeId.MinValue,
                         AttributeFormatter.ValueTypeAndAttributeToSingleByte(
                             1,
                             AttributeFormatter.GetValueTypeBinary(typeof(float))),

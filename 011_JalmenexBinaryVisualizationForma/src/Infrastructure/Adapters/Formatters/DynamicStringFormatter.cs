@@ -1,5 +1,6 @@
 using System;
 using Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters;
+using Jalmenex.BinaryVisualizationFormat.Domain.Constants;
 using Jalmenex.GraphicInterfaces;
 using JalmenexFormatTreePacker;
 using IIdGenerator = Jalmenex.BinaryVisualizationFormat.Domain.IIdGenerator;
@@ -21,13 +22,13 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
 
         public FormatObject MakeFormattedObject(IDynamicString valueToFormat)
         {
-            var stringType = new FormatAttribute((byte) 1,
+            var stringType = new FormatAttribute(StringAttributeId.StringType,
                 AttributeFormatter.ValueTypeAndAttributeToSingleByte(1, AttributeFormatter.GetValueTypeBinary(typeof(byte))),
-                ((byte) 1).ToFormat());
+                StringType.StaticString.ToFormat());
             
             // Attribute 3 holds the bound variable value written as a uint, so the display can
             // pick this message when the variable equals it.
-            var stringInfo = new FormatAttribute((byte) 3,
+            var stringInfo = new FormatAttribute(StringAttributeId.VariableValue,
                 AttributeFormatter.ValueTypeAndAttributeToSingleByte(1, AttributeFormatter.GetValueTypeBinary(typeof(uint))),
                 valueToFormat.BindedVariableValue.ToFormat());
             
@@ -35,7 +36,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
                 
             // Each call draws a new id, so formatting the same message twice yields two distinct
             // nodes.
-            return new FormatObject(new System.Collections.Generic.List<FormatObject>(), attributes, (byte) 10, _generator.GetNextId());
+            return new FormatObject(new System.Collections.Generic.List<FormatObject>(), attributes, VisualObjectTypeId.String, _generator.GetNextId());
         }
     }
 }

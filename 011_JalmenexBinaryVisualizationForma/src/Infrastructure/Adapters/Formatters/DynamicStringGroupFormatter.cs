@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Jalmenex.BinaryVisualizationFormat.Domain;
+using Jalmenex.BinaryVisualizationFormat.Domain.Constants;
 using Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters;
 using Jalmenex.GraphicInterfaces;
 using JalmenexFormatTreePacker;
@@ -40,13 +41,13 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
             
             var formattedStrings = strings.Select(_stringFormatter.MakeFormattedObject).ToList();
             
-            var groupType = new FormatAttribute((byte) 1,
+            var groupType = new FormatAttribute(StringAttributeId.StringType,
                 AttributeFormatter.ValueTypeAndAttributeToSingleByte(1, AttributeFormatter.GetValueTypeBinary(typeof(byte))),
-                ((byte) 0).ToFormat());
+                StringType.DynamicString.ToFormat());
 
             // The texts are joined with newlines, e.g. "Off" and "On" become "Off\nOn"; an empty
             // group gives an empty text.
-            var compositedString = new FormatAttribute((byte) 2,
+            var compositedString = new FormatAttribute(StringAttributeId.Text,
                 AttributeFormatter.ValueTypeAndAttributeToSingleByte(1, AttributeFormatter.GetValueTypeBinary(typeof(string))),
                 _typeConverters[typeof(string)](string.Join("\n", strings.Select(s => s.StringValue)), null));
             
@@ -54,7 +55,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
 
             // Format version 1 tags the group 10, the same tag as a single message; any other
             // version uses 253.
-            var grphType = _formatVersion == 1 ? (byte) 10 : (byte) 253;
+            var grphType = _formatVersion == 1 ? VisualObjectTypeId.String : VisualObjectTypeId.GroupStrings;
             
             return new FormatObject(formattedStrings, attributes, grphType, _generator.GetNextId());
         }

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using JalmenexFormatTreePacker;
 using Jalmenex.BinaryVisualizationFormat.Domain;
+using Jalmenex.BinaryVisualizationFormat.Domain.Constants;
 using Jalmenex.GraphicInterfaces;
 
 namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
@@ -82,7 +83,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
             (
                 children,
                 new List<FormatAttribute>(),
-                243,
+                VisualObjectTypeId.ParameterCollection,
                 _generator.GetNextId()
             );
         }

@@ -49,7 +49,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
             AddExceedingCharacterOptionIfExists(parameter, attributes);
             // A parameter has no child objects; its instance id is taken from the shared
             // generator, so each call consumes one id.
-            return new FormatObject(new List<FormatObject>(), attributes, (byte)241, _generator.GetNextId());
+            return new FormatObject(new List<FormatObject>(), attributes, VisualObjectTypeId.Parameter, _generator.GetNextId());
         }
 
         private void AddVariableIfExists(IParameter parameter, List<FormatAttribute> attributes)
@@ -59,7 +59,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
             if (parameter.Variable.IsEmpty is false)
             {
                 FormatAttribute parameterValueVariable =
-                    new FormatAttribute(1, AttributeFormatter.VariableReferenceType,
+                    new FormatAttribute(ParameterAttributeId.Variable, AttributeFormatter.VariableReferenceType,
                         _typeConverters[typeof(IVariable)](parameter.Variable, _manager));
                 attributes.Add(parameterValueVariable);
             }
@@ -68,7 +68,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
         private void AddName(IParameter parameter, List<FormatAttribute> attributes)
         {
             FormatAttribute parameterName =
-                new FormatAttribute(2,
+                new FormatAttribute(ParameterAttributeId.Name,
                     AttributeFormatter.ValueTypeAndAttributeToSingleByte(1,
                         AttributeFormatter.GetValueTypeBinary(typeof(string))),
                     _typeConverters[typeof(string)](parameter.Name, _manager));
@@ -86,7 +86,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
             }
 
             FormatAttribute parameterMeasuringUnit =
-                new FormatAttribute(3, AttributeFormatter.ValueTypeAndAttributeToSingleByte(1,
+                new FormatAttribute(ParameterAttributeId.MeasuringUnit, AttributeFormatter.ValueTypeAndAttributeToSingleByte(1,
                         AttributeFormatter.GetValueTypeBinary(typeof(string))),
                     _typeConverters[typeof(string)](parameter.MeasuringUnit, _manager));
             attributes.Add(parameterMeasuringUnit);
@@ -101,7 +101,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
                 parameter.CharactersCount is not null)
             {
                 FormatAttribute countAttribute =
-                    new FormatAttribute(4, AttributeFormatter.ValueTypeAndAttributeToSingleByte(1,
+                    new FormatAttribute(ParameterAttributeId.CharactersCount, AttributeFormatter.ValueTypeAndAttributeToSingleByte(1,
                         AttributeFormatter.GetValueTypeBinary(typeof(byte))), _typeConverters[typeof(byte)](
                         (byte)parameter.CharactersCount.Value, null));
                 attributes.Add(countAttribute);
@@ -116,7 +116,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
                 parameter.DecimalPlaces is not null)
             {
                 FormatAttribute decimalPlacesAttribute =
-                    new FormatAttribute(5, AttributeFormatter.ValueTypeAndAttributeToSingleByte(1,
+                    new FormatAttribute(ParameterAttributeId.DecimalPlaces, AttributeFormatter.ValueTypeAndAttributeToSingleByte(1,
                         AttributeFormatter.GetValueTypeBinary(typeof(byte))), _typeConverters[typeof(byte)](
                         (byte)parameter.DecimalPlaces.Value, null));
                 attributes.Add(decimalPlacesAttribute);
@@ -140,7 +140,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
             if (parameter.Format == ParameterDisplayFormat.List)
             {
                 FormatAttribute dynamicStringListVariable =
-                    new FormatAttribute(7,
+                    new FormatAttribute(ParameterAttributeId.ValuesList,
                         AttributeFormatter.VidReferenceType,
                         BitConverter.GetBytes(_manager.GetVisualizationObjectsGroupId(parameter.StringGroup)));
                 attributes.Add(dynamicStringListVariable);
@@ -152,7 +152,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
             if (parameter.Visibility.IsEmpty is false)
             {
                 FormatAttribute parameterValueVariable =
-                    new FormatAttribute(8, AttributeFormatter.VariableReferenceType,
+                    new FormatAttribute(ParameterAttributeId.Visibility, AttributeFormatter.VariableReferenceType,
                         _typeConverters[typeof(IVariable)](parameter.Visibility, _manager));
                 attributes.Add(parameterValueVariable);
             }
@@ -165,7 +165,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
         private void AddExceedingCharacterOptionIfExists(IParameter parameter, List<FormatAttribute> attributes)
         {
             FormatAttribute parameterValueVariable =
-                new FormatAttribute(10, AttributeFormatter.ValueTypeAndAttributeToSingleByte(1,
+                new FormatAttribute(ParameterAttributeId.ShowZeros, AttributeFormatter.ValueTypeAndAttributeToSingleByte(1,
                         AttributeFormatter.GetValueTypeBinary(typeof(byte))),
                     _typeConverters[typeof(byte)](parameter.ShowZero ? 1 : 0, null));
             attributes.Add(parameterValueVariable);

@@ -2,6 +2,7 @@ using JalmenexFormatTreePacker;
 using System.Collections.Generic;
 using System.Linq;
 using Jalmenex.BinaryVisualizationFormat.Domain;
+using Jalmenex.BinaryVisualizationFormat.Domain.Constants;
 using Jalmenex.GraphicInterfaces;
 
 namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
@@ -29,7 +30,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
         {
             return new FormatObject(valueToFormat.GetParameters()
                 .Select(item => _parameterFormatter.MakeFormattedObject(item, displayMeasuringUnit)).ToList(),
-                new List<FormatAttribute>(), (byte)242, _generator.GetNextId());
+                new List<FormatAttribute>(), VisualObjectTypeId.ParameterGroup, _generator.GetNextId());
         }
     }
 }

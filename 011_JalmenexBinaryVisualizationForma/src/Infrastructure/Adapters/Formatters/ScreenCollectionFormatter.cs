@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Jalmenex.BinaryVisualizationFormat.Application;
 using Jalmenex.BinaryVisualizationFormat.Domain;
+using Jalmenex.BinaryVisualizationFormat.Domain.Constants;
 using Jalmenex.GraphicInterfaces;
 using JalmenexFormatTreePacker;
 
@@ -68,7 +69,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
             // The theme id attribute is always written, even when there are no screens.
             ushort themeId = _variableManager.GetThemeId(_themeManager.CurrentTheme.Id);
             FormatAttribute themeIdAttribute = new FormatAttribute(
-                2,
+                ScreensManagerAttributeId.ThemeReference,
                 AttributeFormatter.ValueTypeAndAttributeToSingleByte(1,
                     AttributeFormatter.GetValueTypeBinary(typeof(ushort))),
                 BitConverter.GetBytes(themeId));
@@ -88,7 +89,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
 
                 FormatAttribute loadingScreenAttribute = new FormatAttribute(
                     _visualizationTypesRepository.GetAttributeTypeId(ScreensManagerName, LoadingScreenAttributeName),
-                    35, BitConverter.GetBytes(loadingScreenId));
+                    AttributeFormatter.VidReferenceType, BitConverter.GetBytes(loadingScreenId));
                 collectionAttributes.Add(loadingScreenAttribute);
             }
 
@@ -105,15 +106,15 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
                 ushort screenId = _variableManager.GetScreenId(_root.UserScreens.First().Id);
                 FormatAttribute startScreenAttribute = new FormatAttribute(
                     _visualizationTypesRepository.GetAttributeTypeId(ScreensManagerName, StartScreenAttributeName),
-                    35, BitConverter.GetBytes(screenId));
+                    AttributeFormatter.VidReferenceType, BitConverter.GetBytes(screenId));
                 collectionAttributes.Add(startScreenAttribute);
                 // Attribute 11 holds the number of variables in use and 12 the count from the
                 // reference service; both are cast to ushort, so counts above 65535 wrap.
-                collectionAttributes.Add(new FormatAttribute(11,
+                collectionAttributes.Add(new FormatAttribute(ScreensManagerAttributeId.AllVariablesCount,
                     AttributeFormatter.ValueTypeAndAttributeToSingleByte(1,
                         AttributeFormatter.GetValueTypeBinary(typeof(ushort))),
                     BitConverter.GetBytes((ushort)_variableManager.VariablesInUse.Count())));
-                collectionAttributes.Add(new FormatAttribute(12,
+                collectionAttributes.Add(new FormatAttribute(ScreensManagerAttributeId.AllVariableReferences,
                     AttributeFormatter.ValueTypeAndAttributeToSingleByte(1,
                         AttributeFormatter.GetValueTypeBinary(typeof(ushort))),
                     BitConverter.GetBytes((ushort)variablesWithoutDuplicateCount)));

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Jalmenex.BinaryVisualizationFormat.Domain;
+using Jalmenex.BinaryVisualizationFormat.Domain.Constants;
 using Jalmenex.GraphicInterfaces;
 using JalmenexFormatTreePacker;
 
@@ -40,15 +41,15 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
 
 
 			// Attribute 1 is a single byte 0.
-			var stringModeAttribute = new FormatAttribute(1,
+			var stringModeAttribute = new FormatAttribute(StringAttributeId.StringType,
 				AttributeFormatter.ValueTypeAndAttributeToSingleByte(
 					1,
-					AttributeFormatter.GetValueTypeBinary(typeof(byte))), FormattingValuesExtensions.ToFormat((byte) 0));
+					AttributeFormatter.GetValueTypeBinary(typeof(byte))), FormattingValuesExtensions.ToFormat(StringType.DynamicString));
 
 			// Items are joined with "\n", e.g. "On" and "Off" become "On\nOff", so line i belongs
 			// to child i. An empty group gives an empty string. The
 			// converter map must hold typeof(string) and is called with a null manager.
-			var stringGroupArrayAttribute = new FormatAttribute(2,
+			var stringGroupArrayAttribute = new FormatAttribute(StringAttributeId.Text,
 				AttributeFormatter.ValueTypeAndAttributeToSingleByte(
 					1,
 					AttributeFormatter.GetValueTypeBinary(typeof(string))),
@@ -58,7 +59,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
 			var attributes = new List<FormatAttribute> {stringModeAttribute, stringGroupArrayAttribute};
 
 			// Children follow item order, matching the line order of attribute 2.
-			return new FormatObject(itemsFormattedObjects, attributes, 253, _generator.GetNextId());
+			return new FormatObject(itemsFormattedObjects, attributes, VisualObjectTypeId.GroupStrings, _generator.GetNextId());
 		}
 	}
 }

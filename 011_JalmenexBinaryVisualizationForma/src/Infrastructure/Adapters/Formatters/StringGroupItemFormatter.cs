@@ -1,4 +1,5 @@
 using Jalmenex.BinaryVisualizationFormat.Domain;
+using Jalmenex.BinaryVisualizationFormat.Domain.Constants;
 using Jalmenex.GraphicInterfaces;
 using JalmenexFormatTreePacker;
 using System;
@@ -22,20 +23,20 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
 		public FormatObject MakeFormattedObject(IStringGroupItem valueToFormat)
 		{
 			// Attribute 1 is always the single byte 1.
-			var bindedVariableValueAttribute = new FormatAttribute(1,
+			var bindedVariableValueAttribute = new FormatAttribute(StringAttributeId.StringType,
 				AttributeFormatter.ValueTypeAndAttributeToSingleByte(
 					1,
-					AttributeFormatter.GetValueTypeBinary(typeof(byte))), FormattingValuesExtensions.ToFormat((byte) 1));
+					AttributeFormatter.GetValueTypeBinary(typeof(byte))), FormattingValuesExtensions.ToFormat(StringType.StaticString));
 
 			// Attribute 3 is declared as uint. The value comes from BindedVariableValue.
-			var conditionValue = new FormatAttribute(3,
+			var conditionValue = new FormatAttribute(StringAttributeId.VariableValue,
 				AttributeFormatter.ValueTypeAndAttributeToSingleByte(
 					1,
 					AttributeFormatter.GetValueTypeBinary(typeof(uint))),
 				FormattingValuesExtensions.ToFormat(valueToFormat.BindedVariableValue));
 
 			var attributes = new List<FormatAttribute> {bindedVariableValueAttribute, conditionValue};
-			return new FormatObject(new List<FormatObject>(), attributes, 10,
+			return new FormatObject(new List<FormatObject>(), attributes, VisualObjectTypeId.String,
 				_generator.GetNextId());
 		}
 	}

@@ -1,4 +1,5 @@
 using Jalmenex.BinaryVisualizationFormat.Domain;
+using Jalmenex.BinaryVisualizationFormat.Domain.Constants;
 using Jalmenex.GraphicInterfaces;
 using JalmenexFormatTreePacker;
 using System;
@@ -87,7 +88,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
 			FormatStringsFromParameterCollections();
 			FormatMenuStrings();
 
-			return new FormatObject(children, new List<FormatAttribute>(), (byte) 5, _generator.GetNextId());
+			return new FormatObject(children, new List<FormatAttribute>(), VisualObjectTypeId.StringCollection, _generator.GetNextId());
 		}
 	}
 }

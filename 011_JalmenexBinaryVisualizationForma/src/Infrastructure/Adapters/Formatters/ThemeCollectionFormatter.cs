@@ -1,4 +1,5 @@
 using Jalmenex.BinaryVisualizationFormat.Domain;
+using Jalmenex.BinaryVisualizationFormat.Domain.Constants;
 using Jalmenex.GraphicInterfaces;
 using JalmenexFormatTreePacker;
 using System;
@@ -29,7 +30,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
 				valueToFormat
 					.Select(theme => _themeFormatter.MakeFormattedObject(theme))
 					.ToList(),
-				new List<FormatAttribute>(), (byte) 0xFE,
+				new List<FormatAttribute>(), VisualObjectTypeId.ThemesCollection,
 				_idGenerator.GetNextId());
 		}
 	}

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Media;
 using Jalmenex.BinaryVisualizationFormat.Domain;
+using Jalmenex.BinaryVisualizationFormat.Domain.Constants;
 using Jalmenex.GraphicInterfaces;
 using JalmenexFormatTreePacker;
 
@@ -58,14 +59,14 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
             List<FormatAttribute> attributes = new List<FormatAttribute>()
             {
                 //толщина бордюра в выбранном состоянии
-                new FormatAttribute(20, ConstAttributeByte, _valueSerializers[typeof(byte)](valueToFormat.ControlSelectedBorderWidth, _entitiesManager)),
+                new FormatAttribute(ThemeAttributeId.ControlSelectedBorderWidth, ConstAttributeByte, _valueSerializers[typeof(byte)](valueToFormat.ControlSelectedBorderWidth, _entitiesManager)),
                 //цвет бордюра в выбранном состоянии
-                new FormatAttribute(21, ConstAttributeColor, _valueSerializers[typeof(Color)](valueToFormat.ControlSelectedBorderColor, _entitiesManager))
+                new FormatAttribute(ThemeAttributeId.ControlSelectedBorderColor, ConstAttributeColor, _valueSerializers[typeof(Color)](valueToFormat.ControlSelectedBorderColor, _entitiesManager))
             };
 
             // A theme uses type code 255. Its id comes from the manager for the theme's Id, so it
             // does not consume a generator id.
-            return new FormatObject(new List<FormatObject>(), attributes, 255, _entitiesManager.GetThemeId(valueToFormat.Id));
+            return new FormatObject(new List<FormatObject>(), attributes, VisualObjectTypeId.Theme, _entitiesManager.GetThemeId(valueToFormat.Id));
         }
     }
 }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Jalmenex.BinaryVisualizationFormat.Domain;
+using Jalmenex.BinaryVisualizationFormat.Domain.Constants;
 using Jalmenex.GraphicInterfaces;
 using JalmenexFormatTreePacker;
 
@@ -56,7 +57,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
             // Groups are formatted and registered before the collection's own id is drawn.
             FormatTrendGroups();
             // A trend group collection uses type code 249.
-            return new FormatObject(children, new List<FormatAttribute>(), 249, _generator.GetNextId());
+            return new FormatObject(children, new List<FormatAttribute>(), VisualObjectTypeId.TrendCollection, _generator.GetNextId());
 
             void FormatTrendGroups()
             {

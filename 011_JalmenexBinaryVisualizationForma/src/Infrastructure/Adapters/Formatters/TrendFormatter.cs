@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Jalmenex.BinaryVisualizationFormat.Domain;
+using Jalmenex.BinaryVisualizationFormat.Domain.Constants;
 using Jalmenex.GraphicInterfaces;
 using JalmenexFormatTreePacker;
 
@@ -52,14 +53,14 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
         public FormatObject MakeFormattedObject(ITrend valueToFormat)
         {
             // Attribute 3 takes its bytes from the uint converter applied to the trend colour.
-            var color = new FormatAttribute(3,
+            var color = new FormatAttribute(TrendAttributeId.LineColor,
                 AttributeFormatter.ValueTypeAndAttributeToSingleByte(
                     1,
                     AttributeFormatter.GetValueTypeBinary(typeof(uint))),
                 _typeConverters[typeof(uint)].Invoke(valueToFormat.Color, null));
 
             // Attribute 4 is the line thickness, serialized with the byte converter.
-            var thickness = new FormatAttribute(4,
+            var thickness = new FormatAttribute(TrendAttributeId.LineThickness,
                 AttributeFormatter.ValueTypeAndAttributeToSingleByte(
                     1,
                     AttributeFormatter.GetValueTypeBinary(typeof(byte))),
@@ -67,13 +68,13 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
 
             // Attribute 1 references the tracked variable. It is written only when the variable is
             // not empty; this converter is the only one given the manager.
-            var valueToTrack = !valueToFormat.Variable.IsEmpty ? new FormatAttribute(1,
+            var valueToTrack = !valueToFormat.Variable.IsEmpty ? new FormatAttribute(TrendAttributeId.Variable,
                 AttributeFormatter.VariableReferenceType,
                 _typeConverters[typeof(IVariable)].Invoke(valueToFormat.Variable, _manager)) : null;
 
             // Attribute 2 references the visibility variable. It is likewise left out when that
             // variable is empty.
-            var visibilityVariable = !valueToFormat.VisibilityVariable.IsEmpty ? new FormatAttribute(2,
+            var visibilityVariable = !valueToFormat.VisibilityVariable.IsEmpty ? new FormatAttribute(TrendAttributeId.VisibilityVariable,
                 AttributeFormatter.VariableReferenceType,
                 _typeConverters[typeof(IVariable)].Invoke(valueToFormat.VisibilityVariable, _manager)) : null;
 
@@ -85,7 +86,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
             if (visibilityVariable != null) attributes.Add(visibilityVariable);
 
             // A trend has no children and uses type code 247.
-            return new FormatObject(new List<FormatObject>(), attributes, 247, _generator.GetNextId());
+            return new FormatObject(new List<FormatObject>(), attributes, VisualObjectTypeId.Trend, _generator.GetNextId());
         }
     }
 }

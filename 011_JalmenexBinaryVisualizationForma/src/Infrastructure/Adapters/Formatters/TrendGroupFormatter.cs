@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Jalmenex.BinaryVisualizationFormat.Domain;
+using Jalmenex.BinaryVisualizationFormat.Domain.Constants;
 using Jalmenex.GraphicInterfaces;
 using JalmenexFormatTreePacker;
 
@@ -43,7 +44,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
         {
             // Only trends from GetNotEmptyTrends become children. Their ids are drawn before the
             // group's own id, and the group uses type code 248.
-            return new FormatObject(valueToFormat.GetNotEmptyTrends().Select(_trendFormatter.MakeFormattedObject).ToList(), new List<FormatAttribute>(), 248, _generator.GetNextId());
+            return new FormatObject(valueToFormat.GetNotEmptyTrends().Select(_trendFormatter.MakeFormattedObject).ToList(), new List<FormatAttribute>(), VisualObjectTypeId.TrendGroup, _generator.GetNextId());
         }
     }
 }
