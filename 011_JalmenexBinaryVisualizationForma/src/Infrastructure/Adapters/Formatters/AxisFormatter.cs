@@ -36,7 +36,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
             var fontSizeAttribute = new FormatAttribute(
                 AxisAttributeId.FontSize,
                 AttributeFormatter.ValueTypeAndAttributeToSingleByte(
-                    1,
+                    AttributeFormatter.ConstantValueAttributeType,
                     AttributeFormatter.GetValueTypeBinary(typeof(byte))), 
                 _typeConverters[typeof(byte)](valueToFormat.FontSizeValue, null));
 
@@ -45,35 +45,35 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
             var colorAttribute = new FormatAttribute(
                 AxisAttributeId.Color,
                 AttributeFormatter.ValueTypeAndAttributeToSingleByte(
-                    1,
+                    AttributeFormatter.ConstantValueAttributeType,
                     AttributeFormatter.GetValueTypeBinary(typeof(uint))), 
                 _typeConverters[typeof(uint)]((uint) valueToFormat.Color, null));
             
             var thicknessAttribute = new FormatAttribute(
                 AxisAttributeId.Thickness,
                 AttributeFormatter.ValueTypeAndAttributeToSingleByte(
-                    1,
+                    AttributeFormatter.ConstantValueAttributeType,
                     AttributeFormatter.GetValueTypeBinary(typeof(byte))), 
                 _typeConverters[typeof(byte)](valueToFormat.ThicknessValue, null));
             
             var areMinorTicksVisibleAttribute = new FormatAttribute(
                 AxisAttributeId.MinorTicksVisibility,
                 AttributeFormatter.ValueTypeAndAttributeToSingleByte(
-                    1,
+                    AttributeFormatter.ConstantValueAttributeType,
                     AttributeFormatter.GetValueTypeBinary(typeof(byte))), 
                 _typeConverters[typeof(byte)](valueToFormat.AreMinorTicksVisible, null));
             
             var isVisibleAttribute = new FormatAttribute(
                 AxisAttributeId.Visibility,
                 AttributeFormatter.ValueTypeAndAttributeToSingleByte(
-                    1,
+                    AttributeFormatter.ConstantValueAttributeType,
                     AttributeFormatter.GetValueTypeBinary(typeof(byte))), 
                 _typeConverters[typeof(byte)](valueToFormat.IsVisible, null));
             
             var axisTypeAttribute = new FormatAttribute(
                 AxisAttributeId.AxisType,
                 AttributeFormatter.ValueTypeAndAttributeToSingleByte(
-                    1,
+                    AttributeFormatter.ConstantValueAttributeType,
                     AttributeFormatter.GetValueTypeBinary(typeof(byte))), 
                 _typeConverters[typeof(byte)](GetAxisTypeValue(valueToFormat.AxisType), null));
             
@@ -113,14 +113,14 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
                     yield return new FormatAttribute(
                         AxisAttributeId.MaxValue,
                         AttributeFormatter.ValueTypeAndAttributeToSingleByte(
-                            1,
+                            AttributeFormatter.ConstantValueAttributeType,
                             AttributeFormatter.GetValueTypeBinary(typeof(float))),
                         _typeConverters[typeof(float)]((float) axis.MaxValue, null));
 
                     yield return new FormatAttribute(
                         AxisAttributeId.MinValue,
                         AttributeFormatter.ValueTypeAndAttributeToSingleByte(
-                            1,
+                            AttributeFormatter.ConstantValueAttributeType,
                             AttributeFormatter.GetValueTypeBinary(typeof(float))),
                         _typeConverters[typeof(float)]((float) axis.MinValue, null));
                     

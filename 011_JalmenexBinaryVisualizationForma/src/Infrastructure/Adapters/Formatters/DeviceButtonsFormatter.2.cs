@@ -30,7 +30,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
                 _visualizationTypesRepository.GetAttributeTypeId(btn.Name, "Id"),
                 AttributeFormatter.ValueTypeAndAttributeToSingleByte
                 (
-                    1,
+                    AttributeFormatter.ConstantValueAttributeType,
                     AttributeFormatter.GetValueTypeBinary(typeof(byte))
                 ),
                 new byte[]

@@ -30,7 +30,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
             var variableValueAttribute = new FormatAttribute(
                 0x01,
                 AttributeFormatter.ValueTypeAndAttributeToSingleByte(
-                    1,
+                    AttributeFormatter.ConstantValueAttributeType,
                     AttributeFormatter.GetValueTypeBinary(typeof(uint))), 
                 _typeConverters[typeof(uint)](valueToFormat.BoundVariableValue, null));
             
@@ -38,7 +38,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
             var colorAttribute = new FormatAttribute(
                 0x02,
                 AttributeFormatter.ValueTypeAndAttributeToSingleByte(
-                    1,
+                    AttributeFormatter.ConstantValueAttributeType,
                     AttributeFormatter.GetValueTypeBinary(typeof(uint))), 
                 _typeConverters[typeof(uint)]((uint) valueToFormat.Color, null));
             

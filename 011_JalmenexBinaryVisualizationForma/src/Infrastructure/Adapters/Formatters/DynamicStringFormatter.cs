@@ -23,13 +23,13 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
         public FormatObject MakeFormattedObject(IDynamicString valueToFormat)
         {
             var stringType = new FormatAttribute(StringAttributeId.StringType,
-                AttributeFormatter.ValueTypeAndAttributeToSingleByte(1, AttributeFormatter.GetValueTypeBinary(typeof(byte))),
+                AttributeFormatter.ValueTypeAndAttributeToSingleByte(AttributeFormatter.ConstantValueAttributeType, AttributeFormatter.GetValueTypeBinary(typeof(byte))),
                 StringType.StaticString.ToFormat());
             
             // Attribute 3 holds the bound variable value written as a uint, so the display can
             // pick this message when the variable equals it.
             var stringInfo = new FormatAttribute(StringAttributeId.VariableValue,
-                AttributeFormatter.ValueTypeAndAttributeToSingleByte(1, AttributeFormatter.GetValueTypeBinary(typeof(uint))),
+                AttributeFormatter.ValueTypeAndAttributeToSingleByte(AttributeFormatter.ConstantValueAttributeType, AttributeFormatter.GetValueTypeBinary(typeof(uint))),
                 valueToFormat.BindedVariableValue.ToFormat());
             
             var attributes = new System.Collections.Generic.List<FormatAttribute>(){stringType, stringInfo};

@@ -42,13 +42,13 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
             var formattedStrings = strings.Select(_stringFormatter.MakeFormattedObject).ToList();
             
             var groupType = new FormatAttribute(StringAttributeId.StringType,
-                AttributeFormatter.ValueTypeAndAttributeToSingleByte(1, AttributeFormatter.GetValueTypeBinary(typeof(byte))),
+                AttributeFormatter.ValueTypeAndAttributeToSingleByte(AttributeFormatter.ConstantValueAttributeType, AttributeFormatter.GetValueTypeBinary(typeof(byte))),
                 StringType.DynamicString.ToFormat());
 
             // The texts are joined with newlines, e.g. "Off" and "On" become "Off\nOn"; an empty
             // group gives an empty text.
             var compositedString = new FormatAttribute(StringAttributeId.Text,
-                AttributeFormatter.ValueTypeAndAttributeToSingleByte(1, AttributeFormatter.GetValueTypeBinary(typeof(string))),
+                AttributeFormatter.ValueTypeAndAttributeToSingleByte(AttributeFormatter.ConstantValueAttributeType, AttributeFormatter.GetValueTypeBinary(typeof(string))),
                 _typeConverters[typeof(string)](string.Join("\n", strings.Select(s => s.StringValue)), null));
             
             var attributes = new System.Collections.Generic.List<FormatAttribute>(){groupType, compositedString};

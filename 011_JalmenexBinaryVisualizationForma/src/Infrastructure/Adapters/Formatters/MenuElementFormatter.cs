@@ -28,7 +28,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
 				1,
 				AttributeFormatter.ValueTypeAndAttributeToSingleByte
 				(
-					1,
+					AttributeFormatter.ConstantValueAttributeType,
 					AttributeFormatter.GetValueTypeBinary(typeof(byte))
 				),
 				((byte)1).ToFormat()
@@ -38,7 +38,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
 				2,
 				AttributeFormatter.ValueTypeAndAttributeToSingleByte
 				(
-					1,
+					AttributeFormatter.ConstantValueAttributeType,
 					AttributeFormatter.GetValueTypeBinary(typeof(string))
 				),
 				_typeConverters[typeof(string)]

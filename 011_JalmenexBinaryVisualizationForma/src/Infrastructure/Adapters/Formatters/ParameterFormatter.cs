@@ -69,7 +69,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
         {
             FormatAttribute parameterName =
                 new FormatAttribute(ParameterAttributeId.Name,
-                    AttributeFormatter.ValueTypeAndAttributeToSingleByte(1,
+                    AttributeFormatter.ValueTypeAndAttributeToSingleByte(AttributeFormatter.ConstantValueAttributeType,
                         AttributeFormatter.GetValueTypeBinary(typeof(string))),
                     _typeConverters[typeof(string)](parameter.Name, _manager));
             attributes.Add(parameterName);
@@ -86,7 +86,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
             }
 
             FormatAttribute parameterMeasuringUnit =
-                new FormatAttribute(ParameterAttributeId.MeasuringUnit, AttributeFormatter.ValueTypeAndAttributeToSingleByte(1,
+                new FormatAttribute(ParameterAttributeId.MeasuringUnit, AttributeFormatter.ValueTypeAndAttributeToSingleByte(AttributeFormatter.ConstantValueAttributeType,
                         AttributeFormatter.GetValueTypeBinary(typeof(string))),
                     _typeConverters[typeof(string)](parameter.MeasuringUnit, _manager));
             attributes.Add(parameterMeasuringUnit);
@@ -101,7 +101,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
                 parameter.CharactersCount is not null)
             {
                 FormatAttribute countAttribute =
-                    new FormatAttribute(ParameterAttributeId.CharactersCount, AttributeFormatter.ValueTypeAndAttributeToSingleByte(1,
+                    new FormatAttribute(ParameterAttributeId.CharactersCount, AttributeFormatter.ValueTypeAndAttributeToSingleByte(AttributeFormatter.ConstantValueAttributeType,
                         AttributeFormatter.GetValueTypeBinary(typeof(byte))), _typeConverters[typeof(byte)](
                         (byte)parameter.CharactersCount.Value, null));
                 attributes.Add(countAttribute);
@@ -116,7 +116,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
                 parameter.DecimalPlaces is not null)
             {
                 FormatAttribute decimalPlacesAttribute =
-                    new FormatAttribute(ParameterAttributeId.DecimalPlaces, AttributeFormatter.ValueTypeAndAttributeToSingleByte(1,
+                    new FormatAttribute(ParameterAttributeId.DecimalPlaces, AttributeFormatter.ValueTypeAndAttributeToSingleByte(AttributeFormatter.ConstantValueAttributeType,
                         AttributeFormatter.GetValueTypeBinary(typeof(byte))), _typeConverters[typeof(byte)](
                         (byte)parameter.DecimalPlaces.Value, null));
                 attributes.Add(decimalPlacesAttribute);
@@ -127,7 +127,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
         {
             FormatAttribute parameterFormat =
                 new FormatAttribute(ParameterAttributeId.DisplayFormat,
-                    AttributeFormatter.ValueTypeAndAttributeToSingleByte(1,
+                    AttributeFormatter.ValueTypeAndAttributeToSingleByte(AttributeFormatter.ConstantValueAttributeType,
                         AttributeFormatter.GetValueTypeBinary(typeof(byte))),
                     _typeConverters[typeof(byte)]((byte)parameter.Format, null));
             attributes.Add(parameterFormat);
@@ -165,7 +165,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
         private void AddExceedingCharacterOptionIfExists(IParameter parameter, List<FormatAttribute> attributes)
         {
             FormatAttribute parameterValueVariable =
-                new FormatAttribute(ParameterAttributeId.ShowZeros, AttributeFormatter.ValueTypeAndAttributeToSingleByte(1,
+                new FormatAttribute(ParameterAttributeId.ShowZeros, AttributeFormatter.ValueTypeAndAttributeToSingleByte(AttributeFormatter.ConstantValueAttributeType,
                         AttributeFormatter.GetValueTypeBinary(typeof(byte))),
                     _typeConverters[typeof(byte)](parameter.ShowZero ? 1 : 0, null));
             attributes.Add(parameterValueVariable);

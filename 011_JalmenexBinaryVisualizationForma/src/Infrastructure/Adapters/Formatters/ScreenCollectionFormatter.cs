@@ -70,7 +70,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
             ushort themeId = _variableManager.GetThemeId(_themeManager.CurrentTheme.Id);
             FormatAttribute themeIdAttribute = new FormatAttribute(
                 ScreensManagerAttributeId.ThemeReference,
-                AttributeFormatter.ValueTypeAndAttributeToSingleByte(1,
+                AttributeFormatter.ValueTypeAndAttributeToSingleByte(AttributeFormatter.ConstantValueAttributeType,
                     AttributeFormatter.GetValueTypeBinary(typeof(ushort))),
                 BitConverter.GetBytes(themeId));
 
@@ -111,11 +111,11 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
                 // Attribute 11 holds the number of variables in use and 12 the count from the
                 // reference service; both are cast to ushort, so counts above 65535 wrap.
                 collectionAttributes.Add(new FormatAttribute(ScreensManagerAttributeId.AllVariablesCount,
-                    AttributeFormatter.ValueTypeAndAttributeToSingleByte(1,
+                    AttributeFormatter.ValueTypeAndAttributeToSingleByte(AttributeFormatter.ConstantValueAttributeType,
                         AttributeFormatter.GetValueTypeBinary(typeof(ushort))),
                     BitConverter.GetBytes((ushort)_variableManager.VariablesInUse.Count())));
                 collectionAttributes.Add(new FormatAttribute(ScreensManagerAttributeId.AllVariableReferences,
-                    AttributeFormatter.ValueTypeAndAttributeToSingleByte(1,
+                    AttributeFormatter.ValueTypeAndAttributeToSingleByte(AttributeFormatter.ConstantValueAttributeType,
                         AttributeFormatter.GetValueTypeBinary(typeof(ushort))),
                     BitConverter.GetBytes((ushort)variablesWithoutDuplicateCount)));
             }

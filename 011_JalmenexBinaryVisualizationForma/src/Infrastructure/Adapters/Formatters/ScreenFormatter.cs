@@ -72,7 +72,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
 
 			// One shared attribute-type byte for the two ushort counts below.
 			var ushortAttribId = AttributeFormatter.ValueTypeAndAttributeToSingleByte(
-				1,
+				AttributeFormatter.ConstantValueAttributeType,
 				AttributeFormatter.GetValueTypeBinary(typeof(ushort)));
 
 			var calculateVariableReferenceResult = _calculateVariablesReferencesService.CalculateByScreenId(screen.Id);
@@ -129,7 +129,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
 			}
 
 			var uintAttribId = AttributeFormatter.ValueTypeAndAttributeToSingleByte(
-				1,
+				AttributeFormatter.ConstantValueAttributeType,
 				AttributeFormatter.GetValueTypeBinary(typeof(uint)));
 			// Written as 4 bytes through Convert.ToUInt32.
 			var backgroundAttrib = new FormatAttribute(BackgroundAttributeId, uintAttribId,

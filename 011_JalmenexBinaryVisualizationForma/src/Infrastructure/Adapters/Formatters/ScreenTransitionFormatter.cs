@@ -38,7 +38,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
 		{
 			var actionType = new FormatAttribute(ActionTypeAttributeId,
 				AttributeFormatter.ValueTypeAndAttributeToSingleByte(
-					1,
+					AttributeFormatter.ConstantValueAttributeType,
 					AttributeFormatter.GetValueTypeBinary(typeof(byte))),
 				new[] {ScreenTransitionTypeValue});
 			// Uses the manager's id for the target screen, the same id ScreenFormatter and

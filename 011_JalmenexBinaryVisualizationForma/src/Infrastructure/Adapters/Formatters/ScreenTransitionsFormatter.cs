@@ -37,7 +37,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
 			var attrs = new List<FormatAttribute>
 			{
 				new FormatAttribute(ActionTypeAttributeId, AttributeFormatter.ValueTypeAndAttributeToSingleByte(
-					1,
+					AttributeFormatter.ConstantValueAttributeType,
 					AttributeFormatter.GetValueTypeBinary(typeof(byte))), new byte[1])
 			};
 

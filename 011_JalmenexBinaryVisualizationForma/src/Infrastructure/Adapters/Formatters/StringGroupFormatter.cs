@@ -43,7 +43,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
 			// Attribute 1 is a single byte 0.
 			var stringModeAttribute = new FormatAttribute(StringAttributeId.StringType,
 				AttributeFormatter.ValueTypeAndAttributeToSingleByte(
-					1,
+					AttributeFormatter.ConstantValueAttributeType,
 					AttributeFormatter.GetValueTypeBinary(typeof(byte))), FormattingValuesExtensions.ToFormat(StringType.DynamicString));
 
 			// Items are joined with "\n", e.g. "On" and "Off" become "On\nOff", so line i belongs
@@ -51,7 +51,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
 			// converter map must hold typeof(string) and is called with a null manager.
 			var stringGroupArrayAttribute = new FormatAttribute(StringAttributeId.Text,
 				AttributeFormatter.ValueTypeAndAttributeToSingleByte(
-					1,
+					AttributeFormatter.ConstantValueAttributeType,
 					AttributeFormatter.GetValueTypeBinary(typeof(string))),
 				_typeConverters[typeof(string)](
 					string.Join("\n", stringGroupItems.Select(s => s.StringValue)), null));

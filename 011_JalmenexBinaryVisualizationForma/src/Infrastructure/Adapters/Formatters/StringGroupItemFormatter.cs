@@ -25,13 +25,13 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
 			// Attribute 1 is always the single byte 1.
 			var bindedVariableValueAttribute = new FormatAttribute(StringAttributeId.StringType,
 				AttributeFormatter.ValueTypeAndAttributeToSingleByte(
-					1,
+					AttributeFormatter.ConstantValueAttributeType,
 					AttributeFormatter.GetValueTypeBinary(typeof(byte))), FormattingValuesExtensions.ToFormat(StringType.StaticString));
 
 			// Attribute 3 is declared as uint. The value comes from BindedVariableValue.
 			var conditionValue = new FormatAttribute(StringAttributeId.VariableValue,
 				AttributeFormatter.ValueTypeAndAttributeToSingleByte(
-					1,
+					AttributeFormatter.ConstantValueAttributeType,
 					AttributeFormatter.GetValueTypeBinary(typeof(uint))),
 				FormattingValuesExtensions.ToFormat(valueToFormat.BindedVariableValue));
 

@@ -55,14 +55,14 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
             // Attribute 3 takes its bytes from the uint converter applied to the trend colour.
             var color = new FormatAttribute(TrendAttributeId.LineColor,
                 AttributeFormatter.ValueTypeAndAttributeToSingleByte(
-                    1,
+                    AttributeFormatter.ConstantValueAttributeType,
                     AttributeFormatter.GetValueTypeBinary(typeof(uint))),
                 _typeConverters[typeof(uint)].Invoke(valueToFormat.Color, null));
 
             // Attribute 4 is the line thickness, serialized with the byte converter.
             var thickness = new FormatAttribute(TrendAttributeId.LineThickness,
                 AttributeFormatter.ValueTypeAndAttributeToSingleByte(
-                    1,
+                    AttributeFormatter.ConstantValueAttributeType,
                     AttributeFormatter.GetValueTypeBinary(typeof(byte))),
                 _typeConverters[typeof(byte)].Invoke(valueToFormat.Thickness, null));
 
