@@ -44,7 +44,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
             AddCharactersCountIfExists(parameter, attributes);
             AddDecimalPlacesIfExists(parameter, attributes);
             AddFormat(parameter, attributes);
-            AddStringGroolIfExists(parameter, attributes);
+            AddStringGroupIfExists(parameter, attributes);
             AddVisibilityVariableIfExists(parameter, attributes);
             AddExceedingCharacterOptionIfExists(parameter, attributes);
             // A parameter has no child objects; its instance id is taken from the shared
@@ -133,7 +133,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
             attributes.Add(parameterFormat);
         }
 
-        private void AddStringGroolIfExists(IParameter parameter, List<FormatAttribute> attributes)
+        private void AddStringGroupIfExists(IParameter parameter, List<FormatAttribute> attributes)
         {
             // Only the List format carries a reference to its string group, written as
             // the group's id bytes.
@@ -151,10 +151,10 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
         {
             if (parameter.Visibility.IsEmpty is false)
             {
-                FormatAttribute parameterValueVariable =
+                FormatAttribute visibilityVariable =
                     new FormatAttribute(ParameterAttributeId.Visibility, AttributeFormatter.VariableReferenceType,
                         _typeConverters[typeof(IVariable)](parameter.Visibility, _manager));
-                attributes.Add(parameterValueVariable);
+                attributes.Add(visibilityVariable);
             }
         }
 
@@ -164,11 +164,11 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
         /// </summary>
         private void AddExceedingCharacterOptionIfExists(IParameter parameter, List<FormatAttribute> attributes)
         {
-            FormatAttribute parameterValueVariable =
+            FormatAttribute showZerosAttribute =
                 new FormatAttribute(ParameterAttributeId.ShowZeros, AttributeFormatter.ValueTypeAndAttributeToSingleByte(AttributeFormatter.ConstantValueAttributeType,
                         AttributeFormatter.GetValueTypeBinary(typeof(byte))),
                     _typeConverters[typeof(byte)](parameter.ShowZero ? 1 : 0, null));
-            attributes.Add(parameterValueVariable);
+            attributes.Add(showZerosAttribute);
         }
     }
 }

@@ -23,7 +23,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
 		public FormatObject MakeFormattedObject(IStringGroupItem valueToFormat)
 		{
 			// Attribute 1 is always the single byte 1.
-			var bindedVariableValueAttribute = new FormatAttribute(StringAttributeId.StringType,
+			var stringTypeAttribute = new FormatAttribute(StringAttributeId.StringType,
 				AttributeFormatter.ValueTypeAndAttributeToSingleByte(
 					AttributeFormatter.ConstantValueAttributeType,
 					AttributeFormatter.GetValueTypeBinary(typeof(byte))), FormattingValuesExtensions.ToFormat(StringType.StaticString));
@@ -35,7 +35,7 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
 					AttributeFormatter.GetValueTypeBinary(typeof(uint))),
 				FormattingValuesExtensions.ToFormat(valueToFormat.BindedVariableValue));
 
-			var attributes = new List<FormatAttribute> {bindedVariableValueAttribute, conditionValue};
+			var attributes = new List<FormatAttribute> {stringTypeAttribute, conditionValue};
 			return new FormatObject(new List<FormatObject>(), attributes, VisualObjectTypeId.String,
 				_generator.GetNextId());
 		}
