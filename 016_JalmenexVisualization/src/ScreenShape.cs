@@ -71,7 +71,7 @@ sealed class ScreenShape : ScreenBaseShape
     internal override void UpdateName()
     {
         Labels.DefaultLabel.Text = this._screenProperty.Title;
-        ((NDocument)Drawing).SmartRefreshAllViews();
+        Drawing.SmartRefreshAllViews();
     }
 }
 
@@ -313,7 +313,7 @@ sealed class EllipsisLabel : NBoundsLabel
         NRectangleF bounds = anchorShape.Bounds;
         // The label is drawn once per view, using that view's font and its selection colour when
         // the anchor shape is selected.
-        foreach (var documentView in ((NDocument)anchorShape.Drawing).Views)
+        foreach (var documentView in anchorShape.Drawing.Views)
         {
             NDrawingView? view = (NDrawingView)documentView;
             using Brush brush = view.Selection.Nodes.Exist(item => ReferenceEquals(item, anchorShape)) ? new SolidBrush(view.InteractiveAppearance.SelectedTextFillStyle.GetPrimaryColor().ToColor()) : new SolidBrush(color);

@@ -66,7 +66,7 @@ namespace Jalmenex.Visualization.Elements
 				if (!source.SequenceEqual(from item in dictionary
 				select item.Value))
 				{
-					((ModifiedService)((NDiagramElement)controlElement).Drawing.GetServiceOfType(typeof(ModifiedService)))?.Signal();
+					((ModifiedService)controlElement.Drawing.GetServiceOfType(typeof(ModifiedService)))?.Signal();
 				}
 			}
 			// The value is validated, then the grid and the shape are updated even when nothing

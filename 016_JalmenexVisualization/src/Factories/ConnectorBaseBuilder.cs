@@ -134,7 +134,7 @@ namespace Jalmenex.Visualization.Factories
                 {
                     ((NStep3Connector)connector).MiddleControlPointOffset = offset;
                     ((NShape)((NShapeCollection)connector.ParentNode).GetChildByName(RectangleName)).Location =
-                        new NPointF(((NPathShape)connector).Points[1].X - 16, connector.ModelPinPoint.Y - 16);
+                        new NPointF(connector.Points[1].X - 16, connector.ModelPinPoint.Y - 16);
                     return;
                 }
                 offset += _offset;

@@ -43,7 +43,7 @@ namespace Jalmenex.Visualization.Helper
             : base(referenceType, referenceDirection)
         {
             _elementUniqueId = element.UniqueId;
-            _documentId = ((Nevron.Diagram.NDocument)element.Drawing).UniqueId;
+            _documentId = element.Drawing.UniqueId;
             _element = element;
             _titleElement = element.Title;
             _propertyName = propertyName;
@@ -183,7 +183,7 @@ namespace Jalmenex.Visualization.Helper
             if (element == null)
                 throw new System.InvalidOperationException();
 
-            ((IVariableDescriptorContainer)element).SetVariableDescriptor(_propertyName, variableDescriptor);
+            element.SetVariableDescriptor(_propertyName, variableDescriptor);
         }
 
         public override bool Equals(object? obj)

@@ -617,7 +617,7 @@ namespace Jalmenex.Visualization.Presenters
         {
             // Shapes come in coordinate order, not the order they were added to the layer.
             // AddScreenShape relies on this to find the bottom screen.
-            return _loop.Document.ActiveLayer.Nodes.OfType<ScreenBaseShape>().OrderBy(item => item as NModel, NodeCoordinatesComparer.Instance);
+            return _loop.Document.ActiveLayer.Nodes.OfType<ScreenBaseShape>().OrderBy(item => item, NodeCoordinatesComparer.Instance);
         }
 
         #endregion Нагрузка дочерних коллекций и обработка всех случаев измерения дочерих коллекций

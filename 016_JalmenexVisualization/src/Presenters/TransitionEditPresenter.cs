@@ -169,7 +169,7 @@ namespace Jalmenex.Visualization.Presenters
             object newValue = this._isVariableScreen == false ? this._screenDevice
                 : this._variableScreenNumber != this._host.EmptyVariableDescriptor
                 ? this._variableScreenNumber
-                : (object)ScreenDevice.Empty;
+                : ScreenDevice.Empty;
             // Comparison is by reference, so an equal but different instance still counts as a
             // change.
             bool isTransitionChanged = this._propertyValue.NumberScreen.Value != newValue;
@@ -181,7 +181,7 @@ namespace Jalmenex.Visualization.Presenters
             object newCondition = newValue != ScreenDevice.Empty
                 ? (this.IsVariableEvents ? (this._variableCondition == null
                 ? this._host.EmptyVariableDescriptor
-                : this._variableCondition) : (object)this._buttonEvent)
+                : this._variableCondition) : this._buttonEvent)
                 : this._host.EmptyVariableDescriptor;
             var isConditionChanged = this._propertyValue.Condition.Value != newCondition;
             this._propertyValue.Condition.Value = newCondition;

@@ -196,7 +196,7 @@ namespace Jalmenex.Visualization.Presenters
             // user. The edited value itself stays as set.
             if (dataErrorInfo[e.ChangedItem.PropertyDescriptor?.Name] is string error)
             {
-                ((IShowingMessage)_host).ShowMessage(error, MessageBoxButtons.OK, JalmenexSystemImages.Exclamation);
+                _host.ShowMessage(error, MessageBoxButtons.OK, JalmenexSystemImages.Exclamation);
             }
         }
 
@@ -589,12 +589,12 @@ namespace Jalmenex.Visualization.Presenters
 
         public DialogResult ShowMessage(string text, MessageBoxButtons buttons, Image image)
         {
-            return ((IShowingMessage)_host).ShowMessage(text, buttons, image);
+            return _host.ShowMessage(text, buttons, image);
         }
 
         public DialogResult ShowMessage(IWin32Window owner, string text, MessageBoxButtons buttons, Image image)
         {
-            return ((IShowingMessage)_host).ShowMessage(text, buttons, image, owner, null, null);
+            return _host.ShowMessage(text, buttons, image, owner, null, null);
         }
 
         public void ShowNotification(string title, string message, Image image)

@@ -313,7 +313,7 @@ namespace Jalmenex.Visualization.Views
 			}
 			
 			//выбор текущего значения
-			var transitionToScreen = presenter.PropertyValue as TransitionToScreen;
+			var transitionToScreen = presenter.PropertyValue;
 			this.comboScreens.SelectedItem = transitionToScreen.NumberScreen.Value;
 		}
 		
@@ -326,7 +326,7 @@ namespace Jalmenex.Visualization.Views
 			// Only the screen selection is written back here. Radio-button choices reach the
 			// presenter through the bindings.
 			base.OnLeave(e);
-			var transitionToScreen = _presenter.PropertyValue as TransitionToScreen;
+			var transitionToScreen = _presenter.PropertyValue;
 			transitionToScreen.NumberScreen.Value = this.comboScreens.SelectedItem;
 		}
     }

@@ -101,7 +101,7 @@ namespace Jalmenex.Visualization.Elements.Elements
         if (!(propVariable.Value is IVariableDescriptor))
           return;
 
-        if (((IShowingMessage)GetHost()).ShowMessage(string.Format(Resources.VariableTypeWarning, propVariable.Value),
+        if (GetHost().ShowMessage(string.Format(Resources.VariableTypeWarning, propVariable.Value),
               MessageBoxButtons.YesNo, JalmenexSystemImages.Exclamation) == DialogResult.Yes)
         {
           propVariable.Value = propVariable.DefaultValue;
