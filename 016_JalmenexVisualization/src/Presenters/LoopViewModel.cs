@@ -271,8 +271,7 @@ namespace Jalmenex.Visualization.Presenters
 
         internal bool RemoveScreenViewModel(ScreenViewModel screenViewModel)
         {
-            var result = _children.Remove(screenViewModel);
-            return result;
+            return _children.Remove(screenViewModel);
         }
 
         /// <summary>

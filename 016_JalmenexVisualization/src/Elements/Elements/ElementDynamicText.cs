@@ -72,8 +72,7 @@ namespace Jalmenex.Visualization.Elements.Elements
       _display.Draw(_rendering);
       InitializeStyle(defaultAbilitiesMask);
 
-      NMaster master = new NMaster(this, NGraphicsUnit.Pixel, _title, Resources.String51);
-      return master;
+      return new NMaster(this, NGraphicsUnit.Pixel, _title, Resources.String51);
     }
 
     protected override void AttachToEvents()

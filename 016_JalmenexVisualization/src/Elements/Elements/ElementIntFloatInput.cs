@@ -76,8 +76,7 @@ namespace Jalmenex.Visualization.Elements.Elements
       _display.Draw(_rendering);
       InitializeStyle(defaultAbilitiesMask);
 
-      NMaster master = new NMaster(this, NGraphicsUnit.Pixel, _title, Resources.String43);
-      return master;
+      return new NMaster(this, NGraphicsUnit.Pixel, _title, Resources.String43);
     }
 
     protected override void AttachToEvents()

@@ -32,11 +32,7 @@ namespace Jalmenex.Visualization.Infrastructure.ContainersVer2
             IEnumerable<VisualizationContext.Messages.NodeDescription> nodeDescriptions,
             IDictionary<Guid, ITreeNodeDescription> parents)
         {
-            return nodeDescriptions.Select(item =>
-            {
-                var model = From(item, parents);
-                return model;
-            });
+            return nodeDescriptions.Select(item => From(item, parents));
         }
 
         public IEnumerable<CommandViewModel> From(
@@ -99,11 +95,7 @@ namespace Jalmenex.Visualization.Infrastructure.ContainersVer2
 
             // AddRange forces the children's lazy Select, so the whole subtree is built here.
             model.Children.AddRange(
-                nodeDescription.Children.Select(item =>
-                {
-                    var m = From(item, parents);
-                    return m;
-                }));
+                nodeDescription.Children.Select(item => From(item, parents)));
 
             return model;
         }
