@@ -8,7 +8,6 @@ using Jalmenex.ProgrammableRelay.VisualStructures;
 using Jalmenex.Visualization.Domain;
 using Jalmenex.Visualization.Elements.ElementProperties;
 using Jalmenex.Visualization.Serialization;
-using Jalmenex.General;
 
 namespace Jalmenex.Visualization;
 

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Text;
 using System.Text.Json;
 using Jalmenex.General;
-using Jalmenex.General;
 using Jalmenex.Visualization.ApplicationLayer;
 using Jalmenex.Visualization.Domain;
 using Jalmenex.Visualization.Domain.Events;
