@@ -483,10 +483,10 @@ public abstract class ControlElement :
 
   internal IHostContract GetHost()
   {
-    var struDoc = (NDocument)Drawing;
-    if (struDoc is null) throw new ArgumentNullException("drawing");
+    var document = (NDocument)Drawing;
+    if (document is null) throw new ArgumentNullException("drawing");
     // Only the document's first view is used, and it must be a ScreenDrawingView.
-    var screenView = struDoc.Views[0] as ScreenDrawingView;
+    var screenView = document.Views[0] as ScreenDrawingView;
     if (screenView is null) throw new ArgumentNullException("screenView");
     return screenView.Host;
   }

@@ -467,13 +467,13 @@ namespace Jalmenex.Visualization.Presenters
         {
             foreach (var nodeDescription in descriptions)
             {
-                var nn = GetTreeNode(nodeDescription);
-                var collection = nn.Nodes;
+                var treeNode = GetTreeNode(nodeDescription);
+                var collection = treeNode.Nodes;
                 collection.Suspend();
                 collection.AddRange(GetTreeNodesFromDescriptions(nodeDescription.Children).ToArray());
                 collection.Resume();
 
-                yield return nn;
+                yield return treeNode;
             }
         }
 
