@@ -40,7 +40,7 @@ namespace Jalmenex.SymbolScreen
         /// The device id is not used. Each model gets its own PresenterFactory, which later builds
         /// the model's presenter through CreateNodeContainer.
         /// </summary>
-        public IModelInfo CreateModel(DeviceInfo deviceUniqueId)
+        public IModelInfo CreateModel(DeviceInfo deviceInfo)
         {
             return new SymbolScreenModel(new PresenterFactory());
         }
