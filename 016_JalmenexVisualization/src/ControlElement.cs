@@ -322,7 +322,7 @@ public abstract class ControlElement :
   /// </summary>
   public override void SetSymbolCountFromBounds(NRectangleF newBounds)
   {
-    var countSymb = (int)(newBounds.Width / 40 + 0.5f);
+    var countSymb = (int)(newBounds.Width / DisplayBaseRendering.SymbolWidth + 0.5f);
     GetProperty("ElementLength").Value = Math.Max(1, Math.Max(1, countSymb));
   }
 
@@ -386,7 +386,7 @@ public abstract class ControlElement :
   internal void SetCountSymbols(int count)
   {
     _countSymbols = count;
-    _desireSize = new NSizeF(40 * _countSymbols, 60);
+    _desireSize = new NSizeF(DisplayBaseRendering.SymbolWidth * _countSymbols, DisplayBaseRendering.SymbolHeight);
   }
 
   public override object Clone()
