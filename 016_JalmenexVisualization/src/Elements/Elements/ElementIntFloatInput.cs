@@ -176,14 +176,14 @@ namespace Jalmenex.Visualization.Elements.Elements
             propMinValue.TypeProperty = VariableType.Float;
             propMaxValue.TypeProperty = VariableType.Float;
 
-            if (numberOfsignsWireless < 4)
+            if (numberOfsignsWireless < ValidatorIntFloatWidth.MinFloatTotalSigns)
             {
               // Set without raising ValueChanged, so the change is announced once through
               // OnPropertyChanged.
               propSignsCount.SetValue(2, false);
               OnPropertyChanged("SignsCount");
             }
-            else if (numberOfsignsWireless > 9)
+            else if (numberOfsignsWireless > ValidatorIntFloatWidth.MaxFloatTotalSigns)
             {
               propSignsCount.SetValue(7, false);
               OnPropertyChanged("SignsCount");
