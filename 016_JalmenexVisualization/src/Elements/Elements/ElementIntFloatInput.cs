@@ -162,11 +162,11 @@ namespace Jalmenex.Visualization.Elements.Elements
           if (propVariable.TypeProperty != VariableType.Float)
           {
             var propSignsCount = (Jalmenex.Visualization.Elements.ElementProperties.PropertyConstantValue)GetProperty("SignsCount");
-            byte numberOfsignsWireless = Convert.ToByte(propSignsCount.Value);
+            byte totalSigns = Convert.ToByte(propSignsCount.Value);
 
             // Example: SignsCount 1 gives 3, below 4, so SignsCount is set to 2; SignsCount 8
             // gives 10, above 9, so it is set to 7.
-            numberOfsignsWireless += 2;
+            totalSigns += 2;
 
             propVariable.TypeProperty = VariableType.Float;
 
@@ -176,14 +176,14 @@ namespace Jalmenex.Visualization.Elements.Elements
             propMinValue.TypeProperty = VariableType.Float;
             propMaxValue.TypeProperty = VariableType.Float;
 
-            if (numberOfsignsWireless < ValidatorIntFloatWidth.MinFloatTotalSigns)
+            if (totalSigns < ValidatorIntFloatWidth.MinFloatTotalSigns)
             {
               // Set without raising ValueChanged, so the change is announced once through
               // OnPropertyChanged.
               propSignsCount.SetValue(2, false);
               OnPropertyChanged("SignsCount");
             }
-            else if (numberOfsignsWireless > ValidatorIntFloatWidth.MaxFloatTotalSigns)
+            else if (totalSigns > ValidatorIntFloatWidth.MaxFloatTotalSigns)
             {
               propSignsCount.SetValue(7, false);
               OnPropertyChanged("SignsCount");
