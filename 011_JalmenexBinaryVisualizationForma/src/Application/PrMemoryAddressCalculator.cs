@@ -104,14 +104,14 @@ namespace Jalmenex.BinaryVisualizationFormat.Application.ResourceCalculators
         public MemoryUsageData CalculateMemoryUsage(IVisualizationRoot root)
         {
             // A null graph is reported as zero usage instead of being serialized.
-            var fotmattedVisualizationGraph = _visualizationRootFormatter.MakeFormattedObject(root);
+            var formattedVisualizationGraph = _visualizationRootFormatter.MakeFormattedObject(root);
 
-            if (fotmattedVisualizationGraph.FormattedVisualizationGraph is null)
+            if (formattedVisualizationGraph.FormattedVisualizationGraph is null)
             {
                 return new MemoryUsageData(0, 0);
             }
 
-            var binaryGraph = _visualizationGraphSerializer.Serialize(fotmattedVisualizationGraph.FormattedVisualizationGraph);
+            var binaryGraph = _visualizationGraphSerializer.Serialize(formattedVisualizationGraph.FormattedVisualizationGraph);
             var syntheticExecutableSize =
                 _calculateVisualizationSizeService.GetVisualizationSize(binaryGraph);
 

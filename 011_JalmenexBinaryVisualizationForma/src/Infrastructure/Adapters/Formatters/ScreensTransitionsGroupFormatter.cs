@@ -34,16 +34,16 @@ namespace Jalmenex.BinaryVisualizationFormat.Infrastructure.Adapters.Formatters
 			{
 				// Only ITransitionByVariable entries count. A screen with none gets no group and
 				// nothing recorded in the manager.
-				var screentranstions = screen.Transitions.OfType<ITransitionByVariable>().ToList();
-				if (!screentranstions.Any())
+				var screenTransitions = screen.Transitions.OfType<ITransitionByVariable>().ToList();
+				if (!screenTransitions.Any())
 				{
 					continue;
 				}
 
-				var screemTransitionsGroup = _groupsFormatter.MakeFormattedObject(screentranstions);
-				transitionFormatObjects.Add(screemTransitionsGroup);
+				var screenTransitionsGroup = _groupsFormatter.MakeFormattedObject(screenTransitions);
+				transitionFormatObjects.Add(screenTransitionsGroup);
 				// Recorded after formatting because the id is only known from the formatted group.
-				_manager.AddIdForScreensTransitions(screen, screemTransitionsGroup.InstanceId);
+				_manager.AddIdForScreensTransitions(screen, screenTransitionsGroup.InstanceId);
 			}
 
 			// The collection draws its id after all of its groups.
