@@ -30,12 +30,12 @@ sealed class ValidatorIntFloatTextBefore : BasePropertyValidator
         int textBefore = newValue.ToString()!.Length;
         int textAfter = element.GetProperty(name: "TextAfter").ToString()!.Length;
         BasePropertyElement signsCount = element.GetProperty(name: "SignsCount");
-        object totaLength = textBefore + textAfter + Convert.ToInt32(signsCount.Value) + offset;
+        object totalLength = textBefore + textAfter + Convert.ToInt32(signsCount.Value) + offset;
 
         // Reuses the element width check with no next validator, so only the width rule applies to
         // the computed total.
         ValidatorElementWidth widthValidator = new(null);
-        widthValidator.Check(ref totaLength, parent);
+        widthValidator.Check(ref totalLength, parent);
     }
 }
 

@@ -74,11 +74,11 @@ namespace Jalmenex.Visualization.ApplicationLayer.CopyPaste
                 // and scanned for variable conditions.
                 var listTransitions = screen.GetTransitionsFromScreen().ToList();
                 var varsFromTransitions = listTransitions.Select(tr => tr.Condition.Value).OfType<IVariableDescriptor>();
-                var variableDescriptorsFromScreenDevise = screen.GetVariableDescriptors();
+                var variableDescriptorsFromScreenDevice = screen.GetVariableDescriptors();
 
                 // Variables used by transition conditions travel with the screen, so a pasted
                 // transition still has its condition variable.
-                var variableDescriptors = variableDescriptorsFromScreenDevise.Concat(varsFromTransitions).Distinct().ToList();
+                var variableDescriptors = variableDescriptorsFromScreenDevice.Concat(varsFromTransitions).Distinct().ToList();
                 // An array element alone cannot be recreated, so its whole parent array and all
                 // sibling elements are added; Distinct below drops any that were already selected.
                 variableDescriptors.AddRange(GetLinkedVariables(variableDescriptors));
@@ -242,11 +242,11 @@ namespace Jalmenex.Visualization.ApplicationLayer.CopyPaste
         }
 
         private IEnumerable<TransitionToScreen> RestoreTransitions(VisualizationTree visualizationTree,
-            IEnumerable<TransitionToScreen> listTransitions, IEnumerable<ScreenDevice> copingScreens,
+            IEnumerable<TransitionToScreen> listTransitions, IEnumerable<ScreenDevice> copyingScreens,
             Dictionary<Guid, Guid> oldScreenIdToNew)
         {
             var restoreTransitionsService = new RestoreTransitionsService(visualizationTree.ScreenDevices, _host);
-            return restoreTransitionsService.Restore(listTransitions, copingScreens, oldScreenIdToNew);
+            return restoreTransitionsService.Restore(listTransitions, copyingScreens, oldScreenIdToNew);
         }
 
         /// <summary>
