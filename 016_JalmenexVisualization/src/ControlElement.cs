@@ -322,7 +322,7 @@ public abstract class ControlElement :
   /// </summary>
   public override void SetSymbolCountFromBounds(NRectangleF newBounds)
   {
-    var countSymb = (int)(newBounds.Width / 40 + 0.5f);
+    var countSymb = (int)(newBounds.Width / DisplayBaseRendering.SymbolWidth + 0.5f);
     GetProperty("ElementLength").Value = Math.Max(1, Math.Max(1, countSymb));
   }
 
@@ -386,7 +386,7 @@ public abstract class ControlElement :
   internal void SetCountSymbols(int count)
   {
     _countSymbols = count;
-    _desireSize = new NSizeF(40 * _countSymbols, 60);
+    _desireSize = new NSizeF(DisplayBaseRendering.SymbolWidth * _countSymbols, DisplayBaseRendering.SymbolHeight);
   }
 
   public override object Clone()
@@ -483,10 +483,10 @@ public abstract class ControlElement :
 
   internal IHostContract GetHost()
   {
-    var struDoc = (NDocument)Drawing;
-    if (struDoc is null) throw new ArgumentNullException("drawing");
+    var document = (NDocument)Drawing;
+    if (document is null) throw new ArgumentNullException("drawing");
     // Only the document's first view is used, and it must be a ScreenDrawingView.
-    var screenView = struDoc.Views[0] as ScreenDrawingView;
+    var screenView = document.Views[0] as ScreenDrawingView;
     if (screenView is null) throw new ArgumentNullException("screenView");
     return screenView.Host;
   }

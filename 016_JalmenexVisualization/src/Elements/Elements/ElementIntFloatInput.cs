@@ -76,8 +76,7 @@ namespace Jalmenex.Visualization.Elements.Elements
       _display.Draw(_rendering);
       InitializeStyle(defaultAbilitiesMask);
 
-      NMaster master = new NMaster(this, NGraphicsUnit.Pixel, _title, Resources.String43);
-      return master;
+      return new NMaster(this, NGraphicsUnit.Pixel, _title, Resources.String43);
     }
 
     protected override void AttachToEvents()
@@ -101,7 +100,7 @@ namespace Jalmenex.Visualization.Elements.Elements
         if (!(propVariable.Value is IVariableDescriptor))
           return;
 
-        if (((IShowingMessage)GetHost()).ShowMessage(string.Format(Resources.VariableTypeWarning, propVariable.Value),
+        if (GetHost().ShowMessage(string.Format(Resources.VariableTypeWarning, propVariable.Value),
               MessageBoxButtons.YesNo, JalmenexSystemImages.Exclamation) == DialogResult.Yes)
         {
           propVariable.Value = propVariable.DefaultValue;
@@ -163,11 +162,11 @@ namespace Jalmenex.Visualization.Elements.Elements
           if (propVariable.TypeProperty != VariableType.Float)
           {
             var propSignsCount = (Jalmenex.Visualization.Elements.ElementProperties.PropertyConstantValue)GetProperty("SignsCount");
-            byte numberOfsignsWireless = Convert.ToByte(propSignsCount.Value);
+            byte totalSigns = Convert.ToByte(propSignsCount.Value);
 
             // Example: SignsCount 1 gives 3, below 4, so SignsCount is set to 2; SignsCount 8
             // gives 10, above 9, so it is set to 7.
-            numberOfsignsWireless += 2;
+            totalSigns += 2;
 
             propVariable.TypeProperty = VariableType.Float;
 
@@ -177,14 +176,14 @@ namespace Jalmenex.Visualization.Elements.Elements
             propMinValue.TypeProperty = VariableType.Float;
             propMaxValue.TypeProperty = VariableType.Float;
 
-            if (numberOfsignsWireless < 4)
+            if (totalSigns < ValidatorIntFloatWidth.MinFloatTotalSigns)
             {
               // Set without raising ValueChanged, so the change is announced once through
               // OnPropertyChanged.
               propSignsCount.SetValue(2, false);
               OnPropertyChanged("SignsCount");
             }
-            else if (numberOfsignsWireless > 9)
+            else if (totalSigns > ValidatorIntFloatWidth.MaxFloatTotalSigns)
             {
               propSignsCount.SetValue(7, false);
               OnPropertyChanged("SignsCount");
