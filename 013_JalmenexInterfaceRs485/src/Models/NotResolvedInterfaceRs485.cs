@@ -12,12 +12,12 @@ namespace Jalmenex.InterfaceRs485.Models
     public sealed class NotResolvedInterfaceRs485 : IModelInfo
     {
         internal NotResolvedInterfaceRs485() {}
-        public bool IsModified { get { throw new ObjeсtWasNotResolvedException(); } set { throw new ObjeсtWasNotResolvedException(); } }
-        public IModelInfo ParentModelInfo { get { throw new ObjeсtWasNotResolvedException(); } }
-        public INodeContainer CreateNodeContainer(IModuleHost host) => throw new ObjeсtWasNotResolvedException();
+        public bool IsModified { get { throw new ObjectWasNotResolvedException(); } set { throw new ObjectWasNotResolvedException(); } }
+        public IModelInfo ParentModelInfo { get { throw new ObjectWasNotResolvedException(); } }
+        public INodeContainer CreateNodeContainer(IModuleHost host) => throw new ObjectWasNotResolvedException();
 
-        public IList<IModelInfo> GetModelChildren() => throw new ObjeсtWasNotResolvedException();
+        public IList<IModelInfo> GetModelChildren() => throw new ObjectWasNotResolvedException();
 
-        public IEnumerable<IParameter> GetDeviceParameters(IDeviceParameterFactory parameterFactory) => throw new ObjeсtWasNotResolvedException();
+        public IEnumerable<IParameter> GetDeviceParameters(IDeviceParameterFactory parameterFactory) => throw new ObjectWasNotResolvedException();
     }
 }

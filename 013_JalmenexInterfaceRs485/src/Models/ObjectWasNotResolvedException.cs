@@ -6,12 +6,12 @@ namespace Jalmenex.InterfaceRs485.Models
     /// <summary>
     /// Internal, so code outside this assembly can only catch it as a plain Exception.
     /// </summary>
-    internal class ObjeсtWasNotResolvedException : Exception
+    internal class ObjectWasNotResolvedException : Exception
     {
-        public ObjeсtWasNotResolvedException() { }
+        public ObjectWasNotResolvedException() { }
 
-        public ObjeсtWasNotResolvedException(string message) : base(message) { }
+        public ObjectWasNotResolvedException(string message) : base(message) { }
 
-        public ObjeсtWasNotResolvedException(string message, Exception inner) : base(message, inner) { }
+        public ObjectWasNotResolvedException(string message, Exception inner) : base(message, inner) { }
     }
 }
