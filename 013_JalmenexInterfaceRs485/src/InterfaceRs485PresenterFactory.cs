@@ -19,7 +19,7 @@ public sealed class InterfaceRs485PresenterFactory:INodeContainerFactory
 	{
 		if(model==null) throw new ArgumentNullException(nameof(model));
 		if(moduleInterfaceHost==null) throw new ArgumentNullException(nameof(moduleInterfaceHost));
-		var view=new Interface485View(((IDeviceDescriptor)moduleInterfaceHost).GetDeviceDescription());
+		var view=new Interface485View(moduleInterfaceHost.GetDeviceDescription());
 		return new InterfaceRs485Presenter((BaseInterfaceRs485Model)model,new Rs485DevicePresenterFactory(),view,(IModuleInterfaceHost)moduleInterfaceHost,new ShowOpenFileDialog(view),new ReadDeviceTemplateFromFileService());
 	}
 }

@@ -72,8 +72,8 @@ internal static class Rs485DeviceTemplateTranslator
             Register = variableModel.Register,
             RegisterCount = variableModel.GetRegisterCount(),
             BitNumber = variableModel.Bit,
-            ReadFunction = (int)variableModel.GetReadFunction(),
-            WriteFunction = (int)variableModel.GetWriteFunction(),
+            ReadFunction = variableModel.GetReadFunction(),
+            WriteFunction = variableModel.GetWriteFunction(),
             Comment = variableModel.Comment,
             OwnerDeviceId = variableModel.DeviceUniqueId,
             WritedVariableToChanged = variableModel.WritedVariableToChanged

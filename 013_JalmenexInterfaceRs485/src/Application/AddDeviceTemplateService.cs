@@ -46,8 +46,8 @@ internal sealed class AddDeviceTemplateService
             foreach (var variableInfo in deviceModel.GetDeviceVariables())
             {
                 variableController.AddVariableDescriptorFromModel(
-                    (IModbusDevice)newDeviceModel,
-                    (IModbusDeviceVariable)new Rs485VariableModel((Rs485VariableModel)variableInfo, newDeviceModel));
+                    newDeviceModel,
+                    new Rs485VariableModel((Rs485VariableModel)variableInfo, newDeviceModel));
             }
 
             // Called after all variables are registered so the callback sees a complete device.

@@ -47,7 +47,7 @@ internal sealed class ReplicateVariableService
         // ToArray runs the lazy generator fully before variables are added to the controller.
         foreach (IRs485VariableInfo variable in GetCloneVariableModels(deviceModel, variableInfo, quantity, startNumber, baseVariableName, step).ToArray())
         {
-            variableController.AddVariableDescriptorFromModel((IModbusDevice)deviceModel, (IModbusDeviceVariable)variable);
+            variableController.AddVariableDescriptorFromModel(deviceModel, variable);
         }
     }
 

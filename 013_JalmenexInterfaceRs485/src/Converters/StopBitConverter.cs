@@ -23,7 +23,7 @@ internal sealed class StopBitConverter : ParameterValueBaseConverter
                 paramValue = (int)Rs485StopBitsCount.Bits_1;
             // With the collapse above this check only fails if the enum members change.
             if (!Enum.IsDefined(typeof(Rs485StopBitsCount), paramValue))
-                throw new ArgumentException(string.Format(Jalmenex.InterfaceRs485.Properties.Resources.String11, ((int)paramValue)));
+                throw new ArgumentException(string.Format(Jalmenex.InterfaceRs485.Properties.Resources.String11, paramValue));
             modelProperty.SetValue(_model, (Rs485StopBitsCount)paramValue, null);
             return true;
         }

@@ -31,13 +31,13 @@ namespace Jalmenex.InterfaceRs485.Models
 		/// Для формирования списка сводного(Компоненты имеющих много устройств (ОwenIO)) 
 		/// необходимо указать null (в аргументах), иначе будут ошибки с интерфейсами и описанием
 		/// </summary>
-		public DeviceMetaData() : base((Image) null, (IEnumerable<string>) null, default(DateTime), default(DateTime))
+		public DeviceMetaData() : base(null, null, default(DateTime), default(DateTime))
 		{
 			_variables = new List<DeviceMetaDataVariable>();
 		}
 
 		public DeviceMetaData(IEnumerable<DeviceMetaDataVariable> variables) :
-			base((Image) null, (IEnumerable<string>) null, default(DateTime), default(DateTime))
+			base(null, null, default(DateTime), default(DateTime))
 		{
 			// Copies the sequence into a new list, so later changes to the caller's collection do
 			// not reach this device; a null sequence throws here.

@@ -268,7 +268,7 @@ namespace Jalmenex.InterfaceRs485.Models
             _parentModelInfo = parentModelInfo;
             // A null parent is treated as slave and gets a network register count.
             _registerCount = parentModelInfo == null || parentModelInfo.Mode == Rs485Mode.Slave ?
-           (BaseVariableRegisterCount)new NetworkVariableRegisterCount() :
+           new NetworkVariableRegisterCount() :
            new RemoteVariableRegisterCount(1);
         }
 
@@ -299,7 +299,7 @@ namespace Jalmenex.InterfaceRs485.Models
             _guid = snapshot.UniqueId;
             _type = snapshot.DataType;
             _register = snapshot.Register;
-            _registerCount = deviceMode == Rs485Mode.Slave ? (BaseVariableRegisterCount)new NetworkVariableRegisterCount() : new RemoteVariableRegisterCount(snapshot.RegisterCount);
+            _registerCount = deviceMode == Rs485Mode.Slave ? new NetworkVariableRegisterCount() : new RemoteVariableRegisterCount(snapshot.RegisterCount);
             _bit = snapshot.BitNumber;
             _readFunction = snapshot.ReadFunction;
             _writeFunction = snapshot.WriteFunction;
