@@ -77,7 +77,7 @@ namespace ReplicationAddOn.Infrastructure.Adapters
             writer.WriteBoolean(nameof(value.HasIndex), value.HasIndex);
             writer.WriteNumber(nameof(value.Index), value.Index);
             // Hash is a ushort, so the number is always in 0..65535 and GetUInt16 reads it back.
-            writer.WriteNumber(nameof(value.Hash), (int)value.Hash);
+            writer.WriteNumber(nameof(value.Hash), value.Hash);
             writer.WriteString("ValueConverter", value.ValueConverter.GetType().Name);
             
             writer.WritePropertyName(nameof(value.Value));
