@@ -116,8 +116,8 @@ namespace Jalmenex.ExternalInterfaces
                     int width = size.Width;
                     int height = size.Height;
                     if (width == 0 || height == 0) continue;
-                    var proportionHeight = areaHeight / (float)height;
-                    var proportionWidth = areaWidth / (float)width;
+                    var proportionHeight = areaHeight / height;
+                    var proportionWidth = areaWidth / width;
                     // The smaller ratio is used so the text fits in both dimensions.
                     float proportion = (proportionHeight < proportionWidth) ? proportionHeight : proportionWidth;
                     var res = (int)(48 * proportion);

@@ -194,7 +194,7 @@ namespace Jalmenex.ExternalInterfaces
             var bgBrush = new SolidBrush(_backgroundColor);
             var progressBrush = _isMarquee ?
                 CreateMarqueeProgressBrush(progressColor) :
-                (Brush)new SolidBrush(progressColor) ;
+                new SolidBrush(progressColor) ;
 
 			// Brushes hold GDI handles, so both are disposed even if filling throws.
 			try

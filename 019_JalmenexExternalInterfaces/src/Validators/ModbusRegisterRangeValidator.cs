@@ -52,11 +52,11 @@ namespace Jalmenex.ExternalInterfaces.Validators
             {
                 var maxRegCount = MaxRegisterCountByType(owner.Type, registerCount);
                 // Example: start 100, count 10, Udint over 2 registers gives offset 1, so starts
-                // 100 to 108 pass. The long casts keep large uint input from wrapping. Non-numeric
-                // or negative text fails every range.
+                // 100 to 108 pass. A uint with an int is worked out as long, so large input does not wrap.
+                // Non-numeric or negative text fails every range.
                 if (uint.TryParse(newValue.ToString(), out var result) &&
-                    (long)result >= startRegister &&
-                    (long)result + ownerRegCount <= startRegister + maxRegCount - 1)
+                    result >= startRegister &&
+                    result + ownerRegCount <= startRegister + maxRegCount - 1)
                 {
                     return true;
                 }
