@@ -280,9 +280,9 @@ namespace InterfaceRs485.Views
 		}
 
 		/// <summary>
-		/// Rebuilds the stop-bit list from the parity choice. Any parity other than the zero enum
-		/// value drops the two-stop-bit option, forces the first entry and locks the box. With the
-		/// zero value the full list returns and the previous selection is put back.
+		/// Rebuilds the stop-bit list from the parity choice. Any parity other than No drops the
+		/// two-stop-bit option, forces the first entry and locks the box. With No the full list
+		/// returns and the previous selection is put back.
 		/// </summary>
 		private void ApplyParityVisualChanges(Rs485Parity parity)
 		{
@@ -290,7 +290,7 @@ namespace InterfaceRs485.Views
 			int selectedIndex = stopBitsCombobox.SelectedIndex;
 			stopBitsCombobox.Items.Clear();
 			ExtensionNevronMethods.FillComboBox<Rs485StopBitsCount>(stopBitsCombobox);
-			if ((int)parity != 0)
+			if (parity != Rs485Parity.No)
 			{
 				stopBitsCombobox.Items.Remove(Rs485StopBitsCount.Bits_2);
 				stopBitsCombobox.SelectedIndex = 0;
