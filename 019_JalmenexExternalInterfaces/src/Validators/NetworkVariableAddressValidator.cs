@@ -35,7 +35,7 @@ namespace Jalmenex.ExternalInterfaces.Validators
                         item =>
                         (item.ReadFunction == owner.ReadFunction || item.WriteFunction != Rs485WriteFunction.WriteNone || owner.WriteFunction != Rs485WriteFunction.WriteNone) &&
                         (item.ReadFunction == owner.ReadFunction || item.WriteFunction == owner.WriteFunction ||
-                         (item.WriteFunction != Rs485WriteFunction.WriteNone && ((Int32)owner.WriteFunction) != 0)))
+                         (item.WriteFunction != Rs485WriteFunction.WriteNone && owner.WriteFunction != Rs485WriteFunction.WriteNone)))
                     .Any();
         }
 
