@@ -201,8 +201,7 @@ namespace UniversalInputOutputModule.PropertyGrid
       // without removing it from the model.
       if (!ParameterUsageFiltration.ShouldParameterBeUsed(parameter.Model, otherParameters.Select(p => p.Model), _model.GetTypeConverter))
       {
-        IEnumerable<Attribute> result = new Attribute[] { new BrowsableAttribute(false) };
-        return result;
+        return new Attribute[] { new BrowsableAttribute(false) };
       }
 
       return Enumerable.Empty<Attribute>();
