@@ -649,13 +649,13 @@ public sealed class Rs485DevicePresenter : BaseViewModelWithValidation, IService
 
     internal bool RemoveVariable(IRs485VariableInfo variableModel)
     {
-        var b = _moduleInterfaceHost.GetVariableCollectionController().RemoveVariable(variableModel);
-        if (!b.IsSuccess)
+        var result = _moduleInterfaceHost.GetVariableCollectionController().RemoveVariable(variableModel);
+        if (!result.IsSuccess)
         {
             // Only the first error is shown. A failure that reports no errors returns false
             // without showing a message.
-            if (b.Errors.Any())
-                _moduleInterfaceHost.ShowMessage(Resources.String4 + b.Errors.First(),
+            if (result.Errors.Any())
+                _moduleInterfaceHost.ShowMessage(Resources.String4 + result.Errors.First(),
                     MessageBoxButtons.OK, JalmenexSystemImages.Exclamation);
             return false;
         }
@@ -694,12 +694,12 @@ public sealed class Rs485DevicePresenter : BaseViewModelWithValidation, IService
                 .DisposeTreeNodes();
             parent.Nodes.Remove(treeNode);
             treeNode.Dispose();
-            var b = parent.ParamsContainer;
+            var parentContainer = parent.ParamsContainer;
             // The parent's model is marked modified so that removing the device counts as an
             // unsaved change.
-            if (b != null)
+            if (parentContainer != null)
             {
-                var deviceMdl = b.GetModelInfo();
+                var deviceMdl = parentContainer.GetModelInfo();
                 if (deviceMdl != null) deviceMdl.IsModified = true;
             }
         }
