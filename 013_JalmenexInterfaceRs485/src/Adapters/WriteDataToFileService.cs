@@ -20,8 +20,8 @@ namespace Jalmenex.InterfaceRs485.Details
         public async Task Write(IEnumerable<byte> data, string fileName)
         {
             using var fileStream = new FileStream(fileName, FileMode.Create);
-            using var memroy = new MemoryStream(data.ToArray());
-            await memroy.CopyToAsync(fileStream);
+            using var memory = new MemoryStream(data.ToArray());
+            await memory.CopyToAsync(fileStream);
         }
     }
 }

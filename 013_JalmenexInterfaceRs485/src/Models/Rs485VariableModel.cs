@@ -102,7 +102,7 @@ namespace Jalmenex.InterfaceRs485.Models
                     return;
                 }
 
-                var oldValie = _type;
+                var oldValue = _type;
                 _type = value;
                 // The bit index only has meaning for the old type, so it is reset whenever the
                 // type changes.
@@ -116,11 +116,11 @@ namespace Jalmenex.InterfaceRs485.Models
                 }
                 if (_parentModelInfo.Mode == Rs485Mode.Slave)
                 {
-                    DomainEvents.Raise(new VariableTypeChangedEvent(oldValie, value, VariableId));
+                    DomainEvents.Raise(new VariableTypeChangedEvent(oldValue, value, VariableId));
                 }
                 else
                 {
-                    DomainEvents.Raise(new RemoteVariableTypeChangedEvent(VariableId, VariableId, oldValie, value));
+                    DomainEvents.Raise(new RemoteVariableTypeChangedEvent(VariableId, VariableId, oldValue, value));
                 }
             }
         }
@@ -373,9 +373,9 @@ namespace Jalmenex.InterfaceRs485.Models
                 _writedVariableToChanged);
         }
 
-        private BaseReferenceToVariableDescriptor CreateVariableReference(string ptopertyName, ReferenceAction referenceDirection)
+        private BaseReferenceToVariableDescriptor CreateVariableReference(string propertyName, ReferenceAction referenceDirection)
         {
-            return new VariableReferenceFromVariable(this, ptopertyName, _parentModelInfo, ReferenceToDocumentType.ProgrammableRelay, referenceDirection);
+            return new VariableReferenceFromVariable(this, propertyName, _parentModelInfo, ReferenceToDocumentType.ProgrammableRelay, referenceDirection);
         }
 
         public IEnumerable<IVariableDescriptor> GetVariableDescriptors()
