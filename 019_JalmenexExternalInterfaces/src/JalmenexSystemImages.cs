@@ -25,8 +25,8 @@ public class JalmenexSystemImages
         // Resource name is built as namespace plus file name, so the embedded file must sit under
         // that namespace.
         var fullResourceName = $"{nameof(Jalmenex)}.{nameof(ExternalInterfaces)}.{resourceName}";
-        using Stream resFileStrem = Assembly.GetExecutingAssembly().GetManifestResourceStream(fullResourceName) ?? throw new ArgumentException(Resources.ImageResourceNotFound, resourceName);
-        using Bitmap loaded = new(resFileStrem);
+        using Stream resFileStream = Assembly.GetExecutingAssembly().GetManifestResourceStream(fullResourceName) ?? throw new ArgumentException(Resources.ImageResourceNotFound, resourceName);
+        using Bitmap loaded = new(resFileStream);
         return new(loaded);
     }
 }

@@ -22,9 +22,9 @@ namespace Jalmenex.ExternalInterfaces
                 view.Focus();
             };
             // Toolbar must be set before Attach; commands added later get no handler.
-            foreach (NCommand commnad in panel.Toolbar.Commands)
+            foreach (NCommand command in panel.Toolbar.Commands)
             {
-                commnad.Click += delegate
+                command.Click += delegate
                 {
                     view.Focus();
                 };
