@@ -12,6 +12,6 @@ namespace Jalmenex.ExternalInterfaces.Interfaces
         /// <summary>
         /// Returns the register range as a start register and a count.
         /// </summary>
-        void GetRegsterRange(out int startRegister, out int registerCount);
+        void GetRegisterRange(out int startRegister, out int registerCount);
     }
 }
