@@ -402,9 +402,9 @@ public sealed class Rs485DevicePresenter : BaseViewModelWithValidation, IService
     /// the default name followed by "12" yields 12. Empty names, names without the default name,
     /// and suffixes that are not a whole number are skipped.
     /// </summary>
-    private static IEnumerable<uint> GetVariableNumbers(IEnumerable<IRs485VariableInfo> variableModes)
+    private static IEnumerable<uint> GetVariableNumbers(IEnumerable<IRs485VariableInfo> variableModels)
     {
-        foreach (var v in variableModes
+        foreach (var v in variableModels
             .Where(item => !string.IsNullOrEmpty(item.Name))
             .Select(item => new
                 {item, find = item.Name.IndexOf(Jalmenex.ExternalInterfaces.Properties.Resources.VariableDefaultName, StringComparison.InvariantCulture)})
