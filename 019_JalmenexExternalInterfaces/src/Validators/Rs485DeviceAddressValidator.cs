@@ -32,13 +32,13 @@ namespace Jalmenex.ExternalInterfaces.Validators
         {
             if (newValue == null) throw new ArgumentException();
 
-            var strAddres = newValue.ToString();
+            var strAddress = newValue.ToString();
 
             UInt32 intAddress;
             Boolean result = false;
             // Unsigned parsing rejects negative numbers and text; the valid address range is 1 to
             // 254, so 0 and 255 fail.
-            if (UInt32.TryParse(strAddres, out intAddress))
+            if (UInt32.TryParse(strAddress, out intAddress))
             {
                 result = intAddress >= MinValue && intAddress <= MaxValue;
             }
