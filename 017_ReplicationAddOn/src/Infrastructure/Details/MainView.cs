@@ -94,9 +94,9 @@ namespace ReplicationAddOn.Infrastructure.Details
             // an int for LogHeight.
             Binding logVisibleBinding = new Binding("Checked", bindingSource, "LogHeight", false, DataSourceUpdateMode.OnPropertyChanged);
             logVisibleBinding.Format += (_, args) => args.Value = (int)args.Value > 0;
-            // Checking the toggle restores a fixed height of 100, not the last height the user
+            // Checking the toggle restores the fixed DefaultLogHeight, not the last height the user
             // dragged to; unchecking collapses it to 0.
-            logVisibleBinding.Parse += (_, args) => args.Value = (bool)args.Value ? 100 : 0;
+            logVisibleBinding.Parse += (_, args) => args.Value = (bool)args.Value ? MainViewModel.DefaultLogHeight : 0;
             this.nCheckBox1.DataBindings.Add(logVisibleBinding);
 
             Binding algorithmBinding = new Binding("Text", bindingSource, "AlgorithmFileName", false, DataSourceUpdateMode.OnPropertyChanged);
