@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using System.Linq;
 using System.Windows.Forms.Design;
-using Nevron.Diagram;
 using Jalmenex.ExternalInterfaces;
 using Jalmenex.Visualization.Elements.ElementProperties;
 using Jalmenex.Visualization.Presenters;
