@@ -129,5 +129,25 @@ namespace Jalmenex.Tests.LibraryGraphDisplayPropertyGrid
 
             Assert.True(editor.IsValid);
         }
+
+        [Fact]
+        public void NewGraphAxesStartWithTheMinimumBelowTheMaximum()
+        {
+            var control = new VisualControlModel("Graph", "Graph", new[]
+            {
+                new PropertyElementFactory
+                {
+                    Name = "Axes",
+                    TypeName = "Jalmenex.LibraryGraphDisplay.ControlsProperties.Models.PropertyAxes",
+                    TypeProperty = VariableType.Integer,
+                    ValidatorTypes = new List<string>()
+                }
+            });
+
+            var axes = control.GetProperty<PropertyAxes>("Axes").AxesGroup;
+
+            Assert.Equal((0d, 20d), (axes.AxisX.MinValue, axes.AxisX.MaxValue));
+            Assert.Equal((-12d, 12d), (axes.AxisY.MinValue, axes.AxisY.MaxValue));
+        }
     }
 }

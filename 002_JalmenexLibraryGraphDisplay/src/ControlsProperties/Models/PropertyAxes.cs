@@ -59,8 +59,8 @@ internal sealed class PropertyAxes : BasePropertyElement
                 thickness: AxisThickness.Thickness1, 
                 isVisible: true, 
                 areMinorTicksVisible: true, 
-                maxValue: 0d, 
-                minValue: 20d), 
+                minValue: 0d, 
+                maxValue: 20d), 
             axisY: new Axis(
                 axisType: AxisType.Y, 
                 fontSize: DefaultFontsSizes.Size16, 
@@ -68,8 +68,8 @@ internal sealed class PropertyAxes : BasePropertyElement
                 thickness: AxisThickness.Thickness1, 
                 isVisible: true, 
                 areMinorTicksVisible: true, 
-                maxValue: -12d, 
-                minValue: 12d)
+                minValue: -12d, 
+                maxValue: 12d)
             );
     }
 }
