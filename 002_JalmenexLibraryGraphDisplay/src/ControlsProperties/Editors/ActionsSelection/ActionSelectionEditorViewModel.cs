@@ -184,16 +184,17 @@ namespace Jalmenex.LibraryGraphDisplay.ControlsProperties.Editors.ActionsSelecti
 
         private void SelectVariable()
         {
-            // Only boolean variables can be picked. A cancelled pick sets the field to null while
-            // the shown title keeps the earlier name.
-            _selectedVariable = _variableSelector.SelectVariable(new[]
+            // Only boolean variables can be picked. A cancelled pick keeps the earlier variable
+            // and its title.
+            var variable = _variableSelector.SelectVariable(new[]
                                                                       {
                                                                           VariableType.B
                                                                       });
-            if (_selectedVariable == null)
+            if (variable == null)
             {
                 return;
             }
+            _selectedVariable = variable;
             SelectedVariableTitle = _selectedVariable.Name;
             if (SelectedAction == null)
             {
