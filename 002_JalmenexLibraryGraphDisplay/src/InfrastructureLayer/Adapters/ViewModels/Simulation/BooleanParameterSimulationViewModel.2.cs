@@ -38,9 +38,9 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.S
             // A direct cast, so the property must hold a boolean and not null.
             bool isReadOnlyValue = (bool)isReadOnly.Value;
 
-            // A read-only switch gets no action; otherwise activating it increments the bound
+            // A read-only switch gets no action; otherwise activating it toggles the bound
             // variable.
-            Action = isReadOnlyValue ? null : new ActionGroup(new List<IAction>() {new DeviceActionWithVariable(ActionType.ValueIncrement, parameter.Variable)});
+            Action = isReadOnlyValue ? null : new ActionGroup(new List<IAction>() {new DeviceActionWithVariable(ActionType.VariableBooleanChange, parameter.Variable)});
         }
 
         private int BorderThickness { get; }
