@@ -205,6 +205,26 @@ namespace Jalmenex.Tests.InterfaceRs485
         }
 
         [Fact]
+        public void TheRelaysLongVariableTakesTwoRegistersSoTheNextVariableAndOneMovedOntoItsSecondDontOverlapIt()
+        {
+            using (var form = new Form1())
+            {
+                var page = ShowDevicePage(form, Rs485Mode.Slave);
+                var grid = All(page.Content).OfType<DataGridView>().Single();
+                var settings = All(page.Content).OfType<Rs485BaseVariableView>().Single().Presenter;
+                var first = page.Presenter.AddVariable();
+                first.Type = VariableType.Lng32;
+
+                var second = page.Presenter.AddVariable();
+                Assert.Equal(first.Register + 2, second.Register);
+
+                grid.CurrentCell = grid.Rows[1].Cells[0];
+                settings.Register = first.Register + 1;
+                Assert.NotEmpty(settings["Register"]);
+            }
+        }
+
+        [Fact]
         public void TheVariablesTypeListOffersTheInterfacesTypesEachOfWhichTheRegisterCheckTakes()
         {
             using (var form = new Form1())

@@ -8,7 +8,7 @@ namespace Jalmenex.InterfaceRs485.Models
     public sealed class NetworkVariableRegisterCount : BaseVariableRegisterCount
     {
         /// <summary>
-        /// Float takes two registers. Boolean, Byte, Short and Lng32 take one each. Any other type
+        /// Float and Lng32 take two registers. Boolean, Byte and Short take one each. Any other type
         /// takes zero.
         /// </summary>
         public override int GetRegisterCount(VariableType variableType)
@@ -16,11 +16,11 @@ namespace Jalmenex.InterfaceRs485.Models
             switch (variableType)
             {
                 case VariableType.Float:
+                case VariableType.Lng32:
                     return 2;
                 case VariableType.Boolean:
                 case VariableType.Byte:
                 case VariableType.Short:
-                case VariableType.Lng32:
                     return 1;
                 default:
                     return 0;
