@@ -158,6 +158,28 @@ namespace Jalmenex.Tests.InterfaceRs485
         }
 
         [Fact]
+        public void APolledDevicesVariableSettingsOpenedOnAVariableShowItsFunctionsAndKeepThem()
+        {
+            using (var form = new Form1())
+            {
+                var page = ShowDevicePage(form, Rs485Mode.Master);
+                var variable = page.Presenter.AddVariable();
+                variable.ReadFunction = Rs485ReadFunction.ReadInputRegisters;
+                var presenter = page.Presenter.CreateVariablePresenter(new VariableViewModel(variable, page.Presenter));
+
+                using (var view = new Rs485MasterVariableView(presenter))
+                {
+                    form.Controls.Add(view);
+                    var boxes = All(view).OfType<ComboBox>().ToDictionary(box => box.Name);
+
+                    Assert.Equal(Rs485ReadFunction.ReadInputRegisters, variable.ReadFunction);
+                    Assert.Equal(presenter.ReadFunctionsSelectedIndex, boxes["readFuncCombobox"].SelectedIndex);
+                    Assert.Equal(presenter.WriteFunctionsSelectedIndex, boxes["writeFuncCombobox"].SelectedIndex);
+                }
+            }
+        }
+
+        [Fact]
         public void AVariablePickedForAPolledDevicesStatusOrForAVariablesStartOfReadingShowsByNameInItsBox()
         {
             using (var form = new Form1())

@@ -145,6 +145,10 @@ internal sealed class Rs485MasterVariableView : Rs485BaseVariableView
         startReadVarTextBox.DataBindings.Add(nameof(startReadVarTextBox.Text), bindingSource, BaseViewModel.GetPropertyName(() => presenter.StartReadingVariableDescriptor));
         startWriteVarTextBox.DataBindings.Add(nameof(startWriteVarTextBox.Text), bindingSource, BaseViewModel.GetPropertyName(() => presenter.StartWritingVariableDescriptor));
         rwStatusVarTextBox.DataBindings.Add(nameof(rwStatusVarTextBox.Text), bindingSource, BaseViewModel.GetPropertyName(() => presenter.RwStatusVariableDescriptor));
+        // The function lists are bound on the view itself through the one-way properties above;
+        // their setters rebuild the combo items, so they come before the combos' SelectedIndex bindings.
+        DataBindings.Add(nameof(ReadFunctionItems), bindingSource, BaseViewModel.GetPropertyName(() => presenter.ReadFunctions), false, DataSourceUpdateMode.OnPropertyChanged);
+        DataBindings.Add(nameof(WriteFunctionItems), bindingSource, BaseViewModel.GetPropertyName(() => presenter.WriteFunctions), false, DataSourceUpdateMode.OnPropertyChanged);
         readFuncCombobox.DataBindings.Add(nameof(readFuncCombobox.SelectedIndex), bindingSource, BaseViewModel.GetPropertyName(() => presenter.ReadFunctionsSelectedIndex), false, DataSourceUpdateMode.OnPropertyChanged);
         writeFuncCombobox.DataBindings.Add(nameof(writeFuncCombobox.SelectedIndex), bindingSource, BaseViewModel.GetPropertyName(() => presenter.WriteFunctionsSelectedIndex), false, DataSourceUpdateMode.OnPropertyChanged);
         label1.DataBindings.Add(nameof(label1.Visible), bindingSource, BaseViewModel.GetPropertyName(() => presenter.IsRegisterCountVisibled));
@@ -152,10 +156,6 @@ internal sealed class Rs485MasterVariableView : Rs485BaseVariableView
         regCountCombobox.DataBindings.Add(nameof(regCountCombobox.SelectedIndex), bindingSource, BaseViewModel.GetPropertyName(() => presenter.RegisterCountSelectedIndex), false, DataSourceUpdateMode.OnPropertyChanged);
         nCheckBox1.DataBindings.Add(nameof(nCheckBox1.Checked), bindingSource, BaseViewModel.GetPropertyName(() => presenter.WritedVariableToChanged), false, DataSourceUpdateMode.OnPropertyChanged);
         nCheckBox1.DataBindings.Add(nameof(nCheckBox1.Enabled), bindingSource, BaseViewModel.GetPropertyName(() => presenter.WritedVariableToChangedEnabled), false, DataSourceUpdateMode.OnPropertyChanged);
-        // The function lists are bound on the view itself through the one-way properties above;
-        // their setters rebuild the combo items.
-        DataBindings.Add(nameof(ReadFunctionItems), bindingSource, BaseViewModel.GetPropertyName(() => presenter.ReadFunctions), false, DataSourceUpdateMode.OnPropertyChanged);
-        DataBindings.Add(nameof(WriteFunctionItems), bindingSource, BaseViewModel.GetPropertyName(() => presenter.WriteFunctions), false, DataSourceUpdateMode.OnPropertyChanged);
 
         var provider = new ErrorProvider(this)
         {
