@@ -178,10 +178,10 @@ public class NDataGridViewDragDrop : NDataGridView
         Columns.Cast<DataGridViewColumn>().Where(item => item != dataGridViewColumn).ToList().ForEach(column => column.HeaderCell.SortGlyphDirection = SortOrder.None);
 
         dataGridViewColumn.HeaderCell.SortGlyphDirection = directionValue;
-        // SortedColumn and SortOrder have no public setter, so reflection is used to keep them in
-        // step with the sort done externally.
-        typeof(DataGridView).GetProperty("SortedColumn", BindingFlags.Instance | BindingFlags.Public)?.SetValue(this, dataGridViewColumn, null);
-        typeof(DataGridView).GetProperty("SortOrder", BindingFlags.Instance | BindingFlags.Public)?.SetValue(this, directionValue, null);
+        // SortedColumn and SortOrder have no setter, so their private fields are set through
+        // reflection to keep them in step with the sort done externally.
+        typeof(DataGridView).GetField("sortedColumn", BindingFlags.Instance | BindingFlags.NonPublic)?.SetValue(this, dataGridViewColumn);
+        typeof(DataGridView).GetField("sortOrder", BindingFlags.Instance | BindingFlags.NonPublic)?.SetValue(this, directionValue);
         OnSorted(EventArgs.Empty);
 
 
