@@ -158,6 +158,28 @@ namespace Jalmenex.Tests.InterfaceRs485
         }
 
         [Fact]
+        public void APolledDevicesVariableSettingsOpenedOnAVariableShowItsFunctionsAndKeepThem()
+        {
+            using (var form = new Form1())
+            {
+                var page = ShowDevicePage(form, Rs485Mode.Master);
+                var variable = page.Presenter.AddVariable();
+                variable.ReadFunction = Rs485ReadFunction.ReadInputRegisters;
+                var presenter = page.Presenter.CreateVariablePresenter(new VariableViewModel(variable, page.Presenter));
+
+                using (var view = new Rs485MasterVariableView(presenter))
+                {
+                    form.Controls.Add(view);
+                    var boxes = All(view).OfType<ComboBox>().ToDictionary(box => box.Name);
+
+                    Assert.Equal(Rs485ReadFunction.ReadInputRegisters, variable.ReadFunction);
+                    Assert.Equal(presenter.ReadFunctionsSelectedIndex, boxes["readFuncCombobox"].SelectedIndex);
+                    Assert.Equal(presenter.WriteFunctionsSelectedIndex, boxes["writeFuncCombobox"].SelectedIndex);
+                }
+            }
+        }
+
+        [Fact]
         public void AVariablePickedForAPolledDevicesStatusOrForAVariablesStartOfReadingShowsByNameInItsBox()
         {
             using (var form = new Form1())
@@ -202,6 +224,26 @@ namespace Jalmenex.Tests.InterfaceRs485
                     settings.Register = first.Register;
                     Assert.NotEmpty(settings["Register"]);
                 }
+        }
+
+        [Fact]
+        public void TheRelaysLongVariableTakesTwoRegistersSoTheNextVariableAndOneMovedOntoItsSecondDontOverlapIt()
+        {
+            using (var form = new Form1())
+            {
+                var page = ShowDevicePage(form, Rs485Mode.Slave);
+                var grid = All(page.Content).OfType<DataGridView>().Single();
+                var settings = All(page.Content).OfType<Rs485BaseVariableView>().Single().Presenter;
+                var first = page.Presenter.AddVariable();
+                first.Type = VariableType.Lng32;
+
+                var second = page.Presenter.AddVariable();
+                Assert.Equal(first.Register + 2, second.Register);
+
+                grid.CurrentCell = grid.Rows[1].Cells[0];
+                settings.Register = first.Register + 1;
+                Assert.NotEmpty(settings["Register"]);
+            }
         }
 
         [Fact]
