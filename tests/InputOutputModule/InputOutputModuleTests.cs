@@ -141,6 +141,20 @@ namespace Jalmenex.Tests.InputOutputModule
         }
 
         [Fact]
+        public void SheetCopiesItsValuesOntoAnotherSheet()
+        {
+            // Onto its own clone: the clone has a model to take them.
+            var module = new DiscreteInputModule();
+            module.Initialize(new Host());
+            var properties = module.CreateElementProperties(new Element(), module.CreateModel(new InputOutputDescription { ParameterId = 3 }));
+            Set(properties, "Filter", 20);
+            properties.Comment = "pin 3";
+            var clone = (IDynamicElementProperties)((ICloneable)properties).Clone();
+            ((ICopyable)properties).CopyTo(clone);
+            Assert.Equal(("pin 3", 20), (clone.Comment, (int)TypeDescriptor.GetProperties(clone)["Filter"].GetValue(clone)));
+        }
+
+        [Fact]
         public void EachModuleGivesThePanelThatEditsItsBlock()
         {
             var description = new InputOutputDescription { ParameterId = 0 };

@@ -120,10 +120,10 @@ namespace Jalmenex.InputOutputModule.ElementProperties
 		}
 
 		/// <summary>
-		/// The clone is a new empty instance made with the parameterless constructor; values are
-		/// moved into it afterwards with CopyTo.
+		/// The clone is a shallow copy that shares this sheet's model (the parameterless constructor
+		/// would leave it without one), so CopyTo can move values into it.
 		/// </summary>
-		public object Clone() => Activator.CreateInstance(GetType());
+		public object Clone() => MemberwiseClone();
 
 		public void CopyTo(object other)
 		{
