@@ -152,6 +152,15 @@ namespace Jalmenex.Tests.InputOutputModule
             var clone = (IDynamicElementProperties)((ICloneable)properties).Clone();
             ((ICopyable)properties).CopyTo(clone);
             Assert.Equal(("pin 3", 20), (clone.Comment, (int)TypeDescriptor.GetProperties(clone)["Filter"].GetValue(clone)));
+
+            // Onto a sheet of another work mode: the mode comes with the filter that goes with it.
+            var analogModule = new AnaloqueInputModule();
+            var discrete = analogModule.CreateElementProperties(new Element(), analogModule.CreateModel(new InputOutputDescription { ParameterId = 0 }));
+            Set(discrete, "WorkMode", TypeInputEnum.Discret);
+            Set(discrete, "Filter", 0.2f);
+            var target = (AnalogInputModel)analogModule.CreateModel(new InputOutputDescription { ParameterId = 1 });
+            ((ICopyable)discrete).CopyTo(analogModule.CreateElementProperties(new Element(), target));
+            Assert.Equal((TypeInputEnum.Discret, 0.2f), (target.WorkMode, target.Filter));
         }
 
         [Fact]

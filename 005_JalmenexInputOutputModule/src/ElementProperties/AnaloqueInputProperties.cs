@@ -298,21 +298,21 @@ namespace Jalmenex.InputOutputModule.ElementProperties
 		}
 
 		/// <summary>
-		/// WorkMode is copied after the levels and limits, so its setter's filter reset and port
-		/// change come last. TypeSensor comes after it, so a resistance sensor resets the limits
-		/// that were just copied.
+		/// WorkMode is copied after the levels and limits, so its setter's port change comes after
+		/// them; Filter follows it, as the setter resets the filter. TypeSensor comes after it, so
+		/// a resistance sensor resets the limits that were just copied.
 		/// </summary>
 		protected override void CopyToProperty(BaseElementProperties other)
 		{
 			if(!(other is AnaloqueInputProperties result))
 				throw new InvalidOperationException();
 			result.DotValue = DotValue;
-			result.Filter = Filter;
 			result.HighLimit = HighLimit;
 			result.Level0 = Level0;
 			result.Level1 = Level1;
 			result.LowLimit = LowLimit;
 			result.WorkMode = WorkMode;
+			result.Filter = Filter;
 			result.TypeSensor = TypeSensor;
 		}
 
