@@ -135,6 +135,27 @@ namespace Jalmenex.Tests.ContainersVer2Module
         }
 
         [Fact]
+        public void ConfirmingAParametersShownNameWithItsUnitKeepsTheName()
+        {
+            // The shipped relay with a unit on Delay, the first line of its strings (the shipped data has none).
+            var encoding = System.Text.Encoding.GetEncoding(1251);
+            var file = Path.GetTempFileName();
+            File.WriteAllText(file, File.ReadAllText(Path.Combine(Folder, "Parameters.tag"), encoding)
+                .Replace("[/PROPERTIES]", "[/PROPERTIES]\r\n[STRINGS]\r\nms\r\n[/STRINGS]")
+                .Replace("M0x08 = 100\r\n", "M0x08 = 100\r\nM0x0A = 0\r\n"), encoding);
+            var files = _host.Object.GetSupportedContainerDescriptorFileNames(_device, -1).Select(name => name.EndsWith("Parameters.tag") ? file : name).ToList();
+            _host.Setup(h => h.GetSupportedContainerDescriptorFileNames(_device, -1)).Returns(files);
+            using (var view = (Control)OpenParameters().Children[0].CreateNodeContainer(_host.Object))
+            {
+                var delay = Rows(view)[0];
+                Assert.Equal("Delay, ms", delay.UnitName);
+                delay.UnitName = delay.UnitName;
+                Assert.Equal(("Delay", "Delay, ms"), (delay.Name, delay.UnitName));
+            }
+            File.Delete(file);
+        }
+
+        [Fact]
         public void DeviceNumberChangeRecountsStartRegistersOfShownParameters()
         {
             var (_, children) = OpenParameters();

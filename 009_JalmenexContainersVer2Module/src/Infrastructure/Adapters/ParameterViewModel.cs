@@ -95,9 +95,9 @@ namespace Jalmenex.ContainersVer2Module.Infrastructure.Adapters
                 : $"{_name}, {_unit}";
             set
             {
-                // Compares against the bare name, so re-entering the displayed text "Name, unit"
-                // is not treated as unchanged and goes through validation.
-                if (string.Equals(value, _name, StringComparison.CurrentCulture))
+                // Both the bare name and the displayed text "Name, unit" count as unchanged, so
+                // confirming the displayed text does not store the unit into the name.
+                if (string.Equals(value, _name, StringComparison.CurrentCulture) || string.Equals(value, UnitName, StringComparison.CurrentCulture))
                 {
                     return;
                 }
