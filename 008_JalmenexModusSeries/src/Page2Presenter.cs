@@ -51,7 +51,7 @@ namespace Jalmenex.ModusSeries
                 return;
             }
             IModuleDescription module = (View.ListModule.SelectedRows[0]).Tag as IModuleDescription;
-            List<IParameterInfoEx> list = module.GetListParametersIni();
+            List<IParameterInfoEx> list = module?.GetListParametersIni();
 
             // A module with an empty parameter list is also shown as "no parameters".
             View.ShowParameters(module != null && list.Count > 0 ? new ParameterProperties(list) : (object)null);

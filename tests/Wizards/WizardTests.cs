@@ -68,6 +68,23 @@ namespace Jalmenex.Tests.Wizards
         }
 
         [Fact]
+        public void ASelectedRowWithoutAModuleShowsThatThereAreNoParameters()
+        {
+            using (var form = new Form())
+            {
+                // The first page hands on null for a row whose tag is no module.
+                var page = new Page2 { Tag = new List<Jalmenex.General.IModuleDescription> { null } };
+                form.Controls.Add(page);
+                form.Show();
+                page.OnSteppedFromPrevious();
+                page.listSelectedModule.ClearSelection();
+                page.listSelectedModule.Rows[0].Selected = true;
+
+                Assert.True(page.Controls.Find("labelNotParameters", true).Single().Visible);
+            }
+        }
+
+        [Fact]
         public void TheOutputElementTypeChosenOnThePageReachesTheOutputs()
         {
             using (var form = new Form1())
