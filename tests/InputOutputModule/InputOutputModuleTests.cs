@@ -141,6 +141,29 @@ namespace Jalmenex.Tests.InputOutputModule
         }
 
         [Fact]
+        public void SheetCopiesItsValuesOntoAnotherSheet()
+        {
+            // Onto its own clone: the clone has a model to take them.
+            var module = new DiscreteInputModule();
+            module.Initialize(new Host());
+            var properties = module.CreateElementProperties(new Element(), module.CreateModel(new InputOutputDescription { ParameterId = 3 }));
+            Set(properties, "Filter", 20);
+            properties.Comment = "pin 3";
+            var clone = (IDynamicElementProperties)((ICloneable)properties).Clone();
+            ((ICopyable)properties).CopyTo(clone);
+            Assert.Equal(("pin 3", 20), (clone.Comment, (int)TypeDescriptor.GetProperties(clone)["Filter"].GetValue(clone)));
+
+            // Onto a sheet of another work mode: the mode comes with the filter that goes with it.
+            var analogModule = new AnaloqueInputModule();
+            var discrete = analogModule.CreateElementProperties(new Element(), analogModule.CreateModel(new InputOutputDescription { ParameterId = 0 }));
+            Set(discrete, "WorkMode", TypeInputEnum.Discret);
+            Set(discrete, "Filter", 0.2f);
+            var target = (AnalogInputModel)analogModule.CreateModel(new InputOutputDescription { ParameterId = 1 });
+            ((ICopyable)discrete).CopyTo(analogModule.CreateElementProperties(new Element(), target));
+            Assert.Equal((TypeInputEnum.Discret, 0.2f), (target.WorkMode, target.Filter));
+        }
+
+        [Fact]
         public void EachModuleGivesThePanelThatEditsItsBlock()
         {
             var description = new InputOutputDescription { ParameterId = 0 };
