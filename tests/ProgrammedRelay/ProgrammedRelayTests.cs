@@ -140,6 +140,24 @@ namespace Jalmenex.Tests.ProgrammedRelay
         }
 
         [Fact]
+        public void AFileNamingATypeThatNoChainFileHoldsIsRefusedAndLeavesTheChains()
+        {
+            string file = Path.GetTempFileName();
+            using (var form = new Form1())
+            {
+                form.Show();
+                form.AddLogic("A");
+                using (Stream stream = File.Create(file))
+                    new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(stream, new Version(1, 0));
+
+                var refused = Assert.Throws<System.Runtime.Serialization.SerializationException>(() => form.Open(file));
+                Assert.StartsWith("System.Version", refused.Message);
+                Assert.Equal("A", form.BuildNetworks().Single().Name);
+            }
+            File.Delete(file);
+        }
+
+        [Fact]
         public void PortDialogPutsItsSettingsOntoTheDevice()
         {
             var device = new Device { PortName = "COM3", BaudRate = 19200, DataBits = 7, Parity = Parity.Even, StopBits = StopBits.Two, AddressDevice = 5 };

@@ -190,10 +190,17 @@ namespace Jalmenex.Tests.Visualization
         {
             var (tree, loop) = NewTree();
             var first = AddScreen(loop, NewScreen("Main"));
-            AddScreen(loop, NewScreen("Settings"));
+            var second = AddScreen(loop, NewScreen("Settings"));
             var label = NewLabel();
             first.ScreenDevice.ScreenDocument.ActiveLayer.AddChild(label);
             label.GetProperty("Text").Value = "Menu";
+            // Every shipped element, and a transition on a device button: the binary formatter reads each type they hold.
+            _device.DeviceFamily.ResourceVisualObjects = "Jalmenex.Visualization.VisualObjects200.xml";
+            var display = DisplayRenderingFactory.Create(_device.DeviceFamily.Display);
+            foreach (var element in new VisualDataProxy(_device, typeof(VisualizationAdapter).Assembly).GetVisualElements())
+                second.ScreenDevice.ScreenDocument.ActiveLayer.AddChild((ControlElement)element.CreateElement(display));
+            ((ScreenShapeProperty)first.Shape.ScreenProperty).Transitions.AddTransition(
+                new TransitionToScreen(second.ScreenDevice, new ButtonEvent { Id = 3, Name = "F1" }, TypeEvents.ButtonEvents, TransitionDirection.Down));
 
             var data = new SerializeSymbolsAsBinaryCommandProcessor().Handle(new SerializeCommand(tree)).ToArray();
             var restored = new VisualizationTree(_facade.Object, null);
@@ -203,6 +210,19 @@ namespace Jalmenex.Tests.Visualization
             var screens = restored.TreeNodeDescriptions.GetAllTreeNodeDescriptions().OfType<ScreenViewModel>().ToList();
             Assert.Equal(new[] { "Main", "Settings" }, screens.Select(s => s.Text));
             Assert.Equal("Menu", screens[0].ScreenDevice.ScreenDocument.GetControlElements().Single().GetProperty("Text").Value);
+            Assert.Equal(5, screens[1].ScreenDevice.ScreenDocument.GetControlElements().Count());
+            Assert.Equal(new ButtonEvent { Id = 3, Name = "F1" }, ((ScreenShapeProperty)screens[0].Shape.ScreenProperty).Transitions.GetTransitions().Single().Condition.Value);
+        }
+
+        [Fact]
+        public void BinaryProjectNamingATypeThatNoProjectHoldsIsRefused()
+        {
+            using var stream = new System.IO.MemoryStream();
+            new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(stream, new System.Version(1, 0));
+
+            var refused = Assert.Throws<System.Runtime.Serialization.SerializationException>(() => new DeserializeSymbolsAsBinaryCommandProcessor()
+                .Handle(new DeserializeCommand(stream.ToArray(), new VisualizationTree(_facade.Object, null))));
+            Assert.StartsWith("System.Version", refused.Message);
         }
 
         [Fact]

@@ -134,7 +134,7 @@ internal sealed class ScreenSerializator
     internal ScreenDrawingDocument Deserialize(byte[] data, IHostContract host)
     {
         using var stream = new MemoryStream(data);
-        var document = (ScreenDrawingDocument)new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Deserialize(stream);
+        var document = (ScreenDrawingDocument)new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter { Binder = new Infrastructure.Details.Serialization.ProjectSerializationBinder() }.Deserialize(stream);
         foreach (var element in document.GetControlElements())
             element.InitializeAfterDeserialized(host);
         return document;

@@ -185,7 +185,7 @@ namespace Jalmenex.Visualization.Entities
         public void Deserialize(IEnumerable<byte> data, ISurrogateSelector surrogateSelector)
         {
             using var stream = new MemoryStream(data.ToArray());
-            var formatter = new BinaryFormatter { SurrogateSelector = surrogateSelector };
+            var formatter = new BinaryFormatter { SurrogateSelector = surrogateSelector, Binder = new Infrastructure.Details.Serialization.ProjectSerializationBinder() };
             ((BaseSerializationService)formatter.Deserialize(stream)).Deserialize(formatter, stream, this);
         }
 

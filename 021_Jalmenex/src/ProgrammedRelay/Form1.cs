@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using Jalmenex.ProgrammableRelay;
 using Jalmenex.ProgrammedRelay.Properties;
+using Jalmenex.Visualization.Infrastructure.Details.Serialization;
 using Nevron.UI.WinForm.Controls;
 using Nevron.UI.WinForm.Docking;
 
@@ -332,7 +333,7 @@ namespace Jalmenex.ProgrammedRelay
       byte[] visualization, modules;
       using (Stream stream = File.OpenRead(fileName))
       {
-        BinaryFormatter formatter = new BinaryFormatter();
+        BinaryFormatter formatter = new BinaryFormatter { Binder = new ProjectSerializationBinder() };
         networks = (List<Network>)formatter.Deserialize(stream);
         inputs = (InputVariable[])formatter.Deserialize(stream);
         outputs = (OutputVariable[])formatter.Deserialize(stream);

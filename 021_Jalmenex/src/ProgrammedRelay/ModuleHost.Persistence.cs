@@ -8,6 +8,7 @@ using Jalmenex.DeviceModules.Models;
 using Jalmenex.ExternalInterfaces;
 using Jalmenex.ExternalInterfaces.Interfaces;
 using Jalmenex.ProgrammableRelay;
+using Jalmenex.Visualization.Infrastructure.Details.Serialization;
 using Nevron.UI.WinForm.Controls;
 
 namespace Jalmenex.ProgrammedRelay
@@ -85,7 +86,7 @@ namespace Jalmenex.ProgrammedRelay
       {
         ProjectData data;
         using (MemoryStream stream = new MemoryStream(modules))
-          data = (ProjectData)new BinaryFormatter().Deserialize(stream);
+          data = (ProjectData)new BinaryFormatter { Binder = new ProjectSerializationBinder() }.Deserialize(stream);
         viewPanel.Controls.Clear();
         SelectPropertyElement(null);
         foreach (Guid id in variables.Where(item => item.Value is NetworkVariable).Select(item => item.Key).ToList())

@@ -13,7 +13,7 @@ public sealed class DeserializeSymbolsAsBinaryCommandProcessor : IDeserializeCom
 
     public void Handle(DeserializeCommand command)
     {
-        var binaryFormatter = new BinaryFormatter();
+        var binaryFormatter = new BinaryFormatter { Binder = new ProjectSerializationBinder() };
         using var inputStream = new MemoryStream(command.SerializedData);
         if (binaryFormatter.Deserialize(inputStream) is not VisualizationTree.BaseSerializationService serializationService)
         {
