@@ -395,6 +395,23 @@ namespace Jalmenex.Tests.Visualization
         }
 
         [Fact]
+        public void EachPropertyGridEditIsItsOwnUndoStep()
+        {
+            var screen = NewScreen("Main");
+            var label = NewLabel();
+            screen.ScreenDocument.ActiveLayer.AddChild(label);
+            var history = new HistoryManager();
+            screen.ScreenDocument.ServiceManager.AddService(history);
+            var rows = System.ComponentModel.TypeDescriptor.GetProperties(label, new System.Attribute[] { System.ComponentModel.BrowsableAttribute.Yes });
+
+            rows["Text"].SetValue(label, "Hello");
+            rows["Text"].SetValue(label, "World");
+
+            Assert.False(history.StartedGroup);
+            Assert.Equal(2, history.UndoStack.Count);
+        }
+
+        [Fact]
         public void LoopRowsReadTheDesignersOwnTexts()
         {
             var (_, loop) = NewTree();

@@ -115,14 +115,16 @@ namespace Jalmenex.Visualization.Elements.ElementProperties
 
             // Add property changed action to history buffer
             // Start group transaction, unless history manager has already started one
-            if (!historyManager.StartedGroup)
+            var startsGroup = !historyManager.StartedGroup;
+            if (startsGroup)
             {
                 // Opens a group only when none is open, so a change inside an existing group joins
-                // it.
+                // it; a group opened here is ended with this change.
                 historyManager.StartTransaction(new ExternalInterfaces.History.GroupAction("Value changing", diagram));
             }
 
             historyManager.Record(new ExternalInterfaces.History.PropertyChangedAction(_propertyElement, new ExternalInterfaces.History.StateProperty("Value", currentValue)));
+            if (startsGroup) historyManager.Commit();
         }
 
         public override bool ShouldSerializeValue(object component)
