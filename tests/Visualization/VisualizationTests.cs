@@ -299,6 +299,43 @@ namespace Jalmenex.Tests.Visualization
             Assert.False(Drops(loops[1]));
         }
 
+        /// <summary>
+        /// The device's button events, as the host's resources give them under the description's name.
+        /// </summary>
+        private sealed class ButtonEventsResources : System.Reflection.Assembly
+        {
+            public override System.IO.Stream GetManifestResourceStream(string name)
+            {
+                var stream = new System.IO.MemoryStream();
+                new System.Xml.Serialization.XmlSerializer(typeof(List<ButtonEvent>)).Serialize(stream,
+                    new List<ButtonEvent> { new() { Id = 1, Name = "F1" }, new() { Id = 2, Name = "F2" } });
+                stream.Position = 0;
+                return stream;
+            }
+        }
+
+        [Fact]
+        public void TransitionViewSelectsTheTransitionsButtonEventAndKeepsTheOneChosen()
+        {
+            var (_, loop) = NewTree();
+            var main = AddScreen(loop, NewScreen("Main"));
+            var settings = AddScreen(loop, NewScreen("Settings"));
+            _device.DeviceFamily.ResourceButtonEvents = "ButtonEvents.xml";
+            var presenter = new TransitionEditPresenter(new TransitionToScreen(settings.ScreenDevice, new ButtonEvent { Id = 2, Name = "F2" },
+                TypeEvents.ButtonEvents, TransitionDirection.Down), _host.Object);
+#pragma warning disable CS0618 // the view stays beside the dialog that its attribute names
+            using var view = new Jalmenex.Visualization.Views.TransitionEditView(presenter, new VisualDataProxy(_device, new ButtonEventsResources()), main.Shape);
+#pragma warning restore CS0618
+            var events = (System.Windows.Forms.ComboBox)view.Controls.Find("comboButtonEvents", true).Single();
+            Assert.Equal(new ButtonEvent { Id = 2, Name = "F2" }, events.SelectedItem);
+
+            events.SelectedIndex = 0;
+            typeof(System.Windows.Forms.Control).GetMethod("OnLeave", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(view, new object[] { System.EventArgs.Empty });
+
+            Assert.Equal(new ButtonEvent { Id = 1, Name = "F1" }, presenter.ButtonEvent);
+        }
+
         [Fact]
         public void ModuleDocksTheScreensManagerAndKeepsItsScreensInTheProject()
         {

@@ -315,6 +315,7 @@ namespace Jalmenex.Visualization.Views
 			//выбор текущего значения
 			var transitionToScreen = presenter.PropertyValue;
 			this.comboScreens.SelectedItem = transitionToScreen.NumberScreen.Value;
+			this.comboButtonEvents.SelectedItem = presenter.ButtonEvent;
 		}
 		
 
@@ -323,11 +324,12 @@ namespace Jalmenex.Visualization.Views
 		/// </summary>
 		protected override void OnLeave(EventArgs e)
 		{
-			// Only the screen selection is written back here. Radio-button choices reach the
-			// presenter through the bindings.
+			// The screen selection is written back to the transition and the button event to the
+			// presenter here. Radio-button choices reach the presenter through the bindings.
 			base.OnLeave(e);
 			var transitionToScreen = _presenter.PropertyValue;
 			transitionToScreen.NumberScreen.Value = this.comboScreens.SelectedItem;
+			_presenter.ButtonEvent = this.comboButtonEvents.SelectedItem as ButtonEvent;
 		}
     }
     
