@@ -190,10 +190,17 @@ namespace Jalmenex.Tests.Visualization
         {
             var (tree, loop) = NewTree();
             var first = AddScreen(loop, NewScreen("Main"));
-            AddScreen(loop, NewScreen("Settings"));
+            var second = AddScreen(loop, NewScreen("Settings"));
             var label = NewLabel();
             first.ScreenDevice.ScreenDocument.ActiveLayer.AddChild(label);
             label.GetProperty("Text").Value = "Menu";
+            // Every shipped element, and a transition on a device button: the binary formatter reads each type they hold.
+            _device.DeviceFamily.ResourceVisualObjects = "Jalmenex.Visualization.VisualObjects200.xml";
+            var display = DisplayRenderingFactory.Create(_device.DeviceFamily.Display);
+            foreach (var element in new VisualDataProxy(_device, typeof(VisualizationAdapter).Assembly).GetVisualElements())
+                second.ScreenDevice.ScreenDocument.ActiveLayer.AddChild((ControlElement)element.CreateElement(display));
+            ((ScreenShapeProperty)first.Shape.ScreenProperty).Transitions.AddTransition(
+                new TransitionToScreen(second.ScreenDevice, new ButtonEvent { Id = 3, Name = "F1" }, TypeEvents.ButtonEvents, TransitionDirection.Down));
 
             var data = new SerializeSymbolsAsBinaryCommandProcessor().Handle(new SerializeCommand(tree)).ToArray();
             var restored = new VisualizationTree(_facade.Object, null);
@@ -203,6 +210,19 @@ namespace Jalmenex.Tests.Visualization
             var screens = restored.TreeNodeDescriptions.GetAllTreeNodeDescriptions().OfType<ScreenViewModel>().ToList();
             Assert.Equal(new[] { "Main", "Settings" }, screens.Select(s => s.Text));
             Assert.Equal("Menu", screens[0].ScreenDevice.ScreenDocument.GetControlElements().Single().GetProperty("Text").Value);
+            Assert.Equal(5, screens[1].ScreenDevice.ScreenDocument.GetControlElements().Count());
+            Assert.Equal(new ButtonEvent { Id = 3, Name = "F1" }, ((ScreenShapeProperty)screens[0].Shape.ScreenProperty).Transitions.GetTransitions().Single().Condition.Value);
+        }
+
+        [Fact]
+        public void BinaryProjectNamingATypeThatNoProjectHoldsIsRefused()
+        {
+            using var stream = new System.IO.MemoryStream();
+            new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(stream, new System.Version(1, 0));
+
+            var refused = Assert.Throws<System.Runtime.Serialization.SerializationException>(() => new DeserializeSymbolsAsBinaryCommandProcessor()
+                .Handle(new DeserializeCommand(stream.ToArray(), new VisualizationTree(_facade.Object, null))));
+            Assert.StartsWith("System.Version", refused.Message);
         }
 
         [Fact]
@@ -277,6 +297,43 @@ namespace Jalmenex.Tests.Visualization
             Assert.True(Drops(loops[0]));
             // The screen's shape stays on its own loop's diagram, which is what the project keeps.
             Assert.False(Drops(loops[1]));
+        }
+
+        /// <summary>
+        /// The device's button events, as the host's resources give them under the description's name.
+        /// </summary>
+        private sealed class ButtonEventsResources : System.Reflection.Assembly
+        {
+            public override System.IO.Stream GetManifestResourceStream(string name)
+            {
+                var stream = new System.IO.MemoryStream();
+                new System.Xml.Serialization.XmlSerializer(typeof(List<ButtonEvent>)).Serialize(stream,
+                    new List<ButtonEvent> { new() { Id = 1, Name = "F1" }, new() { Id = 2, Name = "F2" } });
+                stream.Position = 0;
+                return stream;
+            }
+        }
+
+        [Fact]
+        public void TransitionViewSelectsTheTransitionsButtonEventAndKeepsTheOneChosen()
+        {
+            var (_, loop) = NewTree();
+            var main = AddScreen(loop, NewScreen("Main"));
+            var settings = AddScreen(loop, NewScreen("Settings"));
+            _device.DeviceFamily.ResourceButtonEvents = "ButtonEvents.xml";
+            var presenter = new TransitionEditPresenter(new TransitionToScreen(settings.ScreenDevice, new ButtonEvent { Id = 2, Name = "F2" },
+                TypeEvents.ButtonEvents, TransitionDirection.Down), _host.Object);
+#pragma warning disable CS0618 // the view stays beside the dialog that its attribute names
+            using var view = new Jalmenex.Visualization.Views.TransitionEditView(presenter, new VisualDataProxy(_device, new ButtonEventsResources()), main.Shape);
+#pragma warning restore CS0618
+            var events = (System.Windows.Forms.ComboBox)view.Controls.Find("comboButtonEvents", true).Single();
+            Assert.Equal(new ButtonEvent { Id = 2, Name = "F2" }, events.SelectedItem);
+
+            events.SelectedIndex = 0;
+            typeof(System.Windows.Forms.Control).GetMethod("OnLeave", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(view, new object[] { System.EventArgs.Empty });
+
+            Assert.Equal(new ButtonEvent { Id = 1, Name = "F1" }, presenter.ButtonEvent);
         }
 
         [Fact]
@@ -372,6 +429,23 @@ namespace Jalmenex.Tests.Visualization
 
             Assert.Equal("Hello", label.GetProperty("Text").Value);
             Assert.Equal("0", label.GetProperty("CoordinateX").Value);
+        }
+
+        [Fact]
+        public void EachPropertyGridEditIsItsOwnUndoStep()
+        {
+            var screen = NewScreen("Main");
+            var label = NewLabel();
+            screen.ScreenDocument.ActiveLayer.AddChild(label);
+            var history = new HistoryManager();
+            screen.ScreenDocument.ServiceManager.AddService(history);
+            var rows = System.ComponentModel.TypeDescriptor.GetProperties(label, new System.Attribute[] { System.ComponentModel.BrowsableAttribute.Yes });
+
+            rows["Text"].SetValue(label, "Hello");
+            rows["Text"].SetValue(label, "World");
+
+            Assert.False(history.StartedGroup);
+            Assert.Equal(2, history.UndoStack.Count);
         }
 
         [Fact]
