@@ -129,5 +129,30 @@ namespace Jalmenex.Tests.LibraryGraphDisplayPropertyGrid
 
             Assert.True(editor.IsValid);
         }
+
+        // A control's read-only property.
+
+        [Fact]
+        public void ReadOnlyPropertyOfAControlIsFoundUnderItsName()
+        {
+            PropertyElementFactory Property(string name, string type, VariableType variableType, string defaultValue) => new()
+            {
+                Name = name,
+                TypeName = "Jalmenex.LibraryGraphDisplay.ControlsProperties.Models." + type,
+                TypeProperty = variableType,
+                DefaultValue = defaultValue,
+                ValidatorTypes = new List<string>()
+            };
+            var control = new VisualControlModel("Lamp", "Lamp", new[]
+            {
+                Property("Variable", "PropertyVariable", VariableType.Integer, null),
+                Property("ReadOnly", "PropertyValue", VariableType.Boolean, "True")
+            });
+            var resolver = new VariableReferencePathResolver(Mock.Of<IScreenNameService>());
+
+            resolver.AddControl(control, Guid.NewGuid());
+
+            Assert.Same(control, resolver.GetControlByPropertyId(control.GetProperty("ReadOnly").Id));
+        }
     }
 }

@@ -105,7 +105,7 @@ internal class VariableReferencePathResolver
 
         // The read-only property is mapped only to its control and gets no name.
         // GetControlByPropertyId finds it, but FullPathToProperty throws for it.
-        if (control.GetProperty("ReadOnlyPropertyName") is BasePropertyElement readOnlyProperty)
+        if (control.GetProperty("ReadOnly") is BasePropertyElement readOnlyProperty)
         {
             _propertyToControl[readOnlyProperty.Id] = control;
         }
@@ -131,7 +131,7 @@ internal class VariableReferencePathResolver
         // First cannot miss here: any control in _controlToScreen was added with at least one
         // property that points back to it.
         var foundControl = _propertyToControl.Values.First(item => item.Id == controlId);
-        var property = foundControl.GetProperty("ReadOnlyPropertyName");
+        var property = foundControl.GetProperty("ReadOnly");
 
         if (property is BasePropertyElement readOnlyProperty)
         {

@@ -30,7 +30,7 @@ namespace Jalmenex.LibraryGraphDisplay.Editors.Graphic
         public const string IndicatorType = nameof(IndicatorType);
         public const string IsFilled = nameof(IsFilled);
         public const string OutOfListColor = nameof(OutOfListColor);
-        public const string ReadOnlyPropertyName = nameof(ReadOnlyPropertyName);
+        public const string ReadOnlyPropertyName = "ReadOnly";
         public const string RotateAngle = nameof(RotateAngle);
         public const string ShapeThickness = nameof(ShapeThickness);
         public const string Strings = nameof(Strings);

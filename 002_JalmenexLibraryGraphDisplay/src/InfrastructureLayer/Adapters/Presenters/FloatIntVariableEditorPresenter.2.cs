@@ -104,7 +104,7 @@ public sealed class FloatIntVariableEditorPresenter
         _nameProperty = model.GetProperty("Name");
         _isZeroVisibleProperty = model.GetProperty("IsZeroVisible");
         _precisionProperty = model.GetProperty("Precision");
-        _readOnlyProperty = model.GetProperty("ReadOnlyPropertyName");
+        _readOnlyProperty = model.GetProperty("ReadOnly");
         _minValue.ValueChanged += OnMinMaxValueChanged;
         _maxValue.ValueChanged += OnMinMaxValueChanged;
         _precisionProperty.ValueChanged += OnPrecisionChanged;

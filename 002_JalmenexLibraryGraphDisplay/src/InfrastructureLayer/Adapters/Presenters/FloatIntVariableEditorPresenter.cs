@@ -46,7 +46,7 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.Presenters
             _nameProperty = model.GetProperty("Name");
             _isZeroVisibleProperty = model.GetProperty("IsZeroVisible");
             _precisionProperty = model.GetProperty("Precision");
-            _readOnlyProperty = model.GetProperty("ReadOnlyPropertyName");
+            _readOnlyProperty = model.GetProperty("ReadOnly");
             this._minValue.ValueChanged += this.OnMinMaxValueChanged;
             this._maxValue.ValueChanged += this.OnMinMaxValueChanged;
             this._precisionProperty.ValueChanged += this.OnPrecisionChanged;

@@ -20,7 +20,7 @@ internal sealed class DynamicTextParameterViewModel : BaseParameterViewModel
         DomainLayer.Interfaces.IPropertyProvider controlModel) : base(name, measuringUnit)
     {
         _fontSize = controlModel.GetProperty(nameof(FontSize));
-        _readOnlyProperty = controlModel.GetProperty("ReadOnlyPropertyName");
+        _readOnlyProperty = controlModel.GetProperty("ReadOnly");
         _borderThicknessProperty = controlModel.GetProperty("EditedCellBorderThickness");
         Text = text;
         _fontSize.ValueChanged += OnFontSizeChanged;

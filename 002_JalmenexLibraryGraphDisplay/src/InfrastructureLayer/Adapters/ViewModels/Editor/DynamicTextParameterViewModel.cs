@@ -27,7 +27,7 @@ internal sealed class DynamicTextParameterViewModel : BaseParameterViewModel
             measuringUnit)
     {
         _fontSize = controlModel.GetProperty("FontSize");
-        _readOnlyProperty = controlModel.GetProperty("ReadOnlyPropertyName");
+        _readOnlyProperty = controlModel.GetProperty("ReadOnly");
         _borderThicknessProperty = controlModel.GetProperty("EditedCellBorderThickness");
         
         this.Text = text;

@@ -40,7 +40,7 @@ public class DynamicTextViewModel : VisualTextControlViewModel
         changeAlphaChannelService, calculateHeightForControlWithTextService)
     {
         _stringsProperty = GetProperty("Strings");
-        _readOnlyProperty = GetProperty("ReadOnlyPropertyName");
+        _readOnlyProperty = GetProperty("ReadOnly");
         _variableTypeProperty = GetProperty(nameof(VariableType));
         _stringGroupEditor = stringGroupEditor;
         _dialogMessageService = dialogMessageService;

@@ -49,7 +49,7 @@ public class DynamicTextViewModel : VisualTextControlViewModel
         calculateHeightForControlWithTextService)
     {
         _stringsProperty = this.GetProperty("Strings");
-        _readOnlyProperty = GetProperty("ReadOnlyPropertyName");
+        _readOnlyProperty = GetProperty("ReadOnly");
         _variableTypeProperty = GetProperty("VariableType");
         _stringGroupEditor = stringGroupEditor;
         _dialogMessageService = dialogMessageService;

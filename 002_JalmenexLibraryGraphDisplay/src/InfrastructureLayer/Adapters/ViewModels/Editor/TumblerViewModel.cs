@@ -55,7 +55,7 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.E
 			// the model.
 			this._widthProperty = this.GetProperty("Width");
 			this._heightProperty = this.GetProperty("Height");
-			this._readOnlyProperty = this.GetProperty("ReadOnlyPropertyName");
+			this._readOnlyProperty = this.GetProperty("ReadOnly");
 			this._colorFalseProperty = this.GetProperty("ColorFalse");
 			this._borderColor = model.GetProperty("BorderColor");
 			this._tumblerColorFalseProperty = this.GetProperty("TumblerColorFalse");

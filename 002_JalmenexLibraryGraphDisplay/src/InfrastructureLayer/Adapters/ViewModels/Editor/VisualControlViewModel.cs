@@ -66,7 +66,7 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.E
 			model.PropertyChanged += this.OnModelPropertyChanged;
 			// Read-only, border thickness and border colour are optional; when missing, the
 			// getters fall back to theme values.
-			this._readOnlyProperty = model.TryGetProperty("ReadOnlyPropertyName");
+			this._readOnlyProperty = model.TryGetProperty("ReadOnly");
 			this.BorderThicknessProperty = model.TryGetProperty("BorderThickness");
 			this._borderColor = model.TryGetProperty("BorderColor");
 			this.ThemeManager = themeManager;

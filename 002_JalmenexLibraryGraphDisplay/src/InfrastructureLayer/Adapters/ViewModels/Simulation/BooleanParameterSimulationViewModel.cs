@@ -36,7 +36,7 @@ internal sealed class BooleanParameterSimulationViewModel : BaseParameterSimulat
         // All sizes below are derived from this height, so font size and border thickness scale
         // the whole switch.
         Height = calculateMinHeightService.CalculateHeight(FontSize, BorderThickness, new Thickness(DefaultPadding));
-        var isReadOnlyProperty = controlModel.GetProperty("ReadOnlyPropertyName");
+        var isReadOnlyProperty = controlModel.GetProperty("ReadOnly");
         var valueIsReadOnly = (bool)isReadOnlyProperty.Value;
         // A read-only parameter gets no action, so pressing it cannot change the variable.
         Action = valueIsReadOnly

@@ -40,7 +40,7 @@ internal sealed class DynamicTextParameterSimulationViewModel : BaseParameterSim
     {
         _simulationService = simulationService;
         BasePropertyElement fontSizeProp = controlModel.GetProperty("FontSize");
-        BasePropertyElement isReadOnlyProp = controlModel.GetProperty("ReadOnlyPropertyName");
+        BasePropertyElement isReadOnlyProp = controlModel.GetProperty("ReadOnly");
         BasePropertyElement foregroundColorProp = controlModel.GetProperty("Foreground");
         BasePropertyElement borderColorProp = controlModel.GetProperty("EditedCellBorderColor");
         BasePropertyElement borderThicknessProp = controlModel.GetProperty("EditedCellBorderThickness");

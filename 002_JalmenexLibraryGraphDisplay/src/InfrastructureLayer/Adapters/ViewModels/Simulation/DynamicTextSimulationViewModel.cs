@@ -42,7 +42,7 @@ public class DynamicTextSimulationViewModel : VariableBindedControlSimulationVie
         StringGroup stringGroup = GetPropertyValue<StringGroup>("Strings");
         Strings = new ObservableCollection<IStringGroupItem>(stringGroup.StringGroupItems);
         _selectedString = Strings.FirstOrDefault()!;
-        IsArrowVisible = !GetPropertyValue<bool>("ReadOnlyPropertyName");
+        IsArrowVisible = !GetPropertyValue<bool>("ReadOnly");
         _calculatePaddingForControlService = calculatePaddingForControlService;
         // Computed once from the border thickness and padding at construction; later border
         // changes do not update MinHeight.

@@ -38,7 +38,7 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.S
 
             BasePropertyElement fontSizeProperty = controlModel.GetProperty("FontSize");
             // Each property is required; a missing one or a value of another type throws here.
-            BasePropertyElement isReadOnlyProperty = controlModel.GetProperty("ReadOnlyPropertyName");
+            BasePropertyElement isReadOnlyProperty = controlModel.GetProperty("ReadOnly");
             BasePropertyElement colorProperty = controlModel.GetProperty("Foreground");
             BasePropertyElement editedCellBorderColorProperty = controlModel.GetProperty("EditedCellBorderColor");
             BasePropertyElement editedCellBorderThickness = controlModel.GetProperty("EditedCellBorderThickness");

@@ -38,7 +38,7 @@ public sealed class TumblerSimulationViewModel:ControlSimulationViewModel, IStat
         ChangeAlphaChannelService changeAlphaChannelService)
         :base(control, themeManager, simulationService)
     {
-        _readOnly = GetPropertyValue<bool>(nameof(VisualControlModel.ReadOnlyPropertyName));
+        _readOnly = GetPropertyValue<bool>(VisualControlModel.ReadOnlyPropertyName);
         _variable = control.GetProperty<PropertyVariable>("Variable").Variable;
         _borderColor = GetPropertyValue<long>(nameof(VisualControlModel.BorderColor));
         _backgroundTrueBorder = GetPropertyValue<long>(nameof(VisualControlModel.Color));

@@ -37,7 +37,7 @@ public abstract class VariableBindedControlSimulationViewModel:ControlSimulation
         ForegroundColor = foreground is not null
             ? ((long) foreground.Value).ToMediaColor()
             : ThemeManager.CurrentTheme.ControlForegroundColor;
-        var readOnly = control.TryGetProperty(nameof(VisualControlModel.ReadOnlyPropertyName));
+        var readOnly = control.TryGetProperty(VisualControlModel.ReadOnlyPropertyName);
         // A missing read-only property means the control is editable; CanBeSelected and IsReadOnly
         // are always opposite.
         CanBeSelected = readOnly is null || !Convert.ToBoolean(readOnly.Value);
