@@ -4,6 +4,7 @@ using Jalmenex.GraphicInterfaces;
 using Jalmenex.LibraryGraphDisplay;
 using Jalmenex.LibraryGraphDisplay.ApplicationLayer.Interfaces;
 using Jalmenex.LibraryGraphDisplay.ControlsProperties;
+using Jalmenex.LibraryGraphDisplay.ControlsProperties.Editors;
 using Jalmenex.LibraryGraphDisplay.ControlsProperties.Editors.DynamicStrings;
 using Jalmenex.LibraryGraphDisplay.ControlsProperties.Models;
 using Jalmenex.LibraryGraphDisplay.DomainLayer;
@@ -130,7 +131,7 @@ namespace Jalmenex.Tests.LibraryGraphDisplayPropertyGrid
             Assert.True(editor.IsValid);
         }
 
-        // A control's read-only property.
+        // A control's read-only property, and the text the grid shows for a screen id.
 
         [Fact]
         public void ReadOnlyPropertyOfAControlIsFoundUnderItsName()
@@ -153,6 +154,14 @@ namespace Jalmenex.Tests.LibraryGraphDisplayPropertyGrid
             resolver.AddControl(control, Guid.NewGuid());
 
             Assert.Same(control, resolver.GetControlByPropertyId(control.GetProperty("ReadOnly").Id));
+        }
+
+        [Fact]
+        public void ScreenIdIsShownAsItsText()
+        {
+            var screen = Guid.NewGuid();
+
+            Assert.Equal(screen.ToString(), new ScreenGuidToStringConverter().ConvertToString(screen));
         }
     }
 }

@@ -5,7 +5,8 @@ using System.Globalization;
 namespace Jalmenex.LibraryGraphDisplay.ControlsProperties.Editors
 {
 	/// <summary>
-	/// Hands the value back unchanged for any destination type, with no formatting.
+	/// Gives the value's own text when a string is asked for; for any other destination type the
+	/// value is handed back unchanged.
 	/// </summary>
 	public class ScreenGuidToStringConverter : TypeConverter
 	{
@@ -15,7 +16,7 @@ namespace Jalmenex.LibraryGraphDisplay.ControlsProperties.Editors
 			object? value,
 			Type destType)
 		{
-			return value;
+			return destType == typeof(string) ? value?.ToString() : value;
 		}
 
 		public override object? ConvertFrom(ITypeDescriptorContext? context, CultureInfo? culture, object value)
