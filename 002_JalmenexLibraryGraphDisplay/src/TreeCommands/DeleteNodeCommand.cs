@@ -50,6 +50,18 @@ namespace Jalmenex.LibraryGraphDisplay.TreeCommands
             _host.SetModifiedProject();
         }
 
+        /// <summary>
+        /// Deletes every selected node, not only the first. The selection is read once, before the
+        /// first deletion clears it.
+        /// </summary>
+        public override void Execute(Func<IEnumerable<ITreeNodeDescription>> getTargets)
+        {
+            foreach (var target in getTargets().OfType<BaseTreeNodeViewModel>().ToList())
+            {
+                Execute(target);
+            }
+        }
+
         private static IEnumerable<BaseTreeNodeViewModel> SelfAndDescendants(BaseTreeNodeViewModel node)
         {
             yield return node;
