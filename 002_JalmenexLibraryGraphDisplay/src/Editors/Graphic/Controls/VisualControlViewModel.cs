@@ -68,10 +68,10 @@ namespace Jalmenex.LibraryGraphDisplay.Editors.Graphic.Controls
             _currentWidth = Model.Width;
             _currentHeight = Model.Height;
 
-            // The view is created here and bound to this instance, so every subclass gets its view
+            // The view is created here and bound to this instance (below, once the theme manager and
+            // the read-only property that its getters read are set), so every subclass gets its view
             // before its own constructor body runs.
             View = ViewFactory.CreateView(model);
-            View.DataContext = this;
 
             model.PropertyChanged += OnModelPropertyChanged;
 
@@ -80,6 +80,7 @@ namespace Jalmenex.LibraryGraphDisplay.Editors.Graphic.Controls
             // The theme manager comes from the global SimpleIoc container and must be registered
             // before any control view model is built.
             _themeManager = SimpleIoc.Default.GetInstance<IReadOnlyThemeManager>();
+            View.DataContext = this;
         }
 
         #endregion

@@ -60,9 +60,9 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.E
 			this._currentWidth = this.Model.Width;
 			this._currentHeight = this.Model.Height;
 
-			// The view is created for this model and bound to this view model.
+			// The view is created for this model and bound to this view model once the theme manager
+			// and the properties that its getters read are set.
 			this.View = ViewFactory.CreateView(model);
-			this.View.DataContext = this;
 			model.PropertyChanged += this.OnModelPropertyChanged;
 			// Read-only, border thickness and border colour are optional; when missing, the
 			// getters fall back to theme values.
@@ -70,6 +70,7 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.E
 			this.BorderThicknessProperty = model.TryGetProperty("BorderThickness");
 			this._borderColor = model.TryGetProperty("BorderColor");
 			this.ThemeManager = themeManager;
+			this.View.DataContext = this;
 
 			// Activating the recipient registers its messenger handlers; OnDeactivated undoes
 			// this.
