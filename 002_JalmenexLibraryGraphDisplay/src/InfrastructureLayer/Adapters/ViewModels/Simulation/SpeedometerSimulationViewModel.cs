@@ -414,7 +414,8 @@ public class SpeedometerSimulationViewModel : VariableBindedControlSimulationVie
 
     /// <summary>
     /// Every dimmed color is re-raised, and all components are rebuilt with the mismatch flag set
-    /// to the opposite of the active state. The calculator then draws the gauge for the new state.
+    /// to the opposite of the active state. The calculator then draws the gauge for the new state,
+    /// and the segments get their colors, which a gauge built inactive has not had yet.
     /// </summary>
     private void OnIsActiveChanged(bool newIsActiveValue)
     {
@@ -427,6 +428,7 @@ public class SpeedometerSimulationViewModel : VariableBindedControlSimulationVie
         _componentsCalculator.UpdateSegments(_properties, Segments, SpeedometerSegmentModel.AllSegmentTypes);
         _componentsCalculator.UpdateNeedle(_properties, Needle);
         UpdateTicksColor();
+        UpdateSegmentsColors(SpeedometerSegmentModel.AllSegmentTypes);
     }
 
     /// <summary>
