@@ -4,6 +4,7 @@ using Jalmenex.GraphicInterfaces;
 using Jalmenex.LibraryGraphDisplay;
 using Jalmenex.LibraryGraphDisplay.ApplicationLayer.Interfaces;
 using Jalmenex.LibraryGraphDisplay.ControlsProperties;
+using Jalmenex.LibraryGraphDisplay.ControlsProperties.Editors;
 using Jalmenex.LibraryGraphDisplay.ControlsProperties.Editors.DynamicStrings;
 using Jalmenex.LibraryGraphDisplay.ControlsProperties.Models;
 using Jalmenex.LibraryGraphDisplay.DomainLayer;
@@ -148,6 +149,39 @@ namespace Jalmenex.Tests.LibraryGraphDisplayPropertyGrid
 
             Assert.Equal((0d, 20d), (axes.AxisX.MinValue, axes.AxisX.MaxValue));
             Assert.Equal((-12d, 12d), (axes.AxisY.MinValue, axes.AxisY.MaxValue));
+        }
+
+        // A control's read-only property, and the text the grid shows for a screen id.
+
+        [Fact]
+        public void ReadOnlyPropertyOfAControlIsFoundUnderItsName()
+        {
+            PropertyElementFactory Property(string name, string type, VariableType variableType, string defaultValue) => new()
+            {
+                Name = name,
+                TypeName = "Jalmenex.LibraryGraphDisplay.ControlsProperties.Models." + type,
+                TypeProperty = variableType,
+                DefaultValue = defaultValue,
+                ValidatorTypes = new List<string>()
+            };
+            var control = new VisualControlModel("Lamp", "Lamp", new[]
+            {
+                Property("Variable", "PropertyVariable", VariableType.Integer, null),
+                Property("ReadOnly", "PropertyValue", VariableType.Boolean, "True")
+            });
+            var resolver = new VariableReferencePathResolver(Mock.Of<IScreenNameService>());
+
+            resolver.AddControl(control, Guid.NewGuid());
+
+            Assert.Same(control, resolver.GetControlByPropertyId(control.GetProperty("ReadOnly").Id));
+        }
+
+        [Fact]
+        public void ScreenIdIsShownAsItsText()
+        {
+            var screen = Guid.NewGuid();
+
+            Assert.Equal(screen.ToString(), new ScreenGuidToStringConverter().ConvertToString(screen));
         }
     }
 }
