@@ -34,7 +34,7 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.S
             // with its text.
             Height = calculateMinHeightService.CalculateHeight(FontSize, BorderThickness, new Thickness(DefaultPadding));
 
-            var isReadOnly = controlModel.GetProperty("ReadOnlyPropertyName");
+            var isReadOnly = controlModel.GetProperty("ReadOnly");
             // A direct cast, so the property must hold a boolean and not null.
             bool isReadOnlyValue = (bool)isReadOnly.Value;
 
