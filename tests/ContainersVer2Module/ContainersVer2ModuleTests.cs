@@ -67,6 +67,19 @@ namespace Jalmenex.Tests.ContainersVer2Module
         static T Find<T>(Control control) where T : Control =>
             control as T ?? control.Controls.Cast<Control>().Select(Find<T>).FirstOrDefault(item => item != null);
 
+        /// <summary>
+        /// Writes the shipped Parameters.tag, changed by edit, to a temporary file that the host then names in its place.
+        /// </summary>
+        string UseParametersTag(Func<string, string> edit)
+        {
+            var encoding = System.Text.Encoding.GetEncoding(1251);
+            var file = Path.GetTempFileName();
+            File.WriteAllText(file, edit(File.ReadAllText(Path.Combine(Folder, "Parameters.tag"), encoding)), encoding);
+            var files = _host.Object.GetSupportedContainerDescriptorFileNames(_device, -1).Select(name => name.EndsWith("Parameters.tag") ? file : name).ToList();
+            _host.Setup(h => h.GetSupportedContainerDescriptorFileNames(_device, -1)).Returns(files);
+            return file;
+        }
+
         [Fact]
         public void ParameterTreeShowsCatalogWithModbusAddressesThenPasswordPage()
         {
@@ -104,14 +117,10 @@ namespace Jalmenex.Tests.ContainersVer2Module
         public void AnEnumParametersValueIsPickedFromTheListOfItsTexts()
         {
             // The shipped relay with a parameter of an ENUM property after Delay (the shipped data has none).
-            var encoding = System.Text.Encoding.GetEncoding(1251);
-            var file = Path.GetTempFileName();
-            File.WriteAllText(file, File.ReadAllText(Path.Combine(Folder, "Parameters.tag"), encoding)
+            var file = UseParametersTag(tag => tag
                 .Replace("[/PROPERTIES]", "[PROPERTY E2]\r\nTYPE = ENUM\r\nSIZE = 2\r\n[/PROPERTY]\r\n[/PROPERTIES]\r\n[STRINGS]\r\nSlow\r\nNormal\r\nFast\r\n[/STRINGS]")
                 .Replace("[/DESCRIPTORS]", "[DESCRIPTOR D_SPEED]\r\nM0x0d = 7\r\nM0x81 = \"Speed\"\r\nM0x03 = 4\r\nM0x06 = 1\r\nM0x07 = 0\r\nM0x08 = 2\r\nM0x0A = 0\r\n[/DESCRIPTOR]\r\n[/DESCRIPTORS]")
-                .Replace("DESCRIPTOR = D_DELAY\r\n[/NODE]", "DESCRIPTOR = D_DELAY\r\n[/NODE]\r\n[NODE]\r\nPROPERTY = E2\r\nVALUE = P4\r\nDESCRIPTOR = D_SPEED\r\n[/NODE]"), encoding);
-            var files = _host.Object.GetSupportedContainerDescriptorFileNames(_device, -1).Select(name => name.EndsWith("Parameters.tag") ? file : name).ToList();
-            _host.Setup(h => h.GetSupportedContainerDescriptorFileNames(_device, -1)).Returns(files);
+                .Replace("DESCRIPTOR = D_DELAY\r\n[/NODE]", "DESCRIPTOR = D_DELAY\r\n[/NODE]\r\n[NODE]\r\nPROPERTY = E2\r\nVALUE = P4\r\nDESCRIPTOR = D_SPEED\r\n[/NODE]"));
             using (var form = new Form())
             {
                 var (root, children) = OpenParameters();
@@ -138,13 +147,9 @@ namespace Jalmenex.Tests.ContainersVer2Module
         public void ConfirmingAParametersShownNameWithItsUnitKeepsTheName()
         {
             // The shipped relay with a unit on Delay, the first line of its strings (the shipped data has none).
-            var encoding = System.Text.Encoding.GetEncoding(1251);
-            var file = Path.GetTempFileName();
-            File.WriteAllText(file, File.ReadAllText(Path.Combine(Folder, "Parameters.tag"), encoding)
+            var file = UseParametersTag(tag => tag
                 .Replace("[/PROPERTIES]", "[/PROPERTIES]\r\n[STRINGS]\r\nms\r\n[/STRINGS]")
-                .Replace("M0x08 = 100\r\n", "M0x08 = 100\r\nM0x0A = 0\r\n"), encoding);
-            var files = _host.Object.GetSupportedContainerDescriptorFileNames(_device, -1).Select(name => name.EndsWith("Parameters.tag") ? file : name).ToList();
-            _host.Setup(h => h.GetSupportedContainerDescriptorFileNames(_device, -1)).Returns(files);
+                .Replace("M0x08 = 100\r\n", "M0x08 = 100\r\nM0x0A = 0\r\n"));
             using (var view = (Control)OpenParameters().Children[0].CreateNodeContainer(_host.Object))
             {
                 var delay = Rows(view)[0];

@@ -131,19 +131,22 @@ namespace Jalmenex.Tests.LibraryGraphDisplayPropertyGrid
             Assert.True(editor.IsValid);
         }
 
+        /// <summary>
+        /// A library property of the ControlsProperties model type named, with no validators.
+        /// </summary>
+        static PropertyElementFactory Property(string name, string type, VariableType variableType, string defaultValue) => new()
+        {
+            Name = name,
+            TypeName = "Jalmenex.LibraryGraphDisplay.ControlsProperties.Models." + type,
+            TypeProperty = variableType,
+            DefaultValue = defaultValue,
+            ValidatorTypes = new List<string>()
+        };
+
         [Fact]
         public void NewGraphAxesStartWithTheMinimumBelowTheMaximum()
         {
-            var control = new VisualControlModel("Graph", "Graph", new[]
-            {
-                new PropertyElementFactory
-                {
-                    Name = "Axes",
-                    TypeName = "Jalmenex.LibraryGraphDisplay.ControlsProperties.Models.PropertyAxes",
-                    TypeProperty = VariableType.Integer,
-                    ValidatorTypes = new List<string>()
-                }
-            });
+            var control = new VisualControlModel("Graph", "Graph", new[] { Property("Axes", "PropertyAxes", VariableType.Integer, null) });
 
             var axes = control.GetProperty<PropertyAxes>("Axes").AxesGroup;
 
@@ -156,14 +159,6 @@ namespace Jalmenex.Tests.LibraryGraphDisplayPropertyGrid
         [Fact]
         public void ReadOnlyPropertyOfAControlIsFoundUnderItsName()
         {
-            PropertyElementFactory Property(string name, string type, VariableType variableType, string defaultValue) => new()
-            {
-                Name = name,
-                TypeName = "Jalmenex.LibraryGraphDisplay.ControlsProperties.Models." + type,
-                TypeProperty = variableType,
-                DefaultValue = defaultValue,
-                ValidatorTypes = new List<string>()
-            };
             var control = new VisualControlModel("Lamp", "Lamp", new[]
             {
                 Property("Variable", "PropertyVariable", VariableType.Integer, null),
