@@ -42,7 +42,7 @@ sealed class ScreenShape : ScreenBaseShape
         _screenProperty = new ScreenShapeProperty(screen: screen, visualFacade: visualFacade, shape: this);
 
         Labels.DefaultLabel.Text = screen.Title;
-        NRectanglePath rectangle = new(x: x, y: y, width: width, height: height);
+        NRectanglePath rectangle = new(x: x, y: y, width: width, height: height) { Name = ScreenshotShape.RectangleName };
 
         Primitives.AddChild(child: rectangle);
 

@@ -161,6 +161,15 @@ namespace Jalmenex.Tests.Visualization
         }
 
         [Fact]
+        public void PlainScreenShapeGivesItsSnapshot()
+        {
+            var snapshot = new ScreenShape(NewScreen("Main"), x: 0, y: 0, width: 110, height: 60, visualFacade: _facade.Object).CreateSnapshot();
+
+            Assert.Equal(0, snapshot.Version);
+            Assert.Equal("Main", snapshot.PropertySnapshot.ScreenDeviceSnapshot.Title);
+        }
+
+        [Fact]
         public void StringListEditorKeepsItsNewRowLastWhenItIsDraggedOntoAString()
         {
             var display = DisplayRenderingFactory.Create(_device.DeviceFamily.Display);
