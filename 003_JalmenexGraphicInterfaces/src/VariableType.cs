@@ -92,15 +92,16 @@ namespace Jalmenex.GraphicInterfaces
         [System.ComponentModel.Browsable(false)] Analog = Numerical,
 
         /// <summary>
-        /// Constant, text label, device button, image, user page variable, parameter string list,
-        /// and a type that the element's variable determines.
+        /// Constant, text label, device button (ParamType_4, the string list whose rows can be added
+        /// and removed, is its other name), image, user page variable, and a type that the element's
+        /// variable determines.
         /// </summary>
         [System.ComponentModel.Browsable(false)] Constant = 0x800,
         [System.ComponentModel.Browsable(false)] Label = 0x1000,
         [System.ComponentModel.Browsable(false)] HardwareButton = 0x2000,
         [System.ComponentModel.Browsable(false)] Image = 0x4000,
         [System.ComponentModel.Browsable(false)] UserPageVariable = 0x8000,
-        [System.ComponentModel.Browsable(false)] ParamType_4 = 0x10000,
+        [System.ComponentModel.Browsable(false)] ParamType_4 = HardwareButton,
         [System.ComponentModel.Browsable(false)] SelfDetermined = 0x20000,
     }
 }

@@ -1,6 +1,7 @@
 using Jalmenex.GraphicInterfaces;
 using Jalmenex.LibraryGraphDisplay.ApplicationLayer.Interfaces;
 using Jalmenex.LibraryGraphDisplay.ControlsProperties.Editors.DynamicStrings;
+using Jalmenex.LibraryGraphDisplay.DomainLayer.Enums;
 using Jalmenex.LibraryGraphDisplay.Models;
 using Moq;
 
@@ -39,6 +40,23 @@ namespace Jalmenex.Tests.LibraryGraphDisplayPropertyGrid
             presenter.RemoveRowCommand.Execute(null);
 
             Assert.Equal(new[] { "Стоп", "Пуск" }, editor.DynamicStrings.Select(row => row.StringValue));
+        }
+
+        [Fact]
+        public void ToggleButtonStringsTakeAnotherRow()
+        {
+            var toggleEditor = new ToggleButtonStringGroupEditor();
+            var variableType = (VariableType)typeof(ToggleButtonStringGroupEditor)
+                .GetMethod("GetVariableType", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(toggleEditor, null);
+            var range = new ToggleButtonStringRangeValueValidator(ToggleButtonsType.CheckBox);
+            var editor = new StringGroupEditorViewModel(new[] { new StringGroupItem("Стоп", 0), new StringGroupItem("Пуск", 1) },
+                variableType, range, "Bit", "Text");
+            var presenter = toggleEditor.CreateStringGroupEditorPresenter(editor, range, Mock.Of<IDialogMessageService>());
+
+            Assert.True(editor.ContextMenuEnabled);
+            presenter.AddRow();
+
+            Assert.Equal(new uint[] { 0, 2, 1 }, editor.DynamicStrings.Select(row => row.BindedVariableValue));
         }
     }
 }
