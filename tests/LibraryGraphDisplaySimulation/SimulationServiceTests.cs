@@ -1,7 +1,11 @@
 using Jalmenex.GraphicInterfaces;
 using Jalmenex.LibraryGraphDisplay.DeviceActions;
+using Jalmenex.LibraryGraphDisplay.DomainLayer;
 using Jalmenex.LibraryGraphDisplay.DomainLayer.Enums;
+using Jalmenex.LibraryGraphDisplay.Editors.Graphic;
 using Jalmenex.LibraryGraphDisplay.ExternalVariables;
+using Jalmenex.LibraryGraphDisplay.Factories;
+using Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.Simulation;
 using Jalmenex.LibraryGraphDisplay.ScreensTransitions;
 using Jalmenex.LibraryGraphDisplay.Simulation;
 using Jalmenex.Tests.BinaryVisualizationFormat;
@@ -83,6 +87,31 @@ namespace Jalmenex.Tests.LibraryGraphDisplaySimulation
             _service.ExecuteStep();
 
             _host.Verify(h => h.UpdateVariable(_alarmOn.Id, 1), Times.Exactly(2));
+        }
+
+        [Fact]
+        public void AMultiColoredIndicatorShowsTheListedColourOfTheValue()
+        {
+            // A lamp set to MultiColored in the editor, bound to AlarmOn, with red for 2 in its list.
+            var lamp = new VisualControlModel("IndicationModel", "Lamp", new[] { "Variable", "IndicatorType", "Color", "ColorFalse", "Colors", "OutOfListColor" }
+                .Select(name => new PropertyElementFactory
+                {
+                    Name = name,
+                    TypeName = "Jalmenex.LibraryGraphDisplay.ControlsProperties.Models." + (name == "Variable" ? "PropertyVariable" : "PropertyValue"),
+                    TypeProperty = VariableType.Integer,
+                    ValidatorTypes = new List<string>()
+                }));
+            lamp.GetProperty("Variable").Value = _alarmOn;
+            lamp.GetProperty("IndicatorType").Value = IndicatorType.MultiColored;
+            lamp.GetProperty("Color").Value = 0xFF00FF00L;
+            lamp.GetProperty("ColorFalse").Value = 0xFF888888L;
+            lamp.GetProperty("Colors").Value = new ColorGroup(new[] { new DynamicColor(0xFF0000FFL, 1), new DynamicColor(0xFFFF0000L, 2) });
+            lamp.GetProperty("OutOfListColor").Value = 0xFF000000L;
+            var indicator = new IndicationSimulationViewModel(lamp, new Mock<IReadOnlyThemeManager> { DefaultValue = DefaultValue.Mock }.Object, _service);
+
+            indicator.UpdateValue(_alarmOn.Id, 2);
+
+            Assert.Equal(System.Windows.Media.Color.FromArgb(0xFF, 0xFF, 0, 0), indicator.ActiveColor);
         }
 
         [Fact]

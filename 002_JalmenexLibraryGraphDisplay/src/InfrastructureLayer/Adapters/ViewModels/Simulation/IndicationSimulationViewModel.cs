@@ -46,7 +46,7 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.S
                 return;
             }
 
-            if (_indicatorType == IndicatorType.DynamicColor)
+            if (_indicatorType == IndicatorType.MultiColored)
             {
                 // A negative or too large value throws OverflowException here.
                 var converted = Convert.ToUInt32(value);
@@ -67,7 +67,7 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.S
         {
             // Non-dynamic indicators start with the turned-on colour; dynamic ones with the first
             // list entry, or the out-of-list colour when the list is empty.
-            if (_indicatorType != IndicatorType.DynamicColor) return _turnedOnColor;
+            if (_indicatorType != IndicatorType.MultiColored) return _turnedOnColor;
 
             var dynamicColor = _colors.FirstOrDefault();
             return dynamicColor is not null ? ColorsConverter.ToMediaColor(dynamicColor.Color) : _outOfListColor;
