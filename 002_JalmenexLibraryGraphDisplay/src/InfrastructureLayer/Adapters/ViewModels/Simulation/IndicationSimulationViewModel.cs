@@ -65,7 +65,7 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.S
 
         private Color GetInitialColor()
         {
-            // Non-dynamic indicators start with the turned-on colour; dynamic ones with the first
+            // Two-colour indicators start with the turned-on colour; multi-coloured ones with the first
             // list entry, or the out-of-list colour when the list is empty.
             if (_indicatorType != IndicatorType.MultiColored) return _turnedOnColor;
 
