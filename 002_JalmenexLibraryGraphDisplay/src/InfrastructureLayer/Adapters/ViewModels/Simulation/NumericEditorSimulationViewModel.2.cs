@@ -105,9 +105,15 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.S
             // While focused, device values are ignored so the user's edit is not overwritten.
             if (!IsFocused)
             {
-                Value = newValue;
-                // An out-of-range value is skipped by the setter, so it is stored here directly
-                // with the error.
+                if (IsValid(newValue))
+                {
+                    // Stored directly so the host's own value is not written back to the host.
+                    _value = newValue;
+                    Error = Empty;
+                    OnPropertyChanged(nameof(Value));
+                }
+
+                // An out-of-range value is stored here directly with the error.
                 NotifyValueIsNotValid(newValue);
             }
 
