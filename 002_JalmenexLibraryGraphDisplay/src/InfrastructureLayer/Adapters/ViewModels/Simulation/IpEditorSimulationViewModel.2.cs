@@ -52,8 +52,8 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.S
                     return;
                 }
 
-                // Any change, from the user or from UpdateValue, first marks the data as not yet
-                // applied and pushes the value to the host.
+                // Any change from the user first marks the data as not yet applied and pushes the
+                // value to the host.
                 IsDataApplied = false;
                 _displayedValue = value;
                 _value = value;
@@ -77,11 +77,12 @@ namespace Jalmenex.LibraryGraphDisplay.InfrastructureLayer.Adapters.ViewModels.S
 
             if (!IsFocused)
             {
-                Value = _value;
+                // Set directly, so the host's own value is not sent back to the host.
+                _displayedValue = _value;
+                OnPropertyChanged("Value");
             }
 
-            // Set after the Value setter, which clears the flag, so a device update always ends
-            // with IsDataApplied true.
+            // Set last, so a device update always ends with IsDataApplied true.
             IsDataApplied = true;
         }
     }
